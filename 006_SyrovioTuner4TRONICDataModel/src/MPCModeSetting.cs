@@ -1,0 +1,18 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Syrovio.Tuner4TRONIC.DataModel
+{
+    [Serializable]
+    public class MPCModeSetting
+    {
+        /// <summary>
+        /// A reference and its value, both stored as text.
+        /// </summary>
+        [XmlAttribute]
+        public string Ref { get; set; }
+
+        [XmlAttribute]
+        public string Value { get; set; }
+    }
+}

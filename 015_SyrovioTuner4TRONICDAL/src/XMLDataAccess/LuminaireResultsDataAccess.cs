@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+using Syrovio.Tuner4TRONIC.DataModel;
+using Syrovio.Tools.Logging;
+using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
+{
+    /// <summary>
+    /// Internal to this assembly because no access modifier is given; reads and writes luminaire
+    /// results.
+    /// </summary>
+    class LuminaireResultsDataAccess : XMLDataAccessBase<LuminaireResults>
+    {
+
+        #region Properties
+
+        public override FileFormats FileFormat
+        {
+            get
+            {
+                return FileFormats.LuminaireResultFormat;
+            }
+        }
+        #endregion
+ 
+        #region Methods: Serialization
+
+        public override LuminaireResults Open (string fileName, ref String[] extractedFiles)
+        {            
+            return Open(fileName,false,ref extractedFiles);
+        }
+
+        public override LuminaireResults Open(string fileName, bool isFileEncrypted, ref String[] extractedFiles)
+        {
+            if (ValidFileFormat(fileName) == false)
+            {
+                throw new Exception("Invalid file format");
+            }
+
+            if (File.Exists(fileName) == false)
+            {
+                throw new FileNotFoundException(fileName);
+            }
+
+            try
+            {
+                if (isFileEncrypted)
+                    return DeSerializeEncryptedFile(fileName) as LuminaireResults;
+                else 
+                    return DeSerializePlainFile(fileName) as LuminaireResults;
+            } 
+            catch (Exception e)
+            {
+                LogBook.Add(LogType.Error, e);
+                throw new Exception("Failed to open file. File: " + fileName, e);
+            }
+        }
+
+        public override bool Save(LuminaireResults serializedObject, string fileName, params string[] filesToBeZipped)
+        {
+             return Save(serializedObject,fileName,false,filesToBeZipped);
+        }
+
+        /// <summary>
+        /// Argument checks throw; write errors are logged and turned into false.
+        /// </summary>
+        public override bool Save(LuminaireResults serializedObject, string fileName, bool encryptFile, params string[] filesToBeZipped)
+        {
+            if (string.IsNullOrEmpty(fileName))
+            {
+                throw new ArgumentException("File name cannot be empty.");
+            }
+            if (serializedObject == null)
+            {
+                throw new ArgumentNullException("Luminaire Results is null");
+            }
+
+            try
+            {
+                if (encryptFile)
+                { 
+                        SerializeEncryptedFile(serializedObject, fileName);
+                }
+
+                else
+                {
+                    // Declares the xsi prefix for the XML Schema instance namespace in plain
+                    // output.
+                    SerializePlainFile(serializedObject, fileName, "UTF-8", "xsi", "http://www.w3.org/2001/XMLSchema-instance");
+                }
+
+                return true;
+            }
+            catch (Exception e)
+            {
+                LogBook.Add(LogType.Error, e);
+                return false;
+            }
+        }
+        #endregion
+        }
+}

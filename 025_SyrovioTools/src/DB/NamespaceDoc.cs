@@ -1,0 +1,9 @@
+namespace Syrovio.Tools.DB
+{
+  /// <summary>
+  /// Holds no members.
+  /// </summary>
+  class NamespaceDoc
+  {
+  }
+}

@@ -1,0 +1,7 @@
+namespace Syrovio.Tools.Logging
+{
+  /// <summary>
+  /// Receives the server being stopped.
+  /// </summary>
+  public delegate void LogStopType(ILogServer logServer);
+}

@@ -1,0 +1,28 @@
+using System.IO.Compression;
+using System.Security.Principal;
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml.Serialization;
+using Microsoft.Win32;
+using Syrovio.Tuner4TRONIC.Common;
+using Syrovio.Tuner4TRONIC.VM;
+using Syrovio.Tools.Framework.Logging;
+using Syrovio.Tuner4TRONIC.Common.Localization;
+
+namespace Syrovio.Tuner4TRONIC.Controls
+{
+    /// <summary>
+    /// Interaction logic for UpdatesSettings.xaml
+    /// </summary>
+    public partial class UpdatesSettings : UserControl
+    {
+        /// <summary>
+        /// The markup declares no elements, so this control shows nothing and does nothing beyond
+        /// InitializeComponent.
+        /// </summary>
+        public UpdatesSettings()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Syrovio.Wpf.Controls.GenericAboutControl.View
+{
+    /// <summary>
+    /// Documentation holder for the view namespace.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
+{
+    /// <summary>
+    /// Documentation holder for the view model namespace.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,3 @@
+namespace Syrovio.Wpf.Controls.LogViewerGui { class NamespaceDoc {
+}
+}
