@@ -472,11 +472,12 @@ namespace T4TRemoteUpdateService
         /// </summary>
         private static T4TApplication GetInstalledT4TApplicationInfo()
         {
-            // If neither registry key exists, the result stays None (0). Callers then treat the
-            // install as a single-edition install that matches nothing except T4T_DP modes.
+            // If neither registry key exists (or there is no registry, off Windows), the result
+            // stays None (0). Callers then treat the install as a single-edition install that
+            // matches nothing except T4T_DP modes.
             T4TApplication installedT4TApp = new T4TApplication();
-            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"T4T Development Configuration\shell\open\command"))
-            using (Microsoft.Win32.RegistryKey key2 = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"T4T Production Configuration\shell\open\command"))
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.ClassesRoot?.OpenSubKey(@"T4T Development Configuration\shell\open\command"))
+            using (Microsoft.Win32.RegistryKey key2 = Microsoft.Win32.Registry.ClassesRoot?.OpenSubKey(@"T4T Production Configuration\shell\open\command"))
             {
                 // The editions are detected by their shell open-command keys under
                 // HKEY_CLASSES_ROOT.

@@ -157,7 +157,7 @@ namespace Syrovio.Tools.Firmware
 			// compressed.
 			if (true == parCrypt)
 			{
-				mode = XmlMode.Encrypt | XmlMode.Compress;
+				mode = XmlMode.Crypt | XmlMode.Compress;
 			}
 			try
 			{
@@ -189,7 +189,7 @@ namespace Syrovio.Tools.Firmware
 				XmlReader reader = new XmlReader();
 				// Reading always asks for decryption and compression, so a file written with
 				// parCrypt false goes through the same mode.
-				XmlMode mode = XmlMode.Decrypt | XmlMode.Compress;
+				XmlMode mode = XmlMode.Crypt | XmlMode.Compress;
 				if (true == File.Exists(fileName))
 				{
 					reader.Open(fileName, mode, FirmwareConst.TKeyFirmware);
@@ -315,7 +315,7 @@ namespace Syrovio.Tools.Firmware
 				XmlMode mode = XmlMode.None;
 				if (true == parCrypt)
 				{
-					mode = XmlMode.Decrypt | XmlMode.Compress;
+					mode = XmlMode.Crypt | XmlMode.Compress;
 				}
 				XmlFileSyrovioRead file = new XmlFileSyrovioRead();
 
@@ -339,7 +339,7 @@ namespace Syrovio.Tools.Firmware
 				XmlMode mode = XmlMode.None;
 				if (true == parCrypt)
 				{
-					mode = XmlMode.Encrypt | XmlMode.Compress;
+					mode = XmlMode.Crypt | XmlMode.Compress;
 				}
 
 				XmlFileSyrovioWrite file = new XmlFileSyrovioWrite

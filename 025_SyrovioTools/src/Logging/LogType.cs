@@ -7,6 +7,32 @@ namespace Syrovio.Tools.Logging
     /// </summary>
     DISPLAY = 1,
     FILE = 2,
-    ALL = 3
+    ALL = 3,
+    /// <summary>
+    /// The kinds of entry below are recorded with the entry by LogBook.
+    /// </summary>
+    Error,
+    Warning,
+    Info,
+    Debug,
+    Exception,
+    Critical,
+    Action,
+    Activity,
+    Application,
+    Class,
+    Default,
+    Detail,
+    Message,
+    Start,
+    System,
+    UI,
+    E = Error,
+    ERROR = Error,
+    ErrorLog = Error,
+    EXCEPTION = Exception,
+    Warn = Warning,
+    Information = Info,
+    FileAndConsole = ALL
   }
 }

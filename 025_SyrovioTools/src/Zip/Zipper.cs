@@ -52,9 +52,9 @@ namespace Syrovio.Tools.Zip
 
         public void Unzip(string destinationDir)
         {
-            if(!destinationDir.EndsWith("\\"))
+            if(!destinationDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                destinationDir += "\\";
+                destinationDir += Path.DirectorySeparatorChar;
             }
 
             using (Package packageToUnzip = Package.Open(fileName, FileMode.Open, FileAccess.Read))
