@@ -155,6 +155,15 @@ namespace LORNEBEX
 			return FEDM_ISCFunctionUnit.DelChild(this.m_pFU, outNr);
 		}
 
+		/// <summary>
+		/// Frees the native function unit once; the same on Dispose and on finalization.
+		/// </summary>
+		protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean disposing)
+		{
+			OBIDISC4NET.Module1.delete(this.m_pFU);
+			this.m_pFU = null;
+		}
+
 		public void Dispose()
 		{
 			this.Dispose(true);

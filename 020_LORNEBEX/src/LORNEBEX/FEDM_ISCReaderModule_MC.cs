@@ -1116,6 +1116,35 @@ namespace LORNEBEX
           Module1.ReleaseMutex(m_hMutex);
         }
 
+        private void SetLastError(int iError)
+        {
+          Module1.SetLastError((FEDM_DataBase*)m_pReader, iError);
+        }
+
+        /// <summary>
+        /// Teardown on Dispose: the native memory goes as on finalization, and the callbacks handed
+        /// to native code are dropped.
+        /// </summary>
+        private void tz()
+        {
+          ua();
+          feiscRspDelegate = null;
+          fetclRspDelegate = null;
+        }
+
+        /// <summary>
+        /// Teardown on finalization: frees the native reader and the protocol buffers once.
+        /// </summary>
+        private void ua()
+        {
+          Module1.po(m_pReader);
+          Module1.po(m_ucSndPrt);
+          Module1.po(m_ucRecPrt);
+          Module1.po(m_ucRspData);
+          m_pReader = null;
+          m_ucSndPrt = m_ucRecPrt = m_ucRspData = null;
+        }
+
         /// <summary>
         /// Managed disposal and finalization take separate teardown paths (tz and ua); exactly one
         /// of them runs per call.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Text;
 using log4net;
 
@@ -245,7 +244,7 @@ namespace NFCBaseLib.NfcDataTypes
             return BitConverter.ToString(_data.ToArray()).Replace("-", separator);
         }
 
-        public string FormatToString(int bytesPerLine, bool includeAddress, int startAddress)
+        public string FormatToString(int bytesPerLine, bool includeAddress, int startAddress = 0)
         {
             // Rounds up, e.g. 20 bytes at 8 per line gives 3 lines.
             var lines = Count / bytesPerLine + (Count % bytesPerLine > 0 ? 1 : 0);
@@ -305,7 +304,7 @@ namespace NFCBaseLib.NfcDataTypes
                     // Pad with a leading 0
                     hexString = hexString.Insert(0, "0");
                 }
-                return SoapHexBinary.Parse(hexString).Value;
+                return Convert.FromHexString(hexString);
             }
             catch (Exception e)
             {
