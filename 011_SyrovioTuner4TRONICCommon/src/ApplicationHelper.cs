@@ -318,7 +318,7 @@ namespace Syrovio.Tuner4TRONIC.Common
         /// <param name="flags"></param>
         /// <param name="defaultUser"></param>
         /// <returns></returns>
-        public static string GetPath(KnownFolder knownFolder, KnownFolderFlags flags, bool defaultUser)
+        public static string GetPath(KnownFolder knownFolder, KnownFolderFlags flags = KnownFolderFlags.None, bool defaultUser = false)
         {
 
             try
