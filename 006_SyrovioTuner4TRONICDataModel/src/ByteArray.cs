@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Text;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
@@ -298,7 +297,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     hexString = hexString.Insert(0, "0");
                 }
 
-                return SoapHexBinary.Parse(hexString).Value;
+                return Convert.FromHexString(hexString);
             }
             catch (Exception)
             {

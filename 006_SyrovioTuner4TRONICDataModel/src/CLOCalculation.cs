@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Syrovio.Tuner4TRONIC.Common.Extensions;
-using Syrovio.Tuner4TRONIC.Memory;
-using MPCDefinitionConstants;
 
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 
@@ -27,7 +24,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                                                 ref Dictionary<string, int> convertedLevelValues, ref Dictionary<string, ulong> OperatingTimeValues)
         {
             // Only used for the property-name keys of the two result dictionaries.
-            IConstLumenInterface MPCConstantLumenMemoryBank = new MPCConstantLumenMemoryBank();
+            IConstLumenInterface MPCConstantLumenMemoryBank = new MPCDefinitionConstants.MPCConstantLumenMemoryBank();
             int ctrl = 0;
             ulong l1, l2, l3, l4, l5, l6, l7, l8;
             int level1, level2, level3, level4, level5, level6, level7, level8;

@@ -1,5 +1,4 @@
 using System;
-using Syrovio.Tuner4TRONIC.Common.Extensions;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 
 namespace Syrovio.Tuner4TRONIC.DataModel

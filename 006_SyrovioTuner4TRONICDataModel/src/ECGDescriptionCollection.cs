@@ -2,27 +2,9 @@
 
 using Newtonsoft.Json.Converters;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 using Syrovio.Tuner4TRONIC.Common.Helper;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.FeatureScreens;
-using Syrovio.Tuner4TRONIC.DataModel.HelperClass;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.EcgProgDefSchema;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.GenericProgramming;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.GenericProgramming.GenericProgrammingCommon;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.GenericProgrammingXmlSchema;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.GenericXmlParsing;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.GenericXmlParsing.GenericXMLParsingCommon;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.InterRow;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.InterRow.InterRowCommon.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.OTGammaCurveHandler;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.OTGammaCurveHandler.OTGammaCurveCommon.BL;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ProtocolDumpProcessor;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ProtocolDumpProcessor.ProtocolDataProcessorCommon;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.SoftwareUpdate;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.SoftwareUpdate.SoftwareUpdateCommon.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ValueAssignments;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.XMLResourcePack.XMLResourcePackCommon;
 using Syrovio.Tuner4TRONIC.Resources;
 using System;
 using System.Collections;

@@ -177,6 +177,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         }
 
         /// <summary>
+        /// Gets or sets the serial number of the driver the description was read from.
+        /// </summary>
+        [XmlElement]
+        public ulong SerialNumber { get; set; }
+
+        /// <summary>
         /// Gets or sets the HW major.
         /// </summary>
         /// <value>The HW major.</value>

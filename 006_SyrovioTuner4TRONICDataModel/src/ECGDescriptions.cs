@@ -1,6 +1,5 @@
 #region Using directives
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ProtocolDumpProcessor.ProtocolDataProcessorCommon;
 #endregion
 
 namespace Syrovio.Tuner4TRONIC.DataModel

@@ -4,7 +4,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 {
     using System.Collections.Generic;
     using Syrovio.Tuner4TRONIC.Common;
-    using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+    using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 
     /// <summary>
     /// ECGDelails class holds attributes that uniquely identifies an ECG

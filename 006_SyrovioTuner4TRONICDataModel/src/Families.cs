@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ProtocolDumpProcessor.ProtocolDataProcessorCommon;
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ValueAssignments;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
 {

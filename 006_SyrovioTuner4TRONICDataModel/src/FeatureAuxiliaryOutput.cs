@@ -3,7 +3,6 @@ using Syrovio.Tuner4TRONIC.Common.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.DataModel.XmlParsingHandlers.ProtocolDumpProcessor.ProtocolDataProcessorCommon;
 using Syrovio.Tuner4TRONIC.Resources;
 #endregion
 

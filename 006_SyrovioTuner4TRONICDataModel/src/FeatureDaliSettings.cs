@@ -2,7 +2,6 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 {
     #region using directives
 
-    using Syrovio.Tools.Extensions.Extensions;
     using System;
     using System.Collections.Generic;
     using System.IO;

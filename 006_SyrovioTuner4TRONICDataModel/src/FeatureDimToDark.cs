@@ -1,6 +1,5 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.Common.ViewModelBase;
 using Syrovio.Tuner4TRONIC.Resources;
 using System;
 using System.Collections.Generic;

@@ -7,12 +7,9 @@ using System.Windows.Media;
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.Common.Helpers.Moudles;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using System.Linq.Expressions;
-using Syrovio.Tuner4TRONIC.Common.Interface;
-using Syrovio.Tuner4TRONIC.Common.XMLInterface;
 
 #endregion
 

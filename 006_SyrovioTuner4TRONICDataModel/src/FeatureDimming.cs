@@ -8,7 +8,6 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
     using Syrovio.Tuner4TRONIC.Common;
     using Syrovio.Tuner4TRONIC.Common.Helpers;
-    using Syrovio.Tuner4TRONIC.Common.ViewModelBase;
     using Syrovio.Tuner4TRONIC.Resources;
     using Resource = Syrovio.Tuner4TRONIC.Resources;
     /// <summary>

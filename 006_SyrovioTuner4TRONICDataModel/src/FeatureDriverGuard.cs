@@ -5,7 +5,6 @@ using Syrovio.Tuner4TRONIC.Common.Helpers;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
-using Syrovio.Tuner4TRONIC.Common.Helpers.Moudles;
 using System.Windows.Media;
 using Syrovio.Tools;
 using Syrovio.Tools.Logging;

@@ -1,7 +1,5 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.Configuration;
-using Syrovio.Tuner4TRONIC.DataModel.Configuration;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.Resources.Properties;

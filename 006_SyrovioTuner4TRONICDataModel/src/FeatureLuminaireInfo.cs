@@ -1,13 +1,11 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.Validations;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Windows.Media;
-using Syrovio.Tuner4TRONIC.Common.Extensions;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
 {

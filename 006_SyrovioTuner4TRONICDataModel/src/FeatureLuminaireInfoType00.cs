@@ -1,6 +1,5 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.Validations;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using System;

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.Helpers;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
 {

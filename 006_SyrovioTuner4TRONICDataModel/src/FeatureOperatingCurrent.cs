@@ -110,7 +110,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 {
                     // Instance 0 is the first channel group. The name is empty when there is no
                     // dimming mode feature, and summaries then fall back to the plain label.
-                    return DataModelHelper.Instance.GetGroupNameToBeDisplayedBasedonInstance((FeatureBase)featureDimmingMode, 0);
+                    return DataModelHelper.Instance.GetGroupNameToBeDisplayedBasedonInstance(featureDimmingMode, 0);
                 }
                 else
                 {

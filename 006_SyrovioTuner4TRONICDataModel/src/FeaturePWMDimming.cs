@@ -1,5 +1,4 @@
 using Syrovio.Tuner4TRONIC.Common.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.Helpers;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using System.Collections.Generic;
 

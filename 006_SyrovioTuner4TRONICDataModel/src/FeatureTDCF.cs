@@ -1199,7 +1199,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 case FeatureType.CF:
                     return CFSummary();
-                case FeatureType.TouchDIM:
+                case FeatureType.TD:
                     return TDSummary();
             }
             return null;

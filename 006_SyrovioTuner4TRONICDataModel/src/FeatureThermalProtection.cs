@@ -6,11 +6,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     using System.Linq;
     using System.Linq.Expressions;
     using System.Windows.Media;
-    using Syrovio.Tools.Types;
     using Syrovio.Tuner4TRONIC.Common;
     using Syrovio.Tuner4TRONIC.Common.Helper;
     using Syrovio.Tuner4TRONIC.Common.Helpers;
-    using Syrovio.Tuner4TRONIC.Common.Types;
     using ResourceLanguage = Syrovio.Tuner4TRONIC.Resources.LanguageHandler;
     using ResourceProperty = Syrovio.Tuner4TRONIC.Resources.Properties.Resources;
 

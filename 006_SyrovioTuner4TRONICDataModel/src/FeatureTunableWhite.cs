@@ -587,7 +587,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     {
                         // Casambi modules carry their physical values directly; a null one stays 0
                         // and true is still returned, so 0 is then compared as if real.
-                        if (selectedLedModuleType.LEDModuleType == TWType.Casambi)
+                        if (selectedLedModuleType.LEDModuleType == TWLEDModuleType.Casambi)
                         {
                             if (selectedLedModuleType.PhysicalWarmest != null)
                             {

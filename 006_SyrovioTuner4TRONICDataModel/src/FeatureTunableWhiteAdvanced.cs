@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using System;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Enums;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
-using Syrovio.Tuner4TRONIC.DataModel.Properties;
-using Syrovio.Tuner4TRONIC.Helpers;
 using System.Linq.Expressions;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.Resources;
-using Syrovio.Tuner4TRONIC.Common.Reporting;
-using Syrovio.Tuner4TRONIC.Helper;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
 {

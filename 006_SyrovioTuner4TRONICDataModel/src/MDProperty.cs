@@ -5,7 +5,6 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     using System.Diagnostics.CodeAnalysis;
     using System.Xml.Serialization;
     using Syrovio.Tuner4TRONIC.Common;
-    using Syrovio.Tuner4TRONIC.Common.Logger;
 
     /// <summary>
     /// class MDProperty.

@@ -414,7 +414,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 }
             }
 
-            var setValue = Binary.ConvertValueTo(property.Format.Scale.SetValue,
+            dynamic setValue = Binary.ConvertValueTo(property.Format.Scale.SetValue,
                                                                                     Math.Max(property.Allocation.Size.ByteCount, (byte)1),
                                                                                     property.Format.Scale.TypeField);
             // Negative values must be offset before the bytes are taken, or the bytes written
@@ -472,7 +472,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             // HexBytes values get no two's complement correction; only Scale values are
             // sign-adjusted.
-            var setValue = Binary.ConvertValueTo(property.Format.HexBytes.SetValue,
+            dynamic setValue = Binary.ConvertValueTo(property.Format.HexBytes.SetValue,
                                                                                   Math.Max(property.Allocation.Size.ByteCount, (byte)1),
                                                                                   property.Format.HexBytes.TypeField);
 

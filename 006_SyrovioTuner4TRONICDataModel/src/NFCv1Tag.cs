@@ -1,5 +1,4 @@
 using Syrovio.Tools;
-using Syrovio.Tuner4TRONIC.DataModel.MpcPpgDatabase;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Syrovio.Tuner4Tronics.Common;
-using Tuner4TRONIC.Diagnosis.Device;
 
 // ReSharper disable once CheckNamespace
 namespace Syrovio.Tuner4TRONIC.DataModel
@@ -113,6 +111,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             }
             // Set instance to first instance at end by default
             ecgDescription.SetInstanceValue(0);
+        }
+
+        /// <summary>
+        /// Only NFCv3 tags carry the NFC3 sub device; as for NFCv1 tags this is not supported.
+        /// </summary>
+        public override void UpdateNFC3SubDevice(ECGDescription ecgDescription)
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

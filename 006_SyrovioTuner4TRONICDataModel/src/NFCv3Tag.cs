@@ -1,5 +1,3 @@
-using Syrovio.Tuner4TRONIC.DataModel.NFC;
-using Syrovio.Tuner4TRONIC.DataModel.NFC.NFCv3;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,6 +6,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     public enum OperatingInterfaceType
     {
         /// <summary>
+        /// No operating interface set.
+        /// </summary>
+        None,
+
+        /// <summary>
         /// Fixed current operating mode.
         /// </summary>
         FixedCurrent,

@@ -24,6 +24,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         Pwd1,
 
         [XmlEnum("Pwd2-1")]
-        Pwd2
+        Pwd2,
+
+        /// <summary>
+        /// Password class "u": the bank cannot be locked.
+        /// </summary>
+        [XmlEnum("u")]
+        u
     }
 }

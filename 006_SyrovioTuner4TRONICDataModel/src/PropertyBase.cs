@@ -193,14 +193,21 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         }
 
         /// <summary>
-        /// Gets the value of the particular property.
+        /// Gets or sets the value of the particular property.
         /// </summary>
         [Trackable(true)]
         public T Value
         {
-            // There is no setter, so Value stays default(T) unless the field is assigned inside
-            // this class.
-            get { return this.value; }
+            get
+            {
+                return this.value;
+            }
+
+            set
+            {
+                this.value = value;
+                this.RaisePropertyChanged(() => this.Value);
+            }
         }
 
         /// <summary>

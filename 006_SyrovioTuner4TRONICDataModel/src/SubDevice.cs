@@ -8,7 +8,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 {
     using System.Linq;
     using System.Xml.Serialization;
-    using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+    using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 
     /// <summary>
     /// Seperate DALI 1 and DALI 2 could be handled as seperate instances of DALI device

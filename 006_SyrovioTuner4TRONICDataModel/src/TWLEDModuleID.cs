@@ -11,6 +11,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         Invalid = -1,
 
         /// <summary>
+        /// Single channel LED module.
+        /// </summary>
+        Single = -2,
+
+        /// <summary>
         /// Default LED module id
         /// </summary>
         Undefined = 0,

@@ -8,6 +8,17 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     public enum TWLEDModuleType
     {
         /// <summary>
+        /// Module type that is not valid.
+        /// </summary>
+        Invalid = -2,
+
+        /// <summary>
+        /// Module that carries its physical coolest and warmest colour temperatures.
+        /// </summary>
+        [XmlEnum("C")]
+        Casambi = 8,
+
+        /// <summary>
         /// default value.
         /// </summary>
         Undefined = -1,
