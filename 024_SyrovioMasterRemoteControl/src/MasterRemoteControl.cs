@@ -1905,11 +1905,11 @@ namespace Syrovio.MasterRemoteControl
     {
       // setup database table description
       DataBaseTableCreate dataBaseTable = new DataBaseTableCreate("Logs");
-      dataBaseTable.AddField("LogTime", DataBase.FieldType.Text);
-      dataBaseTable.AddField("LogResult", DataBase.FieldType.Text);
-      dataBaseTable.AddField("LogTxt", DataBase.FieldType.Text);
-      dataBaseTable.AddField("LogData", DataBase.FieldType.Text);
-      dataBaseTable.AddField("Loglength", DataBase.FieldType.Integer);
+      dataBaseTable.AddField("LogTime", DataBase.FieldType.TypeText);
+      dataBaseTable.AddField("LogResult", DataBase.FieldType.TypeText);
+      dataBaseTable.AddField("LogTxt", DataBase.FieldType.TypeText);
+      dataBaseTable.AddField("LogData", DataBase.FieldType.TypeText);
+      dataBaseTable.AddField("Loglength", DataBase.FieldType.TypeInteger);
 
       return dataBaseTable;
     }

@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Data;
 
 using Syrovio.Dali.Utils;
-using Syrovio.Dali.Model.Constants;
 using Syrovio.Wpf.Controls;
 using Syrovio.Dalieco.Backend.Properties;
 

@@ -1,5 +1,4 @@
 using System;
-using Syrovio.Dalieco.Protocol.Frames;
 using Syrovio.Tools;
 using Syrovio.Tools.Mvvm;
 using Syrovio.Dalieco.Protocol;

@@ -46,7 +46,7 @@ namespace Syrovio.Dalieco.Backend.Model
                 if (!value.Equals(this.BurnIn))
                 {
                     this.burnInActive = value;
-                    this.RaisePropertyChanged("BurnInActive", UpdateVersion: true);
+                    this.RaisePropertyChanged("BurnInActive", true);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace Syrovio.Dalieco.Backend.Model
                 if (!value.Equals(this.SyncFunction))
                 {
                     this.syncFunction = value;
-                    this.RaisePropertyChanged("SyncFunction", UpdateVersion: true);
+                    this.RaisePropertyChanged("SyncFunction", true);
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace Syrovio.Dalieco.Backend.Model
                 if (!value.Equals(this.SmoothDimming))
                 {
                     this.smoothDimming = value;
-                    this.RaisePropertyChanged("SmoothDimming", UpdateVersion: true);
+                    this.RaisePropertyChanged("SmoothDimming", true);
                 }
             }
         }

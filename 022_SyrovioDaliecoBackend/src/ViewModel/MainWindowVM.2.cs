@@ -10,16 +10,12 @@ using System.Xml.Serialization;
 using Syrovio.Dali;
 using Syrovio.Dalieco.Backend.Model;
 using Syrovio.Dalieco.Protocol;
-using Syrovio.Dalieco.Protocol.Commands;
 using Syrovio.MasterRemoteControl;
 using Syrovio.Tools;
-using Syrovio.Tools.Entities;
 using Syrovio.Tools.Logging;
 using Syrovio.Tools.Mvvm;
-using Syrovio.Tools.Port;
 using Syrovio.Wpf.Controls;
 
-using Graphics = System.Drawing.Graphics;
 
 namespace Syrovio.Dalieco.Backend.ViewModel
 {

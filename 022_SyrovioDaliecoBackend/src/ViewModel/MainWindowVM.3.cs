@@ -48,9 +48,9 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         masterRemoteControl.StartSequence();
                                         MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes[] addressTypes  = new MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes[]
                                             {
-                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.pc_1,
-                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.pc_2,
-                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.pc_macro
+                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC1Data,
+                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC2Data,
+                                                MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.RecordingData
                                             };
                                         // These names must stay in the same order as addressTypes,
                                         // since they are matched by index when logging.
@@ -64,16 +64,16 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         for (int i = 0; i < addressTypes.Length; i++)
                                         {
                                             status = masterRemoteControl.Erase(addressTypes[i]);
-                                            LogBook.Add(status == IOResult.ok ? LogCategory.System : LogCategory.ErrorOrWarning
+                                            LogBook.Add(status == IOResult.Ack ? LogCategory.System : LogCategory.ErrorOrWarning
                                                 , LogType.Start, string.Format("Erase {0} buffer: {1}", bufferNames[i]
                                                 , status.ToString()));
-                                            if (status != IOResult.ok)
+                                            if (status != IOResult.Ack)
                                             {
                                                 break;
                                             }
                                         }
 
-                                        if (status == IOResult.ok)
+                                        if (status == IOResult.Ack)
                                         {
                                             IEnumerable<MasterRemoteControl.KeyDefinition.Keys> keys = Enum.GetValues(typeof(MasterRemoteControl.KeyDefinition.Keys))
                                                 .OfType<MasterRemoteControl.KeyDefinition.Keys>();
@@ -85,7 +85,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                             IEnumerable<MasterRemoteControl.KeyDefinition.KeyModes> keyModes = Enum.GetValues(typeof(MasterRemoteControl.KeyDefinition.KeyModes))
                                                 .OfType<MasterRemoteControl.KeyDefinition.KeyModes>();
 
-                                            status = IOResult.ok;
+                                            status = IOResult.Ack;
                                             string filePath = Path.Combine(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)
                                                 , DataFolder), KeyLockXml);
                                             MasterRemoteControlConfigurationV1 mrcParameters = new MasterRemoteControlConfigurationV1();
@@ -112,7 +112,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                             // skipped.
                                             keyModes.ToList().ForEach(new Action<MasterRemoteControl.KeyDefinition.KeyModes>(mode =>
                                                 {
-                                                    if (status == IOResult.ok)
+                                                    if (status == IOResult.Ack)
                                                     {
                                                         keys.ToList().ForEach(new Action<MasterRemoteControl.KeyDefinition.Keys>(key =>
                                                             {
@@ -136,7 +136,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                     return b.ToString("X2") + " ";
                                 }))).Trim();
 
-                                                        LogBook.Add(status == IOResult.ok ? LogCategory.System : LogCategory.ErrorOrWarning
+                                                        LogBook.Add(status == IOResult.Ack ? LogCategory.System : LogCategory.ErrorOrWarning
                                , LogType.Start, string.Format("Erase Key lock {0}: {1}", mode.ToString(), status.ToString())
                                ,dataOutput);
                                                     }
@@ -146,7 +146,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         StatusText = string.Empty;
                                         ProgressIndeterminate = false;
 
-                                        if (status == IOResult.ok)
+                                        if (status == IOResult.Ack)
                                         {
                                             this.MessageBoxVM = new MessageBoxVM(Properties.Resources.IDS_Reset);
                                             this.MessageBoxVM.Finish = new Action<object>(delegate(object o) { });
@@ -238,8 +238,8 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                 {
                                     // downlaod options: PC1 or PC2
                                     TargetType target = DownloadVM.DownloadToPC1
-                                        ? TargetType.PC1__for_downlight_HBx
-                                        : TargetType.PC2___for_HDe_module;
+                                        ? TargetType.PC1
+                                        : TargetType.PC2;
 
                                     if (masterRemoteControl != null)
                                     {
@@ -248,9 +248,9 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         {
                                             masterRemoteControl.StartSequence();
                                             byte[] data = null;
-                                            status = masterRemoteControl.Read(target == TargetType.PC1__for_downlight_HBx
-                                                ? MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.pc_1
-                                                : MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.pc_2
+                                            status = masterRemoteControl.Read(target == TargetType.PC1
+                                                ? MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC1Data
+                                                : MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC2Data
                                                 , out data);
 
                                             // The read data is logged before status is checked. A
@@ -266,7 +266,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                                             bool isEmpty = false;
                                             bool showParameterList = false;
-                                            if (status == IOResult.ok)
+                                            if (status == IOResult.Ack)
                                             {
                                                 try
                                                 {
@@ -411,7 +411,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                                             LogBook.Add(LogCategory.System, LogType.Start, string.Format("Read from master remote: {0}", status.ToString()));
 
-                                            if (status == IOResult.ok)
+                                            if (status == IOResult.Ack)
                                             {
                                                 // On success, either a confirmation appears or the
                                                 // review list opens, never both.

@@ -1,6 +1,7 @@
 using Syrovio.Dalieco.Backend.Model;
 using Syrovio.Dalieco.Backend.Properties;
 using Syrovio.MasterRemoteControl;
+using KeyDefinition = Syrovio.MasterRemoteControl.KeyDefinition;
 using Syrovio.Port;
 using Syrovio.Tools.History;
 using Syrovio.Tools.Logging;
@@ -329,7 +330,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                 // assumes the Keys values run 0..n-1.
                                 byte[] buffer = new byte[keys.Count() * 3];
                                 IEnumerable<KeyDefinition.KeyModes> modes = Enum.GetValues(typeof(KeyDefinition.KeyModes)).OfType<KeyDefinition.KeyModes>();
-                                IOResult result = IOResult.Success;
+                                IOResult result = IOResult.Ack;
 
                                 if (this.masterRemoteControl != null)
                                 {
@@ -338,7 +339,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                     {
                                         // After the first failed write, the remaining modes are
                                         // skipped and the failing result is kept.
-                                        if (result == IOResult.Success)
+                                        if (result == IOResult.Ack)
                                         {
                                             // Go for all keys
                                             keys.ToList().ForEach(key =>
@@ -355,14 +356,14 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                             // each mode.
                                             result = this.masterRemoteControl.Write(keyLockAddress, buffer);
                                             string message = string.Join(string.Empty, Array.ConvertAll<byte, string>(buffer, b => b.ToString("X2") + " ")).Trim();
-                                            LogBook.Add(result == IOResult.Success ? LogCategory.Info : LogCategory.Error, LogType.Debug, string.Format("Upload Key lock {0}: {1}", mode.ToString(), result.ToString()), message);
+                                            LogBook.Add(result == IOResult.Ack ? LogCategory.Info : LogCategory.Error, LogType.Debug, string.Format("Upload Key lock {0}: {1}", mode.ToString(), result.ToString()), message);
                                         }
                                     });
 
                                     this.StatusText = string.Empty;
                                     this.ProgressIndeterminate = false;
 
-                                    if (result == IOResult.Success)
+                                    if (result == IOResult.Ack)
                                     {
                                         // save uploaded parameters to use on undo reset
                                         using (MemoryStream mMS = new MemoryStream())
@@ -508,7 +509,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                 IEnumerable<KeyDefinition.Keys> keys = Enum.GetValues(typeof(KeyDefinition.Keys)).OfType<KeyDefinition.Keys>();
                                 byte[] buffer = null;
                                 IEnumerable<KeyDefinition.KeyModes> modes = Enum.GetValues(typeof(KeyDefinition.KeyModes)).OfType<KeyDefinition.KeyModes>();
-                                IOResult result = IOResult.Success;
+                                IOResult result = IOResult.Ack;
 
                                 if (this.masterRemoteControl != null)
                                 {
@@ -517,7 +518,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                     // read data from each modus
                                     modes.ToList().ForEach(mode =>
                                     {
-                                        if (result == IOResult.Success)
+                                        if (result == IOResult.Ack)
                                         {
                                             // Ansteuern der SPS plus Auslesen Tastensperre
                                             Syrovio.MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes keyLockAddress = keyLockAddresses[(int)mode];
@@ -534,7 +535,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                             });
 
                                             string message = string.Join(string.Empty, Array.ConvertAll<byte, string>(buffer, b => b.ToString("X2") + " ")).Trim();
-                                            LogBook.Add(result == IOResult.Success ? LogCategory.Info : LogCategory.Error, LogType.Debug, string.Format("Download Key lock {0}: {1}", mode.ToString(), result.ToString()), message);
+                                            LogBook.Add(result == IOResult.Ack ? LogCategory.Info : LogCategory.Error, LogType.Debug, string.Format("Download Key lock {0}: {1}", mode.ToString(), result.ToString()), message);
                                         }
                                     });
 
@@ -572,7 +573,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                     this.StatusText = string.Empty;
                                     this.ProgressIndeterminate = false;
 
-                                    if (result == IOResult.Success)
+                                    if (result == IOResult.Ack)
                                     {
                                         // Show info
                                         MessageBoxVM = new MessageBoxVM(Resources.IDS_DownloadKeyLocks)

@@ -14,37 +14,23 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
     using System.Xml.Linq;
     using System.Xml.Serialization;
 
-    using ApplicationModel;
 
-    using Deserialize;
 
     using Microsoft.Win32;
 
     using Syrovio.Dalieco.Backend.Model;
-    using Syrovio.Dalieco.Backend.Tracking;
     using Syrovio.Dalieco.Protocol;
-    using Syrovio.Dalieco.Protocol.BackupResult;
     using Syrovio.Dali;
-    using Syrovio.Dali.Memory;
     using Syrovio.MasterRemoteControl;
     using Syrovio.MasterRemoteControl.KeyDefinition;
-    using Syrovio.Tools.Extensions;
     using Syrovio.Tools.History;
     using Syrovio.Tools.Logging;
     using Syrovio.Tools.Mvvm;
     using Syrovio.Tools.Zip;
-    using Syrovio.Wpf.Controls.Cursor;
     using Syrovio.Dalieco.Backend.ViewModel.DialogViewModel;
     using Dalieco.Backend.Settings;
-    using Syrovio.Tools.Reflection;
     using System.Diagnostics;
-    using TestSequence;
 
-    using DeviceEditor = Syrovio.Dalieco.Backend.View.Edit.DeviceEditorView;
-    using DialogVM = Syrovio.Wpf.Controls.Dialog.ViewModel.DialogVM;
-    using Dali = Syrovio.Dali.Application;
-    using ProgrammerPortMode = Syrovio.Dalieco.Backend.Model.ProgrammerPortMode;
-    using ProtocolMethodSelector = Syrovio.Dalieco.Protocol.Method.MethodSelector;
 
     public partial class MainWindowVM : BaseViewModel {
         #region Commands

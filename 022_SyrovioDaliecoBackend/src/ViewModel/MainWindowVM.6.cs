@@ -7,11 +7,8 @@ using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using Syrovio.Dalieco.Backend.Model;
-using Syrovio.Dalieco.Backend.Model.CyclicRemoteRequest;
 using Syrovio.Dalieco.Backend.Properties;
 using Syrovio.Dali;
-using Syrovio.Dali.License;
-using Syrovio.Dali.Manager;
 using Syrovio.MasterRemoteControl;
 using Syrovio.Tools;
 using Syrovio.Tools.History;
@@ -206,7 +203,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     LogBook.Add(LogType.Message, ex);
                 }
 
-                LogBook.Add((LogCategory)CustomLogCategory.Application, LogType.Message, "Initialize application");
+                LogBook.Add(LogCategory.Application, LogType.Message, "Initialize application");
 
                 // Restore Settings from previous usage
                 RestoreSettings();
@@ -248,7 +245,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 // Canvas
                 canvasVM = new CanvasVM();
 
-                masterRemoteControl = new MasterRemoteControl();
+                masterRemoteControl = new MasterRemoteControl.MasterRemoteControl();
                 // Starts searching for the master remote with a 500 ms interval.
                 SearchMasterRemote(new TimeSpan(0, 0, 0, 0, 500));
 
@@ -258,7 +255,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 foreach (var name in typeof(RemoteControlKeyLockVM).GetProperties()
                                                               .Where(pi => pi.CanRead && ((!pi.PropertyType.Equals(typeof(RelayCommand))) && pi.Name.EndsWith("Active"))).Select(pi => pi.Name).ToArray())
                 {
-                    keyLockVM.SetValue(name, model.GetValue(name, mrcParameters, null), null);
+                    keyLockVM.SetValue(name, model.GetValue(name, mrcParameters, null), (object[])null);
                 }
 
                 // The handler is attached only after the initial copy so loading values is not

@@ -9,13 +9,9 @@ using System.Windows.Threading;
 using Syrovio.Dali.Utils;
 using Syrovio.Dalieco.Protocol;
 using Syrovio.Tools;
-using Syrovio.Tools.Entity_Beispiele;
 using Syrovio.Tools.History;
 using Syrovio.Tools.Logging;
-using Syrovio.Tools.Message;
 using Syrovio.Tools.Mvvm;
-using Syrovio.Wpf.Controls.Template_and_Views._Resources;
-using ContextChangedEventArgs = Syrovio.Wpf.Controls.Template_and_Views.Parameter.ContextChangedEventArgs;
 
 namespace Syrovio.Dalieco.Backend.ViewModel
 {
@@ -63,7 +59,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 // The offset may span at most the distance between channel 1's maximum and
                 // minimum, taken on truncated DaliLevel values. A maximum of 80.7 and a minimum of
                 // 30.2 give 80 - 30 = 50.
-                return Math.Truncate(new DaliLevel(MaxLevelCh1)) - Math.Truncate(new DaliLevel(MinLevelCh1));
+                return Math.Truncate((double)new DaliLevel(MaxLevelCh1)) - Math.Truncate((double)new DaliLevel(MinLevelCh1));
             }
         }
 
@@ -306,7 +302,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // of the current minimum, and the stored offset is cut down to it with
                     // Math.Min. For example, if the levels truncate to 80 and 30, the ceiling
                     // becomes 50 and an offset of 60 drops to 50.
-                    var eOffsetCh2 = new Entity<byte>(HOffsetCh2.Min, (byte)(Math.Truncate(new DaliLevel(value)) - Math.Truncate(new DaliLevel(MinLevelCh1))), Math.Min((byte)(Math.Truncate(new DaliLevel(value)) - Math.Truncate(new DaliLevel(MinLevelCh1))), HOffsetCh2.Value), HOffsetCh2.Ignore);
+                    var eOffsetCh2 = new Entity<byte>(HOffsetCh2.Min, (byte)(Math.Truncate((double)new DaliLevel(value)) - Math.Truncate((double)new DaliLevel(MinLevelCh1))), Math.Min((byte)(Math.Truncate((double)new DaliLevel(value)) - Math.Truncate((double)new DaliLevel(MinLevelCh1))), HOffsetCh2.Value), HOffsetCh2.Ignore);
                     var histOffsetCh2 = new SetPropertyAction(this, "HOffsetCh2", eOffsetCh2);
 
                     var eRegulationStartLevel = new Entity<byte>(HRegulationStartLevel.Min, value, HRegulationStartLevel.Value, HRegulationStartLevel.Ignore);
@@ -433,7 +429,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // This is the same offset rule as in the MaxLevelCh1 setter, with the new
                     // value as the lower level. For example, levels truncating to 80 and 45 give a
                     // ceiling of 35, and a larger offset is reduced to 35.
-                    var eOffsetCh2 = new Entity<byte>(HOffsetCh2.Min, (byte)(Math.Truncate(new DaliLevel(MaxLevelCh1)) - Math.Truncate(new DaliLevel(value))), Math.Min((byte)(Math.Truncate(new DaliLevel(MaxLevelCh1)) - Math.Truncate(new DaliLevel(value))), HOffsetCh2.Value), HOffsetCh2.Ignore);
+                    var eOffsetCh2 = new Entity<byte>(HOffsetCh2.Min, (byte)(Math.Truncate((double)new DaliLevel(MaxLevelCh1)) - Math.Truncate((double)new DaliLevel(value))), Math.Min((byte)(Math.Truncate((double)new DaliLevel(MaxLevelCh1)) - Math.Truncate((double)new DaliLevel(value))), HOffsetCh2.Value), HOffsetCh2.Ignore);
                     var histOffsetCh2 = new SetPropertyAction(this, "HOffsetCh2", eOffsetCh2);
 
                     var eRegulationStartLevel = new Entity<byte>(value, HRegulationStartLevel.Max, HRegulationStartLevel.Value, HRegulationStartLevel.Ignore);

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Schema;
 using Syrovio.Dalieco.Backend.Model;
-using Syrovio.Dalieco.Backend.Model.Exception;
 using Syrovio.Dalieco.Backend.Properties;
 using Syrovio.Dalieco.Protocol;
 using Syrovio.Dali;
@@ -16,7 +15,6 @@ using Syrovio.Tools;
 using Syrovio.Tools.History;
 using Syrovio.Tools.Logging;
 using Syrovio.Tools.Mvvm;
-using MessageBox = Syrovio.Wpf.Controls.MessageBox;
 
 namespace Syrovio.Dalieco.Backend.ViewModel
 {

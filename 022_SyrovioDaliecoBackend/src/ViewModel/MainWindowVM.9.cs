@@ -18,32 +18,23 @@ using Syrovio.Dalieco.Backend.Model;
 using Syrovio.Dalieco.Backend.Properties;
 using Syrovio.Dalieco.Backend.Settings;
 using Syrovio.Dalieco.Backend.ViewModel.DialogViewModel;
-using Syrovio.Dalieco.Backend.ViewModel.Items;
 using Syrovio.Dalieco.Protocol;
 using Syrovio.MasterRemoteControl;
 using Syrovio.Port;
 using Syrovio.Tools;
-using Syrovio.Tools.Csv.Value;
 using Syrovio.Tools.History;
 using Syrovio.Tools.Logging;
 using Syrovio.Tools.Mvvm;
 using Syrovio.Tools.OS;
 using Microsoft.Win32;
-using Syrovio.Dalieco.Backend.Views;
 using SD = System.Drawing;
-using Syrovio.Tools.Threading;
 using Syrovio.Wpf.Controls.LogViewerGui.ViewModel;
-using Syrovio.Wpf.Controls.LogViewerGui.Model;
 
 namespace Syrovio.Dalieco.Backend.ViewModel
 {
     public partial class MainWindowVM : BaseViewModel
     {
 
-        // Model = Behaviour of Mode dependent settings
-        #region Model
-        private IDaliecoModeDependent model = new DaliecoModeDependentV1();
-        #endregion
 
         #region Changed
         // Changed
@@ -72,7 +63,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     .Select(pi => pi.Name)
                     .ToArray()
                     .ToList()
-                    .ForEach(prop => keyLockVM.SetValue(prop, model.GetValue(prop, mrcParameters, null), null));
+                    .ForEach(prop => keyLockVM.SetValue(prop, model.GetValue(prop, mrcParameters, null), (object[])null));
             }
 
             #region update min-max
@@ -148,7 +139,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                         // triggered by a Removed state.
                         lock (this)
                         {
-                            Connected = masterRemoteControl.Connect(ports[0], OnMasterRemoteChangeState, loggingFilePath) == IOResult.Success;
+                            Connected = masterRemoteControl.Connect(ports[0], OnMasterRemoteChangeState, loggingFilePath) == IOResult.Ack;
                         }
                     }
                     else
@@ -251,7 +242,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
             // keeps the copies made in NotifyPropertiesOnModeChanged out of the history.
             if (e.PropertyName.EndsWith("Active"))
             {
-                var val = (bool)keyLockVM.GetValue(e.PropertyName, null);
+                var val = (bool)keyLockVM.GetValue(e.PropertyName, (object[])null);
                 // The model value is boxed, so Equals compares values, and a bool model value
                 // equal to val skips recording.
                 if (!model.GetValue(e.PropertyName, mrcParameters, null).Equals(val))

@@ -81,6 +81,26 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         /// </summary>
         private const int MaxNumberRecentlyUsedFiles = 6;
 
+        /// <summary>
+        /// Path of the remote control configuration inside the data model.
+        /// </summary>
+        private const string mrcParameters = "MrcParameters";
+
+        /// <summary>
+        /// Time between two searches for the Master Remote Control.
+        /// </summary>
+        private static readonly TimeSpan seekingDelay = new TimeSpan(0, 0, 1);
+
+        /// <summary>
+        /// EEPROM sections of the key locks, indexed by the key mode (manual, program, record).
+        /// </summary>
+        private static readonly MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes[] keyLockAddresses = new MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes[]
+        {
+            MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.ManualModeKeyData,
+            MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.ProgramModeKeyData,
+            MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.RecordModeKeyData
+        };
+
         
 
         
@@ -145,22 +165,6 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         /// </summary>
         CanvasVM canvasVM;
         /// <summary>
-        /// Backend for message box window
-        /// </summary>
-        MessageBoxVM messageBoxVM;
-        /// <summary>
-        /// Backend for Confirm box window
-        /// </summary>
-        ConfirmBoxVM confirmBoxVM;
-        /// <summary>
-        /// Backend for the logbook
-        /// </summary>
-        LogViewerVM logbookVM;
-        /// <summary>
-        /// Action stack is item monad (Aufrufkette). Every action which is registered will be enlisted here.
-        /// </summary>
-        Stack<Action<object>> actionStack;
-        /// <summary>
         /// if the remote control is connected, this property holds stream to the key locks
         /// otherwise it has the value null
         /// </summary>
@@ -178,10 +182,6 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         /// setttings that are safed to the file system to memorise the last state of the software
         /// </summary>
         ProgramSettingsV1 settings;
-        /// <summary>
-        /// most recently loaded or saved files
-        /// </summary>
-        ObservableCollection<RecentlyUsedEntity> recentlyUsed;
         /// <summary>
         /// true: progress bar is in idle mode
         /// false: progress bar fills up from left to right
@@ -208,10 +208,6 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         /// Installed cultures
         /// </summary>
         CultureInfoEx[] installedCultures;
-        /// <summary>
-        /// opened config version determined by loaded *.osrde file
-        /// </summary>
-        private string _openedConfigVersion;
 
         /// <summary>
         /// flag if expert mode is showing
@@ -222,6 +218,50 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         /// Backend for the raw configuration view shown in expert mode.
         /// </summary>
         private ConfigRawDataVM _configRawDataVM;
+
+        #endregion
+        #region Initialization
+
+        /// <summary>
+        /// Loads the default data models from the data folder beside the program: one per mode
+        /// (keyed by the mode name, file "MODE.xml") and the mode independent settings and key
+        /// locks (keyed by their file name). A missing file is logged and left out.
+        /// </summary>
+        private void Initialize()
+        {
+            string dataPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), DataFolder);
+            dataModels = new Dictionary<string, Stream>();
+            IEnumerable<KeyValuePair<string, string>> files = Enum.GetNames(typeof(DaliEcoConfigurationV1.Modes))
+                .Select(mode => new KeyValuePair<string, string>(mode, mode + DefaultSettingsExtension))
+                .Concat(new[] { IndependentXml, KeyLockXml, OemModeKeylockXml }.Select(name => new KeyValuePair<string, string>(name, name)));
+            foreach (KeyValuePair<string, string> file in files)
+            {
+                string fileName = Path.Combine(dataPath, file.Value);
+                if (File.Exists(fileName))
+                {
+                    dataModels.Add(file.Key, new MemoryStream(File.ReadAllBytes(fileName)));
+                }
+                else
+                {
+                    LogBook.Add(LogCategory.System, LogType.Error, "Data model missing", fileName);
+                }
+            }
+        }
+
+        #endregion
+        #region Commands
+
+        /// <summary>
+        /// Saves the configuration to the file it was opened from or last saved to; possible only
+        /// when there is such a file.
+        /// </summary>
+        public RelayCommand SaveConfig
+        {
+            get
+            {
+                return new RelayCommand(p => this.SaveConfiguration(this.path), p => !string.IsNullOrEmpty(this.path) && !this.Busy);
+            }
+        }
 
         #endregion
         #region Properties

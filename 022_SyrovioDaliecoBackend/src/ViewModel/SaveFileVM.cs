@@ -3,7 +3,6 @@ namespace Syrovio.Dalieco.Backend.ViewModel
     using System.Windows;
     using Microsoft.Win32;
     using Properties;
-    using Service;
     using Tools.Mvvm;
 
     /// <summary>

@@ -86,6 +86,10 @@ namespace Syrovio.MasterRemoteControl.KeyDefinition {
  /// </summary>
  [Flags]
  public enum KeyFlags {
+    /// <summary>
+    /// No flag set.
+    /// </summary>
+    None = 0x0,
     IsSensorSelectModeKey = 0x1,
     IsProgramModeKey = 0x2,
     IsRecordModeKey = 0x4,

@@ -41,7 +41,19 @@ namespace Syrovio.Tools.Zip
             /// <summary>
             /// Windows-Systeminfo
             /// </summary>
-            WindowsSystemInfo = 0x0010
+            WindowsSystemInfo = 0x0010,
+            /// <summary>
+            /// Files of the product
+            /// </summary>
+            ProductSpecific = 0x0020,
+            /// <summary>
+            /// Trace and log files
+            /// </summary>
+            Trace = 0x0040,
+            /// <summary>
+            /// The files a diagnosis needs: the default types with the product's files and traces
+            /// </summary>
+            BestPractice = Normal | ProjectFile | SystemInfo | ProductSpecific | Trace
         }
 
         /// <summary>

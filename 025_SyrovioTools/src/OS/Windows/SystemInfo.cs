@@ -61,7 +61,7 @@ namespace Syrovio.Tools.OS.Windows
         /// </summary>
         public static string SaveWindowsEventLog( EventLogType logType )
         {
-            string filename = Path.Combine( Path.GetTempPath(), logType.ToString() + ".evtx" );
+            string filename = System.IO.Path.Combine( System.IO.Path.GetTempPath(), logType.ToString() + ".evtx" );
             return RunToFile( "wevtutil.exe", string.Format( "epl {0} \"{1}\" /ow:true", logType, filename ), filename, false );
         }
 
@@ -70,7 +70,7 @@ namespace Syrovio.Tools.OS.Windows
         /// </summary>
         public static string SaveWindowsSystemInfo()
         {
-            string filename = Path.Combine( Path.GetTempPath(), "WindowsSystemInfo.txt" );
+            string filename = System.IO.Path.Combine( System.IO.Path.GetTempPath(), "WindowsSystemInfo.txt" );
             return RunToFile( "systeminfo.exe", string.Empty, filename, true );
         }
 

@@ -245,12 +245,12 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.View
 			SortDirection sd;
 			if (direction == ListSortDirection.Ascending)
 			{
-				sd = SortDirection.Asc;
+				sd = SortDirection.Ascending;
 
 			}
 			else
 			{
-				sd = SortDirection.Desc;
+				sd = SortDirection.Descending;
 			}
 			viewModel.Sort(sortBy, sd);
 		}
