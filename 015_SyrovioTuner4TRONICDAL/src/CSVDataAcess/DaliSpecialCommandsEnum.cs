@@ -31,5 +31,9 @@ namespace Syrovio.Tuner4TRONIC.DAL.CSVDataAcess
         /// </summary>
         OxAD = 276,
         OxC9 = 277,
+        /// <summary>
+        /// DTR1 carries the memory bank of a sub-device write.
+        /// </summary>
+        SubDevicewrite = OxC3,
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tools.Logging;
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 {
     /// <summary>

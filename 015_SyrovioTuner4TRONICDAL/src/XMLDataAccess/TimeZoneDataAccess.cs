@@ -5,7 +5,7 @@ using System.Linq;
 using System.Globalization;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tools.Logging;
-using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 {
     /// <summary>
