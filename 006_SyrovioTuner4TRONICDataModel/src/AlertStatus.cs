@@ -23,6 +23,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// Error alert.
         /// </summary>
-        Error = 3
+        Error = 3,
+
+        /// <summary>
+        /// Other name of None.
+        /// </summary>
+        Normal = None
     }
 }

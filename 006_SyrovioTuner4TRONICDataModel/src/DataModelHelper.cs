@@ -74,6 +74,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         public List<FlexeraLicenseDetails> FlexLicenseDetails { get; set; }
 
         /// <summary>
+        /// Gets or sets the subdevices of the ECG description being mapped
+        /// </summary>
+        public List<SubDevice> LuminaireSubDeviceList { get; set; }
+
+        /// <summary>
         /// Gets the feature numbers available in the premium license
         /// </summary>
         public List<int> FeaturesNumbersAvailableInPremiumLicense

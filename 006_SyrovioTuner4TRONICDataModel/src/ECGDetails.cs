@@ -16,7 +16,27 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             Pass,
             Fail,
-            Unknown
+            Unknown,
+
+            /// <summary>
+            /// Found and grouped, result not yet known.
+            /// </summary>
+            Programming,
+
+            /// <summary>
+            /// Left out of programming; gets no report row.
+            /// </summary>
+            Skipped,
+
+            // Other names of the states above.
+            Passed = Pass,
+            Successful = Pass,
+            ProgrammingSuccessful = Pass,
+            Failed = Fail,
+            FAILED = Fail,
+            ProgrammingFailure = Fail,
+            NONE = Unknown,
+            WaitingForProgramming = Programming
         }
 
         #region Constructor

@@ -298,6 +298,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             LuminaireInfoType2,
             TunableWhiteAdvanced,
             TunableWhiteAdvancedDimming,
+
+            // Other names of the astro tab of the 3DIM astro feature.
+            FeatureAstro = Astro3DIM,
+            AstroDim3Dim = Astro3DIM,
         }
     }
 }

@@ -19,6 +19,15 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     public class FeatureThermalProtection : FeatureBase
     {
         /// <summary>
+        /// Values of the thermal protection enable property.
+        /// </summary>
+        public enum ThermalProtEnableValue
+        {
+            Disable = 0,
+            Enable = 1
+        }
+
+        /// <summary>
         /// To have reference of current parameters
         /// </summary>
         private FeatureOperatingCurrent featureOperatingCurrent;

@@ -18,7 +18,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
          /// <summary>
         /// LEDModule ID field contains value which is out of range.
         /// </summary>
-        LEDModuleIDValueIsOutofRange=2
+        LEDModuleIDValueIsOutofRange=2,
 
+        // Other names of the kinds above.
+        UnknownModuleFile = NotSuppportedFileType,
+        DuplicateID = DuplicateLEDModuleIDExists,
+        OutOfRange = LEDModuleIDValueIsOutofRange
     }
 }

@@ -57,6 +57,23 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// Show lock device access using service password key
         /// </summary>
-        ConfigurationLockServiceKey
+        ConfigurationLockServiceKey,
+
+        /// <summary>
+        /// Show the monitoring data properties of licensed devices
+        /// </summary>
+        Telemetry = 11,
+
+        /// <summary>
+        /// Show the restricted monitoring data properties (component status)
+        /// </summary>
+        RetrieveMonitoringDataComponentStatus = 12,
+
+        // Other names of the features above.
+        NFC = NFC2onlineprogramming,
+        NFCOnlineProgramming = NFC2onlineprogramming,
+        SupportedCLOFeature = TunableWhitePremium,
+        ServiceKey = ConfigurationLockServiceKey,
+        CaseTemperatureRanking = ConfigurationLockServiceKey
     }
 }

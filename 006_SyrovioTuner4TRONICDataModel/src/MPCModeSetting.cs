@@ -14,5 +14,15 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
         [XmlAttribute]
         public string Value { get; set; }
+
+        /// <summary>
+        /// Gets or sets the referenced property name (the Ref attribute).
+        /// </summary>
+        [XmlIgnore]
+        public string PropertyPgmName
+        {
+            get { return this.Ref; }
+            set { this.Ref = value; }
+        }
     }
 }

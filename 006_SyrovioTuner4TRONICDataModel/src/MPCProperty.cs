@@ -37,6 +37,18 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         private int instance;
 
         /// <summary>
+        /// Values of the scale "Type" attribute (MPCScale.TypeField) for the non-numeric scales.
+        /// </summary>
+        public static class ScaleType
+        {
+            public const string HexBytes = "xsd:hexBinary";
+            public const string Time = "xsd:time";
+            public const string Date = "xsd:date";
+            public const string DateAndTime = "xsd:dateTime";
+            public const string String = "xsd:string";
+        }
+
+        /// <summary>
         /// Gets or sets the programming interface type used to select the allocation.
         /// </summary>
         [XmlIgnore]

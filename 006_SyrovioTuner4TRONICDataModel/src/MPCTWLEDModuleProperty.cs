@@ -18,7 +18,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             /// Value 0 makes this the default action for a new instance.
             /// </summary>
             SaveLEDModuleToConfiguration = 0,
-            SaveLEDModuleToLEDModuleFolder
+            SaveLEDModuleToLEDModuleFolder,
+
+            // Other names: Delete keeps SetValue (configuration, comparisons), None leaves it out (module folder file).
+            Delete = SaveLEDModuleToConfiguration,
+            None = SaveLEDModuleToLEDModuleFolder
         }
 
         /// <summary>

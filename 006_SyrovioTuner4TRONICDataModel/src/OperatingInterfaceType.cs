@@ -23,6 +23,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// The led set 2
         /// </summary>
-        LEDSet2
+        LEDSet2,
+
+        // Other names of the same interfaces, set from the same LEDSetVersion ("0", "2", other).
+        LedSetInterface = LEDSet,
+        TunableWhiteSimple = LEDSet,
+        TunableWhiteAdvanced = LEDSet2,
+        BasicDimming = FixedCurrent
     }
 }

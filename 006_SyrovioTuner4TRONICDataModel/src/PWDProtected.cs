@@ -30,6 +30,26 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// Password class "u": the bank cannot be locked.
         /// </summary>
         [XmlEnum("u")]
-        u
+        u,
+
+        /// <summary>
+        /// Locked only by the PWD1 lock-all, programmed after PWD1 with Password1.
+        /// </summary>
+        Password2 = 5,
+
+        /// <summary>
+        /// Writeable with the OT page password; in the partial lock list with IsProtectedByPWD.
+        /// </summary>
+        IsWriteableByPWD = 6,
+
+        // Other names of the classes above: the page each one is gated and programmed by.
+        NoProtected = None,
+        ThreeDim7 = Pwd3DIM,
+        OTPageWithPD = Pwd3DIM,
+        IsProtectedByPWD = Pwd3DIM,
+        Password1 = Pwd1,
+        PWDProtectedYes = Pwd1,
+        Password3 = Pwd2,
+        Open = Pwd2
     }
 }

@@ -12,6 +12,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
     public class TWLEDModule
     {
         /// <summary>
+        /// Type of a custom LED module, which is not checked against the LED module list.
+        /// </summary>
+        public const TWLEDModuleType LEDModuleTypeCustom = TWLEDModuleType.CUSTOM;
+
+        /// <summary>
         /// Undefined is the starting value, so a file without a Type attribute still yields a
         /// defined module type instead of the enum's zero value.
         /// </summary>

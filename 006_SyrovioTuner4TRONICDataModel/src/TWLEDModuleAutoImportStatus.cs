@@ -35,7 +35,28 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// LED module exists with the same id and name, but the values are not same.
         /// Parent operation should either update or create a new LED module.
         /// </summary>
-        LEDModuleExistsWithDifferentParameterValues=5 
+        LEDModuleExistsWithDifferentParameterValues=5,
 
+        /// <summary>
+        /// The LED module list could not be checked.
+        /// </summary>
+        AutoImport_Failed = 6,
+
+        /// <summary>
+        /// Neither the ID nor the type of the module matches.
+        /// </summary>
+        IDNotExistAndTypeMissmatch = 7,
+
+        // Other names of the states above.
+        None = Undefined,
+        TWLEDModuleNotFound = Undefined,
+        ModuleNotFoundInLEDModuleFolder = NewLEDModule,
+        IsNewType = NewLEDModule,
+        ModuleVerified_Success = ExistingLEDModule,
+        TWLEDModuleNameFoundInLEDModuleFolder_ResetName = NewLEDModuleName,
+        IDNotExistButTypeMatch = NewLEDModuleName,
+        DifferentLEDModuleInLEDModuleFolder_OverwriteTWLEDModule = NewLEDModuleID,
+        ModuleInLEDModuleFolder_ModifiedParameters = LEDModuleExistsWithDifferentParameterValues,
+        IDExistsButTypeMissmatch = LEDModuleExistsWithDifferentParameterValues
     }
 }

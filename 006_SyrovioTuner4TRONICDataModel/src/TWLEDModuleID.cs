@@ -38,7 +38,21 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// Default custom LED Module id
         /// </summary>
-        DefaultCustom = 65535 
-        
+        DefaultCustom = 65535,
+
+        /// <summary>
+        /// LED module ID for a constant current output.
+        /// </summary>
+        CONSTANT = 3,
+
+        /// <summary>
+        /// LED module ID for a TRIAC output.
+        /// </summary>
+        TRIAC = 4,
+
+        // Other names of the ID kinds above; Automatic is the generic module used as base reference.
+        NONE = Undefined,
+        CUSTOM = Custom,
+        Automatic = GenericLEDModule
     }
 }

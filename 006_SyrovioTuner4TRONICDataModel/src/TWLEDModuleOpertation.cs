@@ -18,6 +18,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// Undefined LED module operation.
         /// </summary>
-        Undefined
+        Undefined,
+
+        /// <summary>
+        /// Other name of Create.
+        /// </summary>
+        New = Create
     }
 }

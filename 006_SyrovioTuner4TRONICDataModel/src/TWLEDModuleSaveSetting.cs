@@ -18,6 +18,17 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// Without save location.
         /// </summary>
-        Undefined
+        Undefined,
+
+        /// <summary>
+        /// The reference module keeps the property actions it was read with.
+        /// </summary>
+        WithPreviewsPropertyValues,
+
+        // Other names: a field file is saved in the configuration, a development file is exported.
+        CreateFieldFile = SaveInConfiguration,
+        CreateDevelopmentFile = Export,
+        NewVersion = WithPreviewsPropertyValues,
+        XML = WithPreviewsPropertyValues
     }
 }

@@ -20,6 +20,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <summary>
         /// TouchDIM with Multiple instance without CCT mode
         /// </summary>
-        MultipleInstanceWithoutCCTMode
+        MultipleInstanceWithoutCCTMode,
+
+        // Other names: the CCT (colour) mode and the second-channel mode.
+        TouchDIM = SingleInstanceWithCCTMode,
+        Channel2 = MultipleInstanceWithoutCCTMode
     }
 }
