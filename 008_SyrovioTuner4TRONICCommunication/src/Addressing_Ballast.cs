@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Syrovio.Tuner4TRONIC.Communication.Controller;
-using Syrovio.Tuner4TRONIC.Communication.Enums;
-using Syrovio.Tuner4TRONIC.Communication.Units;
 
 namespace Syrovio.Tuner4TRONIC.Communication
 {
@@ -19,7 +16,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// </summary>
         public override bool SendRandomAndQueryRandomAddressSequence(byte address)
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             // This command is added twice back to back, which the sequence relies on to be
             // accepted as one randomise request.
             sequence.AddTwoByteCommand((byte)0xa7, (byte)0x00);
@@ -37,7 +34,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// </summary>
         public override bool SendRandomSequence()
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             sequence.AddTwoByteCommand((byte)0xa7, (byte)0x00);
             sequence.AddTwoByteCommand((byte)0xa7, (byte)0x00);
             return DaliUnit.SendSequence(sequence);
@@ -62,7 +59,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         {
                             // The gear object is destroyed before it leaves the container.
                             log.Destroy();
-                            container.Remove(log);
+                            container.Remove(log as IECGDevice);
                         }
                     }
                     else if (shortAddress == 0xFFFF)
@@ -124,7 +121,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>check auf geänderte Adressen</summary>
         protected override bool SendAnyExistSequence()
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             sequence.AddTwoByteCommand((byte)0xff, (byte)0x90);
             return this.DaliUnit.SendSequence(sequence);
         }
@@ -132,7 +129,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>3.8 / D.6.6 - initialise</summary>
         protected override bool SendInitialiseSequence(byte address)
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             byte b;
             if (address < 64)
             {
@@ -156,7 +153,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>3.9 / D.6.6 - query random address if EVG has address</summary>
         protected override bool SendQueryRandomAddressSequence(byte address, bool queryMore)
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             // queryMore reads the mid and low random bytes of address - 1, whose high byte was
             // queried in the previous call; address must therefore be at least 1 here.
             if (queryMore == true)
@@ -177,7 +174,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>query short address</summary>
         protected override bool SendQueryShortAddressSequence()
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             sequence.AddTwoByteCommand((byte)0xbb, (byte)0x00);
 
             return this.DaliUnit.SendSequence(sequence);
@@ -187,7 +184,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         protected override bool SendSearchStepSequence()
         {
             byte newValue = 0;
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             // Each search address byte is only sent when its getter reports a change, so unchanged
             // bytes cost no bus traffic.
             if (this.GetNextSearchAddressHigh(ref newValue))
@@ -212,7 +209,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>Send Set Short Address</summary>
         protected override bool SendSetShortAddressSequence(byte shortAddress)
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             byte value;
             // 0xff is passed through unencoded as the "no short address" value; any other value is
             // encoded as (n << 1) | 1 without a range check.
@@ -231,7 +228,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>D.6.6 TERMINIATE</summary>
         protected override bool SendTerminateSequence()
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             sequence.AddTwoByteCommand((byte)0xa1, (byte)0x00);
             return this.DaliUnit.SendSequence(sequence);
         }
@@ -239,7 +236,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>D.6.6 WITHDRAW</summary>
         protected override bool SendWithdrawSequence()
         {
-            DaliSequence sequence = new DaliSequence(TypePriority.MEDIUM, DaliSequenceResult);
+            DaliSequence sequence = new DaliSequence(TypePriority.Command, DaliSequenceResult);
             sequence.AddTwoByteCommand((byte)0xab, (byte)0x00);
 
             return this.DaliUnit.SendSequence(sequence);

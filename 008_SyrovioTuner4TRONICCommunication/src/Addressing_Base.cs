@@ -1,12 +1,6 @@
-using Syrovio.Tuner4TRONIC.DataModel.Device;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading.Tasks;
-using TypeSequenceResult = Syrovio.Dali.Common.TypeSequenceResult;
-using TypeReply=Syrovio.Dali.Common.TypeReply;
-using TypeAddressingState = Syrovio.Tuner4TRONIC.DataModel.Device.TypeAddressingState;
-using TypeAddressingProtocol = Syrovio.Tuner4TRONIC.DataModel.Device.TypeAddressingProtocol;
-using TypeAddressingResult = Syrovio.Tuner4TRONIC.DataModel.Device.TypeAddressingResult;
 using Syrovio.Tools.Logging;
 
 namespace Syrovio.Tuner4TRONIC.Communication
@@ -130,7 +124,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.State = TypeAddressingState.Nothing;
                 if (this.resultEventHandler != null)
                 {
-                    if (result == TypeSequenceResult.OK)
+                    if (result == TypeSequenceResult.Ok)
                     {
                         this.resultEventHandler(DaliUnit.Port, TypeAddressingResult.Finish, true, 0xff, 0);
                     }
@@ -145,7 +139,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.State = TypeAddressingState.Nothing;
                 if (this.resultEventHandler != null)
                 {
-                    if (result == TypeSequenceResult.OK)
+                    if (result == TypeSequenceResult.Ok)
                     {
                         this.resultEventHandler(0, TypeAddressingResult.Finish, true, 0xff, 0);
                     }
@@ -157,7 +151,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
             else
             {
-                if (result != TypeSequenceResult.OK)
+                if (result != TypeSequenceResult.Ok)
                 {
                     if (this.resultEventHandler != null)
                     {
@@ -821,12 +815,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         public bool Start(AddressingResultsEventHandler resultEventHandler)
         {
-            return this.Start(resultEventHandler, false, TypeAddressingProtocol.BitNone, false, false);
+            return this.Start(resultEventHandler, false, TypeAddressingProtocol.Nothing, false, false);
         }
 
         public bool Start(AddressingResultsEventHandler resultEventHandler, bool synchroniseContainer)
         {
-            return this.Start(resultEventHandler, synchroniseContainer, TypeAddressingProtocol.BitNone, false, false);
+            return this.Start(resultEventHandler, synchroniseContainer, TypeAddressingProtocol.Nothing, false, false);
         }
 
         public bool Start(AddressingResultsEventHandler resultEventHandler, bool synchroniseContainer, TypeAddressingProtocol protocol, bool noRandomise, bool noAddressChange)

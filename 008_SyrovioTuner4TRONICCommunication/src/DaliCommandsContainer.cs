@@ -38,10 +38,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("MinLevel", TypeCmdNr.Cmd_43, TypeCmdGroup.Configuration));
                 // Entries that name a device type use that type in addition to the command number;
                 // entries without one omit it.
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("DimmingCurve", TypeCmdNr.Cmd_227, GearDeviceType._06_LvSwitching, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("DimmingCurve", TypeCmdNr.Cmd_227, GearDeviceType.LED, TypeCmdGroup.Configuration));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("FadeRate", TypeCmdNr.Cmd_47, TypeCmdGroup.Configuration));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("FadeTime", TypeCmdNr.Cmd_46, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("FastFadeTime", TypeCmdNr.Cmd_228, GearDeviceType._06_LvSwitching, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("FastFadeTime", TypeCmdNr.Cmd_228, GearDeviceType.LED, TypeCmdGroup.Configuration));
                 // The three extended fade time names share one command, so writing any of them
                 // uses the same command entry.
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("ExtendedFadeTime", TypeCmdNr.SetExtendedFadeTime, TypeCmdGroup.Configuration));
@@ -51,16 +51,16 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 // All six colour settings map to the same command and device type here, so the
                 // name alone does not pick a distinct command.
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysCoolest", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysWarmest", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtCoolest", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtWarmest", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("SysFailureColour", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("PowerOnColour", TypeCmdNr.Cmd_231, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysCoolest", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysWarmest", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtCoolest", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtWarmest", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("SysFailureColour", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("PowerOnColour", TypeCmdNr.Cmd_231, GearDeviceType.Color, TypeCmdGroup.Configuration));
 
                 // Unlike the other names this one is in upper case; GetItem must be passed exactly
                 // this spelling.
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("STORECOLOURTEMPERATURETcLIMIT", TypeCmdNr.Cmd_242, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Configuration));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("STORECOLOURTEMPERATURETcLIMIT", TypeCmdNr.Cmd_242, GearDeviceType.Color, TypeCmdGroup.Configuration));
               
                 #endregion Level
 
@@ -72,11 +72,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("SystemFailureLevel", TypeCmdNr.Cmd_164, TypeCmdGroup.Query));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("MaxLevel", TypeCmdNr.Cmd_161, TypeCmdGroup.Query));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("MinLevel", TypeCmdNr.Cmd_162, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("DimmingCurve", TypeCmdNr.Cmd_238, GearDeviceType._06_LvSwitching, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("DimmingCurve", TypeCmdNr.Cmd_238, GearDeviceType.LED, TypeCmdGroup.Query));
                 // FadeRate and FadeTime are read with the same command.
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("FadeRate", TypeCmdNr.Cmd_165, TypeCmdGroup.Query));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("FadeTime", TypeCmdNr.Cmd_165, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("FastFadeTime", TypeCmdNr.Cmd_253, GearDeviceType._06_LvSwitching, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("FastFadeTime", TypeCmdNr.Cmd_253, GearDeviceType.LED, TypeCmdGroup.Query));
                 // The enum member is spelled GetExtendedFadetTime; it must be referenced with that
                 // exact spelling.
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("ExtendedFadeTime", TypeCmdNr.GetExtendedFadetTime, TypeCmdGroup.Query));
@@ -84,22 +84,22 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("ExtendedFadeTimeMultiplier", TypeCmdNr.GetExtendedFadetTime, TypeCmdGroup.Query));
                 DaliDescriptionItemList.Add(new DaliDescriptionItem("OperatingMode", TypeCmdNr.GetOperatingMode, TypeCmdGroup.Query));
 
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysCoolest", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysWarmest", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtCoolest", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtWarmest", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("SysFailureColour", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("PowerOnColour", TypeCmdNr.Cmd_250, GearDeviceType._08_IntegratedColourMixing, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysCoolest", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtPhysWarmest", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtCoolest", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("CtWarmest", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("SysFailureColour", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("PowerOnColour", TypeCmdNr.Cmd_250, GearDeviceType.Color, TypeCmdGroup.Query));
                 
                 #endregion Configuration
 
                 #region Query
                 // These read-only entries have no Configuration counterpart, so GetItem with
                 // Configuration returns null for them.
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTROLGEAR", TypeCmdNr.Cmd_145, GearDeviceType._255_MASK_IDENTIFIER, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR", TypeCmdNr.Cmd_152, GearDeviceType._255_MASK_IDENTIFIER, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR1", TypeCmdNr.Cmd_156, GearDeviceType._255_MASK_IDENTIFIER, TypeCmdGroup.Query));
-                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR2", TypeCmdNr.Cmd_157, GearDeviceType._255_MASK_IDENTIFIER, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTROLGEAR", TypeCmdNr.Cmd_145, GearDeviceType.All, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR", TypeCmdNr.Cmd_152, GearDeviceType.All, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR1", TypeCmdNr.Cmd_156, GearDeviceType.All, TypeCmdGroup.Query));
+                DaliDescriptionItemList.Add(new DaliDescriptionItem("QUERYCONTENTDTR2", TypeCmdNr.Cmd_157, GearDeviceType.All, TypeCmdGroup.Query));
 
                 #endregion Query
             }

@@ -246,7 +246,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <param name="highByte"></param>
         /// <param name="lowByte"></param>
         /// <returns>true = eingefügt, false = nicht eingefügt da max erreicht</returns>
-        public bool AddTwoByteCommand(byte highByte, byte lowByte, string comment)
+        public bool AddTwoByteCommand(byte highByte, byte lowByte, string comment = null)
         {
             // Steps added this way carry function number 1 and no reply handler.
             return Add(new DaliSequenceItem(new DaliSequenceStep(highByte, lowByte, comment, 1), null));

@@ -6,7 +6,6 @@ namespace Syrovio.Tuner4TRONIC.Communication
     using System.Linq.Expressions;
 
     using Syrovio.Tuner4TRONIC.Common;
-    using Syrovio.Tuner4TRONIC.Communication.OBIDISC4NET;
     using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 
     /// <summary>

@@ -814,7 +814,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         public void SendPowerStatusQuery()
         {
             byte[] buffer = new byte[64];
-            var cmd = new DaliEvent(TypeDaliEventType.QueryStatus);
+            var cmd = new DaliEvent(TypeDaliEventType.QueryPower);
             cmd.ToBinary(buffer, SendOffset + 1);
             this.SendData(buffer);
         }
@@ -1855,7 +1855,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private void SendDaliMagicVersionQuery()
         {
             byte[] buffer = new byte[64];
-            var cmd = new DaliEvent(TypeDaliEventType.StatDrv);
+            var cmd = new DaliEvent(TypeDaliEventType.QueryVersion);
             cmd.ToBinary(buffer, SendOffset + 1);
             this.SendData(buffer);
         }
@@ -1866,7 +1866,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private void SendSpyOffCommand()
         {
             byte[] buffer = new byte[64];
-            var cmd = new DaliEvent(TypeDaliEventType.SpyOFF);
+            var cmd = new DaliEvent(TypeDaliEventType.SpyOff);
             cmd.ToBinary(buffer, SendOffset + 1);
             this.SendData(buffer);
         }
@@ -1897,7 +1897,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // Data_Ack reply.
                 const int MaxSendData = 14;
 
-                var sequenceStep = new DaliSequenceStep(0, TypeDaliSequenceStepType.SendSequenceStep, 0);
+                var sequenceStep = new DaliSequenceStep(0, TypeDaliSequenceStepType.StartDataBlock, 0);
                 byte count = 0;
                 if (flagStart)
                 {

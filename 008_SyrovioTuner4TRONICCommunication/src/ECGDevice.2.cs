@@ -4,10 +4,8 @@ using System.Linq;
 using System.Collections.Generic;
 using Syrovio.Tuner4TRONIC.Communication.MemoryBanks;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Communication.DaliProtocol.Commands;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.ProgrammingParameters;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
 
 namespace Syrovio.Tuner4TRONIC.Communication
@@ -334,6 +332,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <param name="operationStatus"></param>
         /// <returns></returns>
         public bool CheckIfECGIsON(out FEIGStatusInfo.FEIGStatus operationStatus)
+        {
+            throw new NotSupportedException("This method is not supported in DALI/OT ECGs");
+        }
+
+        /// <summary>
+        /// The serial number of a mapped description is read from NFC tags only.
+        /// </summary>
+        public bool GetECGSerialNumberInformationBasedOnMappedECGDescription(ECGDescription ecgDescription, out ulong serialNumber)
         {
             throw new NotSupportedException("This method is not supported in DALI/OT ECGs");
         }

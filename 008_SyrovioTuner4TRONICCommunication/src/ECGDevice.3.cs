@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.Interface;
 
 namespace Syrovio.Tuner4TRONIC.Communication
 {
@@ -153,7 +152,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     {
                         UpdateState(ECGStatesAction.ReadComplete);
                     }
-                    else if (programmingState == ProgrammingState.Program)
+                    else if (programmingState == ProgrammingState.Write)
                     {
                     UpdateState(ECGStatesAction.ProgramComplete);
                     }
@@ -507,7 +506,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             // In program mode the read-back values are stored and compared at once. A mismatch
             // gives DaliWriteResponseMismatch instead of VerifyFailed.
-            if (programmingState == ProgrammingState.Program)
+            if (programmingState == ProgrammingState.Write)
             {
                 daliParametersRead = new List<Tuple<string, short, int>>();
                 foreach (var daliParameter in daliParameters)
@@ -559,7 +558,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 UpdateState(ECGStatesAction.ReadComplete);
             }
-            else if (programmingState == ProgrammingState.Program)
+            else if (programmingState == ProgrammingState.Write)
             {
                 UpdateState(ECGStatesAction.ProgramComplete);
             }

@@ -3,20 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Syrovio.DaliUnits;
-using Syrovio.DaliUnits.DaliEvent;
-using Syrovio.DaliUnits.Responses;
 using Syrovio.Encryptor;
-using Syrovio.OBIDISC4NET;
 using Syrovio.Tools.Logging;
-using Syrovio.Tuner4TRONIC.Communication.AbstractFile.Protocol;
 using Syrovio.Tuner4TRONIC.Communication.MemoryBanks;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.Protocol;
-using Syrovio.Tuner4TRONIC.DataModel.UpdatedDataModel;
-using BitConverter = Syrovio.Tuner4TRONIC.Common.BitConverter;
 using Task = System.Threading.Tasks.Task;
 // ReSharper disable MacEmbeddedParameterNameHint
 // ReSharper disable UseFormatSpecifierInFormatString
@@ -55,7 +47,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 				daliSequenceRead.Add(new Tuple<DaliSequence, int>(sequence, 0));
 				CalculateDaliReadProgressChanged(totalDaliCommand, receivedCount);
 			}
-			else if (ecgDeviceStateMachine.CurrentState.MyState == ECGStates.Verification && action ==DaliSettings.PageAction.VerifyProgramming)
+			else if (ecgDeviceStateMachine.CurrentState.MyState == ECGStates.Verification && action ==DaliSettings.PageAction.Query)
 			{
 				if (!isProgrammingInAddressedMode)
 					daliSequenceRead.Add(new Tuple<DaliSequence, int>(sequence, 0));
@@ -68,7 +60,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 			// The && binds tighter than ||, so QueryUpdateConfiguration marks pages read in any
 			// state, while VerifyProgramming only does so during Verification.
 			if (ecgDeviceStateMachine.CurrentState.MyState == ECGStates.Verification &&
-				action == DaliSettings.PageAction.VerifyProgramming ||
+				action == DaliSettings.PageAction.Query ||
 				action == DaliSettings.PageAction.QueryUpdateConfiguration)
 			{
 				if (totalDaliCommand == receivedCount)

@@ -11,9 +11,6 @@ namespace Syrovio.Tuner4TRONIC.Communication
   /// </summary>
   internal partial class ECGDevice : ControlGearBase, IECGDevice, IEquatable<IECGDevice>
   {
-    #region private fields
-    private DaliCommandsProcessingPage daliCommandsProcessingPage;
-    #endregion
     #region event Method
 
     private void DaliPostProcessing_ProcessCompleted(

@@ -1,5 +1,3 @@
-using Syrovio.DataModel.PGM.Types.DeviceInfo.ECGDeviceInfo.ECGIOManager.MPC;
-using Syrovio.DataModel.PGM.Types.DeviceInfo.ECGDeviceInfo.ECGIOManager.MPC.Helpers;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using System;
@@ -920,7 +918,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // The DALI settings query also serves the write flow: in a Write session,
             // ProgramComplete from it goes on to programming the DALI settings.
             queryDaliSettingsStateInstance.AddTransition(ECGStatesAction.ProgramComplete,
-               () => base.programmingState == ProgrammingState.Write,
+               () => programmingState == ProgrammingState.Write,
                 programDaliSettingsStateInstane.Instance(ProgramDaliSetting));
 
             // Read failures from the root read and from the DALI query both end in the read-failed

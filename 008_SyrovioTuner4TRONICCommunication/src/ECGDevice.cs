@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Communication.EcglibCommunicationService;
 using Syrovio.Tuner4TRONIC.Communication.MemoryBanks;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Toolkit.EventDispatcher;
 
 #pragma warning disable 169
 #pragma warning disable 414

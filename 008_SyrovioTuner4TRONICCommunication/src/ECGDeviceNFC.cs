@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using FEIGStatusInfo;
+using static Syrovio.Tuner4TRONIC.Communication.FEIGStatusInfo;
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.Helpers;
@@ -793,8 +793,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     FEIGStatus operationStatus = FEIGStatus.None;
                     ulong serialnumberAvail = ((NFCv2DataReader)nfcReaderHelper).GetECGSerialNumberInformation(nfcTag,
                         mappedECGDescription, out operationStatus);
-                    if (operationStatus == FEIGStatus.NoError ||
-                        operationStatus == FEIGStatus.NoError)
+                    if (operationStatus == FEIGStatus.OK ||
+                        operationStatus == FEIGStatus.OK)
                     {
                         serialNumber = serialnumberAvail;
                         return true;
@@ -1495,7 +1495,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         private bool IsNFCOnlineProgrammingSupportedAndPermitted()
         {
-            return DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFCOnlineProgramming) && (ecgDescription != null && ecgDescription.MetaData != null && ecgDescription.MetaData.IsNFCOnlineProgrammingSupported);
+            return DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFC2onlineprogramming) && (ecgDescription != null && ecgDescription.MetaData != null && ecgDescription.MetaData.IsNFCOnlineProgrammingSupported);
         }
 
         private void RaiseResetMonitoringDataStatus(bool status)
@@ -1677,11 +1677,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             // nfcTag and its StatusRegister are expected to be present here. A power status
             // outside the four known values raises no action, and the machine stays put.
-            if(nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.PowerIsON)
+            if(nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOn)
             {
                 UpdateState(ECGStatesAction.NFCECGPowerIsON);
             }
-            else if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.PowerIsOff)
+            else if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOff)
             {
                 UpdateState(ECGStatesAction.NFCECGPowerIsOFF);
             }
@@ -1689,7 +1689,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 UpdateState(ECGStatesAction.NFCECGPowerInvalidState);
             }
-            else  if(nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.NotYetRead)
+            else  if(nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.NotRead)
             {
                 UpdateState(ECGStatesAction.NFCECGPowerNotRead);
             }
@@ -1698,7 +1698,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private bool IsNFCECGOn()
         {
             if (nfcTag != null && nfcTag.StatusRegister != null &&
-                nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.PowerIsON)
+                nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOn)
             {
                 return true;
             }

@@ -203,7 +203,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 return;
             }
 
-            if (!this.ReadEEPROM(this.operatingCurrentMpc, ref this.eepromDataReceivedCollection))
+            if (!this.ReadEEPROM(this.tuningFactorMpc, ref this.eepromDataReceivedCollection))
             {
                 this.RaiseReadFailed();
                 return;

@@ -196,7 +196,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 // The filtered properties are kept in a field because ParseLockByteResponse reads
                 // them later to decode the replies.
-                this.emconfigLockByteProperties = mpcSubDevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLock.ToUpper()));
+                this.emconfigLockByteProperties = mpcSubDevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockByte.ToUpper()));
                 MPCProperty propertyConfigLockByte = this.emconfigLockByteProperties.First();
 
                 if (propertyConfigLockByte == null)
@@ -240,13 +240,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             if (mpcSubDevice != null)
             {
-                var propertyCollection = mpcSubDevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLock.ToUpper()));
-                MPCProperty propertyDaliParamConfigLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockDaliParamLock.ToUpper()));
+                var propertyCollection = mpcSubDevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockByte.ToUpper()));
+                MPCProperty propertyDaliParamConfigLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EmergencyConfigLockByte.ToUpper()));
                 // Only the DALI parameter lock bit and the DC light level lock bit are cleared,
                 // and all other bits of the caller's byte are written back as given.
                 Binary.ClearBit(ref configLockByte, propertyDaliParamConfigLock.Allocation.MemAddress.BitField);
 
-                MPCProperty propertyDCLightLevelLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockDCLightLevelLock.ToUpper()));
+                MPCProperty propertyDCLightLevelLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EMDCLightLevelLock.ToUpper()));
                 Binary.ClearBit(ref configLockByte, propertyDCLightLevelLock.Allocation.MemAddress.BitField);
 
                 if (propertyDaliParamConfigLock == null)
@@ -303,8 +303,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             // This relies on the property set cached by CreateGetLockByteDaliSequence for the same
             // request.
-            MPCProperty daliParamConfigLockProperty = this.emconfigLockByteProperties.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockDaliParamLock.ToUpper()));
-            MPCProperty dcLevelLockProperty = this.emconfigLockByteProperties.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockDCLightLevelLock.ToUpper()));
+            MPCProperty daliParamConfigLockProperty = this.emconfigLockByteProperties.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EmergencyConfigLockByte.ToUpper()));
+            MPCProperty dcLevelLockProperty = this.emconfigLockByteProperties.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EMDCLightLevelLock.ToUpper()));
 
             if (daliParamConfigLockProperty != null)
             {

@@ -16,7 +16,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// </summary>
         /// <param name="actionStatus">The status of an event.</param> 
         /// <param name="data">The device data.</param>        
-        public EEPROMProcessArgs(PageProcessResult actionStatus, Dictionary<byte, byte> data)
+        public EEPROMProcessArgs(PageProcessResult actionStatus, Dictionary<byte, byte> data = null)
         {
             this.Result = actionStatus;
             // The dictionary is kept by reference, not copied. Every handler of the event and the

@@ -1,6 +1,5 @@
 using System;
 using LORNEBEX;
-using FEDM.Tags;
 using FEDM.Core;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tools.Logging;

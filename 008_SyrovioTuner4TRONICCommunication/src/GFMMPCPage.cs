@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Communication.DriverCmds;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.Base;
-using Syrovio.Tuner4TRONIC.DataModel.DevData.MemBank;
-using Syrovio.Tuner4TRONIC.DataModel.GTIN;
-using Syrovio.Tuner4TRONIC.DataModel.Interface;
 using Syrovio.Tuner4TRONIC.DataModel.MPC;
 namespace Syrovio.Tuner4TRONIC.Communication
 {

@@ -1,4 +1,3 @@
-using Syrovio.Tools.UI.Assistant;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -241,7 +240,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // excluded because other Program methods handle them.
             IEnumerable<SubDevice> subDevices = this.ecgDescription.SubDevices.Where(sd => IsProgrammable(sd)
                                              && sd.Lockable
-                                             && sd.PWDProtected == PWDProtected.ThreeDim7
+                                             && sd.PWDProtected == PWDProtected.Pwd3DIM
                                              && !PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase)
                                              && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                              && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
@@ -307,7 +306,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 subDevices = this.ecgDescription.SubDevices.Where(sd =>
                                                                   IsProgrammable(sd)
-                                                                  && sd.PWDProtected == PWDProtected.NoProtected
+                                                                  && sd.PWDProtected == PWDProtected.None
                                                                   && !PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase)
                                                                   && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                                                   && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase)
@@ -318,7 +317,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 subDevices = this.ecgDescription.SubDevices.Where(sd =>
                                                                   IsProgrammable(sd)
-                                                                  && sd.PWDProtected == PWDProtected.NoProtected
+                                                                  && sd.PWDProtected == PWDProtected.None
                                                                   && !PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase)
                                                                   && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                                                   && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase)
@@ -346,12 +345,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             sequenceReceivedCollection.Clear();
 
-            // This selects both Password1 and Password2 protection levels. Password3 is handled by
+            // This selects the Pwd1 protection level. Pwd2 is handled by
             // ProgramPassword2ProtectedMPCs.
             IEnumerable<SubDevice> subDevices = this.ecgDescription.SubDevices.Where(sd => IsProgrammable(sd)
                             && sd.Lockable
-                            && (sd.PWDProtected == PWDProtected.Password1 ||
-                            sd.PWDProtected == PWDProtected.Password2)
+                            && sd.PWDProtected == PWDProtected.Pwd1
                             && !PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase)
                             && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                             && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
@@ -377,7 +375,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             sequenceReceivedCollection.Clear();
             IEnumerable<SubDevice> subDevices = this.ecgDescription.SubDevices.Where(sd => IsProgrammable(sd)
                                && sd.Lockable
-                               && sd.PWDProtected == PWDProtected.Password3
+                               && sd.PWDProtected == PWDProtected.Pwd2
                                && !PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase)
                                && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
@@ -714,7 +712,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 if (propertyGroup.Count(pg => pg.AccessType.Contains(@"W")) > 0
                     && propertyGroup.Any(x => x.IsProgrammable))
                 {
-                    this.BitHandler(propertyGroup.ToList(), out byteCount, out bitValue);
+                    this.BitHandler(propertyGroup.ToList(), ref byteCount, ref bitValue);
                 }
             }
 
@@ -739,7 +737,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         return;
                     }
 
-                    this.ByteHandler(out byteCount, out bitValue, property);
+                    this.ByteHandler(ref byteCount, ref bitValue, property);
                 }
             }
 

@@ -862,7 +862,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.scanInformationReceivedEvent.Reset();
             }
 
-            if (this.addresingBallast != null && this.addresingBallast.State != Addressing_Ballast.AddressingCommand.None)
+            if (this.addresingBallast != null && this.addresingBallast.State != TypeAddressingState.Nothing)
             {
                 this.addresingBallast.Abort(false);
             }

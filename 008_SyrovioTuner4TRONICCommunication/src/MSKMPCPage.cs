@@ -1074,7 +1074,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     // is raised.
                     if (this.sequenceReceivedCollection.Count > 0)
                     {
-                        string value = this.GetValue(prop, this.sequenceReceivedCollection);
+                        string value = Convert.ToString(this.GetValue(prop, this.sequenceReceivedCollection));
 
                         if (prop.PgmName == configurationLockFeatureMPCProperties.ConfigurationLockMasterPWD)
                         {
@@ -1102,7 +1102,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                
                 if (this.sequenceReceivedCollection.Count > 0)
                 {
-                    string value = this.GetValue(prop, this.sequenceReceivedCollection);
+                    string value = Convert.ToString(this.GetValue(prop, this.sequenceReceivedCollection));
 
                     if (prop.PgmName == configurationLockFeatureMPCProperties.ConfiguruationLockServicePwd)
                     {

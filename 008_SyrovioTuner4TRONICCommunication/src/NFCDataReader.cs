@@ -5,7 +5,6 @@ using System.Threading;
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.Helpers;
 
 
 namespace Syrovio.Tuner4TRONIC.Communication
@@ -113,7 +112,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         // cannot abort it. The stopped flag is checked here to suppress the result after a stop.
         if (!IsCurrentOperationStopped)
         {
-          if (successful && base.OperationStatus == NFCTagOperationStatus.OperationSuccessful)
+          if (successful && base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK)
           {
             RaiseReadComplete();
           }
@@ -139,7 +138,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         bool successful = PresentAccessCodeToTagObject(nfcTag);
         if (!IsCurrentOperationStopped)
         {
-          if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+          if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
           {
             RaiseReadComplete();
           }
@@ -165,7 +164,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             bool successful = ReadStatusRegisterToTagObject(nfcTag);
             // A read counts as successful only when the reader method returns true and the base
             // operation status is also OperationSuccessful. Either one failing raises ReadFailed.
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -196,7 +195,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             bool successful = ReadTagContentToTagObject(nfcTag);
             // Tag content reads report through the separate Tag events, so listeners for other
             // reads are not triggered by this one.
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadCompleteTag();
             }
@@ -225,7 +224,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ReadTableOfContentToTagObject(nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -254,7 +253,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ReadControlRegisterToTagObject(nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -287,7 +286,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
               // NoMemoryBanksToBeRead, a password mismatch raises a failed RF password unlock, a
               // CRC error raises CRCErrorDetectedInMemoryBank, and any other status raises
               // ReadFailed.
-              if ((result == NFCECGProgrammingAndReadingStatus.Successful) && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+              if ((result == NFCECGProgrammingAndReadingStatus.Ok) && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
               {
                 // A successful read that leaves an NFCv2Tag with a null or empty bank list is
                 // reported as having no memory banks rather than as complete. Tags of other types
@@ -339,7 +338,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ReadMonitoringDataMemoryBankToTagObject(monitoringDataParameterActualAllocation, nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -368,7 +367,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ReadResetFailureMonitoringDataMemoryBankToTagObject(nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -397,7 +396,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ForceMemoryBankUpdates(nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -439,7 +438,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = ReadMPCPropertyFromECG(parameterType, nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseReadComplete();
             }
@@ -515,7 +514,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // reported through the unlock status event, while an exception is reported as
             // ReadFailed.
             bool successful = PresentRFPassword(passwordIndex);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseRFPasswordUnlockStatus(true);
             }
@@ -544,7 +543,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           try
           {
             bool successful = PresentRFAccessCode(nfcTag);
-            if (successful && (base.OperationStatus == NFCTagOperationStatus.OperationSuccessful))
+            if (successful && (base.OperationStatus == FEIGStatusInfo.FEIGStatus.OK))
             {
               RaiseRFPasswordUnlockStatus(true);
             }

@@ -1,5 +1,4 @@
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Enums;
 using Syrovio.Tuner4TRONIC.DataModel;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -181,13 +181,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             // The generic unit connects only to learn the reader type. The factory
                             // then builds the type-specific unit, which must connect on its own
                             // before it is listed.
-                            if (fU.Connect(isConnecting: false))
+                            if (fU.Connect(dispose: false))
                             {
                                 FEIGUnit fUSpec = FEIGUnitFactory.GetSpecificFEIGUnit(fU.NFCReaderType, (uint)deviceID);
 
                                 fUSpec.SaveReaderComPortDeviceID = (uint)deviceID;
 
-                                if (fUSpec.Connect(isConnecting: false))
+                                if (fUSpec.Connect(dispose: false))
                                 {
                                     detectedFEIGUnitsList.Add(fUSpec);
                                 }
@@ -248,7 +248,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             #region Connect to the device
                             FEIGUnit fUBT = new FEIGUnit((uint)deviceID, comPortValue);
 
-                            if (fUBT.Connect(isConnecting: false))
+                            if (fUBT.Connect(dispose: false))
                             {
                                 FEIGUnit fUSpec = FEIGUnitFactory.GetSpecificFEIGUnit(fUBT.NFCReaderType, (uint)deviceID, comPortValue);
                                 detectedFEIGUnitsList.Add(fUSpec);

@@ -1,5 +1,4 @@
 using Syrovio.Tuner4TRONIC.Communication.Communication.NFC;
-using Syrovio.Tuner4TRONIC.Communication.Utilities.DataTypeConvertions;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 using System;
@@ -87,7 +86,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             var readableSubDevices = ecgDescription.SubDevices.Where(x => x.Readable).ToArray();
 
             #region Get minimum and maximum address
-            DaliSettings daliSettings = new DaliSettings(this.ecgDescription);
+            DaliSettings daliSettings = new DaliSettings(this.ecgDescription, null, false);
             int maxAddress = 0;
             if (daliSettings.IsSupported)
             {
@@ -191,7 +190,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         // of the property was read.
                         if (value != null)
                         {
-                            this.RaiseResponseReceived(value);
+                            this.RaiseResponseReceived(Convert.ToInt32(value));
                             return true;
                         }
                     }
@@ -210,7 +209,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             var subDevices = ecgDescription.SubDevices.Where(x => x.Programming && (x.PgmName == "OTConfig-1" || x.PgmName == "OTConfig-0"));
             SubDevice[] readableSubDevices = subDevices as SubDevice[] ?? subDevices.ToArray();
-            DaliSettings daliSettings = new DaliSettings(this.ecgDescription);
+            DaliSettings daliSettings = new DaliSettings(this.ecgDescription, null, false);
             int maxAddress = 0;
             if (daliSettings.IsSupported)
             {

@@ -321,7 +321,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 .Max(x => x.Allocation.MemAddress.ByteField);
 
             ReadStatusRegister(nfcTag, NFCDataFormatVersion.NFCv1);
-            if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.IsOn)
+            if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOn)
             {
                 RaiseECGPowerIsON();
                 return true;

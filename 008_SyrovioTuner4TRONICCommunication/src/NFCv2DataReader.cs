@@ -4,7 +4,6 @@ using Syrovio.Tuner4TRONIC.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using System.Security.Cryptography;
 using System.Threading;
 

@@ -6,7 +6,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
     using Syrovio.Tuner4TRONIC.Common;
     using Syrovio.Tuner4TRONIC.Communication.Communication.NFC;
     using Syrovio.Tuner4TRONIC.DataModel;
-    using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+    using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
     using System;
     using System.Collections.Generic;
     using System.Configuration;
@@ -547,12 +547,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             this.ReadStatusRegister(nfcTag, NFCDataFormatVersion.NFCv2);
 
-            if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.ON)
+            if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOn)
             {
                 // With the ECG powered on, writing goes ahead only when online programming is
                 // licensed and the device does not declare it unsupported. Otherwise a power-on
                 // event is raised and true is returned.
-                if (!DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFCOnlineProgramming) ||
+                if (!DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFC2onlineprogramming) ||
                     (ecgDescription != null &&
                     ecgDescription.MetaData != null &&
                     !ecgDescription.MetaData.IsNFCOnlineProgrammingSupported))
@@ -1184,13 +1184,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 if (isRFPasswordMatching)
                 {
-                    if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.ON)
+                    if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOn)
                     {
                         // With the ECG powered on, the request register is rebuilt from only the
                         // banks just written, and earlier pending bits are dropped.
                         this.SetPrrBitmask((NFCv2Tag)nfcTag, memoryBankIndices, 0);
                     }
-                    else if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.OFF)
+                    else if (nfcTag.StatusRegister.EcgPowerOnStatus == EcgPowerOnState.EcgOff)
                     {
                         // With the ECG powered off, the bits already pending are kept, so banks
                         // flagged earlier are still taken over by the driver later.
@@ -1363,14 +1363,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     this.Write(tocEntry.MbBaseAddress, memoryBank.GetMemoryArea(), tag);
                     NFCLog.Add("Write Memory Bank - BaseAddress:" + tocEntry.MbBaseAddress +
                         "Data: " + memoryBank.GetMemoryArea().ToString());
-                    if (this.OperationStatus != NFCOperationStatus.OK)
+                    if (this.OperationStatus != FEIGStatusInfo.FEIGStatus.OK)
                     {
                         throw new Exception("NFC Read/Write Error");
                     }
 
                     ByteArray dataReadFromTransponder = this.ReadTransponder(tocEntry.MbBaseAddress, sizeIncludingCrc);
 
-                    if (this.OperationStatus != NFCOperationStatus.OK)
+                    if (this.OperationStatus != FEIGStatusInfo.FEIGStatus.OK)
                     {
                         throw new Exception("NFC Read/Write Error");
                     }

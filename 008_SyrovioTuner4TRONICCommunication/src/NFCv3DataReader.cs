@@ -359,6 +359,47 @@ namespace Syrovio.Tuner4TRONIC.Communication
         }
 
         /// <summary>
+        /// Reads the memory banks of the monitoring data sub devices whose failure counters can be
+        /// reset (ValData205-0, then ValData206-0), in the same way as the NFCv2 reader.
+        /// </summary>
+        /// <param name="nfcTag">NFCTag to save Data to</param>
+        /// <returns>Status of the Read</returns>
+        protected override bool ReadResetFailureMonitoringDataMemoryBankToTagObject(INFCTag nfcTag)
+        {
+            var resettableSubDevices = PgmNameLiterals.MonitoringData.MDResettableSubdevicePgmName.SelectMany(x => ecgDescription.SubDevices.Where(z => z.PgmName.Equals(x, StringComparison.InvariantCultureIgnoreCase))).ToList();
+            if (!resettableSubDevices.Any())
+            {
+                return false;
+            }
+
+            List<TableOfContent.TocEntry> tocEntries = new List<TableOfContent.TocEntry>();
+            foreach (string pgmName in new[] { "ValData205-0", "ValData206-0" })
+            {
+                var subDevice = resettableSubDevices.FirstOrDefault(x => x.PgmName == pgmName);
+                if (subDevice != null && subDevice.PropertyList != null)
+                {
+                    AddMemoryBankOfSubDeviceToEntryList(subDevice, subDevice.PropertyList.First(x => x.PgmName.Contains("MonitoringDataContent")).PgmName, nfcTag, ref tocEntries);
+                }
+            }
+
+            List<MemoryBank> memoryBanks = new List<MemoryBank>();
+            foreach (TableOfContent.TocEntry tocEntry in tocEntries)
+            {
+                MemoryBank memoryBank = ReadMemoryBank(tocEntry);
+                if (memoryBank == null || !memoryBank.CrcIsCorrect || OperationStatus != FEIGStatusInfo.FEIGStatus.None)
+                {
+                    return false;
+                }
+
+                memoryBanks.Add(memoryBank);
+            }
+
+            (nfcTag as NFCv2Tag).MemoryBanks = memoryBanks;
+            ecgDescription.SetInstanceValue(0);
+            return true;
+        }
+
+        /// <summary>
         /// Method to update / activate customized MCU values from PCU-Memory to MCU-Memory
         /// </summary>
         /// <param name="nfcTag">NFCTag to use</param>
@@ -479,7 +520,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                 var phsvalue = (nfcTag as NFCv2Tag).GetValue(mpcProperty);
                                 if (phsvalue != null)
                                 {
-                                    RaiseResponseReceived(phsvalue);
+                                    RaiseResponseReceived(Convert.ToInt32(phsvalue));
                                     return true;
                                 }
                             }

@@ -548,7 +548,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     for (byte btemp2 = 0; btemp2 < property.Allocation.Size.BitCount; btemp2++)
                     {
                         byte bitNo = (byte)(property.Allocation.MemAddress.BitField + btemp2);
-                        if (Binary.CheckBit<uint>(btempSetValue, (byte)btemp2))
+                        if (Binary.CheckBit(btempSetValue, (byte)btemp2))
                         {
                             Binary.SetBit(ref btemp, (byte)bitNo);
                         }
@@ -731,7 +731,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // (the low-order bytes on little-endian) and then reversed, e.g. a 2-byte allocation
             // of 0x00001234 gives {0x12, 0x34}. In the other branch the full GetBytes array is
             // returned, so its length can differ from ByteCount.
-            bytes = BitConverter.GetBytes(value);
+            bytes = MemoryBankBase.GetBytes(value);
             if (values == null)
             {
                 values = new byte[property.Allocation.Size.ByteCount];

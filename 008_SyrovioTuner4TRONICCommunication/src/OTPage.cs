@@ -236,7 +236,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // Gate only: the subdevice returned is not taken from this set. If no subdevice is
             // lockable, OT-page protected and programming, the result is null even when
             // "OTCONFIG-0" exists.
-            IEnumerable<SubDevice> otpageSubdevices = subDevices.Where(x => x.Lockable && x.PWDProtected == PWDProtected.OTPageWithPD && x.Programming);
+            IEnumerable<SubDevice> otpageSubdevices = subDevices.Where(x => x.Lockable && x.PWDProtected == PWDProtected.Pwd3DIM && x.Programming);
 
             // Chosen by name alone, case-insensitively. It can still be null when the gate passes,
             // and it is stored in the field as a side effect of every call, including the

@@ -327,7 +327,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             var subDeviceArray = subDevices as SubDevice[] ?? subDevices.ToArray();
             // Lazy query; it is enumerated only in the Any test below.
-            var lockableSubdevices = subDeviceArray.Where(x => x.Lockable && x.PWDProtected == PWDProtected.PWDProtectedYes && x.Programming);
+            var lockableSubdevices = subDeviceArray.Where(x => x.Lockable && x.PWDProtected == PWDProtected.Pwd1 && x.Programming);
 
             // This lookup also stores the result in pwd1Subdevice as a side effect of every call,
             // including the IsSupported getter.

@@ -319,7 +319,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // Materialised once so the two queries below do not each re-run the Where filter.
             SubDevice[] devices = subDevices as SubDevice[] ?? subDevices.ToArray();
 
-            var currentPageDevice = devices.Where(x => x.Lockable && x.PWDProtected == PWDProtected.Open && x.Programming);
+            var currentPageDevice = devices.Where(x => x.Lockable && x.PWDProtected == PWDProtected.Pwd2 && x.Programming);
             // Side effect: every call overwrites the cached pwd2Subdevice field.
             this.pwd2Subdevice = devices.FirstOrDefault(x => x.PgmName.Equals("Pwd2-1", StringComparison.OrdinalIgnoreCase));
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BitArray = Syrovio.Tuner4TRONIC.DataModel.DataTypes.BitArray;
 
 namespace Syrovio.Tuner4TRONIC.Communication
 {

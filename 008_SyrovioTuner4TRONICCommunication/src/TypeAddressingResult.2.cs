@@ -28,6 +28,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
         ErrorMoreThan64Ballast = 18,
         ErrorMoreThan64BallastClearShortAddress = 19,
 
+        /// <summary>
+        /// Not reported by the addressing run itself.
+        /// </summary>
+        ErrorAddressTaken = 20,
+
+        ErrorNotAddressable = 21,
+
         Finish = 10
 
     }

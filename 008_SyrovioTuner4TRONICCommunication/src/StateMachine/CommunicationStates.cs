@@ -6,7 +6,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.StateMachine
     /// Step for ECGStates.UnlockMasterPWD. Like every step in this file it only holds one entry
     /// action. It carries no other data, and all protocol work happens inside that action.
     /// </summary>
-    internal class MasterPWDOpenLockState : State<ECGStates, ECGStatesAction>
+    internal class UnLockMSKPageMasterPasswordState : State<ECGStates, ECGStatesAction>
     {
         /// <summary>
         /// Null until Instance(action) is called. Initialize treats null as nothing to do rather
@@ -63,7 +63,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.StateMachine
 
     /// <summary>
     /// Step for ECGStates.UnlockPWD2, built on the same single-action pattern as
-    /// MasterPWDOpenLockState.
+    /// UnLockMSKPageMasterPasswordState.
     /// </summary>
     internal class PWD2OpenLockState : State<ECGStates, ECGStatesAction>
     {
@@ -105,7 +105,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.StateMachine
     }
 
     /// <summary>
-    /// Step for ECGStates.PWD1PagePasswordLock, with the same pattern as MasterPWDOpenLockState.
+    /// Step for ECGStates.PWD1PagePasswordLock, with the same pattern as UnLockMSKPageMasterPasswordState.
     /// </summary>
     internal class PWD1PagePasswordLockSate : State<ECGStates, ECGStatesAction>
     {

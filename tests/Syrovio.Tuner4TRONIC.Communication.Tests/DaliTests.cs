@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Syrovio.Tuner4TRONIC.Common;
+using Syrovio.Tuner4TRONIC.Communication.StateMachine;
+using Syrovio.Tuner4TRONIC.DataModel;
+
+namespace Syrovio.Tuner4TRONIC.Communication.Tests
+{
+    public class DaliTests
+    {
+        private const ApplicationConstants.ProgInterfaceType Dali = ApplicationConstants.ProgInterfaceType.DALI;
+
+        private static List<string> Frames(IECGDevice device)
+        {
+            return device.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).ToList();
+        }
+
+        [Fact]
+        public void ExportRecordsUnlockWriteAndLockOfTheMemoryBank()
+        {
+            ECGDescription ecg = Descriptions.Ecg("Mode-0", Descriptions.Property("Mode-0:LockByte", Dali, 1, 2, 1, "0"), Descriptions.Property("Mode-0:Op", Dali, 1, 5, 1, "42"));
+            var simulator = new DaliUnitSimulator();
+            simulator.ECGDevice.ProgramConfiguration(true, false, "0", false, ecg, false, false, ApplicationConstants.ProgrammingModes.OEM, false);
+            Assert.Equal(ECGStates.ProgrammingComplete, simulator.ECGDevice.State);
+            // DTR1 = bank 1, DTR0 = lock byte 2, ENABLE WRITE MEMORY twice, WRITE MEMORY LOCATION 0x55 ...
+            Assert.Equal(new[] { "C301", "A302", "FF81", "FF81", "C755", "FF98", "A305", "FF81", "FF81", "C72A", "FF9C", "A302", "FF81", "FF81", "C7FF" }, Frames(simulator.ECGDevice));
+        }
+
+        [Theory]
+        [InlineData(true, "C712", "C734")]
+        [InlineData(false, "C734", "C712")]
+        public void MultiByteValuesAreWrittenInTheirByteOrder(bool networkByteOrder, string first, string second)
+        {
+            ECGDescription ecg = Descriptions.Ecg("Mode-0", Descriptions.Property("Mode-0:LockByte", Dali, 1, 2, 1, "0"),
+                                                  Descriptions.Property("Mode-0:Level", Dali, 1, 5, 2, "4660", "xsd:unsignedShort", networkByteOrder));
+            var simulator = new DaliUnitSimulator();
+
+            simulator.ECGDevice.ProgramConfiguration(true, false, "0", false, ecg, false, false, ApplicationConstants.ProgrammingModes.OEM, false);
+
+            List<string> writes = Frames(simulator.ECGDevice).Where(x => x.StartsWith("C7")).ToList();
+            Assert.Equal(new[] { "C755", first, second, "C7FF" }, writes);
+        }
+
+        [Fact]
+        public void ReaderDecodesTheAnswersIntoTheDescription()
+        {
+            MPCProperty level = Descriptions.Property("Mode-0:Level", Dali, 1, 5, 2, "0", "xsd:unsignedShort");
+            MPCProperty flag = Descriptions.Property("Mode-0:Flag", Dali, 1, 7, 0, "0", bitField: 2, bitCount: 2);
+            ECGDescription ecg = Descriptions.Ecg("Mode-0", level, flag);
+            ecg.SetIntefaceType(Dali);
+            var simulator = new DaliUnitSimulator();
+            var reader = new GeneralMPCReader(ecg, (ControlGearBase)simulator.ECGDevice, false);
+            var done = new ManualResetEventSlim();
+            reader.ReadComplete += done.Set;
+            var answers = new Dictionary<int, byte> { { 5, 0x12 }, { 6, 0x34 }, { 7, 0x0C } };
+
+            reader.ReadAllSubdevices(null, true, false);
+            foreach (DaliSequence sequence in simulator.ECGDevice.DaliSequenceQueue.ToList())
+            {
+                foreach (DaliSequenceItem item in sequence.Sequence.Where(x => x.SequenceStep.CommandType == CommandType.ReadValue))
+                {
+                    item.ReplyType = TypeReply.Value;
+                    item.ReplyValue = answers[item.SequenceStep.MemAddress];
+                }
+
+                reader.DaliSequenceResultHandler(0, TypeSequenceResult.Ok, sequence);
+            }
+
+            Assert.True(done.Wait(5000));
+            Assert.Equal("4660", level.Format.Scale.SetValue);
+            Assert.Equal("3", flag.Format.Scale.SetValue);
+        }
+
+        [Fact]
+        public void SequenceFrameRoundTripsAndHoldsAtMostThirteenCommands()
+        {
+            var step = new DaliSequenceStep(0xA3, 0x05, "dtr0", 1);
+            var frame = new byte[16];
+            Assert.True(step.ToBinary(frame, 1));
+            var read = new DaliSequenceStep(frame, 1);
+            Assert.Equal(new byte[] { 0xA3, 0x05 }, new[] { read.HighByte, read.LowByte });
+            Assert.Equal(step.Type, read.Type);
+
+            var sequence = new DaliSequence();
+            Assert.All(Enumerable.Range(0, 13), i => Assert.True(sequence.AddTwoByteCommand(0xFF, (byte)i)));
+            Assert.False(sequence.AddTwoByteCommand(0xFF, 0x99));
+        }
+
+        [Theory]
+        [InlineData(new byte[] { 0x78, 0x56, 0x34, 0x12 }, 0xDF8A8A2Bu)]
+        [InlineData(new byte[] { 0x78, 0x56, 0x34, 0x12, 0x9A }, 0x95620D30u)]
+        public void CrcIsTheStm32Crc32OverLittleEndianWordsWithAZeroPaddedTail(byte[] data, uint expected)
+        {
+            Assert.Equal(expected, new CRCCheck().CalculateCRCForRemainingBytes(data, (uint)data.Length));
+        }
+    }
+}
