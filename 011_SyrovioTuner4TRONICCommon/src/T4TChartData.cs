@@ -43,7 +43,7 @@ namespace Syrovio.Tuner4TRONIC.Common
         /// Every value is assigned through its property setter, so any logic later added to a
         /// setter also runs here.
         /// </summary>
-        public T4TChartData(double outputLevel, double operatingTime, bool isEditable, Visibility isVertexVisible)
+        public T4TChartData(double outputLevel, double operatingTime, bool isEditable, Visibility isVertexVisible = Visibility.Visible)
         {
             this.OutputLevel = outputLevel;
             this.OperatingTime = operatingTime;

@@ -67,5 +67,21 @@ namespace Syrovio.Tuner4TRONIC.Common.Tests
             Assert.Equal(new[] { 1, 2, 4 }, new[] { (int)ProgInterfaceType.DALI, (int)ProgInterfaceType.OSRSER, (int)ProgInterfaceType.NFC });
             Assert.Equal(new byte[] { 61, 77, 86, 45 }, new[] { (byte)FEIGReatderTypes.PRH101, (byte)FEIGReatderTypes.MR102, (byte)FEIGReatderTypes.CPR30, (byte)FEIGReatderTypes.LR1002 });
         }
+
+        [Fact]
+        public void DuplexCommunicatorDeliversToTheCatchersOfTheSameConfiguration()
+        {
+            System.Guid guid = System.Guid.NewGuid();
+            var sender = new DuplexCommunicator(guid, "OperatingCurrentVM");
+            var catcher = new DuplexCommunicator(guid, "AstroDimVM");
+            var other = new DuplexCommunicator(System.Guid.NewGuid(), "AstroDimVM");
+            var received = new List<string>();
+            catcher.NotifyChanged += (s, e) => received.Add("catcher");
+            other.NotifyChanged += (s, e) => received.Add("other");
+
+            Assert.True(sender.OnChanged(1, new FeatureEventArgs("OC", new[] { "OperatingCurrent" }, new[] { guid + "AstroDimVM" })));
+            Assert.False(sender.OnChanged(1, new FeatureEventArgs("OC", new[] { "OperatingCurrent" }, new[] { guid + "StepDim3DIMVM" })));
+            Assert.Equal(new[] { "catcher" }, received);
+        }
     }
 }
