@@ -2,16 +2,10 @@ using System;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.Common.Interfaces;
-using Syrovio.Tuner4TRONIC.Common.Utility;
 using System.Windows;
 using System.Diagnostics.CodeAnalysis;
-using Syrovio.Tuner4TRONIC.Communication.Utility;
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.Common.DataConversion;
 using Syrovio.Tuner4TRONIC;
-using Syrovio.Tuner4TRONIC.Resource;
-using EncDecFramework;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

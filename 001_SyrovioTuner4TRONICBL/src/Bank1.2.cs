@@ -6,8 +6,6 @@ using System.Text;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.Common;
 using System.Globalization;
-using Syrovio.Tuner4TRONIC.DataModel.DataSets;
-using Syrovio.Tuner4TRONIC.Common.Logger;
 using Syrovio.Tuner4TRONIC.DataModel.MPC;
 #endregion USING DIRECTIVES
 namespace Syrovio.Tuner4TRONIC.BL

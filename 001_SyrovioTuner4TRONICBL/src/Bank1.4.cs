@@ -1,19 +1,8 @@
 using System.Collections.Generic;
-using Syrovio.Tuner4TRONIC.BL.Devices;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.BL.Exceptions;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.DevelopmentSettings;
-using Syrovio.Tuner4TRONIC.BL.Helpers;
-using Syrovio.Tuner4TRONIC.Common.Enums;
-using Syrovio.Tuner4TRONIC.Common.Exceptions;
-using Syrovio.Tuner4TRONIC.BL.Commands.Helpers;
-using Syrovio.Tuner4TRONIC.DataModel.ComposedProperty;
-using Syrovio.Tuner4TRONIC.BL.Entities;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.CommonLogic;
-using Syrovio.Tuner4TRONIC.CommandResult;
-using Syrovio.Tuner4TRONIC.Common.CommunicationResultInformation;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

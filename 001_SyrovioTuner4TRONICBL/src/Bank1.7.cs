@@ -5,7 +5,6 @@ using System.Windows;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DataModel.MPC;
-using Syrovio.Tuner4TRONIC.Resources.Language;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
@@ -39,12 +38,12 @@ namespace Syrovio.Tuner4TRONIC.BL
 
 				Array.Reverse(reversedBytes);
 
-				obj = reversedBytes.ConvertBytesToValue((Byte)byteCount, typeField);
+				obj = Binary.ConvertBytesToValue(reversedBytes, (Byte)byteCount, typeField);
 			}
 			else
 			{
 				// A zero byte count means a bit field inside a single byte at the starting index.
-				obj = vendorInformation[startingByteIndex].ConvertBitsToByte(startingBitIndex, bitCount);
+				obj = Binary.ConvertBitsToByte(vendorInformation[startingByteIndex], startingBitIndex, bitCount);
 			}
 
 			return obj;

@@ -24,11 +24,11 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <returns>
         /// Object containing values that are calculated for sunrise and sunset.
         /// </returns>
-        public static SunDawnOLd CalcSunrise(DateTime today, double timeOffset, GeographicalPositionOLd position)
+        public static SunDawn CalcSunrise(DateTime today, double timeOffset, GeographicalPosition position)
         {
             // Rise and Set are computed independently. Either one can be NaN while the other holds
             // a value.
-            SunDawnOLd SunDawnTime = new SunDawnOLd();
+            SunDawn SunDawnTime = new SunDawn();
 
             // calculate the rise ans set times for the current day
             SunDawnTime.Rise = SunRise(today.Year,

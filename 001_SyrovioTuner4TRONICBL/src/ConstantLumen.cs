@@ -6,11 +6,10 @@ namespace Syrovio.Tuner4TRONIC.BL
     using System.Linq;
     using System.Windows;
     using Syrovio.Tuner4TRONIC.Common;
-    using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+    using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
     using Syrovio.Tuner4TRONIC.DataModel;
     using Syrovio.Tuner4TRONIC.DataModel.Helper;
-    using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
-    using Syrovio.Tuner4TRONIC.Resources.Strings;
+    using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
     using pb = Syrovio.Tuner4TRONIC.DataModel.PropertyBase<int>;
 
     /// <summary>
@@ -418,11 +417,11 @@ namespace Syrovio.Tuner4TRONIC.BL
             byte[] convertedValues = new byte[MPCNFC3MemoryBank.cloMPPropertiesFromNFCSubDevice.Count];
             List<KeyValuePair<string, string>> finalValues = new List<KeyValuePair<string, string>>();
 
-            byte constlumtag;
+            int constlumtag;
             // Requires at least eight entries in each list. The lists come from the device
             // property list in its own order, so fewer entries throws and a different order feeds
             // time/level pairs to the wrong slots.
-            DataModel.CLOCalculation.ConvertCLOT4TToTag(out constlumtag, ref convertedValues[0], operatingLevel[0].Value, operatingTime[0].Value, ref convertedValues[1], operatingLevel[1].Value, operatingTime[1].Value, ref convertedValues[2], operatingLevel[2].Value, operatingTime[2].Value, ref convertedValues[3], operatingLevel[3].Value, operatingTime[3].Value, ref convertedValues[4], operatingLevel[4].Value, operatingTime[4].Value, ref convertedValues[5], operatingLevel[5].Value, operatingTime[5].Value, ref convertedValues[6], operatingLevel[6].Value, operatingTime[6].Value, ref convertedValues[7], operatingLevel[7].Value, operatingTime[7].Value);
+            DataModel.CLOCalculation.ConvertCLOT4TToTag(out constlumtag, out convertedValues[0], operatingLevel[0].Value, operatingTime[0].Value, out convertedValues[1], operatingLevel[1].Value, operatingTime[1].Value, out convertedValues[2], operatingLevel[2].Value, operatingTime[2].Value, out convertedValues[3], operatingLevel[3].Value, operatingTime[3].Value, out convertedValues[4], operatingLevel[4].Value, operatingTime[4].Value, out convertedValues[5], operatingLevel[5].Value, operatingTime[5].Value, out convertedValues[6], operatingLevel[6].Value, operatingTime[6].Value, out convertedValues[7], operatingLevel[7].Value, operatingTime[7].Value);
 
             // "NFC3:CLO-Adjust" is always listed first, ahead of the per-slot values.
             finalValues.Add(new KeyValuePair<string, string>("NFC3:CLO-Adjust", constlumtag.ToString()));

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DAL;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using Syrovio.Tuner4TRONIC.Common;
 using System.Runtime.CompilerServices;
 

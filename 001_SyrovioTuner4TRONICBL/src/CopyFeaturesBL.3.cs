@@ -5,7 +5,7 @@ using Syrovio.Tuner4TRONIC.DataModel;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.Common;
 using System.Reflection;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System.Data;
 
 namespace Syrovio.Tuner4TRONIC.BL

@@ -2,7 +2,7 @@ using Syrovio.Tuner4TRONIC.DataModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

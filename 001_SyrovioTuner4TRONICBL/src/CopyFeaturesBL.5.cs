@@ -8,7 +8,7 @@ using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DAL;
 using System.Linq;
 using System.Collections.Generic;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System.Reflection;
 using System.Data;
 
@@ -155,7 +155,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// </summary>
         /// <param name="isMappingSuccessful">Check whether mapping is success or failure</param>
         /// <param name="combinationNumber">Combination number</param>
-        private ECGDescription MapTouchDIMCorridor0SubdeviceToTouchDIM1Subdevice(ECGDescription sourceECGDescription, ECGDescription targetECGDescription, out MappingConfigurationStatus isMappingSuccessful, int combinationNumber, string operatingModeValue, bool isFamilyProgramming)
+        protected ECGDescription MapTouchDIMCorridor0SubdeviceToTouchDIM1Subdevice(ECGDescription sourceECGDescription, ECGDescription targetECGDescription, out MappingConfigurationStatus isMappingSuccessful, int combinationNumber, string operatingModeValue, bool isFamilyProgramming)
         {
             try
             {

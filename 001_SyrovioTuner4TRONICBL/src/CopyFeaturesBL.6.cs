@@ -1,6 +1,6 @@
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -196,6 +196,56 @@ namespace Syrovio.Tuner4TRONIC.BL
             }
             // If source or target is null, an empty collection is returned.
             return compatibleFeatures;
+        }
+        /// <summary>
+        /// Copies the set values of a source property to the target property of the same meaning,
+        /// instance by instance for the instances both have. Properties excluded from copying and
+        /// nominal currents that the source's output selection blocks are not copied.
+        /// </summary>
+        protected void CopyRequiredSetValues(MPCProperty mpcPropertyTarget, MPCProperty mpcPropertySource, string subdevice, ECGDescription targetECGDescription, ECGDescription sourceECGDescription, bool isFamilyProgramming)
+        {
+            if (mpcPropertyTarget == null || mpcPropertySource == null || mpcPropertyTarget.Format == null || mpcPropertySource.Format == null
+                || GetMPCPropertiesToBeExcluded().Any(x => mpcPropertyTarget.PgmName.Contains(x)))
+            {
+                return;
+            }
+
+            int instanceCount = System.Math.Min(mpcPropertyTarget.InstanceCountOftheProperty(), mpcPropertySource.InstanceCountOftheProperty());
+            // A property with a single enum has no instance lists and is copied as instance 0.
+            if (instanceCount == 0)
+            {
+                CopyPropertyValuesWithReadWriteAccess(mpcPropertyTarget, mpcPropertySource, subdevice, 0, 0);
+                return;
+            }
+
+            for (int instance = 0; instance < instanceCount; instance++)
+            {
+                if (CheckIfOperatingCurrentValueIsCompatibleToCopyBasedOnSelectedMode(mpcPropertySource, sourceECGDescription, instance))
+                {
+                    CopyPropertyValuesWithReadWriteAccess(mpcPropertyTarget, mpcPropertySource, subdevice, instance, instance);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets the soft switch off allowed property of the target's general features module to
+        /// "1" when the target's operating mode DALI property holds a non-zero value and to "0"
+        /// otherwise, if the target's operating modes refer to that property.
+        /// </summary>
+        protected void SetSoftSwitchOffAllowedValueBasedOnOperatingMode(ECGDescription sourceECGDescription, ECGDescription targetECGDescription, IGeneralFeatureModuleInterface gfmMPCProperties)
+        {
+            SubDevice gfmSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == gfmMPCProperties.PropSubDevicePgmName);
+            if (gfmSubDevice == null || !CheckIfGFMAllowedMPCPropertyIsReferredInOperatingModeSection(targetECGDescription, gfmMPCProperties))
+            {
+                return;
+            }
+
+            MPCProperty ssoModeAllowed = gfmSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == gfmMPCProperties.PropSSOModeAllowed);
+            MPCProperty operatingMode = targetECGDescription.DaliProperties?.PropertyList?.FirstOrDefault(x => x.PgmName == "OperatingMode");
+            if (ssoModeAllowed != null && ssoModeAllowed.Format != null && ssoModeAllowed.Format.Scale != null)
+            {
+                ssoModeAllowed.Format.Scale.SetValue = operatingMode != null && operatingMode.Format != null && operatingMode.Format.EnumValues != null && operatingMode.Format.EnumValues.SetValue > 0 ? "1" : "0";
+            }
         }
         #endregion
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
@@ -234,7 +234,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// </summary>
         private bool IsTWCopyIsAllowed(ECGDescription sourceECGDescription)
         {
-            if (sourceECGDescription != null && sourceECGDescription.TWLEDModule != null && sourceECGDescription.TWLEDModule.LEDModuleType != TWLEDModule.LEDModuleTypeCustom)
+            if (sourceECGDescription != null && sourceECGDescription.TWLEDModule != null && sourceECGDescription.TWLEDModule.LEDModuleType != TWLEDModuleType.CUSTOM)
             {
                 if (!TWLEDModuleBL.Instance.LEDModuleList.Any(x => x.LEDModuleID == sourceECGDescription.TWLEDModule.LEDModuleID && x.LEDModuleName == sourceECGDescription.TWLEDModule.LEDModuleName && x.LEDModuleType == sourceECGDescription.TWLEDModule.LEDModuleType))
                 {

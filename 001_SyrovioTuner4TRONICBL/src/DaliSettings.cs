@@ -5,9 +5,8 @@ using System.Globalization;
 using System.Linq;
 using System.Resources;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Enums;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 

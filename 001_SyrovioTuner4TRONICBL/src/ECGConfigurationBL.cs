@@ -1,7 +1,6 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 using System.Collections.Generic;
-using Syrovio.Tuner4TRONIC.Common.SmartSensorMemoryDefinitions;
 using Syrovio.Tuner4TRONIC.DAL.XMLDataAccess;
 using System.Linq;
 using System;

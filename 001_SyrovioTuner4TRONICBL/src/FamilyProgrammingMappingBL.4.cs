@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
-using Syrovio.Tuner4TRONIC.DataModel.Util;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

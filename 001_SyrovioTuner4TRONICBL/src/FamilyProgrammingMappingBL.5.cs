@@ -3,12 +3,7 @@ using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication;
-using Syrovio.Tuner4TRONIC.Communication.Messages;
-using Syrovio.Tuner4TRONIC.DataModel.Log;
-using Syrovio.Tuner4TRONIC.DataModel.CopyFeatures;
-using Syrovio.Tuner4TRONIC.DataModel.Constants;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
-using Syrovio.Tuner4TRONIC.BL.Calculations;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
@@ -27,90 +22,90 @@ namespace Syrovio.Tuner4TRONIC.BL
             // OTConfig-1 at all.
             mapConfigurationStatus = MappingConfigurationStatus.None;
             // Source 'OTConfig-3' cannot be mapped to target 'OTConfig-1'
-            if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG3) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG3).Programming
-                && targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+            if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG3) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG3).Programming
+                && targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
             {
                 // A programmed OTConfig-3, TF-0, GFM-0 or GFM-1 in the source cannot be carried
                 // back to an OTConfig-1 target. The first matching one is recorded, and the target
                 // is still returned with its own settings. Only the programmed state of each
                 // source sub-device is checked here, not its values.
                 mapConfigurationStatus = MappingConfigurationStatus.HigherVersionToLowerVersionNotSupported;
-                if (!AutocorrectedProperties.ContainsKey(ConstValues.OTCONFIG3))
-                    AutocorrectedProperties.Add(ConstValues.OTCONFIG3, ConstValues.OTCONFIG3);
+                if (!AutocorrectedProperties.ContainsKey(Constants.OTCONFIG3))
+                    AutocorrectedProperties.Add(Constants.OTCONFIG3, Constants.OTCONFIG3);
             }
             // Source 'TF-0' cannot be mapped to target 'OTConfig-1'
-            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.TF0) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.TF0).Programming
-                && targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.TUNINGFACTOR) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR).Programming
+                && targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
             {
                 mapConfigurationStatus = MappingConfigurationStatus.HigherVersionToLowerVersionNotSupported;
-                if (!AutocorrectedProperties.ContainsKey(ConstValues.TF0))
-                    AutocorrectedProperties.Add(ConstValues.TF0, ConstValues.TF0);
+                if (!AutocorrectedProperties.ContainsKey(Constants.TUNINGFACTOR))
+                    AutocorrectedProperties.Add(Constants.TUNINGFACTOR, Constants.TUNINGFACTOR);
             }
             // Source 'GFM-0' or 'GFM-1' cannot be mapped to target 'OTConfig-1'
-            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM0) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.GFM0).Programming
-                && targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM0) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.GFM0).Programming
+                && targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
             {
                 mapConfigurationStatus = MappingConfigurationStatus.HigherVersionToLowerVersionNotSupported;
-                if (!AutocorrectedProperties.ContainsKey(ConstValues.GFM0))
-                    AutocorrectedProperties.Add(ConstValues.GFM0, ConstValues.GFM0);
+                if (!AutocorrectedProperties.ContainsKey(Constants.GFM0))
+                    AutocorrectedProperties.Add(Constants.GFM0, Constants.GFM0);
             }
-            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM1) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.GFM1).Programming
-                && targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM1) && sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.GFM1).Programming
+                && targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
             {
                 mapConfigurationStatus = MappingConfigurationStatus.HigherVersionToLowerVersionNotSupported;
-                if (!AutocorrectedProperties.ContainsKey(ConstValues.GFM1))
-                    AutocorrectedProperties.Add(ConstValues.GFM1, ConstValues.GFM1);
+                if (!AutocorrectedProperties.ContainsKey(Constants.GFM1))
+                    AutocorrectedProperties.Add(Constants.GFM1, Constants.GFM1);
             }
             // Map  'OTConfig-1' to  target 'OTConfig-3' in target programming file
-            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+            else if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
             {
                 // The target sub-devices take the source's programmed flag whether it is true or
                 // false. This means a target OTConfig-3, TF-0, GFM-0 or GFM-1 is switched off when
                 // the source OTConfig-1 is not programmed.
-                if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG3))
+                if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG3))
                 {
-                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG3).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).Programming;
+                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG3).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).Programming;
                 }
                 // Map 'OTConfig-1' to 'TF-0' in target programming file
-                if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.TF0))
+                if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.TUNINGFACTOR))
                 {
-                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.TF0).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).Programming;
+                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).Programming;
                 }
                 // Map 'OTConfig-1' to 'GFM-0' in target programming file
-                if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM0))
+                if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM0))
                 {
-                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.GFM0).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).Programming;
+                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.GFM0).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).Programming;
                 }
                 // Map 'OTConfig-1' to 'GFM-1' in target programming file
-                if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM1))
+                if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM1))
                 {
-                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.GFM1).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).Programming;
+                    targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.GFM1).Programming = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).Programming;
                 }
                 // Values are mapped only when the source OTConfig-1 is actually programmed.
                 // Otherwise only the flags above change.
-                if (sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).Programming)
+                if (sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).Programming)
                 {
                     MPCOTConfig4DIM mpcOTConfig4DIM = new MPCOTConfig4DIM();
 
-                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG3))
+                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG3))
                     {
-                        if (sourceECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG1))
+                        if (sourceECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG1))
                         {
-                            if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.OTCONFIG3))
+                            if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.OTCONFIG3))
                             {
                                 MPCOTConfig34DIM mpcOTConfig34DIM = new MPCOTConfig34DIM();
                                 // The OTConfig-4 definition's public properties drive the
                                 // property-by-property copy.
                                 List<System.Reflection.PropertyInfo> mpcOTConfig4Properties = mpcOTConfig4DIM.GetType().GetProperties().ToList();
-                                var sourceOTConfigSubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1);
-                                var targetOTConfigSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG3);
+                                var sourceOTConfigSubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1);
+                                var targetOTConfigSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG3);
                                 if (sourceOTConfigSubDevice != null && targetOTConfigSubDevice != null)
                                 {
                                     // Only the OTConfig-1 to OTConfig-3 property copy runs here.
                                     // The closing true flag is passed through to
                                     // MapSourceAndTargetProperties, and what it controls is
                                     // decided there.
-                                    mapConfigurationStatus = MapSourceAndTargetProperties(targetECGDescription, sourceECGDescription, mpcOTConfig4DIM, mpcOTConfig34DIM, mpcOTConfig4Properties, sourceOTConfigSubDevice, targetOTConfigSubDevice, ConstValues.OTCONFIG3, true);
+                                    mapConfigurationStatus = MapSourceAndTargetProperties(targetECGDescription, sourceECGDescription, mpcOTConfig4DIM, mpcOTConfig34DIM, mpcOTConfig4Properties, sourceOTConfigSubDevice, targetOTConfigSubDevice, Constants.OTCONFIG3, true);
                                     if (mapConfigurationStatus != MappingConfigurationStatus.Success)
                                     {
                                         // On a failed property copy the nominal-current property
@@ -118,7 +113,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                         // value. A duplicate key is skipped, so repeated runs
                                         // record the entry once.
                                         if (!AutocorrectedProperties.ContainsKey(mpcOTConfig4DIM.CsmNominalCurrent))
-                                            AutocorrectedProperties.Add(mpcOTConfig4DIM.CsmNominalCurrent, ConstValues.OTCONFIG1);
+                                            AutocorrectedProperties.Add(mpcOTConfig4DIM.CsmNominalCurrent, Constants.OTCONFIG1);
                                         // Returning null abandons the whole mapping. The TF, GFM
                                         // and soft switch-off steps below never run for this
                                         // target.
@@ -129,22 +124,22 @@ namespace Syrovio.Tuner4TRONIC.BL
                         }
                     }
                     //Perform TF mapping for OTConfig-1 to TF-0
-                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.TF0))
+                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.TUNINGFACTOR))
                     {
                         // Both tuning-factor properties must exist. If either is missing, the TF
                         // step is skipped silently and the status is left unchanged.
-                        MPCProperty mpcProperty1 = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:TuningFactor");
-                        MPCProperty mpcProperty2 = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.TF0).PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:TuningFactor");
+                        MPCProperty mpcProperty1 = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:TuningFactor");
+                        MPCProperty mpcProperty2 = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR).PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:TuningFactor");
                         if (mpcProperty1 != null && mpcProperty2 != null)
                         {
-                            var targetSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.TF0);
+                            var targetSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR);
                             bool isSetValueEqual;
                             // The return value is ignored. Only isSetValueEqual decides whether
                             // the tuning factor may be copied or is reported as out of range.
-                            ValidateSetValueToBeCopied(targetSubDevice, mpcProperty2, mpcProperty1, ConstValues.TF0, out isSetValueEqual);
+                            ValidateSetValueToBeCopied(targetSubDevice, mpcProperty2, mpcProperty1, Constants.TUNINGFACTOR, out isSetValueEqual);
                             if (isSetValueEqual)
                             {
-                                MPCProperty tempPropertyForSource = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == ConstValues.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:ModeSetting-EnableLEDset2Interface");
+                                MPCProperty tempPropertyForSource = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:ModeSetting-EnableLEDset2Interface");
                                 // The tuning factor is copied, and TF-0 enabled, only when the
                                 // source has LEDset2 interface mode set to "1". If the mode is
                                 // missing or holds any other value, nothing is copied and the
@@ -158,14 +153,14 @@ namespace Syrovio.Tuner4TRONIC.BL
                                     // TF-0:Enable is set before the set values are copied. If the
                                     // target has no Enable property or it has no scale, the copy
                                     // still runs.
-                                    CopyRequiredSetValues(mpcProperty2, mpcProperty1, ConstValues.TF0, targetECGDescription, sourceECGDescription, true);
+                                    CopyRequiredSetValues(mpcProperty2, mpcProperty1, Constants.TUNINGFACTOR, targetECGDescription, sourceECGDescription, true);
                                     mapConfigurationStatus = MappingConfigurationStatus.Success;
                                 }
                             }
                             else
                             {
                                 if (!AutocorrectedProperties.ContainsKey("OTConfig-1:TuningFactor"))
-                                    AutocorrectedProperties.Add("OTConfig-1:TuningFactor", ConstValues.OTCONFIG1);
+                                    AutocorrectedProperties.Add("OTConfig-1:TuningFactor", Constants.OTCONFIG1);
                                 // An out-of-range tuning factor discards the target even when
                                 // earlier steps succeeded.
                                 mapConfigurationStatus = MappingConfigurationStatus.OutOfSupportedRange;
@@ -176,7 +171,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // GFM-0 takes precedence over GFM-1. If a target has both, only GFM-0 is
                     // mapped, using the general features module definition. GFM-1 uses the DALI
                     // config definition.
-                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM0))
+                    if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM0))
                     {
                         IGeneralFeatureModuleInterface mpcGeneralFeaturesModule = new MPCGeneralFeaturesModule();
                         IOTConfig mpcOTConfig4 = new MPCOTConfig4DIM();
@@ -188,7 +183,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         if (mapConfigurationStatus == MappingConfigurationStatus.OutOfSupportedRange)
                             return null;
                     }
-                    else if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM1))
+                    else if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM1))
                     {
                         IGeneralFeatureModuleInterface mpcGeneralFeaturesModule = new MPCDALIConfig();
                         IOTConfig mpcOTConfig4 = new MPCOTConfig4DIM();
@@ -202,11 +197,11 @@ namespace Syrovio.Tuner4TRONIC.BL
             if (sourceECGDescription.OperatingModes != null && sourceECGDescription.OperatingModes.Programming)
             {
                 IGeneralFeatureModuleInterface mpcGeneralFeaturesModule = null;
-                if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM0))
+                if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM0))
                 {
                     mpcGeneralFeaturesModule = new MPCGeneralFeaturesModule();
                 }
-                else if (targetECGDescription.SubDevices.Any(x => x.PgmName == ConstValues.GFM1))
+                else if (targetECGDescription.SubDevices.Any(x => x.PgmName == Constants.GFM1))
                 {
                     mpcGeneralFeaturesModule = new MPCDALIConfig();
                 }

@@ -1,7 +1,6 @@
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Resources;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using Syrovio.Tuner4TRONIC.Resources;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,8 @@
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
+using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 using Syrovio.Tuner4TRONIC.Communication;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace Syrovio.Tuner4TRONIC.BL
     /// Maps a saved luminaire configuration onto the compatible control gear currently connected to
     /// the programming interface. It builds on the copy helpers of CopyFeaturesBL.
     /// </summary>
-    public class FamilyProgrammingMappingBL : CopyFeaturesBL
+    public partial class FamilyProgrammingMappingBL : CopyFeaturesBL
     {
         /// <summary>
         /// Holds the last configuration passed to MapLuminaireConfigurationProgrammingParameters.
@@ -49,7 +49,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                             // matchingfamilyECGDetails as a side effect, and the FirstOrDefault
                             // result itself is discarded, so after the call the variable holds the
                             // details of the last gear the search examined.
-                            ProgrammingEngine.Instance.CurrentProgrammingInterface.LuminaireDevice.ControlGearContainer.FirstOrDefault(controlgear => (matchingfamilyECGDetails = controlgear.ECGDetails).GTIN == tobeMappedECGDescription.MetaData.GTIN && matchingfamilyECGDetails.SerialNumber == tobeMappedECGDescription.MetaData.SerialNumber);
+                            ProgrammingEngine.Instance.CurrentProgrammingInterface.LuminaireDevice.ControlGearContainer.FirstOrDefault(controlgear => (matchingfamilyECGDetails = controlgear.ECGInfo).GTIN == tobeMappedECGDescription.MetaData.GTIN && matchingfamilyECGDetails.SerialNumber == tobeMappedECGDescription.MetaData.SerialNumber);
 
                             // No compatible device connected look for 
                             if (matchingfamilyECGDetails == null)
@@ -59,7 +59,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                             }
 
                             ECGDetails tobeMappedECGDetails = null;
-                            List<ECGDescription> compatibleECGDescriptionList = ProgrammingEngine.Instance.GetCompatibleECGDescriptionForProgrammingBasedCompatibleFamilyECGDetails(matchingfamilyECGDetails, out tobeMappedECGDetails);
+                            List<ECGDescription> compatibleECGDescriptionList = ProgrammingEngine.Instance.GetCompatibleECGDescriptionForProgrammingBasedCompatibleFamilyECGDetails(new List<ECGDetails> { matchingfamilyECGDetails }, out tobeMappedECGDetails);
 
                             #region Check Validation
 
@@ -217,7 +217,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 }
 
                 MappingConfigurationStatus mapTouchDIMCorridor0SubdeviceToTouchDIM1SubdeviceMappingStatus;
-                targetECGDescription = MapTouchDIMCorridor0SubdeviceToTouchDIM1Subdevice(clonedSourceECGDescription, targetECGDescription, out mapTouchDIMCorridor0SubdeviceToTouchDIM1SubdeviceMappingStatus);
+                CopyTD0SubdeviceToTD1Subdevice(clonedSourceECGDescription, targetECGDescription, out _, out _, out mapTouchDIMCorridor0SubdeviceToTouchDIM1SubdeviceMappingStatus, out targetECGDescription, true);
 
                 if (mapTouchDIMCorridor0SubdeviceToTouchDIM1SubdeviceMappingStatus != MappingConfigurationStatus.Success && mapTouchDIMCorridor0SubdeviceToTouchDIM1SubdeviceMappingStatus != MappingConfigurationStatus.None)
                 {

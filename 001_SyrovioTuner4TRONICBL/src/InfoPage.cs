@@ -1,6 +1,5 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.NFC.NFCv3;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

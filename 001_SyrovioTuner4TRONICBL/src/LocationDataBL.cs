@@ -7,7 +7,6 @@ namespace Syrovio.Tuner4TRONIC.BL
     using Syrovio.Tuner4TRONIC.DataModel;
     using Syrovio.Tuner4TRONIC.DAL.XMLDataAccess;
     using Syrovio.Tools.Logging;
-    using Syrovio.Tuner4TRONIC.Communication.DCM;
 
     /// <summary>
     /// Location Data Business class class

@@ -5,7 +5,7 @@ using Syrovio.Tuner4TRONIC.BL.MPC;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 
 namespace Syrovio.Tuner4TRONIC.BL

@@ -82,10 +82,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                     if (mainsDim.SupportedDimmingModes == null)
                         mainsDim.SupportedDimmingModes = new List<string>();
 
-                    List<Helper.DimmingModesPropertyValuePair<string, string>> ValuesCondition = new List<Helper.DimmingModesPropertyValuePair<string,string>>();
+                    List<DataModel.DimmingModesPropertyValuePair<string, string>> ValuesCondition = new List<DataModel.DimmingModesPropertyValuePair<string,string>>();
                     // Only dimming modes whose condition sets MD-0:Control-MDEnable to "1" count
                     // as supporting mains dimming.
-                    ValuesCondition.Add(new Helper.DimmingModesPropertyValuePair<string, string>("MD-0:Control-MDEnable","1"));
+                    ValuesCondition.Add(new DataModel.DimmingModesPropertyValuePair<string, string>("MD-0:Control-MDEnable","1"));
                     List<string> dimmingmodeconstraits = DataModel.DataModelHelper.Instance.GetSupportedDimmingModesForFeature(mainsDim.FeatureDimmingMode.ModesCollection, ValuesCondition);
                     foreach (string mode in dimmingmodeconstraits)
                         mainsDim.SupportedDimmingModes.Add(mode);

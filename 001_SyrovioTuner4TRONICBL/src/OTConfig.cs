@@ -5,7 +5,7 @@ using System.Linq;
 using Syrovio.Encryptor;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using Syrovio.Tuner4TRONIC.Resources;
 
 namespace Syrovio.Tuner4TRONIC.BL

@@ -12,6 +12,7 @@ using Syrovio.Tools.Logging;
 
 using System.Security.AccessControl;
 using System.IO;
+using T4TRemoteUpdateService;
 namespace Syrovio.Tuner4TRONIC.BL
 {
     public class PrintingService

@@ -10,10 +10,8 @@ using System.Text;
 using System.Timers;
 using Syrovio.Tools;
 using System.Diagnostics.CodeAnalysis;
-using Syrovio.Tuner4TRONIC.ExternalStudio;
 using System.IO.Compression;
 using System.Threading.Tasks;
-using Syrovio.Tuner4TRONIC.Settings;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using Syrovio.Tuner4TRONIC.Communication;
 using Syrovio.Tuner4TRONIC.Resources;
-using Syrovio.Tuner4TRONIC.Communication.Unit;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.BL.MicroServices;
 using Syrovio.Tuner4TRONIC.DataModel;
@@ -188,7 +187,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 (CurrentProgrammingInterface.LuminaireDevice != null))
             {
                 FEIGStatusInfo.FEIGStatus methodStatus = FEIGStatusInfo.FEIGStatus.OK;
-                bool retValue = CurrentProgrammingInterface.LuminaireDevice.CheckIfLuminaireIsON(ref methodStatus);
+                bool retValue = CurrentProgrammingInterface.LuminaireDevice.CheckIfLuminaireIsON(out methodStatus);
 
                 // Any status other than OK means the query failed, which is reported as null
                 // rather than false.

@@ -10,11 +10,7 @@ namespace Syrovio.Tuner4TRONIC.BL
     using Common;
     using Communication;
     using DataModel;
-    using DataModel.AsyncObjects;
-    using global::Common.DataModel;
-    using global::Common.DataModel.AsyncObjects;
     using BL.MicroServices;
-    using Syrovio.Tools.Data;
     using System.Diagnostics.CodeAnalysis;
     using Resources.Properties;
 
@@ -389,8 +385,6 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                 if (stateEventArgs.State >= ProgrammingStates.ProgrammingError || stateEventArgs.State == ProgrammingStates.Ready || stateEventArgs.State == ProgrammingStates.VerificatonFailed) // Programming Error. handling all return codes grater than 300 as ProgrammingError.
                 {
-                    //For all error set the flag to prevent underscan return
-                    ConfigurationUIDataManager.Instance.IsLEDErrorEncountered = true;
 
                     //To handle the error code [Batch size end]
                     if (HasMaxBatchSizeReached())
@@ -401,7 +395,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // same state falls through to the final return, except
                         // VerifyingProgramming, which is passed through every time it repeats.
                         lastProgrammingState = stateEventArgs.State;
-                        return stateEventArgs.State;
+                        return (ApplicationConstants.ReturnCode)stateEventArgs.State;
                     }
                 }
             }
@@ -412,12 +406,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // Outside auto or manual programming, Ready returns the last remembered
                     // failure state instead of Ready itself, so the earlier result is kept.
-                    return lastProgrammingState;
+                    return (ApplicationConstants.ReturnCode)lastProgrammingState;
                 }
                 else if (stateEventArgs.State >= ProgrammingStates.ProgrammingError) // Programming Error. handling all return codes grater than 300 as ProgrammingError.
                 {
-                    //For all error set the flag to prevent underscan return
-                    ConfigurationUIDataManager.Instance.IsLEDErrorEncountered = true;
                     if (stateEventArgs.State != ProgrammingStates.StopProgrammingByUserState)
                     {
                         // User-initiated stop skips the reading/writing completion check; every
@@ -425,10 +417,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // being returned.
                         IsWritingReadingCompleted(stateEventArgs.State);
                     }
-                    return stateEventArgs.State;
+                    return (ApplicationConstants.ReturnCode)stateEventArgs.State;
                 }
             }
-            return stateEventArgs.State;
+            return (ApplicationConstants.ReturnCode)stateEventArgs.State;
         }
 
         /// <summary>

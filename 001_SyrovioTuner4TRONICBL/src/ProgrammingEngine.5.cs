@@ -1,5 +1,4 @@
 using System;
-using Syrovio.Tuner4TRONIC.BL.EcgSettings;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication;
 using Syrovio.Tuner4TRONIC.DataModel;
@@ -92,7 +91,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             // leads to CheckECGPowerOnStatus only with a USB programming stick. The NFC data
             // format must then be Version1, or Version2 with no counter reset requested and either
             // the NFC online programming licence absent or the luminaire not supporting it.
-            DeviceIdentification.Instance().AddTransition(StateMachineAction.LuminaireConfigurationMatch, () => CurrentProgrammingInterface != null && CurrentProgrammingInterface.InterfaceType == ApplicationConstants.ProgInterfaceType.UsbProgrammingStick && (NFCDataFormatversion() == NFCDataFormatVersion.Version1 || (NFCDataFormatversion() == NFCDataFormatVersion.Version2 && resetMonitoringDataErrorCounters == false && (DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFCOnlineProgramming) == false || IsNFCOnlineProgrammingSupportedByLuminaire() == false))), CheckECGPowerOnStatus.Instance());
+            DeviceIdentification.Instance().AddTransition(StateMachineAction.LuminaireConfigurationMatch, () => CurrentProgrammingInterface != null && CurrentProgrammingInterface.InterfaceType == ApplicationConstants.ProgInterfaceType.UsbProgrammingStick && (NFCDataFormatversion() == NFCDataFormatVersion.NFCv1 || (NFCDataFormatversion() == NFCDataFormatVersion.NFCv2 && resetMonitoringDataErrorCounters == false && (DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFCOnlineProgramming) == false || IsNFCOnlineProgrammingSupportedByLuminaire() == false))), CheckECGPowerOnStatus.Instance());
             DeviceIdentification.Instance().AddTransition(StateMachineAction.MappingLuminaireConfigurationFailed, null, MapLuminaireConfigurationFailedState.Instance());
             DeviceIdentification.Instance().AddTransition(StateMachineAction.StartMappingLuminaireConfiguration, null, MapLuminaireConfiguration.Instance());
             // A requested reset of monitoring data error counters goes through

@@ -7,7 +7,6 @@ using Syrovio.Tuner4TRONIC.DataModel;
 using System.Diagnostics.CodeAnalysis;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tools.Logging;
-using O3DesEnCrypt;
 using Syrovio.Tuner4TRONIC.DevelopmentSettings;
 using Syrovio.Tuner4TRONIC.DAL;
 
@@ -127,8 +126,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // because the feature is unlicensed or the luminaire does not support it. &&
                     // binds tighter than ||, so the licence condition applies only to the WithUID
                     // branch.
-                    if (((IsNFCECGOn() == true && (NFCDataFormatversion() == NFCDataFormatVersion.WithoutUID ||
-                        NFCDataFormatversion() == NFCDataFormatVersion.WithUID
+                    if (((IsNFCECGOn() == true && (NFCDataFormatversion() == NFCDataFormatVersion.NFCv1 ||
+                        NFCDataFormatversion() == NFCDataFormatVersion.NFCv2
                         && !(DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.NFC)
                         && IsNFCOnlineProgrammingSupportedByLuminaire())))))
                     {

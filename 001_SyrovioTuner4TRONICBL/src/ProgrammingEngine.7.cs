@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Globalization;
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Common;
@@ -513,5 +514,58 @@ namespace Syrovio.Tuner4TRONIC.BL
             latestDeviceValidationInfo.ModelID = modelID;
         }
 
+        /// <summary>
+        /// Sends the result of one programmed ECG to the subscribers of
+        /// SendProgrammingResultsToCloud.
+        /// </summary>
+        /// <param name="programmedECGDetails">The programmed ECG.</param>
+        private void SendProgrammingResults(ECGDetails programmedECGDetails)
+        {
+            if (SendProgrammingResultsToCloud != null && programmedECGDetails != null)
+            {
+                programmingResultsAPIeventargs = new ProgrammingResultAPIParameters();
+                programmingResultsAPIeventargs.InitilizeProgrammingResultAPIParametersWithProgrammedECGDetails(programmedECGDetails);
+                programmingResultsAPIeventargs.ProgramResult = programmedECGDetails.Status.ToString();
+                SendProgrammingResultsToCloud(this, programmingResultsAPIeventargs);
+            }
+        }
+
+        /// <summary>
+        /// Passes the power status the programming interface reports to the state machine.
+        /// </summary>
+        /// <param name="isPowerOn">true when the interface powers the bus.</param>
+        private void CurrentProgrammingInterfacePowerStatusChanged(bool isPowerOn)
+        {
+            FiniteStateMachine.CurrentState.Run(isPowerOn ? StateMachineAction.IsPowerOn : StateMachineAction.IsPowerOff);
+        }
+
+        /// <summary>
+        /// True when a sub-device to be programmed in the configuration being programmed holds a
+        /// property that cannot be programmed, so programming finishes with a warning.
+        /// </summary>
+        private bool IfAnyMPCPropertyIsSkippedInProgrammingLuminaireConfiguration()
+        {
+            ILuminaire luminaire = this.mappedLuminaireConfigurationToBeProgrammed ?? this.luminaireConfigurationDataToBeProgrammed;
+            return luminaire != null && luminaire.ECGDescriptions != null
+                && luminaire.ECGDescriptions.Any(ecg => ecg.SubDevices != null && ecg.SubDevices.Any(subDevice => subDevice.Programming && subDevice.PropertyList != null && subDevice.PropertyList.Any(property => !property.IsProgrammable)));
+        }
+
+        /// <summary>
+        /// True when a property title of the group also stands in another group of the same
+        /// feature of the report summary, so the report key must name the group.
+        /// </summary>
+        /// <param name="featureName">Feature name with spaces as underscores.</param>
+        /// <param name="groupName">Group name with spaces as underscores.</param>
+        private bool DoesFeatureContainDuplicatedPropertyNames(string featureName, string groupName)
+        {
+            FeatureSummary feature = this.ListofReportSummary.FirstOrDefault(x => x.Name.Replace(" ", "_") == featureName);
+            if (feature == null || feature.Groups == null)
+            {
+                return false;
+            }
+
+            var titles = feature.Groups.Where(x => x.Properties != null).SelectMany(x => x.Properties.Select(y => new { Group = x.Name.Replace(" ", "_"), y.CurrentLuminairePropInfo.Title })).ToList();
+            return titles.Any(x => x.Group == groupName && titles.Any(y => y.Group != groupName && y.Title == x.Title));
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace Syrovio.Tuner4TRONIC.BL
         #region Private members
 
         /// <summary>
+        /// The one engine instance
+        /// </summary>
+        private static readonly ProgrammingEngine IProgrammingEnginenstance = new ProgrammingEngine();
+
+        /// <summary>
         /// Current programming device information
         /// </summary>
         private volatile IList<ECGDetails> devicesProgrammed = new List<ECGDetails>();
@@ -419,7 +424,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // Outside the writing/reading-completed states the last computed value is
                     // returned, so the count only changes once an operation has finished.
-                    if (!this.IsWritingReadingCompleted(this.FiniteStateMachine.CurrentState.MyState))
+                    if (!this.IsWritingReadingCompleted(FiniteStateMachine.CurrentState.MyState))
                     {
                         return this.luminairePassedCount;
                     }
@@ -446,7 +451,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // As with the passed count, the cached value is returned until writing or
                     // reading has completed.
-                    if (!this.IsWritingReadingCompleted(this.FiniteStateMachine.CurrentState.MyState))
+                    if (!this.IsWritingReadingCompleted(FiniteStateMachine.CurrentState.MyState))
                     {
                         return this.luminaireFailedCount;
                     }
@@ -530,7 +535,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// </summary>
         public ProgrammingStates State
         {
-            get { return this.FiniteStateMachine.CurrentState.MyState; }
+            get { return FiniteStateMachine.CurrentState.MyState; }
         }
 
         /// <summary>
@@ -752,9 +757,9 @@ namespace Syrovio.Tuner4TRONIC.BL
 
             //// If the state is max batch size then we need to programming a new ECG
             //// so run the RefreshValidation which will trigger the validation again in the finite state machine
-            if (this.FiniteStateMachine.CurrentState.MyState == ProgrammingStates.MaxBatchSizeReached)
+            if (FiniteStateMachine.CurrentState.MyState == ProgrammingStates.MaxBatchSizeReached)
             {
-                this.FiniteStateMachine.CurrentState.Run(StateMachineAction.RefreshValidation);
+                FiniteStateMachine.CurrentState.Run(StateMachineAction.RefreshValidation);
             }
             else
             {
@@ -764,7 +769,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {                    
                     // Reached when the new size is already met by the pass count, e.g. lowering
                     // the size from 20 to 5 after 8 passes.
-                    this.FiniteStateMachine.CurrentState = MaxBatchSizeReached.Instance();
+                    FiniteStateMachine.CurrentState = MaxBatchSizeReached.Instance();
                 }
             }
         }
@@ -801,7 +806,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             // Repeated reports of the same short circuit are ignored once that state has been
             // reached.
-            if (this.FiniteStateMachine.CurrentState.MyState == ProgrammingStates.DaliShortCircuit)
+            if (FiniteStateMachine.CurrentState.MyState == ProgrammingStates.DaliShortCircuit)
             {
                 return;
             }
@@ -809,7 +814,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             // In this file the flag is cleared only when the programmer reports DALINoShortCircuit
             // on detection or on reconnection.
             this.IsDaliShortCircuitDetected = true;
-            this.FiniteStateMachine.CurrentState = StopProgrammingState.Instance();
+            FiniteStateMachine.CurrentState = StopProgrammingState.Instance();
         }
 
         /// <summary>
@@ -944,7 +949,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             this.UpdateCurrentProgrammingStatusAndReturnCode(ProgrammingStatus.ProgrammingFailure, this.programmingStatusReturnCode);
 
             this.StopPollingForECGConnectionStatus();
-            this.FiniteStateMachine.CurrentState.Run(StateMachineAction.HWProgrammerRemoved);
+            FiniteStateMachine.CurrentState.Run(StateMachineAction.HWProgrammerRemoved);
         }
         #endregion
     }

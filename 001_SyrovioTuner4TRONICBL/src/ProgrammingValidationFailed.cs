@@ -1,8 +1,9 @@
 using Syrovio.Tools.Logging;
-using Syrovio.Tuner4TRONIC.Resources.Properties;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
+    using Syrovio.Tuner4TRONIC.Resources.Properties;
+
     /// <summary>
     /// Failure state entered when validation of the programmed data fails. One shared instance is
     /// created at type load and returned by Instance().

@@ -1,8 +1,9 @@
 using Syrovio.Tools.Logging;
-using Syrovio.Tuner4TRONIC.Resources.Properties;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
+    using Syrovio.Tuner4TRONIC.Resources.Properties;
+
     /// <summary>
     /// Looks for a hardware programmer.
     /// </summary>

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Syrovio.Tools;
 using Syrovio.Tools.Logging;
-using Syrovio.Tuner4TRONIC.Resources.Properties;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
+    using Syrovio.Tuner4TRONIC.Resources.Properties;
+
     /// <summary>
     /// This class respresent the states in the GUI.
     /// State class has the handling to the Gear

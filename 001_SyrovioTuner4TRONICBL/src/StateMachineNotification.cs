@@ -38,6 +38,12 @@ namespace Syrovio.Tuner4TRONIC.BL
 
         SearchForHWProgrammer = 5,
         LuminaireNotFound = 300,
+
+        /// <summary>
+        /// Not a state of its own: the first number of the error states, which GetReturnCode
+        /// compares against.
+        /// </summary>
+        ProgrammingError = 300,
         LuminaireFound = 6,
 
         ProgrammingValidation = 7,
@@ -101,6 +107,27 @@ namespace Syrovio.Tuner4TRONIC.BL
         ResetMonitoringDataErrorCounterIsSuccess = 211,
         MapLuminaireConfiguration = 212,
         NFCContentNotSync = 326,
+
+        /// <summary>
+        /// The programming interface was reset; no return code stands for it.
+        /// </summary>
+        PIReset = 213,
+
+        /// <summary>
+        /// The names the programming API tests. Each has the number of the return code of the same
+        /// meaning, or is another name of the engine's state of that meaning.
+        /// </summary>
+        ProgrammingSuccess = ProgrammingFinishedSuccess,
+        LuminaireDetected = LuminaireFound,
+        ProgrammingLimitReached = MaxBatchSizeReached,
+        PIDisconnected = 2101,
+        ProgrammingFailed = 2102,
+        IntializationFailed = 2105,
+        ProductionFileIntegrityFailed = 2125,
+        ProductionFileReadOnly = 2128,
+        TuningStarted = 2130,
+        MoreThanOneLuminaireDetected = 2133,
+        LuminaireNotSupportedBySelectedPI = 2134,
     }
 
     /// <summary>

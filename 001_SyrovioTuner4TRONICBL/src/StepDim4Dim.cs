@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

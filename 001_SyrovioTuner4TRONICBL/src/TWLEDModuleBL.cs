@@ -169,7 +169,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // The first file whose ID type is Automatic is used, in directory enumeration
                     // order. A file that fails to open ends the whole search, because the catch is
                     // outside the loop and the method then returns null.
-                    if (DataModel.DataModelHelper.Instance.GetTWLEDModuleIDType(moduleFile.LEDModuleID, moduleFile.IsCustomType) == TWLEDModuleIDType.Automatic)
+                    if (DataModel.DataModelHelper.Instance.GetTWLEDModuleIDType(moduleFile.LEDModuleID, moduleFile.IsCustomType) == TWLEDModuleID.Automatic)
                     {
                         twledModule = moduleFile;
 

@@ -1,6 +1,6 @@
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -517,7 +517,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 
                 // Only ThermProt-2 with hardware resources reports its enable state as port usage
                 // so that dependent features are notified.
-                HWResourceManagerBL.Instance.UpdateHWPortUsageValueAndNotifyDependentFeatures(subDevice.PgmName, featureThermalProtection.ThermalProtectionEnable.Value == (int)FeatureConstants.ThermalProtEnableValue.Enable ? true : false, guidValue, false);
+                HWResourceManagerBL.Instance.UpdateHWPortUsageValueAndNotifyDependentFeatures(subDevice.PgmName, featureThermalProtection.ThermalProtectionEnable.Value == (int)FeatureThermalProtection.ThermalProtEnableValue.Enable ? true : false, guidValue, false);
             }
 
             if (featureThermalProtection.TPMVersion == ThermalProtectionVersionType.Version20)

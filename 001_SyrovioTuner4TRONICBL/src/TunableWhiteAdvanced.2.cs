@@ -4,15 +4,12 @@ using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
 using System.Management;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.DataModel.GenCode;
 using Syrovio.Tuner4TRONIC.Communication;
-using Syrovio.Tuner4TRONIC.Communication.DA_Protocol;
 using Syrovio.Tuner4TRONIC.DAL;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tools;
 using System.Globalization;
 using Syrovio.Tuner4TRONIC.Common.Helper;
-using Syrovio.Tuner4TRONIC.Communication.Interface;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {

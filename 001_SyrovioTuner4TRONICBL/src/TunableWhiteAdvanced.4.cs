@@ -1,8 +1,5 @@
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Communication.Enum;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.Enums;
-using Syrovio.Tuner4TRONIC.DataModel.ProductionData;
 using System.Linq;
 
 namespace Syrovio.Tuner4TRONIC.BL

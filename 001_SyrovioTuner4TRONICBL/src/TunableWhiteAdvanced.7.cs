@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.BL.ProductSettingsUIBLL;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 
 namespace Syrovio.Tuner4TRONIC.BL

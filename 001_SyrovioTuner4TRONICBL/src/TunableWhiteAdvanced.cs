@@ -1,6 +1,4 @@
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Communication.ECGTasksandTests.TaskProcess;
-using Syrovio.Tuner4TRONIC.Communication.LumUITasksandTests.TaskProcess;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
 using Syrovio.Tuner4TRONIC.Resources;

@@ -1,4 +1,3 @@
-using Syrovio.Tuner4TRONIC.Common.Resources;
 using Syrovio.Tuner4TRONIC.DataModel;
 using System.Linq;
 

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 
-using Syrovio.Tuner4TRONIC.BL.Labels;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Enums;
 using Syrovio.Tuner4TRONIC.DataModel;
 
 namespace Syrovio.Tuner4TRONIC.BL

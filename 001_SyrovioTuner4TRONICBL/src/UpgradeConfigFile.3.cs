@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Syrovio.Tuner4TRONIC.Common.CommonFunctions;
-using Syrovio.Tuner4TRONIC.Common.Dialog;
 
 
 namespace Syrovio.Tuner4TRONIC.BL

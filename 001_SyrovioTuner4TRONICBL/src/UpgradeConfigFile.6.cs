@@ -14,7 +14,7 @@ namespace Syrovio.Tuner4TRONIC.BL
     /// description. Values are written into the new description's SetValue fields.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("StyleCop.CSharp.MaintainabilityRules", "*")]
-    public class UpgradeConfigFile
+    public partial class UpgradeConfigFile
     {
         #region Private Method 
         /// <summary>

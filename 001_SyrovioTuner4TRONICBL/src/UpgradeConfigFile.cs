@@ -46,7 +46,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             // January of the next year.
             for (int i = 1; i <= 366; i++)
             {
-                SunDawnOLd sunlocationCurrentDay, sunlocationNextDay;
+                SunDawn sunlocationCurrentDay, sunlocationNextDay;
                 GetSunLocation(currDT, out sunlocationCurrentDay, out sunlocationNextDay, selectedOffset, selectedLatitude, selectedLongitude);
                 // When either day has no result, the values from the previous iteration are
                 // reused, and that night still counts towards the 366 in the average. Before any
@@ -615,13 +615,13 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <param name="selectedOffset">a value indicating Selected Utc Offset.</param>
         /// <param name="selectedLatitude">a value indicating Selected Latitude</param>
         /// <param name="selectedLongitude">a value indicating Selected Longitude</param>
-        private static void GetSunLocation(DateTime scheduleDate, out SunDawnOLd sunlocationCurrentDay, out SunDawnOLd sunlocationNextDay, double selectedOffset, double selectedLatitude, double selectedLongitude)
+        private static void GetSunLocation(DateTime scheduleDate, out SunDawn sunlocationCurrentDay, out SunDawn sunlocationNextDay, double selectedOffset, double selectedLatitude, double selectedLongitude)
         {
             // The caller takes Set from the first result and Rise from the second, so one night
             // spans scheduleDate and the following date.
             DateTime scheduleDatenxt = scheduleDate.AddDays(1);
-            sunlocationCurrentDay = CalcSolar.CalcSunrise(scheduleDate, selectedOffset, new GeographicalPositionOLd(selectedLatitude, selectedLongitude));
-            sunlocationNextDay = CalcSolar.CalcSunrise(scheduleDatenxt, selectedOffset, new GeographicalPositionOLd(selectedLatitude, selectedLongitude));
+            sunlocationCurrentDay = CalcSolar.CalcSunrise(scheduleDate, selectedOffset, new GeographicalPosition(selectedLatitude, selectedLongitude));
+            sunlocationNextDay = CalcSolar.CalcSunrise(scheduleDatenxt, selectedOffset, new GeographicalPosition(selectedLatitude, selectedLongitude));
         }
 
         /// <summary>

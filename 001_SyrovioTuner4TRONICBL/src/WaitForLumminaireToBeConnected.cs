@@ -1,9 +1,10 @@
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Communication;
-using Syrovio.Tuner4TRONIC.Resources.Properties;
 
 namespace Syrovio.Tuner4TRONIC.BL
 {
+    using Syrovio.Tuner4TRONIC.Resources.Properties;
+
     /// <summary>
     /// Waits for a luminaire to be connected by polling the ECG connection status.
     /// </summary>

@@ -1,7 +1,6 @@
-using Syrovio.Tuner4TRONIC.Common.Resources;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DataModel.Helper;
-using Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
+using static Syrovio.Tuner4TRONIC.DataModel.MPCDefinitionConstants;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -280,6 +280,27 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         public virtual List<string> SupportedDimmingModes { get; set; }
 
         /// <summary>
+        /// The kinds of feature the copy rules tell apart. This version has no system level, board
+        /// temperature, light source, RTC, scheduler or COVpward feature, so every feature is an
+        /// SWP feature: one held in the driver's memory bank sub devices.
+        /// </summary>
+        public bool IsSystemLevelFeature() => false;
+
+        public bool IsBoardTemperatureFeature() => false;
+
+        public bool IsLightSourceFeature() => false;
+
+        public bool IsLightSourceCCTFeature() => false;
+
+        public bool IsRTCFeature() => false;
+
+        public bool IsScheduler() => false;
+
+        public bool IsCOVpward() => false;
+
+        public bool IsSWPFeature() => true;
+
+        /// <summary>
         /// Member order gives the underlying integer values; inserting members changes the numbers
         /// of those after them, which matters if values are stored or compared as integers.
         /// </summary>

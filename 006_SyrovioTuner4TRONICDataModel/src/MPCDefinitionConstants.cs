@@ -1206,6 +1206,17 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     return SubDeviceOTConfig;
                 }
             }
+
+            /// <summary>
+            /// Gets the name of the sub device that holds the production settings (OTConfig-1).
+            /// </summary>
+            public string ProdNameSubdevice
+            {
+                get
+                {
+                    return SubDeviceOTConfig;
+                }
+            }
         }
 
         /// <summary>

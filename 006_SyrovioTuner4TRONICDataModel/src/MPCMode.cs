@@ -22,5 +22,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1650:ElementDocumentationMustBeSpelledCorrectly", Justification = "Reviewed.")]
         [XmlElement("Module")]
         public List<MPCModeSetting> Modules { get; set; }
+
+        /// <summary>
+        /// Gets the settings of the mode, i.e. the properties the mode refers to.
+        /// </summary>
+        [XmlIgnore]
+        public List<MPCModeSetting> ModeProperties
+        {
+            get { return this.Settings; }
+        }
     }
 }

@@ -24,5 +24,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             get { return this.Ref; }
             set { this.Ref = value; }
         }
+
+        /// <summary>
+        /// Gets the referenced property name (the Ref attribute).
+        /// </summary>
+        [XmlIgnore]
+        public string PgmName
+        {
+            get { return this.Ref; }
+        }
     }
 }

@@ -51,6 +51,63 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         ResetFailureCounterIsFailed,
 
-        NFCContentNotSynchronized
+        NFCContentNotSynchronized,
+
+        Absent,
+
+        Identifying,
+
+        CommunicationError,
+
+        ConfigurationFileNotSupported,
+
+        HasComplied,
+
+        ProgrammingCompletedSuccessful,
+
+        CmdErrorNoControlGear,
+
+        CmdErrorTransmission,
+
+        CmdErrorConfirmation,
+
+        CmdErrorBusVoltage,
+
+        CmdErrorSystemResponse,
+
+        CmdErrorDetectOneSlave,
+
+        CmdErrorLastAction,
+
+        CmdErrorWrongDeviceType,
+
+        CmdErrorDeviceNoResponse,
+
+        CmdErrorTimeout,
+
+        CmdErrorProtocol,
+
+        BleWriteLabelResultError,
+
+        BleErrorOnOtapDfuCmdInitiate,
+
+        BleErrorOnOtapDfuFwDistribution,
+
+        BleErrorOnOtapDfuCmdFileTransfer,
+
+        /// <summary>
+        /// Other names of the states above, as the programming engine reports them.
+        /// </summary>
+        Connected = ECGConnected,
+        FoundLuminaire = ECGConnected,
+        Disconnected = ECGNotConnected,
+        ECGMatched = ValidationSuccess,
+        ECGMatching = ECGNotMatching,
+        DeviceProtected = DeviceProtectedReworkNotSelected,
+        ResponseTimedOut = ECGResponseTimeOut,
+        LuminaireDescriptionMappingFailed = MapLuminaireConfigurationFailed,
+        ResetMonitoringDataErrorCounterIsSuccees = ResetFailureCounterIsSuccess,
+        FailedToResetMonitoringDataErrorCounter = ResetFailureCounterIsFailed,
+        NFCContentNotSync = NFCContentNotSynchronized
     }
 }

@@ -478,16 +478,17 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                          bool useFileConfigurationLockCode,
                                          ECGDescription ecgDescription,
                                          bool verifyECGMatching, bool oemLockAll, ApplicationConstants.ProgrammingModes programmingMode,
-                                         bool disableFamilyProgramming,
-                                         bool broadcast = true
+                                         bool disableFamilyProgramming = false,
+                                         bool broadcast = true, bool emptyPassword = false, bool isCommandGeneration = false
                                              )
         {
             // This overload always verifies against the individual device; use the other overload
             // to pick a different verification option.
             verifyType = ApplicationConstants.VerifyProgrammingOptionType.IndividualDevice;
+            exportDaliCommandStreamToFile = exportDaliCommandStreamToFile || isCommandGeneration;
 
             ProgramConfigurationBasedOnSettings(firstPrograming, verifyProgramming,
-                                           unlockCode,
+                                           emptyPassword ? string.Empty : unlockCode,
                                            useFileConfigurationLockCode,
                                            ecgDescription,
                                            verifyECGMatching, oemLockAll,

@@ -461,7 +461,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         public void ProgramConfiguration(bool firstPrograming, bool verifyProgramming, string unlockCode,
             bool useFileOEMCode, ECGDescription ecgDescription, bool verifyECGMatching, bool oemLockAll,
-            ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming, bool broadcast = true)
+            ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming = false, bool broadcast = true, bool emptyPassword = false, bool isCommandGeneration = false)
         {
             ecgDeviceStateMachine.CurrentState = programInitialStateInstance.Instance(ResetState);
             IsScanMode = false;

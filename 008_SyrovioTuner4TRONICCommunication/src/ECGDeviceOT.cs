@@ -180,7 +180,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             return this.ECGInfo.ModelID == other.ECGInfo.ModelID && this.ECGInfo.SerialNumber == other.ECGInfo.SerialNumber;
         }
 
-        public void ProgramConfiguration(bool pgmSettingfirstPrograming, bool pgmSettingverifyProgramming, string pgmsettingunlockCode, bool pgmSettinguseFileCode, ECGDescription ecgDescriptionToBeProgrammed, bool pgmSettingverifyECGMatching, bool oemLockAll, ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming, bool broadcast = true)
+        public void ProgramConfiguration(bool pgmSettingfirstPrograming, bool pgmSettingverifyProgramming, string pgmsettingunlockCode, bool pgmSettinguseFileCode, ECGDescription ecgDescriptionToBeProgrammed, bool pgmSettingverifyECGMatching, bool oemLockAll, ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming = false, bool broadcast = true, bool emptyPassword = false, bool isCommandGeneration = false)
         {
             this.PgmSettingsIsVerificationRequired = pgmSettingverifyProgramming;
             // Programming works on a copy, which loses the interface type the caller has set.

@@ -139,6 +139,22 @@ namespace Syrovio.Tuner4TRONIC.Communication
         }
 
         /// <summary>
+        /// Initializes a new instance with the details of the connected device being programmed.
+        /// </summary>
+        /// <param name="details">Details of the device.</param>
+        /// <param name="isResultModelView">True if the details are for the view of the programming results.</param>
+        public ECGDetailsArgs(ECGDetails details, bool isResultModelView)
+            : this(true, details)
+        {
+            this.IsResultModelView = isResultModelView;
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the details are for the view of the programming results.
+        /// </summary>
+        public bool IsResultModelView { get; private set; }
+
+        /// <summary>
         /// Gets or sets a value indicating whether ECGate/Device is connected or not.
         /// </summary>
         public bool IsConnected { get; set; }

@@ -94,9 +94,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         /// <summary>
         /// Programs the ECG from the given description; broadcast defaults to true, so the command
-        /// addresses every device unless told otherwise.
+        /// addresses every device unless told otherwise. An empty password unlocks with an empty
+        /// code; command generation records the commands without checking a connected device.
         /// </summary>
-        void ProgramConfiguration(bool pgmSettingfirstPrograming, bool pgmSettingverifyProgramming, string pgmsettingunlockCode, bool pgmSettinguseFileCode, ECGDescription ecgDescriptionToBeProgrammed, bool pgmSettingverifyECGMatching, bool oemLockAll, ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming, bool broadcast = true);
+        void ProgramConfiguration(bool pgmSettingfirstPrograming, bool pgmSettingverifyProgramming, string pgmsettingunlockCode, bool pgmSettinguseFileCode, ECGDescription ecgDescriptionToBeProgrammed, bool pgmSettingverifyECGMatching, bool oemLockAll, ApplicationConstants.ProgrammingModes pgmsettingprogrammingMode, bool disableFamilyProgramming = false, bool broadcast = true, bool emptyPassword = false, bool isCommandGeneration = false);
 
         /// <summary>
         /// Same as the overload above, but also takes the kind of verification to run after

@@ -7,6 +7,16 @@ namespace Syrovio.Tuner4TRONIC.Communication
     {
         User,
         Programmer,
-        ECG
+        ECG,
+
+        /// <summary>
+        /// The program itself, e.g. when a command stream export timed out.
+        /// </summary>
+        System,
+
+        /// <summary>
+        /// The tool's own abort of a programming run.
+        /// </summary>
+        Tool
     }
 }

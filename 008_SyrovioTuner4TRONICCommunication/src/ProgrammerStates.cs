@@ -19,6 +19,27 @@ namespace Syrovio.Tuner4TRONIC.Communication
         SupplyOverload,
         SupplyExternalVoltage,
         SupplyOvervoltage,
-        QueryDaliVersion
+        QueryDaliVersion,
+        DALINotDetected,
+        DALINoAddress,
+
+        /// <summary>
+        /// Short circuit on the DALI bus.
+        /// </summary>
+        DALIShortCircuit = DaliShortCut,
+        ShortCircuit = DaliShortCut,
+
+        /// <summary>
+        /// The programmer is ready with the bus free of a short circuit.
+        /// </summary>
+        DALINoShortCircuit = Ready,
+        Online = Ready,
+
+        Removed = USBRemoved,
+
+        /// <summary>
+        /// A powered programmer that reports no DALI bus state (the OT programmer).
+        /// </summary>
+        NotDefined = PowerIsOn
     }
 }

@@ -35,7 +35,22 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         ErrorNotAddressable = 21,
 
-        Finish = 10
+        Finish = 10,
+
+        /// <summary>
+        /// All devices are addressed (Finish, the only result raised without an error).
+        /// </summary>
+        AddressingNoErrors = Finish,
+
+        /// <summary>
+        /// Two devices answer at one random address (raised on a collision of their replies).
+        /// </summary>
+        AddressingMultipleEcgsFound = ErrorMultiRandom,
+
+        /// <summary>
+        /// A device that the scan did not record appeared during the addressing run.
+        /// </summary>
+        AddressingALotOfLastMinuteEcgs = ErrorAppearanceDevice
 
     }
 }

@@ -1,4 +1,3 @@
-using Syrovio.Tuner4TRONIC.Common.Logging;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DevelopmentSettings;
 using System.Globalization;

@@ -142,9 +142,46 @@ namespace Syrovio.Tuner4TRONIC.Communication.StateMachine
         /// <summary>
         /// New states belong after this member so earlier values stay unchanged.
         /// </summary>
-        ProgramResetFailureCounterSupportedSubDeviceIsSuccess
+        ProgramResetFailureCounterSupportedSubDeviceIsSuccess,
 
+        /// <summary>
+        /// States of a command stream export and of programmers that report command results.
+        /// </summary>
+        CommandGenerationCompleted,
+        CommandGenerationFailed,
+        SimulationInitiated,
+        StatusSuccess,
+        StatusFailure,
+        CommunicationLost,
+        BurnCheck,
+        VerifyFinished,
+        ProgrammingDesigner,
+        CommErrTransFailed,
+        CommErrConfirmation,
+        CommErrCurToLowForBus,
+        ParameterNotValid,
+        ProgrammingAddressNotAvailable,
+        ProgrammingFinishedWithSuccess,
+        CommErrMemoryLock,
+        CommErrWrongDeviceType,
+        ErrorDuringEEPROMOperation,
+        BUSShortCircuit,
+        Read0XAAIdentifier,
+        SelectModeType,
+        CommErrDeviceNoResponse,
+        CommErrTimeout,
+        OtapLabelWriteError,
+        OtapDfuInitiateError,
+        OtapFwDistributionError,
+        OtapDfuImageTransferError,
+        ShortAddressNotMatch,
 
+        /// <summary>
+        /// Other names of the states above.
+        /// </summary>
+        ProgrammingCompleted = ProgrammingComplete,
+        ProgrammingFailed = ProgrammingTerminated,
+        ProgrammingStoppedByUser = StopProgramming
     }
 
     /// <summary>
