@@ -202,6 +202,11 @@ namespace Syrovio.Tuner4TRONIC.Common
         }
 
         /// <summary>
+        /// Version of the driver descriptions (ECGDescription) that this application reads; older ones are upgraded to it.
+        /// </summary>
+        public const int ApplicationSupportedT4TDriverDDFileXMLVersion = 4;
+
+        /// <summary>
         /// Gets the instance.
         /// </summary>
         /// <value>
