@@ -245,7 +245,7 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
 
                     try
                     {
-                        ddFile = dataAccess.Open(DDFilePath, systemDataOnly: false, errorDetails: out errorDetails);
+                        ddFile = dataAccess.Open(DDFilePath, false, ref errorDetails);
 
                         if (ddFile != null)
                         {

@@ -19,7 +19,7 @@ using Syrovio.Tuner4TRONIC.Common.Helper;
 
 namespace ConfigurationAPI
 {
-    using Common;
+    using static Common;
 
     public static class ConfigurationAPI
     {
@@ -637,7 +637,7 @@ namespace ConfigurationAPI
                 //Updated the configuration lock property to zero values, because if any pin number is configured from the DLL, will not able to open the file
                 // in other clients without pin number unlocking
                 bool isLuminaireConfigSaved = luminaireConfigurationBL.Save(extendedLuminaire, Path.Combine(filePath, fileName) + ".osrtul", ApplicationConstants.AppModes.Configuration);
-                bool isLuminaireDescriptionSaved = luminaireProductionBL.Save(productionData, Path.Combine(filePath, fileName) + ".osrtup");
+                bool isLuminaireDescriptionSaved = luminaireProductionBL.Save(productionData, Path.Combine(filePath, fileName) + ".osrtup", null);
                 if (isLuminaireConfigSaved && isLuminaireDescriptionSaved)
                 {
                     return ApplicationConstants.ReturnCode.Success;

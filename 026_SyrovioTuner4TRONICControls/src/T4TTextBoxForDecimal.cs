@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Syrovio.Tuner4TRONIC.VM;
-using Syrovio.Tuner4TRONIC.Common.Interfaces;
 using System.Linq;
 
 namespace Syrovio.Tuner4TRONIC.Controls

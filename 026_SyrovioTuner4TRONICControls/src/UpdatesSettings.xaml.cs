@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.VM;
-using Syrovio.Tools.Framework.Logging;
-using Syrovio.Tuner4TRONIC.Common.Localization;
 
 namespace Syrovio.Tuner4TRONIC.Controls
 {

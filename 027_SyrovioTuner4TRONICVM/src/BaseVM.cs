@@ -148,6 +148,18 @@ namespace Syrovio.Tuner4TRONIC.VM
         }
 
         /// <summary>
+        /// Gets the dispatcher of the application's UI thread, or of the current thread when no
+        /// application runs.
+        /// </summary>
+        public System.Windows.Threading.Dispatcher Dispatcher
+        {
+            get
+            {
+                return System.Windows.Application.Current != null ? System.Windows.Application.Current.Dispatcher : System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets a value indicating whether this instance is Enabled or Disabled.
         /// </summary>
         public bool IsEnabled

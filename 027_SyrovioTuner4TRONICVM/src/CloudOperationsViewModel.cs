@@ -1,7 +1,6 @@
 using Syrovio.Tools.Mvvm;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.DataModel.BL;
 using Syrovio.Tuner4TRONIC.DevelopmentSettings.Properties;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using Syrovio.Tuner4TRONIC.T4TCloudServices;

@@ -6,6 +6,8 @@ using System.Linq;
 
 namespace Syrovio.Tuner4TRONIC.VM
 {
+    using Resources = Syrovio.Tuner4TRONIC.Resources.Properties.Resources;
+
     /// <summary>
     /// Class for CommonMessage Service
     /// </summary>
@@ -58,7 +60,7 @@ namespace Syrovio.Tuner4TRONIC.VM
         /// <param name="state">The state.</param>
         /// <param name="lastProgrammingState">State of the last programming.</param>
         /// <returns>programming message</returns>
-        public static string GetCommonProgrammingStatusMessage(ProgrammingStates state, ProgrammingStates lastProgrammingState = ProgrammingStates.Invalid)
+        public static string GetCommonProgrammingStatusMessage(ProgrammingStates state, ProgrammingStates lastProgrammingState = ProgrammingStates.None)
         {
             // Empty string is the result for any state without a case, and for the conditional
             // cases whose test fails; callers get no text in those cases, but the two static flags
@@ -69,41 +71,41 @@ namespace Syrovio.Tuner4TRONIC.VM
             // unset keeps the value from the previous call.
             switch (state)
             {
-                case ProgrammingStates.LuminaireProgrammed:
+                case ProgrammingStates.WaitingForLuminaireToBeRemoved:
                     message = Resources.IDS_LuminaireProgrammed + Environment.NewLine + Resources.IDS_RemoveLuminaire;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.GetProgrammerData:
+                case ProgrammingStates.ECGProgrammingFinishedSuccess:
                     message = Resources.IDS_MonitoringDataProgammed;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     break;
-                case ProgrammingStates.SearchingProg:
+                case ProgrammingStates.SearchForHWProgrammer:
                     message = Resources.IDS_SearchingHWProgrammer;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     break;
-                case ProgrammingStates.DdNotMatching:
+                case ProgrammingStates.LuminaireNotMatching:
                     // The device type name is read through the engine chain without null checks,
                     // so each link must be set when this state is reported.
                     message = string.Format(Resources.IDS_LuminaireDDNotMatching, ProgrammingEngine.Instance.CurrentProgrammingInterface.LuminaireDevice.CurrentECGDevice.ECGDescription.MetaData.DeviceTypeName);
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DaliMagicVersionNotMatching:
+                case ProgrammingStates.HWProgrammerVersionNotSupported:
                     message = Resources.IDS_DaliMagicVersion + Resources.IDS_NotSupported;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.SearchingLum:
+                case ProgrammingStates.SearchGears:
                     message = Resources.IDS_LuminaireDetected;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DeviceCheckState:
+                case ProgrammingStates.DeviceIdentification:
                     // No message is produced for a device check that directly follows
-                    // WaitingForReset, but the Info box type and the setup-dialog flag are still
+                    // NFCECGPowerIsON, but the Info box type and the setup-dialog flag are still
                     // set.
-                    if (lastProgrammingState != ProgrammingStates.WaitingForReset)
+                    if (lastProgrammingState != ProgrammingStates.NFCECGPowerIsON)
                     {
                         message = Resources.IDS_DeviceIdentification;
                     }
@@ -111,21 +113,21 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.SearchIndex:
+                case ProgrammingStates.InquireSerialNumber:
                     message = Resources.IDS_SearchingECGsConnected;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.VerifyProgrammingParameters:
+                case ProgrammingStates.VerifyingProgramming:
                     message = Resources.IDS_VerifyProgrammingParameters;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     break;
-                case ProgrammingStates.SearchLuminaire:
+                case ProgrammingStates.WaitingForLuminaireToBeConnected:
                     // A search that follows a programmed luminaire asks for the next one. A
-                    // repeated SearchLuminaire call with the same last state yields an empty
+                    // repeated WaitingForLuminaireToBeConnected call with the same last state yields an empty
                     // message, so the text appears only once per search.
-                    if (lastProgrammingState == ProgrammingStates.LuminaireProgrammed)
+                    if (lastProgrammingState == ProgrammingStates.WaitingForLuminaireToBeRemoved)
                     {
                         message = string.Format(Resources.IDS_ConnectNextLuminaire, string.Empty);
                     }
@@ -137,20 +139,20 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ECGsNotMatching:
+                case ProgrammingStates.ECGNotMatching:
                     message = Resources.IDS_ECGsNotMatching;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.TooManyDevices:
+                case ProgrammingStates.TooManyECGsConnected:
                     message = Resources.IDS_TooManyDevicesConnected;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
                 case ProgrammingStates.LuminaireFound:
                     // The same LuminaireFound state gives the too-many-devices text when it
-                    // follows InitApplicationFirmwareStarted, and the single-ECG text otherwise.
-                    if (lastProgrammingState == ProgrammingStates.InitApplicationFirmwareStarted)
+                    // follows Addressing, and the single-ECG text otherwise.
+                    if (lastProgrammingState == ProgrammingStates.Addressing)
                     {
                         message = Resources.IDS_TooManyDevicesConnected;
                     }
@@ -162,7 +164,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DeviceTypeNotMatching:
+                case ProgrammingStates.ProgrammingValidationFailed:
                     // The null checks cover only the ECG device and its description. MetaData,
                     // ECGInfo, CurrentProgrammingInterface and LuminaireDevice are dereferenced in
                     // the branches below without checks.
@@ -193,12 +195,12 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DDNotMatching:
+                case ProgrammingStates.InvalidECG:
                     message = Resources.IDS_InvalidECG;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ContentNotSync:
+                case ProgrammingStates.NFCContentNotSync:
                     message = Resources.IDS_ContentNotSync;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
@@ -208,8 +210,8 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.WaitingForReset:
-                    // The reset text is produced only on entry into WaitingForReset. Repeated
+                case ProgrammingStates.NFCECGPowerIsON:
+                    // The reset text is produced only on entry into NFCECGPowerIsON. Repeated
                     // calls with the same last state return an empty message, but the box type
                     // stays Error.
                     if (lastProgrammingState != state)
@@ -227,17 +229,17 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ECGProgrammingPowerON:
+                case ProgrammingStates.ProgrammingFailed_NFCECGPowerIsON:
                     message = Resources.IDS_ProgrammingFailed_NFCECGPowerIsON;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
                 // The box type is not set here, so it keeps the value from the previous call.
-                case ProgrammingStates.BatchCounterCompleted:
+                case ProgrammingStates.MaxBatchSizeReached:
                     message = Resources.IDS_LuminaireBatchCompleted;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.Error:
+                case ProgrammingStates.ProgrammingFinishedError:
                     // Every link of the chain is checked before it is used, so the device type
                     // name is read only when all of them exist; otherwise the message is empty.
                     if (ProgrammingEngine.Instance.CurrentProgrammingInterface != null && ProgrammingEngine.Instance.CurrentProgrammingInterface.LuminaireDevice != null
@@ -250,22 +252,22 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ProgrammingDataVerificationSuccess:
+                case ProgrammingStates.ProgrammingFinishedSuccess:
                     message = Resources.IDS_MonitoringDataProgammed;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ProgrammingDataVerificationFailed:
+                case ProgrammingStates.VerificatonFailed:
                     message = Resources.IDS_PgmVerificationFail;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.VdcDdOutofLimit:
+                case ProgrammingStates.DaliResponseMismatch:
                     message = Resources.IDS_ProgrammingFail;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.IVSupplyInsufficient:
+                case ProgrammingStates.ProgrammingFailedDueToInsufficientPermission:
                     message = Resources.IDS_ResetFailedMissingPermission;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     // This case sets the flag through the public property rather than the field.
@@ -273,7 +275,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     // same.
                     CommonMessageService.IsProgrammingSetUpDialogueToBeDisplayed = true;
                     break;
-                case ProgrammingStates.InvalidDDvalue:
+                case ProgrammingStates.PasswordMismatch:
                     // A false LockStatus gives the password-locked text, and a true one gives the
                     // generic failure text. Either way the setup dialog is requested again.
                     if (!ApplicationVariables.ProgramSettings.LockStatus)
@@ -288,14 +290,14 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.IsProgrammingSetUpDialogueToBeDisplayed = true;
                     break;
-                case ProgrammingStates.InitialVerificationFailed:
-                    // A false LockStatus is checked first. Only when it is true does ECGTimeLocked
+                case ProgrammingStates.PasswordTimeLock:
+                    // A false LockStatus is checked first. Only when it is true does UnlockPWD1Status
                     // as the last state choose the time-lock text.
                     if (!ApplicationVariables.ProgramSettings.LockStatus)
                     {
                         message = Resources.IDS_DeviceIsPasswordLocked;
                     }
-                    else if (lastProgrammingState == ProgrammingStates.ECGTimeLocked)
+                    else if (lastProgrammingState == ProgrammingStates.UnlockPWD1Status)
                     {
                         message = Resources.IDS_ECGTimeLocked;
                     }
@@ -310,7 +312,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ProgrammingStopped:
+                case ProgrammingStates.StopProgrammingByUserState:
                     // The stopped text is shown only on the first call; a repeat with the same
                     // last state returns an empty message.
                     if (lastProgrammingState != state)
@@ -321,7 +323,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.Locked:
+                case ProgrammingStates.DeviceProtected:
                     // All three branches give the same device-locked text, so the settings read
                     // here do not change the result.
                     if (ApplicationVariables.ProgramSettings.EnableDifferentProgrammingModes)
@@ -338,7 +340,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     }
 
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
-                    // Locked, InvalidDDvalue and IVSupplyInsufficient are the only states that set
+                    // DeviceProtected, PasswordMismatch and ProgrammingFailedDueToInsufficientPermission are the only states that set
                     // the setup-dialog flag to true; every other case that touches it sets it to
                     // false.
                     CommonMessageService.IsProgrammingSetUpDialogueToBeDisplayed = true;
@@ -348,7 +350,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.InitApplicationFirmwareStarted:
+                case ProgrammingStates.Addressing:
                     message = Resources.IDS_DALIAddressingInitiated;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
@@ -358,65 +360,65 @@ namespace Syrovio.Tuner4TRONIC.VM
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ECGideVerifyError:
+                case ProgrammingStates.LuminaireWrongConnection:
                     message = Resources.IDS_WiringConnectionWrong;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.SetAppMode:
+                case ProgrammingStates.ModeSettingStarted:
                     message = Resources.IDS_ModeSettingStarted;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.LuminaireCountExceedsBatchSize:
+                case ProgrammingStates.ConnectedLuminaireCountExceedsBatchSize:
                     message = Resources.IDS_LuminaireCountExceedsBatchsize;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.Timeout:
+                case ProgrammingStates.ECGResponseTimeOut:
                     message = Resources.IDS_Timeout;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DeviceAlreadyProgrammed:
+                case ProgrammingStates.ECGIsAlreadyProgrammed:
                     message = Resources.IDS_DeviceProgrammedAlready;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.MappingError:
+                case ProgrammingStates.MapLuminaireConfigurationFailed:
                     message = Resources.IDS_MapLuminaireConfigurationFailed;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.DisplayMapMessage:
+                case ProgrammingStates.MapLuminaireConfiguration:
                     message = Resources.IDS_MappingLuminaireConfiguration;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.ProgrammingFailed:
+                case ProgrammingStates.RFPasswordMisMatch:
                     message = Resources.IDS_RFPasswordProgrammingFailed;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                case ProgrammingStates.AppInitSetAppModeDataFailed:
+                case ProgrammingStates.PoweronProgrammingInterfaceIsFailed:
                     message = Resources.IDS_PoweronDALIProgrammingInterfaceIsFailed;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
                 // Neither the setup-dialog flag nor any other state is changed beyond the Info box
                 // type, so the flag keeps its previous value.
-                case ProgrammingStates.ResetErrorCountersSuccess:
+                case ProgrammingStates.ResetMonitoringDataErrorCounterIsSuccess:
                     message = Resources.IDS_ResetErrorCountersCompleted;
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Info;
                     break;
-                case ProgrammingStates.ResetErrorCounter:
+                case ProgrammingStates.ResetMonitoringDataErrorCounterIsFailed:
                     // This text is a literal string and not a resource, so it is not taken from
                     // Resources like the other messages.
                     message = "Reset Error counters is failed.";
                     CommonMessageService.programmingStatusMessageBoxType = DialogViewModel.MessageBoxType.Error;
                     CommonMessageService.isProgrammingSetUpDialogueToBeDisplayed = false;
                     break;
-                // For unlisted states, including Invalid, neither the message nor either flag is
+                // For unlisted states, including None, neither the message nor either flag is
                 // changed.
                 default:
                     break;

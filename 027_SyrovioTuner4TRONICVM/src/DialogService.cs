@@ -59,7 +59,7 @@ namespace Syrovio.Tuner4TRONIC.VM
         /// <param name="defaultResult">The default result.</param>
         /// <param name="parent">The parent.</param>
         /// <returns></returns>
-        public static System.Windows.MessageBoxResult Show(string messageBoxText, string caption, System.Windows.MessageBoxButton button, System.Windows.MessageBoxImage icon, System.Windows.MessageBoxResult defaultResult, System.Windows.Window parent = null)
+        public static System.Windows.MessageBoxResult Show(string messageBoxText, string caption, System.Windows.MessageBoxButton button, System.Windows.MessageBoxImage icon, System.Windows.MessageBoxResult defaultResult = System.Windows.MessageBoxResult.None, System.Windows.Window parent = null)
         {
             // The first registered handler performs the actual display, which lets the view layer
             // supply the window while this class stays free of UI code. With several handlers

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Resources;
-using Syrovio.Tuner4TRONIC.Resources.Strings;
 using Syrovio.Tuner4TRONIC.VM.DialogViewModel;
 
 namespace Syrovio.Tuner4TRONIC.VM

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Windows;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Utilities;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
-using Syrovio.Tuner4TRONIC.VM.ApplicationService;
 using Syrovio.Wpf.Controls;
 
 namespace Syrovio.Tuner4TRONIC.VM
@@ -110,7 +108,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                 {
                     // The call both parses the package and returns the extracted entry paths; any
                     // exception here is reported as a decompression failure, not as a parse error.
-                    ecgDescriptions = this.deviceDescriptionBL.ImportDDFile(sourcePath, false ,out unzippedFilePath);
+                    ecgDescriptions = this.deviceDescriptionBL.ImportDDFile(sourcePath, false ,ref unzippedFilePath);
                 }
                 catch (Exception)
                 {
@@ -325,7 +323,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             {
                 string[] dd = null;
                 // Open xml file, if No exception then its well formatted file.
-                existingDDSerialNo = this.deviceDescriptionBL.Open(ddtargetLocationCompleteName, false, out dd).ECGDescriptionsCollection[0].Serial;                
+                existingDDSerialNo = this.deviceDescriptionBL.Open(ddtargetLocationCompleteName, false, ref dd).ECGDescriptionsCollection[0].Serial;                
             }
             catch
             {

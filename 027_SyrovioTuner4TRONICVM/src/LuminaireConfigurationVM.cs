@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Syrovio.Tools;
 using Syrovio.Tools.Logging;
+using Syrovio.Tools.Mvvm;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Common.CustomException;
@@ -1041,7 +1042,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                 //// after open dialog this varible will be set;
                 this.ledModuleToBeSaved = null;
 
-                LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.Open(luminaireFileName, out lstExtractedFiles, ApplicationConstants.AppModes.Development, true, this.ledModuleToBeSaved);
+                LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.Open(luminaireFileName, ref lstExtractedFiles, ApplicationConstants.AppModes.Development, true, this.ledModuleToBeSaved);
                 // Supported files have a configuration version of 2, 3, 4 or 5. Every ECG must be
                 // version 4 or 5. For example, configuration version 3 with an ECG of version 6 is
                 // rejected.
@@ -1050,7 +1051,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     if (luminaireConfiguration.Version <= 1 || luminaireConfiguration.Version > 4 ||
                         luminaireConfiguration.ECGDescriptions.Any(x => x.Version != 5 && x.Version != 4))
                     {
-                        return OpenLuminaireConfigurationFileStatus.NotSupportedVersionNumber;
+                        return OpenLuminaireConfigurationFileStatus.UnknownVersion;
                     }
                 }
 
@@ -1058,7 +1059,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                 {
                     if (luminaireConfiguration.ECGDescriptions.Any(x => x.Version != 5 && x.Version != 4))
                     {
-                        return OpenLuminaireConfigurationFileStatus.NotSupportedVersionNumber;
+                        return OpenLuminaireConfigurationFileStatus.UnknownVersion;
                     }
                 }
 
@@ -1082,7 +1083,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                         else
                         {
                             DialogService.Show(Properties.Resources.IDS_LEDModuleImportUnsuccessfull, Properties.Resources.IDS_LEDModuleImport, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                            return OpenLuminaireConfigurationFileStatus.Failure;
+                            return OpenLuminaireConfigurationFileStatus.Failed;
                         }
                     }
                     else if (ledModuleAutoImportStatus == TWLEDModuleAutoImportStatus.IDExistsButTypeMissmatch
@@ -1119,23 +1120,23 @@ namespace Syrovio.Tuner4TRONIC.VM
             {
                 string[] lstExtractedFiles = null;
                 this.luminaireProductionFileName = productionFileName;
-                LuminaireDescription luminaireDescription = this.luminprodBL.Open(productionFileName, out lstExtractedFiles, true);
+                LuminaireDescription luminaireDescription = this.luminprodBL.Open(productionFileName, ref lstExtractedFiles, true);
 
                 // Older production file versions are not supported
                 if (luminaireDescription.Version <= 1)
                 {
-                    return OpenLuminaireConfigurationFileStatus.NotSupportedVersionNumber;
+                    return OpenLuminaireConfigurationFileStatus.UnknownVersion;
                 }
 
                 if (luminaireDescription.Version <= 4)
                 {
                     // Fills the extracted file list used later to find the luminaire image when
                     // the new configuration dialog is built.
-                    LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenProductionAsConfiguration(productionFileName, out this.lstExtractedFiles);
+                    LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenProductionAsConfiguration(productionFileName, ref this.lstExtractedFiles);
 
                     if (luminaireConfiguration.ECGDescriptions.Any(x => x.Version != 4))
                     {
-                        return OpenLuminaireConfigurationFileStatus.NotSupportedVersionNumber;
+                        return OpenLuminaireConfigurationFileStatus.UnknownVersion;
                     }
 
                     TWLEDModule ledModuleDataFromProductionFile = null;
@@ -1155,7 +1156,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                             else
                             {
                                 DialogService.Show(Properties.Resources.IDS_LEDModuleImportUnsuccessfull, Properties.Resources.IDS_LEDModuleImport, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                                return OpenLuminaireConfigurationFileStatus.Failure;
+                                return OpenLuminaireConfigurationFileStatus.Failed;
                             }
                         }
                         else if (ledModuleAutoImportStatus == TWLEDModuleAutoImportStatus.IDExistsButTypeMissmatch
@@ -1176,10 +1177,10 @@ namespace Syrovio.Tuner4TRONIC.VM
                     this.isconfigIDVisible = luminaireConfiguration.ECGDescriptions.All(x => x.SubDevices.Any(y => y.PropertyList.Any(z => z.PgmName == "Bank1:ConfigID" || z.PgmName == "ModelInfo-0:ConfigID")));
                     this.CreateNewLuminaireConfiguration(ConfigurationType.NewFromProduction, luminaireConfiguration.ECGDescriptions, luminaireConfiguration.MetaData);
                     LogBook.Add(LogCategory.Development, LogType.Info, "Luminaire Production file Opened: File Name:" + productionFileName);
-                    return OpenLuminaireConfigurationFileStatus.OpenedSuccessfully;
+                    return OpenLuminaireConfigurationFileStatus.Success;
                 }
 
-                return OpenLuminaireConfigurationFileStatus.Failure;
+                return OpenLuminaireConfigurationFileStatus.Failed;
             }
             catch (Exception exception)
             {
@@ -1199,7 +1200,7 @@ namespace Syrovio.Tuner4TRONIC.VM
         public bool OpenECGConfiguration(string ecgConfigurationFileName)
         {
             string[] lstExtractedFiles = null;
-            LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenECGFileAsConfiguration(ecgConfigurationFileName, out lstExtractedFiles);
+            LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenECGFileAsConfiguration(ecgConfigurationFileName, ref lstExtractedFiles);
             // ECG files are accepted only when the configuration version is 4 or lower and every
             // ECG version is above 1.
             if (luminaireConfiguration.Version > 4 || luminaireConfiguration.ECGDescriptions.Any(x => x.Version <= 1))
@@ -2915,7 +2916,8 @@ namespace Syrovio.Tuner4TRONIC.VM
         {
             // This second open passes the resolved LED module, so the configuration binds to the
             // imported module.
-            LuminaireConfiguration luminaireConfigurationDM = this.lumConfigBL.Open(luminaireFileName, out lstExtractedFiles, ApplicationConstants.AppModes.Development, false, ledModuleToBeImported);
+            lstExtractedFiles = null;
+            LuminaireConfiguration luminaireConfigurationDM = this.lumConfigBL.Open(luminaireFileName, ref lstExtractedFiles, ApplicationConstants.AppModes.Development, false, ledModuleToBeImported);
 
             //// Image handling on opening configuration
             this.ImageHandlingOnOPenConfiguration(luminaireFileName, lstExtractedFiles, luminaireConfigurationDM);
@@ -2923,7 +2925,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             LogBook.Add(LogCategory.Development, LogType.Info, "Luminaire Configuration Opened: File Name:" + luminaireFileName);
             FilePathHandling.Instance.SetPathToRegistry(Path.GetDirectoryName(luminaireFileName), "FilePath", ApplicationConstants.ApplicationDefaultRegistryPath);
             NavigationService.NavigateTo(this);
-            return OpenLuminaireConfigurationFileStatus.OpenedSuccessfully;
+            return OpenLuminaireConfigurationFileStatus.Success;
         }
 
         private void TWLEDModuleConflictVM_ProductionFile_CancelClicked(object sender, EventArgs e)
@@ -2949,7 +2951,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             {
                 // The production file is read again with the resolved module, then goes through
                 // the new configuration dialog.
-                LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenProductionAsConfiguration(this.luminaireProductionFileName, out this.lstExtractedFiles, this.ledModuleToBeSaved);
+                LuminaireConfiguration luminaireConfiguration = this.lumConfigBL.OpenProductionAsConfiguration(this.luminaireProductionFileName, ref this.lstExtractedFiles, this.ledModuleToBeSaved);
                 this.CreateNewLuminaireConfiguration(ConfigurationType.NewFromProduction, luminaireConfiguration.ECGDescriptions, luminaireConfiguration.MetaData);
                 LogBook.Add(LogCategory.Development, LogType.Info, "Luminaire Production file Opened: File Name:" + this.luminaireProductionFileName);
             }
@@ -2981,11 +2983,11 @@ namespace Syrovio.Tuner4TRONIC.VM
                 this.dialogPresenterVM.CurrentDialogView = this.twledModuleConflictVM;
                 this.dialogPresenterVM.IsOpen = true;
                 this.dialogPresenterVM.IsOpen = false;
-                return OpenLuminaireConfigurationFileStatus.OpenedSuccessfully;
+                return OpenLuminaireConfigurationFileStatus.Success;
             }
             else
             {
-                return OpenLuminaireConfigurationFileStatus.Failure;
+                return OpenLuminaireConfigurationFileStatus.Failed;
             }
         }
         #endregion Private methods

@@ -1,6 +1,7 @@
 namespace Syrovio.Tuner4TRONIC.VM.DialogViewModel
 {
     using Common.Helpers;
+    using Syrovio.Tools.Mvvm;
 
     /// <summary>
     /// Defines the <see cref="IDialogNewVM" />.

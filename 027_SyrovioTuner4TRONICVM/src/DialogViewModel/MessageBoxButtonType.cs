@@ -25,6 +25,8 @@ namespace Syrovio.Tuner4TRONIC.VM.DialogViewModel
         /// </summary>
         OkCancel,
 
+        YesNo,
+
         /// <summary>
         /// Defines the None.
         /// </summary>

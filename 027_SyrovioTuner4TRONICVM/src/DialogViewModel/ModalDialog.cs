@@ -8,6 +8,7 @@ namespace Syrovio.Tuner4TRONIC.VM.DialogViewModel
     using System.Windows;
     using System.Windows.Controls;
     using Common.Helpers;
+    using Syrovio.Tools.Mvvm;
 
     /// <summary>
     /// Defines the <see cref="ModalDialog{T}" />.

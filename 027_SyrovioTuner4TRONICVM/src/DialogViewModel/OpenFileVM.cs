@@ -2,6 +2,7 @@ namespace Syrovio.Tuner4TRONIC.VM.DialogViewModel
 {
     using System;
     using Common.Helpers;
+    using Syrovio.Tools.Mvvm;
 
     /// <summary>
     /// Defines the <see cref="OpenFileVM" />.

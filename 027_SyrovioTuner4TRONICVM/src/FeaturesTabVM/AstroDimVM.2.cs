@@ -3,7 +3,6 @@ using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.Resources;
-using Syrovio.Tuner4TRONIC.Resources.Language;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

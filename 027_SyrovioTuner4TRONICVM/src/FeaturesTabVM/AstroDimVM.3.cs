@@ -2,13 +2,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 {
     using Syrovio.Tools.Logging;
     using Syrovio.Tools.Mvvm;
-    using Syrovio.Tuner4TRONIC.BL.Xml;
     using Syrovio.Tuner4TRONIC.Common;
-    using Syrovio.Tuner4TRONIC.Common.LanguageFiles;
     using Syrovio.Tuner4TRONIC.DataModel;
     using Syrovio.Tuner4TRONIC.DataModel.Helper;
     using Syrovio.Tuner4TRONIC.Resources.Properties;
-    using Syrovio.Tuner4TRONIC.VM.DialogProvider;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -558,7 +555,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // Changing the location resets the reference schedule, so the user has to
                     // confirm. Answering No keeps the old location, while a raise still goes out
                     // below.
-                    if (this.DialogService.Show(string.Format(Resources.IDS_ResetReferenceSchedule, Environment.NewLine, Environment.NewLine), "Confirmation", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.Yes)
+                    if (DialogService.Show(string.Format(Resources.IDS_ResetReferenceSchedule, Environment.NewLine, Environment.NewLine), "Confirmation", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.Yes)
                     {
                         this.selectedLocation = value;
                         this.RaisePropertyChanged(() => this.SelectedLocation);

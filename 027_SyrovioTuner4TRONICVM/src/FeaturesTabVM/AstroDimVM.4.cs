@@ -6,7 +6,6 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
     using System.Linq;
     using System.Linq.Expressions;
     using Syrovio.Tuner4TRONIC.DataModel;
-    using Syrovio.Tuner4TRONIC.DataModel.DALC;
     using Syrovio.Tuner4TRONIC.DataModel.Helper;
     using Syrovio.Tuner4TRONIC.Resources;
 
@@ -257,7 +256,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// </summary>
         /// <param name="durationNP">Duration.</param>
         /// <returns>Time.</returns>
-        private static double GetTimeInDoubleValue(TimeSpan durationNP)
+        private double GetTimeInDoubleValue(TimeSpan durationNP)
         {
             // Minutes become hundredths of an hour through integer division before scaling, so
             // 1:30 gives 1.5 and 1:20 gives 1.33 (2000/60 = 33). Seconds and days are ignored.

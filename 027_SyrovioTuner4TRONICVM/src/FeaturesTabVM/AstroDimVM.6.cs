@@ -15,8 +15,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using Flexnet.Licensing;
-using Syrovio.Tools.FlexeraCapabalityRequest;
 
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
@@ -253,7 +251,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             // list holds just the formatted value of the minimum.
             if (outputLevelMinValue < outputLevelMaxValue && outputLevelMinValue != outputLevelMaxValue)
             {
-                foreach (var item in DataModelHelper.Instance.T4TLevelValues.Where(x => x.LogOutput >= outputLevelMinValue && x.LogOutput <= outputLevelMaxValue).ToList())
+                foreach (var item in DataModelHelper.Instance.T4TLevelValues.Where(x => DataModelHelper.Instance.GetFormattdValue(DataModelHelper.GetOutputValueFromDali(x.Dali)) >= outputLevelMinValue && DataModelHelper.Instance.GetFormattdValue(DataModelHelper.GetOutputValueFromDali(x.Dali)) <= outputLevelMaxValue).ToList())
                 {
                     if (item.Dali == 0)
                     {

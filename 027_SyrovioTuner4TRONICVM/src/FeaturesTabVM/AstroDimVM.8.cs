@@ -10,7 +10,6 @@ using Syrovio.Tuner4TRONIC.DevelopmentSettings;
 using System.Windows;
 using Syrovio.Tuner4TRONIC.BL;
 using System.IO.MemoryMappedFiles;
-using Syrovio.Tuner4TRONIC.BL.SharedMemory;
 using Syrovio.Tuner4TRONIC.ProductionSettings;
 using Syrovio.Tuner4TRONIC.T4TCloudServices;
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
@@ -33,7 +32,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             // The chart is rebuilt only when no group box is in alert and all four schedule times
             // are valid. Otherwise the old series are kept, and only chart visibility is
             // refreshed.
-            if (!(grpBoxSchedule.AlertStatus == AlertStatus.Alert || grpBoxFadeTiming.AlertStatus == AlertStatus.Alert || grpBoxReferenceSchedule.AlertStatus == AlertStatus.Alert || (!isValidRSTime2 || !isValidRSTime3 || !isValidRSTime4 || !isValidRSTime5)))
+            if (!(grpBoxSchedule.AlertStatus == AlertStatus.Error || grpBoxFadeTiming.AlertStatus == AlertStatus.Error || grpBoxReferenceSchedule.AlertStatus == AlertStatus.Error || (!isValidRSTime2 || !isValidRSTime3 || !isValidRSTime4 || !isValidRSTime5)))
             {
                 XAxisLabel = "Time (h)";
                 dayByChart = new List<ChartAxisValue>();

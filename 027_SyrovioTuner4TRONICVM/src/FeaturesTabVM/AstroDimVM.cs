@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.LightDesignerDataModel;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.BL.FeaturesBL;
 using System.Diagnostics.CodeAnalysis;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using Syrovio.Wpf.Controls;
@@ -62,7 +60,6 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         private bool isDayChartSelected;
         private bool isEnableFadeTimingGroupElement;
         private bool isManual;
-        private LocationVM locationVM;
         private bool lockLocationChange;
         private int loopCount;
         private double maxDimmingRange;

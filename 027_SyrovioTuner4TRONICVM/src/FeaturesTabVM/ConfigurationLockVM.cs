@@ -12,6 +12,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
     using Syrovio.Tools.Logging;
     using Resources;
     using Resources.Properties;
+    using Syrovio.Tools.Mvvm;
     #endregion
 
     /// <summary>
@@ -257,7 +258,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             get
             {
-                return Resources.Properties.Resources.IDS_ConfigurationLock;
+                return Resources.IDS_ConfigurationLock;
             }
         }
 
@@ -548,7 +549,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // toggled the checkbox is corrected on the next refresh.
                 if (!DataModelHelper.Instance.CheckIfFeatureIsLicensed(LicensedFeature.ServiceKey))
                 {
-                    DialogService.Show(Resources.Properties.Resources.IDS_ConfigurationLockServiceKeyLicense, Resources.Properties.Resources.IDS_ServiceKey, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
+                    DialogService.Show(Resources.IDS_ConfigurationLockServiceKeyLicense, Resources.IDS_ServiceKey, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                     return;
                 }
 

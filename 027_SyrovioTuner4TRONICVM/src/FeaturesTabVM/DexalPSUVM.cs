@@ -5,7 +5,6 @@ using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.ProductionSettings;
-using Syrovio.Tuner4TRONIC.Common.Utilities;
 using Syrovio.Tools;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM

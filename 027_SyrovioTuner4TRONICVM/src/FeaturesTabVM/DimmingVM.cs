@@ -7,7 +7,6 @@ using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.ProductionSettings;
-using Syrovio.Tuner4TRONIC.Common.Utilities;
 using Syrovio.Tools;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
@@ -239,7 +238,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // the feature is not going to be programmed.
                 if (!this.featureDimming.Programming || !IsCurrentECGSelectedForProgramming)
                 {
-                    grpSettings.AlertStatus = AlertStatus.NONE;
+                    grpSettings.AlertStatus = AlertStatus.None;
                     grpSettings.Tooltip = string.Empty;
                     return grpSettings;
                 }
@@ -339,7 +338,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         private AlertStatus GetFeatureState(FeatureDimming featureDimming)
         {
-            AlertStatus state = AlertStatus.NONE;
+            AlertStatus state = AlertStatus.None;
             if (featureDimming != null)
             {
                 List<string> propertyNames = new List<string>();
@@ -348,7 +347,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // A feature that will not be programmed shows no icon, whatever its groups report.
                 if (!featureDimming.Programming || !IsCurrentECGSelectedForProgramming)
                 {
-                    state = AlertStatus.NONE;
+                    state = AlertStatus.None;
                 }
                 else
                 {
@@ -365,17 +364,17 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             }
             switch (state)
             {
-                case AlertStatus.NONE:
+                case AlertStatus.None:
                     FeatureStateIcon = string.Empty;
                     break;
-                case AlertStatus.SUCCESS:
+                case AlertStatus.Info:
                     // Success shows no icon, the same as None.
                     FeatureStateIcon = string.Empty;
                     break;
-                case AlertStatus.WARNING:
+                case AlertStatus.Warning:
                     FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
                     break;
-                case AlertStatus.ERROR:
+                case AlertStatus.Error:
                     FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
                     break;
                 default:

@@ -424,7 +424,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             }
 
             // If the list is empty, no branch runs and the previous icon is kept.
-            if (alertStatuses.Any(x => x == AlertStatus.Success))
+            if (alertStatuses.Any(x => x == AlertStatus.Info))
             {
                 FeatureStateIcon = string.Empty;
                 return;

@@ -322,7 +322,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                      return this.objEmergencyMode.GetPropertyState(() => this.DaliLevel);
                 }
 
-                return PropertyStates.Default;
+                return PropertyStates.Gray;
             }
             
         }
@@ -374,17 +374,17 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 this.grpBoxDalilvel = this.objEmergencyMode.GetGroupState(() => this.DaliLevel);
                 this.grpBoxOtherSettings = this.objEmergencyMode.GetGroupState(() => this.LockDaliLevel);
                
-                if (this.grpBoxDalilvel.AlertStatus == AlertStatus.Failed)
+                if (this.grpBoxDalilvel.AlertStatus == AlertStatus.Error)
                 {
                     return this.grpBoxDalilvel;
                 }
 
-                if (this.grpBoxDalilvel.AlertStatus == AlertStatus.Incompatible)
+                if (this.grpBoxDalilvel.AlertStatus == AlertStatus.Warning)
                 {
                     return this.grpBoxDalilvel;
                 }
 
-                if (this.grpBoxOtherSettings.AlertStatus == AlertStatus.Incompatible)
+                if (this.grpBoxOtherSettings.AlertStatus == AlertStatus.Warning)
                 {
                     return this.grpBoxOtherSettings;
                 }
@@ -967,13 +967,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// <returns>returns current state of feature</returns>
         internal AlertStatus GetFeatureState(FeatureEmergencyMode featureEmergencyMode)
         {
-            AlertStatus curstatus = AlertStatus.NoError;
+            AlertStatus curstatus = AlertStatus.None;
 
             // An unprogrammed feature, or one whose ECG is not selected, always reports NoError
             // and clears the icon.
             if ((!(featureEmergencyMode.Programming)) || (!(IsCurrentECGSelectedForProgramming)))
             {
-                curstatus = AlertStatus.NoError;
+                curstatus = AlertStatus.None;
             }
             else
             {
@@ -995,17 +995,17 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
             switch (curstatus)
             {
-                case AlertStatus.NoError:
+                case AlertStatus.None:
                     this.FeatureStateIcon = string.Empty;
                     break;
                 // Notifications do not show an icon. Only Incompatible and Failed do.
-                case AlertStatus.Notification:
+                case AlertStatus.Info:
                     this.FeatureStateIcon = string.Empty;
                     break;
-                case AlertStatus.Incompatible:
+                case AlertStatus.Warning:
                     this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
                     break;
-                case AlertStatus.Failed:
+                case AlertStatus.Error:
                     this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
                     break;
                 default:

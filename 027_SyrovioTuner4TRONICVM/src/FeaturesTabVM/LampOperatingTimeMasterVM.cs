@@ -163,7 +163,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             get
             {
-                return Properties.Resources.IDS_LampOperatingTime;
+                return Resources.Properties.Resources.IDS_LampOperatingTime;
             }
         }
 
@@ -318,9 +318,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
             else if (featureStateAlert.Any(x => x == AlertStatus.Warning))
                 FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
-            else if (featureStateAlert.Any(x => x == AlertStatus.Information))
+            else if (featureStateAlert.Any(x => x == AlertStatus.Info))
                 FeatureStateIcon = string.Empty;
-            else if (featureStateAlert.Any(x => x == AlertStatus.Normal))
+            else if (featureStateAlert.Any(x => x == AlertStatus.None))
                 FeatureStateIcon = string.Empty;
         }
 

@@ -175,9 +175,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             {
                 if (!this.featureLampOperatingTime.Programming || !this.IsCurrentECGSelectedForProgramming)
                 {
-                    return PropertyStates.Default;
+                    return PropertyStates.Gray;
                 }
-                return PropertyStates.HightLighted;
+                return PropertyStates.Black;
             }
         }
 
@@ -225,7 +225,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // no tooltip. This changes the stored instance itself, not a copy.
                 if (!this.featureLampOperatingTime.Programming || !this.IsCurrentECGSelectedForProgramming)
                 {
-                    grpLampOperatingTime.AlertStatus = AlertStatus.Default;
+                    grpLampOperatingTime.AlertStatus = AlertStatus.None;
                     grpLampOperatingTime.Tooltip = string.Empty;
                     return grpLampOperatingTime;
                 }
@@ -418,7 +418,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             // This stays Default when the feature is null or not active, which clears the icon
             // below.
-            AlertStatus featureState = AlertStatus.Default;
+            AlertStatus featureState = AlertStatus.None;
             if (featureLampOperatingTime != null)
             {
                 List<string> childPropertyGroups = new List<string>();
@@ -438,13 +438,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    featureState = AlertStatus.Default;
+                    featureState = AlertStatus.None;
                 }
             }
 
             switch (featureState)
             {
-                case AlertStatus.Default:
+                case AlertStatus.None:
                     this.FeatureStateIcon = string.Empty;
                     break;
                 case AlertStatus.Info:

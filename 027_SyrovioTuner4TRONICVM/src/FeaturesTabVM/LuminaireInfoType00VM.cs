@@ -251,7 +251,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // so errors from disabled fields are not shown.
                 if (featureLuminaireInfoType0 == null || featureLuminaireInfoType0.Programming == false)
                 {
-                    luminaireGeneralGroupBoxStatus.AlertStatus = AlertStatus.Normal;
+                    luminaireGeneralGroupBoxStatus.AlertStatus = AlertStatus.None;
                     luminaireGeneralGroupBoxStatus.Tooltip = string.Empty;
                 }
 
@@ -288,9 +288,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             get
             {
                 if (((featureLuminaireInfoType0 != null) && !featureLuminaireInfoType0.Programming) || IsEnabled == false)
-                    return PropertyStates.GreyOut;
+                    return PropertyStates.Gray;
                 else
-                    return PropertyStates.Normal;
+                    return PropertyStates.Black;
             }
         }
 
@@ -324,7 +324,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         public override AlertStatus GetFeatureState()
         {
-            AlertStatus groupBoxStatus = AlertStatus.Normal;
+            AlertStatus groupBoxStatus = AlertStatus.None;
 
             // The names must match the property names used by the model's group state lookup.
             List<String> propertyNameList = new List<String>();
@@ -346,7 +346,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     }
                 }
                 else
-                    groupBoxStatus = AlertStatus.Normal;
+                    groupBoxStatus = AlertStatus.None;
             }
 
             return groupBoxStatus;

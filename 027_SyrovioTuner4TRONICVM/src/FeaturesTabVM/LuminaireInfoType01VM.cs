@@ -155,11 +155,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // no type-1 feature and the page enabled, it shows as normal.
                 if ((this.featureLuminaireInfoType1 != null && !this.featureLuminaireInfoType1.Programming) || !this.IsEnabled)
                 {
-                    return PropertyStates.InActive;
+                    return PropertyStates.Gray;
                 }
                 else
                 {
-                    return PropertyStates.Normal;
+                    return PropertyStates.Black;
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
                 // When programming is off, the cached status object itself is reset to Normal with
                 // no tooltip, so alerts are hidden until a later edit or refresh recomputes them.
-                this.luminaireBasicInfoGroupBoxStatus.AlertStatus = AlertStatus.Normal;
+                this.luminaireBasicInfoGroupBoxStatus.AlertStatus = AlertStatus.None;
                 this.luminaireBasicInfoGroupBoxStatus.Tooltip = string.Empty;
                 return this.luminaireBasicInfoGroupBoxStatus;
             }
@@ -205,7 +205,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
                 // Same rule as the basic-info group: no alert colouring while programming is off.
                 // The stored status object is overwritten.
-                this.alertCriteriaGroupBoxStatus.AlertStatus = AlertStatus.Normal;
+                this.alertCriteriaGroupBoxStatus.AlertStatus = AlertStatus.None;
                 this.alertCriteriaGroupBoxStatus.Tooltip = string.Empty;
                 return this.alertCriteriaGroupBoxStatus;
             }
@@ -2115,7 +2115,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             // The feature state starts at Normal and rises to the highest group status. This
             // relies on AlertStatus values being ordered by severity.
-            AlertStatus featureAlertStatus = AlertStatus.Normal;
+            AlertStatus featureAlertStatus = AlertStatus.None;
             List<string> properties = new List<string>()
                                           {
                                               "GTIN",
@@ -2152,7 +2152,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    featureAlertStatus = AlertStatus.Normal;
+                    featureAlertStatus = AlertStatus.None;
                 }
             }
 

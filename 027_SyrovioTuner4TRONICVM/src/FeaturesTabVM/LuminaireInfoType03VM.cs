@@ -597,11 +597,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // busy. With a null data model only the busy flag decides.
                 if ((this.featureLuminaireInfoType3 != null && !this.featureLuminaireInfoType3.Programming) || !this.IsEnabled)
                 {
-                    return PropertyStates.Disabled;
+                    return PropertyStates.Gray;
                 }
                 else
                 {
-                    return PropertyStates.Enabled;
+                    return PropertyStates.Black;
                 }
             }
         }
@@ -625,7 +625,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else if (this.luminaireGeneralGroupBoxStatus != null)
                 {
-                    this.luminaireGeneralGroupBoxStatus.AlertStatus = AlertStatus.Success;
+                    this.luminaireGeneralGroupBoxStatus.AlertStatus = AlertStatus.None;
                     this.luminaireGeneralGroupBoxStatus.Tooltip = string.Empty;
                 }
 
@@ -649,7 +649,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else if (this.luminaireParameterGroupBoxStatus != null)
                 {
-                    this.luminaireParameterGroupBoxStatus.AlertStatus = AlertStatus.Success;
+                    this.luminaireParameterGroupBoxStatus.AlertStatus = AlertStatus.None;
                     this.luminaireParameterGroupBoxStatus.Tooltip = string.Empty;
                 }
 
@@ -3317,7 +3317,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         public override AlertStatus GetFeatureState()
         {
             // Alert status of default.
-            AlertStatus alertStatus = AlertStatus.Success;
+            AlertStatus alertStatus = AlertStatus.None;
 
             // These strings must match public property names of this class exactly, because they
             // are handed to the data model as property names for group-state lookup. Renaming a
@@ -3360,7 +3360,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    alertStatus = AlertStatus.Success;
+                    alertStatus = AlertStatus.None;
                 }
             }
 

@@ -597,11 +597,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // of its value. Otherwise the data model's validation decides the state.
                 if (!this.enabled)
                 {
-                    return PropertyStates.ReadOnly;
+                    return PropertyStates.Gray;
                 }
                 else if (!this.IsCurrentECGSelectedForProgramming || !this.objfeatureOperatingCurrent.Programming)
                 {
-                    return PropertyStates.ReadOnly;
+                    return PropertyStates.Gray;
                 }
                 else
                 {
@@ -819,11 +819,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             {
                 if (!this.IsCurrentECGSelectedForProgramming || !this.objfeatureOperatingCurrent.Programming)
                 {
-                    return PropertyStates.ReadOnly;
+                    return PropertyStates.Gray;
                 }
                 else
                 {
-                    return PropertyStates.None;
+                    return PropertyStates.Black;
                 }
             }
         }
@@ -1382,7 +1382,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     this.FeatureStateIcon = string.Empty;
                     break;
                 // Information alerts do not get an icon, the same as no alert.
-                case AlertStatus.Information:
+                case AlertStatus.Info:
                     this.FeatureStateIcon = string.Empty;
                     break;
                 case AlertStatus.Warning:

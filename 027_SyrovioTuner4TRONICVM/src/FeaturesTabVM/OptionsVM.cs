@@ -126,10 +126,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                    && ((!featureGeneralFeaturesModule.Programming) || (!IsCurrentECGSelectedForProgramming))
                    || ((featureOperatingCurrent != null) && ((!featureOperatingCurrent.Programming) || (!IsCurrentECGSelectedForProgramming))))
                 {
-                    return PropertyStates.Normal;
+                    return PropertyStates.Gray;
                 }
 
-                return PropertyStates.Titled;
+                return PropertyStates.Black;
             }
         }
         public override bool Enabled
@@ -283,7 +283,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    softSwitchOffGroupBoxStatus.AlertStatus = AlertStatus.Clean;
+                    softSwitchOffGroupBoxStatus.AlertStatus = AlertStatus.None;
                     softSwitchOffGroupBoxStatus.Tooltip = string.Empty;
 
                     return softSwitchOffGroupBoxStatus;
@@ -310,7 +310,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    softSwitchOffAllowedGroupBoxStatus.AlertStatus = AlertStatus.Clean;
+                    softSwitchOffAllowedGroupBoxStatus.AlertStatus = AlertStatus.None;
                     softSwitchOffAllowedGroupBoxStatus.Tooltip = string.Empty;
 
                     return softSwitchOffAllowedGroupBoxStatus;
@@ -647,7 +647,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         private void GetFeatureState(FeatureOperatingCurrent featureSoftSwitchOff)
         {
-            AlertStatus tempAlertStatus = AlertStatus.Clean;
+            AlertStatus tempAlertStatus = AlertStatus.None;
 
             List<string> properties = new List<string>();
             properties.Add("SelectedSoftSwitchOff");
@@ -671,13 +671,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    tempAlertStatus = AlertStatus.Clean;
+                    tempAlertStatus = AlertStatus.None;
                 }
 
                 switch (tempAlertStatus)
                 {
                     // Clean and Info both show no icon. Only Warning and Error show an icon.
-                    case AlertStatus.Clean:
+                    case AlertStatus.None:
                         FeatureStateIcon = string.Empty;
                         break;
                     case AlertStatus.Info:
@@ -698,7 +698,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         private void GetFeatureState(FeatureGeneralFeaturesModule featureEnhancedOptions)
         {
-            AlertStatus tempAlertStatus = AlertStatus.Clean;
+            AlertStatus tempAlertStatus = AlertStatus.None;
 
             List<string> properties = new List<string>();
             properties.Add("SelectedSoftSwitchOff");
@@ -721,12 +721,12 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    tempAlertStatus = AlertStatus.Clean;
+                    tempAlertStatus = AlertStatus.None;
                 }
 
                 switch (tempAlertStatus)
                 {
-                    case AlertStatus.Clean:
+                    case AlertStatus.None:
                         FeatureStateIcon = string.Empty;
                         break;
                     case AlertStatus.Info:

@@ -176,7 +176,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     return featureTDCF.GetPropertyState(() => MainsPowerOnColourValue);
                 }
-                return PropertyStates.Default;
+                return PropertyStates.Gray;
             }
         }
         #endregion
@@ -338,7 +338,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     return featureTDCF.GetPropertyState(() => OperativeSettingsColourValue);
                 }
-                return PropertyStates.Default;
+                return PropertyStates.Gray;
             }
         }
         #endregion
@@ -444,7 +444,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     return featureTDCF.GetPropertyState(() => SelectedMainsPowerOnDaliLevelCH2);
                 }
-                return PropertyStates.Default;
+                return PropertyStates.Gray;
             }
         }
 
@@ -614,7 +614,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     return featureTDCF.GetPropertyState(() => SelectedOperativeDaliLevelCH2);
                 }
-                return PropertyStates.Default;
+                return PropertyStates.Gray;
             }
         }
 

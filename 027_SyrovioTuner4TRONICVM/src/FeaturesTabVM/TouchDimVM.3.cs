@@ -4,13 +4,8 @@ using System.Linq.Expressions;
 using System.Windows;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.Resources.Resources;
 using Syrovio.Tuner4TRONIC.BL;
-using Syrovio.Tuner4Tronic.Tools;
-using Syrovio.Tuner4TRONIC.Communication.Responses;
-using Syrovio.Tuner4TRONIC.Communication.Responses.ResponseDataProcessor;
 using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
-using Syrovio.Tuner4TRONIC.Communication.GenericWrapper;
 using Syrovio.Wpf.Controls;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM

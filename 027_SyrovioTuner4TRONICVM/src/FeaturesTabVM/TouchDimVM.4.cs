@@ -2,8 +2,6 @@ using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.DevelopmentSettings;
-using Syrovio.Tuner4TRONIC.Iso;
-using Syrovio.Tuner4TRONIC.Osd;
 using Syrovio.Tuner4TRONIC.Resources;
 using Syrovio.Tuner4TRONIC.T4TCloudServices;
 using System;
@@ -75,7 +73,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// to which icon to be shown</param>
         private void GetFeatureState(FeatureTDCF featureTDCF)
         {
-            AlertStatus highestState = AlertStatus.Normal;
+            AlertStatus highestState = AlertStatus.None;
 
             // Alerts count only when programming is on and this ECG is selected for it. Otherwise
             // the tile shows no icon.
@@ -107,23 +105,23 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             }
             else
             {
-                highestState = AlertStatus.Normal;
+                highestState = AlertStatus.None;
             }
 
             switch (highestState)
             {
-                case AlertStatus.Normal:
+                case AlertStatus.None:
                     FeatureStateIcon = string.Empty;
                     break;
                 // A notification-level alert deliberately shows no icon, the same as Normal.
-                case AlertStatus.AcceptableWithNotification:
+                case AlertStatus.Info:
                     FeatureStateIcon = string.Empty;
                     break;
-                case AlertStatus.AcceptableWithWarning:
-                    FeatureStateIcon = ResourceHandler.GetCommonImagePath(CommonImage.Action_Warning_48x48);
+                case AlertStatus.Warning:
+                    FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
                     break;
-                case AlertStatus.NotAcceptable:
-                    FeatureStateIcon = ResourceHandler.GetCommonImagePath(CommonImage.Action_Error_48x48);
+                case AlertStatus.Error:
+                    FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
                     break;
                 default:
                     FeatureStateIcon = string.Empty;
@@ -440,12 +438,12 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // The chart is rebuilt only when no contributing group is NotAcceptable. Otherwise
                 // the previous chart data stays as it is, and only the visibility notification is
                 // raised.
-                if (((this.grpBoxStandyByDaliValue.AlertStatus != AlertStatus.NotAcceptable) &&
-                    (this.grpSensors.AlertStatus != AlertStatus.NotAcceptable) &&
-                    (this.grpBoxMainsOnOutputValue.AlertStatus != AlertStatus.NotAcceptable) &&
-                    (this.grpBoxOperativeDaliValue.AlertStatus != AlertStatus.NotAcceptable)
-                    && this.grpIsTouchDIMControlEnabled.AlertStatus != AlertStatus.NotAcceptable)
-                    && this.grpMainsFrequency.AlertStatus != AlertStatus.NotAcceptable)
+                if (((this.grpBoxStandyByDaliValue.AlertStatus != AlertStatus.Error) &&
+                    (this.grpSensors.AlertStatus != AlertStatus.Error) &&
+                    (this.grpBoxMainsOnOutputValue.AlertStatus != AlertStatus.Error) &&
+                    (this.grpBoxOperativeDaliValue.AlertStatus != AlertStatus.Error)
+                    && this.grpIsTouchDIMControlEnabled.AlertStatus != AlertStatus.Error)
+                    && this.grpMainsFrequency.AlertStatus != AlertStatus.Error)
                 {
                     int flag = 0;
                     int i; int sizeofoperatingTime;

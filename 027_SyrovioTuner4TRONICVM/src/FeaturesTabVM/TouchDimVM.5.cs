@@ -25,12 +25,12 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             // The chart is rebuilt only when none of these input groups is in error, but the
             // chart-visibility notification at the end is raised either way.
-            if (featureTDCF != null && grpBoxStandyByDaliValue.AlertStatus != AlertStatus.InError &&
-           grpSensors.AlertStatus != AlertStatus.InError &&
-           grpBoxMainsOnOutputValue.AlertStatus != AlertStatus.InError &&
-           grpBoxOperativeDaliValue.AlertStatus != AlertStatus.InError &&
-           grpIsTouchDIMControlEnabled.AlertStatus != AlertStatus.InError &&
-           grpMainsFrequency.AlertStatus != AlertStatus.InError)
+            if (featureTDCF != null && grpBoxStandyByDaliValue.AlertStatus != AlertStatus.Error &&
+           grpSensors.AlertStatus != AlertStatus.Error &&
+           grpBoxMainsOnOutputValue.AlertStatus != AlertStatus.Error &&
+           grpBoxOperativeDaliValue.AlertStatus != AlertStatus.Error &&
+           grpIsTouchDIMControlEnabled.AlertStatus != AlertStatus.Error &&
+           grpMainsFrequency.AlertStatus != AlertStatus.Error)
             {
                 bool isTandISOrInfinity = false;
 

@@ -1,20 +1,9 @@
-using Flexera.CapabilityRequests;
-using SYROVIO.Backbone.TunableWhite;
-using SYROVIO.Tuner4TRONIC.VM.AdvancedMessaging;
 using Syrovio.Tools;
 using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.BL;
 using Syrovio.Tuner4TRONIC.Common;
-using Syrovio.Tuner4TRONIC.Common.Logging;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.DataModel.PropertyConstraints;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
-using Syrovio.Tuner4TRONIC.T4TCloudServices.ProductsInformation;
-using SYROVIO.Tuner4TRONIC.DevelopmentSettings;
-using SYROVIO.Tuner4TRONIC.VM.AdvancedMessaging.Controller;
-using SYROVIO.Tuner4TRONIC.VM.AdvancedMessaging.Message;
-using SYROVIO.Tuner4TRONIC.VM.SharedCodes;
-using SYROVIO.Tuner4TRONIC.VM.SharedCodes.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -181,7 +170,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    return PropertyStates.Default;
+                    return PropertyStates.Gray;
                 }
             }
             set

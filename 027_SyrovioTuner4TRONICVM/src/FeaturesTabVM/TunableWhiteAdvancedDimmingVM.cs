@@ -289,7 +289,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     this.FeatureStateIcon = string.Empty;
                     break;
                 // Information alerts show no icon, like None.
-                case AlertStatus.Information:
+                case AlertStatus.Info:
                     this.FeatureStateIcon = string.Empty;
                     break;
                 case AlertStatus.Warning:

@@ -87,7 +87,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             {
                 if(featureTW.Programming && IsCurrentECGSelectedForProgramming)
                 {
-                    return PropertyStates.Blue;
+                    return PropertyStates.Black;
                 }
                 return PropertyStates.Black;
             }
@@ -141,7 +141,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             {
                 if(featureTW.Programming && IsCurrentECGSelectedForProgramming)
                 {
-                    return PropertyStates.Blue;
+                    return PropertyStates.Black;
                 }
                 return PropertyStates.Black;
             }
@@ -547,7 +547,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// </summary>
         private void GetFeatureState(FeatureTunableWhite featureTunableWhite)
         {
-            AlertStatus alertStatus         = AlertStatus.allRight;
+            AlertStatus alertStatus         = AlertStatus.None;
             if(featureTunableWhite != null)
             {
                 List<string> lstProperties      = new List<string>();
@@ -555,7 +555,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // always allRight and no icon is shown.
                 if(!featureTunableWhite.Programming || (!IsCurrentECGSelectedForProgramming))
                 {
-                    alertStatus             = AlertStatus.allRight;
+                    alertStatus             = AlertStatus.None;
                 }
                 else
                 {
@@ -576,17 +576,17 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
             switch(alertStatus)
             {
-                case AlertStatus.allRight:
+                case AlertStatus.None:
                     // An unknown state shows no icon, the same as allRight.
                     FeatureStateIcon            = string.Empty;
                     break;
-                case AlertStatus.unknown:
+                case AlertStatus.Info:
                     FeatureStateIcon            = string.Empty;
                     break;
-                case AlertStatus.warning:
+                case AlertStatus.Warning:
                     FeatureStateIcon            = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
                     break;
-                case AlertStatus.error:
+                case AlertStatus.Error:
                     FeatureStateIcon            = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
                     break;
                 default:

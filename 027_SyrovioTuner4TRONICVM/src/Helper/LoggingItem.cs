@@ -1,7 +1,6 @@
 namespace Syrovio.Tuner4TRONIC.VM.Helper
 {
     using Syrovio.Tuner4TRONIC.BL;
-    using Syrovio.Tuner4TRONIC.BL.AutoUpdate;
     using Syrovio.Tuner4TRONIC.Common;
     using Syrovio.Tuner4TRONIC.Communication;
     using Syrovio.Tuner4TRONIC.DataModel;

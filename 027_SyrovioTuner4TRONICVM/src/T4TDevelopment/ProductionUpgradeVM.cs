@@ -60,7 +60,7 @@ namespace Syrovio.Tuner4TRONIC.VM.T4TDevelopment
                 try
                 {
                     string[] tractiveWLCWarnings = null;
-                    LuminaireDescription luminaire = this.luminaireProductionBL.Open(luminaireProductionfileName, out tractiveWLCWarnings, true, null);
+                    LuminaireDescription luminaire = this.luminaireProductionBL.Open(luminaireProductionfileName, ref tractiveWLCWarnings, true, null);
                     // The backup sits beside the original with its extension replaced, so an
                     // existing backup of the same name is overwritten by the copy below.
                     backupFileName = Path.ChangeExtension(luminaireProductionfileName, ".osrtup.backup");
@@ -103,8 +103,8 @@ namespace Syrovio.Tuner4TRONIC.VM.T4TDevelopment
                     //Upgrade production file
                     this.luminaireProductionBL.Upgrade(
                         luminaireProductionfileName,
-                        out warnings,
-                        out upgradeStatus,
+                        ref warnings,
+                        ref upgradeStatus,
                         true,
                         ApplicationConstants.AppModes.Production);
                     try

@@ -1,0 +1,35 @@
+using System;
+using Syrovio.Tuner4TRONIC.BL;
+using Syrovio.Tuner4TRONIC.VM.DialogViewModel;
+
+namespace Syrovio.Tuner4TRONIC.VM.Tests
+{
+    public class CommonMessageServiceTests
+    {
+        [Theory]
+        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.Addressing, "IDS_TooManyDevicesConnected")]
+        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.SearchGears, "IDS_SingleECGConfiguration")]
+        [InlineData(ProgrammingStates.StopProgrammingByUserState, ProgrammingStates.None, "IDS_ProgrammingStopped")]
+        [InlineData(ProgrammingStates.StopProgrammingByUserState, ProgrammingStates.StopProgrammingByUserState, "")]
+        [InlineData(ProgrammingStates.DeviceIdentification, ProgrammingStates.NFCECGPowerIsON, "")]
+        [InlineData(ProgrammingStates.None, ProgrammingStates.None, "")]
+        public void StatusTextDependsOnTheStateAndTheOneBefore(ProgrammingStates state, ProgrammingStates last, string expected)
+        {
+            Assert.Equal(expected, CommonMessageService.GetCommonProgrammingStatusMessage(state, last));
+        }
+
+        [Fact]
+        public void ProgrammedLuminaireAsksForItsRemovalAndTheNextSearchForTheNextOne()
+        {
+            Assert.Equal("IDS_LuminaireProgrammed" + Environment.NewLine + "IDS_RemoveLuminaire", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeRemoved));
+            Assert.Equal("IDS_ConnectNextLuminaire", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeConnected, ProgrammingStates.WaitingForLuminaireToBeRemoved));
+        }
+
+        [Fact]
+        public void FailedCounterResetIsAnError()
+        {
+            Assert.Equal("Reset Error counters is failed.", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.ResetMonitoringDataErrorCounterIsFailed));
+            Assert.Equal(MessageBoxType.Error, CommonMessageService.ProgrammingStatusMessageBoxType);
+        }
+    }
+}

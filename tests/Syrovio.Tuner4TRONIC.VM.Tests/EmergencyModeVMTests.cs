@@ -1,0 +1,25 @@
+using System;
+using Syrovio.Tuner4TRONIC.DataModel;
+using Syrovio.Tuner4TRONIC.VM.FeaturesTabVM;
+
+namespace Syrovio.Tuner4TRONIC.VM.Tests
+{
+    public class EmergencyModeVMTests
+    {
+        [Theory]
+        [InlineData(254, 0, "100 %")]
+        [InlineData(255, 0, "OFF")]
+        [InlineData(1, 0, "0.1 %")]
+        [InlineData(1, 1, "0.4 %")]
+        [InlineData(127, 1, "50 %")]
+        public void DaliLevelIsShownAsOutputOfTheDimmingCurve(int daliLevel, int dimmingCurve, string expected)
+        {
+            var feature = new FeatureEmergencyMode { Dalilevel = new PropertyBase<int> { MinValue = 1, MaxValue = 255, Value = daliLevel } };
+            var daliSettings = new FeatureDaliSettings { DimmingCurve = new PropertyBase<int> { MaxValue = 1, Value = dimmingCurve } };
+
+            var vm = new EmergencyModeVM(feature, daliSettings, Guid.NewGuid());
+
+            Assert.Equal(expected, vm.MaxLevelOutputValue);
+        }
+    }
+}
