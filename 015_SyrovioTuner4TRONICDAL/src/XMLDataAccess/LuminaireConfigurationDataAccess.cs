@@ -1,9 +1,6 @@
-using System;
 using System.IO;
 using System.Linq;
-using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.DataModel;
-using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 {
     /// <summary>
@@ -11,7 +8,7 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
     /// configuration as an encrypted XML entry beside the files zipped with it (the luminaire
     /// image).
     /// </summary>
-    public class LuminaireConfigurationDataAccess : XMLDataAccessBase<LuminaireConfiguration>
+    public class LuminaireConfigurationDataAccess : XMLPackageDataAccessBase<LuminaireConfiguration>
     {
         /// <summary>
         /// Name of the configuration entry in the package.
@@ -20,15 +17,6 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 
         #region Properties
 
-        public override FileFormats FileFormat
-        {
-            get
-            {
-                // No file format member names this format; ValidFileFormat goes by FileExtension.
-                throw new InvalidOperationException();
-            }
-        }
-
         protected override string FileExtension
         {
             get
@@ -36,73 +24,27 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
                 return ".osrtul";
             }
         }
+
+        protected override string NullObjectMessage
+        {
+            get
+            {
+                return "Luminaire configuration is null";
+            }
+        }
         #endregion
 
         #region Methods: Serialization
 
-        public override LuminaireConfiguration Open(string fileName, ref String[] extractedFiles)
+        protected override LuminaireConfiguration ReadEntries(string[] extractedFiles)
         {
-            return Open(fileName, true, ref extractedFiles);
+            string entry = extractedFiles.First(x => Path.GetFileName(x) == EntryName);
+            return DeSerializePlainFile(entry) as LuminaireConfiguration;
         }
 
-        /// <summary>
-        /// The package entries carry their own encryption, so the flag is not used. extractedFiles
-        /// returns the paths of all extracted entries.
-        /// </summary>
-        public override LuminaireConfiguration Open(string fileName, bool isFileEncrypted, ref String[] extractedFiles)
+        protected override void WritePackage(LuminaireConfiguration serializedObject, string fileName, string[] filesToBeZipped)
         {
-            if (ValidFileFormat(fileName) == false)
-            {
-                throw new Exception("Invalid file format");
-            }
-
-            if (File.Exists(fileName) == false)
-            {
-                throw new FileNotFoundException(fileName);
-            }
-
-            try
-            {
-                extractedFiles = ExtractPackage(fileName);
-                string entry = extractedFiles.First(x => Path.GetFileName(x) == EntryName);
-                return DeSerializePlainFile(entry) as LuminaireConfiguration;
-            }
-            catch (Exception e)
-            {
-                LogBook.Add(LogType.Error, e);
-                throw new Exception("Failed to open file. File: " + fileName, e);
-            }
-        }
-
-        public override bool Save(LuminaireConfiguration serializedObject, string fileName, params string[] filesToBeZipped)
-        {
-            return Save(serializedObject, fileName, true, filesToBeZipped);
-        }
-
-        /// <summary>
-        /// Bad arguments throw, but a failure while writing is logged and reported as false.
-        /// </summary>
-        public override bool Save(LuminaireConfiguration serializedObject, string fileName, bool encryptFile, params string[] filesToBeZipped)
-        {
-            if (string.IsNullOrEmpty(fileName))
-            {
-                throw new ArgumentException("File name cannot be empty.");
-            }
-            if (serializedObject == null)
-            {
-                throw new ArgumentNullException("Luminaire configuration is null");
-            }
-
-            try
-            {
-                SerializePackage(serializedObject, fileName, EntryName, filesToBeZipped);
-                return true;
-            }
-            catch (Exception e)
-            {
-                LogBook.Add(LogType.Error, e);
-                return false;
-            }
+            SerializePackage(serializedObject, fileName, EntryName, filesToBeZipped);
         }
         #endregion
     }

@@ -1,9 +1,6 @@
-using System;
 using System.IO;
 using System.Linq;
-using Syrovio.Tools.Logging;
 using Syrovio.Tuner4TRONIC.DataModel;
-using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
 namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 {
     /// <summary>
@@ -11,7 +8,7 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
     /// luminaire description and its programming results as encrypted XML entries beside the
     /// files zipped with it.
     /// </summary>
-    public class LuminaireProductionDataAccess : XMLDataAccessBase<LuminaireDescription>
+    public class LuminaireProductionDataAccess : XMLPackageDataAccessBase<LuminaireDescription>
     {
         /// <summary>
         /// Names of the description and results entries in the package.
@@ -21,15 +18,6 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
 
         #region Properties
 
-        public override FileFormats FileFormat
-        {
-            get
-            {
-                // No file format member names this format; ValidFileFormat goes by FileExtension.
-                throw new InvalidOperationException();
-            }
-        }
-
         protected override string FileExtension
         {
             get
@@ -37,72 +25,40 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
                 return ".osrtup";
             }
         }
+
+        protected override string NullObjectMessage
+        {
+            get
+            {
+                return "Luminaire description is null";
+            }
+        }
         #endregion
 
         #region Methods: Serialization
 
-        public override LuminaireDescription Open(string fileName, ref String[] extractedFiles)
+        /// <summary>
+        /// A package without results gives a description whose ProgrammingResults are null.
+        /// </summary>
+        protected override LuminaireDescription ReadEntries(string[] extractedFiles)
         {
-            return Open(fileName, true, ref extractedFiles);
+            string entry = extractedFiles.First(x => Path.GetFileName(x) == EntryName);
+            LuminaireDescription luminaireDescription = DeSerializePlainFile(entry) as LuminaireDescription;
+            string resultsEntry = extractedFiles.FirstOrDefault(x => Path.GetFileName(x) == ResultsEntryName);
+            if (luminaireDescription != null && resultsEntry != null)
+            {
+                string[] noFiles = null;
+                luminaireDescription.ProgrammingResults = new LuminaireResultsDataAccess().Open(resultsEntry, ref noFiles);
+            }
+
+            return luminaireDescription;
         }
 
         /// <summary>
-        /// The package entries carry their own encryption, so the flag is not used. A package
-        /// without results gives a description whose ProgrammingResults are null.
+        /// The results are written beside the package first and zipped as their own entry.
         /// </summary>
-        public override LuminaireDescription Open(string fileName, bool isFileEncrypted, ref String[] extractedFiles)
+        protected override void WritePackage(LuminaireDescription serializedObject, string fileName, string[] filesToBeZipped)
         {
-            if (ValidFileFormat(fileName) == false)
-            {
-                throw new Exception("Invalid file format");
-            }
-
-            if (File.Exists(fileName) == false)
-            {
-                throw new FileNotFoundException(fileName);
-            }
-
-            try
-            {
-                extractedFiles = ExtractPackage(fileName);
-                string entry = extractedFiles.First(x => Path.GetFileName(x) == EntryName);
-                LuminaireDescription luminaireDescription = DeSerializePlainFile(entry) as LuminaireDescription;
-                string resultsEntry = extractedFiles.FirstOrDefault(x => Path.GetFileName(x) == ResultsEntryName);
-                if (luminaireDescription != null && resultsEntry != null)
-                {
-                    string[] noFiles = null;
-                    luminaireDescription.ProgrammingResults = new LuminaireResultsDataAccess().Open(resultsEntry, ref noFiles);
-                }
-
-                return luminaireDescription;
-            }
-            catch (Exception e)
-            {
-                LogBook.Add(LogType.Error, e);
-                throw new Exception("Failed to open file. File: " + fileName, e);
-            }
-        }
-
-        public override bool Save(LuminaireDescription serializedObject, string fileName, params string[] filesToBeZipped)
-        {
-            return Save(serializedObject, fileName, true, filesToBeZipped);
-        }
-
-        /// <summary>
-        /// Bad arguments throw, but a failure while writing is logged and reported as false.
-        /// </summary>
-        public override bool Save(LuminaireDescription serializedObject, string fileName, bool encryptFile, params string[] filesToBeZipped)
-        {
-            if (string.IsNullOrEmpty(fileName))
-            {
-                throw new ArgumentException("File name cannot be empty.");
-            }
-            if (serializedObject == null)
-            {
-                throw new ArgumentNullException("Luminaire description is null");
-            }
-
-            // The results are written beside the package first and zipped as their own entry.
             string resultsFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string resultsFile = Path.Combine(resultsFolder, ResultsEntryName);
             try
@@ -116,13 +72,6 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
                 {
                     SerializePackage(serializedObject, fileName, EntryName, filesToBeZipped);
                 }
-
-                return true;
-            }
-            catch (Exception e)
-            {
-                LogBook.Add(LogType.Error, e);
-                return false;
             }
             finally
             {

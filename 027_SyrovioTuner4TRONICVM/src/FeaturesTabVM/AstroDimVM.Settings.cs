@@ -7,7 +7,6 @@ using Syrovio.Tools.Logging;
 using Syrovio.Tools.Mvvm;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.Resources;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 {
@@ -213,31 +212,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// </summary>
         public double RSOutputLevel1
         {
-            get
-            {
-                if (this.objfeatureAstroDim3Dim != null && this.objfeatureAstroDim3Dim.PowerOnLevel != null)
-                {
-                    this.rsoutputLevel1 = this.DaliToOutputLevel(this.objfeatureAstroDim3Dim.PowerOnLevel.Value);
-                }
-                else if (this.objfeatureAstroDim4Dim != null && this.objfeatureAstroDim4Dim.NominalLevel != null)
-                {
-                    this.rsoutputLevel1 = this.objfeatureAstroDim4Dim.NominalLevel.Value;
-                }
-
-                return this.rsoutputLevel1;
-            }
-
-            set
-            {
-                LogBook.Add(LogCategory.UserInput, LogType.Information, string.Format("User Input: Feature = {0}, Property = {1}, SetValue = {2}", this.Title, "RSOutputLevel1", value));
-                if (this.Is4DIMType && this.objfeatureAstroDim4Dim.NominalLevel != null)
-                {
-                    this.rsoutputLevel1 = this.ValidateRangeOutputLevel(value, true, this.objfeatureAstroDim4Dim.NominalLevel.IsOffSupported, (int)this.objfeatureAstroDim4Dim.NominalLevel.Off, this.objfeatureAstroDim4Dim.NominalLevel.MinValue, this.objfeatureAstroDim4Dim.NominalLevel.MaxValue);
-                    this.objfeatureAstroDim4Dim.NominalLevel.Value = this.rsoutputLevel1;
-                }
-
-                this.SetReferenceOutputLevel(1, this.rsoutputLevel1);
-            }
+            get { return this.rsoutputLevel1 = this.GetReferenceLevel(this.objfeatureAstroDim3Dim?.PowerOnLevel, this.objfeatureAstroDim4Dim?.NominalLevel, this.rsoutputLevel1); }
+            set { this.SetReferenceLevel(1, "RSOutputLevel1", value, this.objfeatureAstroDim4Dim?.NominalLevel, ref this.rsoutputLevel1); }
         }
 
         /// <summary>
@@ -245,31 +221,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// </summary>
         public double RSOutputLevel2
         {
-            get
-            {
-                if (this.objfeatureAstroDim3Dim != null && this.objfeatureAstroDim3Dim.DimLevel1_lanviDor != null)
-                {
-                    this.rsoutputLevel2 = this.DaliToOutputLevel(this.objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value);
-                }
-                else if (this.objfeatureAstroDim4Dim != null && this.objfeatureAstroDim4Dim.DimLevel1 != null)
-                {
-                    this.rsoutputLevel2 = this.objfeatureAstroDim4Dim.DimLevel1.Value;
-                }
-
-                return this.rsoutputLevel2;
-            }
-
-            set
-            {
-                LogBook.Add(LogCategory.UserInput, LogType.Information, string.Format("User Input: Feature = {0}, Property = {1}, SetValue = {2}", this.Title, "RSOutputLevel2", value));
-                if (this.Is4DIMType && this.objfeatureAstroDim4Dim.DimLevel1 != null)
-                {
-                    this.rsoutputLevel2 = this.ValidateRangeOutputLevel(value, true, this.objfeatureAstroDim4Dim.DimLevel1.IsOffSupported, (int)this.objfeatureAstroDim4Dim.DimLevel1.Off, this.objfeatureAstroDim4Dim.DimLevel1.MinValue, this.objfeatureAstroDim4Dim.DimLevel1.MaxValue);
-                    this.objfeatureAstroDim4Dim.DimLevel1.Value = this.rsoutputLevel2;
-                }
-
-                this.SetReferenceOutputLevel(2, this.rsoutputLevel2);
-            }
+            get { return this.rsoutputLevel2 = this.GetReferenceLevel(this.objfeatureAstroDim3Dim?.DimLevel1_lanviDor, this.objfeatureAstroDim4Dim?.DimLevel1, this.rsoutputLevel2); }
+            set { this.SetReferenceLevel(2, "RSOutputLevel2", value, this.objfeatureAstroDim4Dim?.DimLevel1, ref this.rsoutputLevel2); }
         }
 
         /// <summary>
@@ -277,31 +230,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// </summary>
         public double RSOutputLevel3
         {
-            get
-            {
-                if (this.objfeatureAstroDim3Dim != null && this.objfeatureAstroDim3Dim.DimLevel2_lanviDor != null)
-                {
-                    this.rsoutputLevel3 = this.DaliToOutputLevel(this.objfeatureAstroDim3Dim.DimLevel2_lanviDor.Value);
-                }
-                else if (this.objfeatureAstroDim4Dim != null && this.objfeatureAstroDim4Dim.DimLevel2 != null)
-                {
-                    this.rsoutputLevel3 = this.objfeatureAstroDim4Dim.DimLevel2.Value;
-                }
-
-                return this.rsoutputLevel3;
-            }
-
-            set
-            {
-                LogBook.Add(LogCategory.UserInput, LogType.Information, string.Format("User Input: Feature = {0}, Property = {1}, SetValue = {2}", this.Title, "RSOutputLevel3", value));
-                if (this.Is4DIMType && this.objfeatureAstroDim4Dim.DimLevel2 != null)
-                {
-                    this.rsoutputLevel3 = this.ValidateRangeOutputLevel(value, true, this.objfeatureAstroDim4Dim.DimLevel2.IsOffSupported, (int)this.objfeatureAstroDim4Dim.DimLevel2.Off, this.objfeatureAstroDim4Dim.DimLevel2.MinValue, this.objfeatureAstroDim4Dim.DimLevel2.MaxValue);
-                    this.objfeatureAstroDim4Dim.DimLevel2.Value = this.rsoutputLevel3;
-                }
-
-                this.SetReferenceOutputLevel(3, this.rsoutputLevel3);
-            }
+            get { return this.rsoutputLevel3 = this.GetReferenceLevel(this.objfeatureAstroDim3Dim?.DimLevel2_lanviDor, this.objfeatureAstroDim4Dim?.DimLevel2, this.rsoutputLevel3); }
+            set { this.SetReferenceLevel(3, "RSOutputLevel3", value, this.objfeatureAstroDim4Dim?.DimLevel2, ref this.rsoutputLevel3); }
         }
 
         /// <summary>
@@ -485,18 +415,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 maxStatus = new[] { this.grpBoxSchedule, this.grpBoxReferenceSchedule, this.grpBoxFadeTiming }.Where(x => x != null).Max(x => x.AlertStatus);
             }
 
-            switch (maxStatus)
-            {
-                case AlertStatus.Warning:
-                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
-                    break;
-                case AlertStatus.Error:
-                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
-                    break;
-                default:
-                    this.FeatureStateIcon = string.Empty;
-                    break;
-            }
+            this.ShowFeatureStateIcon(maxStatus);
         }
 
         /// <summary>
@@ -506,6 +425,36 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             T4Tlevel level = DataModelHelper.Instance.T4TLevelValues.FirstOrDefault(x => x.Dali == dali);
             return dali == 0 ? 0 : level == null ? -1 : Convert.ToDouble(level.LogOutput, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Reads a reference level from the feature: the 3DIM level (a DALI level) as output
+        /// level, else the 4DIM level; without either the last value stays.
+        /// </summary>
+        private double GetReferenceLevel(PropertyBase<double> level3Dim, PropertyBase<double> level4Dim, double lastValue)
+        {
+            if (level3Dim != null)
+            {
+                return this.DaliToOutputLevel(level3Dim.Value);
+            }
+
+            return level4Dim != null ? level4Dim.Value : lastValue;
+        }
+
+        /// <summary>
+        /// Takes a reference level entered by the user: the 4DIM level keeps it within its range,
+        /// then the level is shown.
+        /// </summary>
+        private void SetReferenceLevel(int levelNo, string propertyName, double value, PropertyBase<double> level4Dim, ref double level)
+        {
+            LogBook.Add(LogCategory.UserInput, LogType.Information, string.Format("User Input: Feature = {0}, Property = {1}, SetValue = {2}", this.Title, propertyName, value));
+            if (level4Dim != null)
+            {
+                level = this.ValidateRangeOutputLevel(value, true, level4Dim.IsOffSupported, (int)level4Dim.Off, level4Dim.MinValue, level4Dim.MaxValue);
+                level4Dim.Value = level;
+            }
+
+            this.SetReferenceOutputLevel(levelNo, level);
         }
 
         /// <summary>
@@ -581,24 +530,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         }
 
         /// <summary>
-        /// Copies the levels of the 3DIM feature to the reference and day schedule levels.
-        /// The LANVIDOR night runs: power on level, level 1, level 2, level 1, power on level.
+        /// Copies the levels of the 3DIM or 4DIM feature to the reference and day schedule levels.
+        /// The LANVIDOR (3DIM) night runs: power on level, level 1, level 2, level 1, power on level.
         /// </summary>
-        private void UpdateReferenceScheduleOutputValues(FeatureAstroDim3Dim featureAstroDim3Dim)
-        {
-            this.soutputLevel1 = this.RSOutputLevel1;
-            this.soutputLevel2 = this.RSOutputLevel2;
-            this.soutputLevel3 = this.RSOutputLevel3;
-            this.soutputLevel4 = this.RSOutputLevel4;
-            this.soutputLevel5 = this.RSOutputLevel5;
-            this.soutputLevel6 = this.soutputLevel1;
-            this.RaiseOutputLevels();
-        }
-
-        /// <summary>
-        /// Copies the levels of the 4DIM feature to the reference and day schedule levels.
-        /// </summary>
-        private void UpdateReferenceScheduleOutputValues(FeatureAstroDim4Dim featureAstroDim4Dim)
+        private void UpdateReferenceScheduleOutputValues(FeatureBase featureAstroDim)
         {
             this.soutputLevel1 = this.RSOutputLevel1;
             this.soutputLevel2 = this.RSOutputLevel2;

@@ -1,6 +1,7 @@
 using System;
 using Syrovio.Tools.Mvvm;
 using Syrovio.Tuner4TRONIC.Common;
+using Syrovio.Tuner4TRONIC.DataModel;
 using Syrovio.Tuner4TRONIC.Resources;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
@@ -230,6 +231,27 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         protected void RaiseFeatureStateResultToMaster()
         {
             this.GetFeatureResult?.Invoke();
+        }
+
+        /// <summary>
+        /// Shows the icon of the worst alert of the feature: warning and error have one, the
+        /// others none.
+        /// </summary>
+        /// <param name="maxStatus">the worst alert</param>
+        protected void ShowFeatureStateIcon(AlertStatus maxStatus)
+        {
+            switch (maxStatus)
+            {
+                case AlertStatus.Warning:
+                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
+                    break;
+                case AlertStatus.Error:
+                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
+                    break;
+                default:
+                    this.FeatureStateIcon = string.Empty;
+                    break;
+            }
         }
     }
 }

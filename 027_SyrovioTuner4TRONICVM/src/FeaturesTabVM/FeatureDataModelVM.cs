@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Syrovio.Tuner4TRONIC.DataModel;
-using Syrovio.Tuner4TRONIC.Resources;
 
 namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 {
@@ -130,18 +129,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 maxStatus = groupStates.Where(x => x != null).Select(x => x.AlertStatus).DefaultIfEmpty(AlertStatus.None).Max();
             }
 
-            switch (maxStatus)
-            {
-                case AlertStatus.Warning:
-                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Warning_48x48.png");
-                    break;
-                case AlertStatus.Error:
-                    this.FeatureStateIcon = ResourceHandler.GetCommonImagePath("Action_Error_48x48.png");
-                    break;
-                default:
-                    this.FeatureStateIcon = string.Empty;
-                    break;
-            }
+            this.ShowFeatureStateIcon(maxStatus);
         }
     }
 }
