@@ -526,6 +526,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 programmingResultsAPIeventargs = new ProgrammingResultAPIParameters();
                 programmingResultsAPIeventargs.InitilizeProgrammingResultAPIParametersWithProgrammedECGDetails(programmedECGDetails);
                 programmingResultsAPIeventargs.ProgramResult = programmedECGDetails.Status.ToString();
+                programmingResultsAPIeventargs.ProgramCounter = ++programmingCounter;
                 SendProgrammingResultsToCloud(this, programmingResultsAPIeventargs);
             }
         }

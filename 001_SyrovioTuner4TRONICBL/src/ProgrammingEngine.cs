@@ -229,6 +229,11 @@ namespace Syrovio.Tuner4TRONIC.BL
         private ProgrammingResultAPIParameters programmingResultsAPIeventargs;
 
         /// <summary>
+        /// number of programming results sent to the cloud in the current session
+        /// </summary>
+        private int programmingCounter;
+
+        /// <summary>
         /// programmer tool details
         /// </summary>
         private string programmerTool;
@@ -588,6 +593,27 @@ namespace Syrovio.Tuner4TRONIC.BL
         #endregion
 
         #region Public methods
+
+        /// <summary>
+        /// Sends the programming data of the configuration to be programmed to the subscribers of
+        /// ProgrammingDataAPIParametersInfo, which open the cloud session whose id the programming
+        /// results carry.
+        /// </summary>
+        public void GetSessionID()
+        {
+            if (ProgrammingDataAPIParametersInfo != null)
+            {
+                ProgrammingDataAPIParametersInfo(new ProgrammingDataAPIParameters(this.luminaireConfigurationDataToBeProgrammed, this.programmerTool, this.programmerVersion));
+            }
+        }
+
+        /// <summary>
+        /// Starts the count of programming results of a new session at zero.
+        /// </summary>
+        public void InitilizeProgrammingCounter()
+        {
+            this.programmingCounter = 0;
+        }
 
         /// <summary>
         /// Load last Results

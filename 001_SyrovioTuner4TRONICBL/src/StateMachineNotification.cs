@@ -212,7 +212,13 @@ namespace Syrovio.Tuner4TRONIC.BL
         FailedToPowerOff,
         FailedToResetMonitoringDataErrorCounter,
         ResetMonitoringDataErrorCounterIsSuccees,
-        NFCContentNotSync
+        NFCContentNotSync,
+
+        /// <summary>
+        /// Another name of ProgrammingFinishedWithError, the action that takes the engine to its
+        /// failed state (ProgrammingFinishedError).
+        /// </summary>
+        GOTO_FAILED = ProgrammingFinishedWithError
     }
 
     /// <summary>

@@ -24,5 +24,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
         ProgrammingCompleteConfirmed,
         PermissionNotSufficient,
         ECGResponseTimeOut,
+
+        /// <summary>
+        /// Other names the parameter read results go by: a read that failed, and a requested
+        /// property that the description does not hold.
+        /// </summary>
+        CRCFailure = Failed,
+        ValidationFailure = NotSupported,
     }
 }

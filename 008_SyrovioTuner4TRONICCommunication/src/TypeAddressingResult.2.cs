@@ -43,6 +43,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
         AddressingNoErrors = Finish,
 
         /// <summary>
+        /// Another name of Finish, the successful end of addressing.
+        /// </summary>
+        Success = Finish,
+
+        /// <summary>
         /// Two devices answer at one random address (raised on a collision of their replies).
         /// </summary>
         AddressingMultipleEcgsFound = ErrorMultiRandom,

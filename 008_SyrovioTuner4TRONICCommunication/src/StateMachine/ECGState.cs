@@ -177,6 +177,12 @@ namespace Syrovio.Tuner4TRONIC.Communication.StateMachine
         ShortAddressNotMatch,
 
         /// <summary>
+        /// The luminaire's scan stopped without a single connected driver (reported by the
+        /// programming API when a scan finds none).
+        /// </summary>
+        LuminaireEngineStopped,
+
+        /// <summary>
         /// Other names of the states above.
         /// </summary>
         ProgrammingCompleted = ProgrammingComplete,
