@@ -1152,7 +1152,7 @@ namespace ConfigurationAPI
                                 }
                                 else
                                 {
-                                    propertyObject.Value = programmableproperty.Value.SetValue;
+                                    propertyObject.Value = (dynamic)programmableproperty.Value.SetValue;
                                 }
                             }
                         }

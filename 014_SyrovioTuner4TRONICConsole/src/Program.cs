@@ -10,7 +10,7 @@ namespace Syrovio.Tuner4TRONICConsole
 
   using Syrovio.Tuner4TRONIC.Common;   
   using ProgrammingAPI;
-  using ProgrammingAPI.Helper;
+  using ProgrammingAPI = global::ProgrammingAPI;
 
   class Program
   {
@@ -277,9 +277,11 @@ namespace Syrovio.Tuner4TRONICConsole
 
 
         case ApplicationConstants.ReturnCode.ParamFileNotExists_Readable:
+        case ApplicationConstants.ReturnCode.ProductionFileDoesnotExist:
           return CMDErrorCodes.ParamFileNotExists_Readable;
 
         case ApplicationConstants.ReturnCode.ParamFileInvalid:
+        case ApplicationConstants.ReturnCode.InValidProductionFile:
         // Empty and duplicate-entry files both report ParamFileInvalid, so ParamFileIsEmpty and
         // ParamFile_DuplicateEntries are never returned.
         case ApplicationConstants.ReturnCode.ParamFileIsEmpty:
@@ -287,15 +289,21 @@ namespace Syrovio.Tuner4TRONICConsole
           return CMDErrorCodes.ParamFileInvalid;
 
         case ApplicationConstants.ReturnCode.ParamFile_IsReadOnly:
+        case ApplicationConstants.ReturnCode.ProductionFileIsreadOnly:
           return CMDErrorCodes.ParamFile_IsReadOnly;
         
         case ApplicationConstants.ReturnCode.HWProgrammerNotFound:
+        // the programming API's codes for no (compatible) programming interface
+        case ApplicationConstants.ReturnCode.PIDriverException:
+        case ApplicationConstants.ReturnCode.DeviceNotFound:
+        case ApplicationConstants.ReturnCode.SelectedLuminaireNotCompatibleWithPI:
         case ApplicationConstants.ReturnCode.CommunicationError_Write_Read:
         case ApplicationConstants.ReturnCode.Failed_to_Write_toPort:
         case ApplicationConstants.ReturnCode.Com_InitializationFailed:
           return CMDErrorCodes.HWProgrammerNotFound_CommunicationError;
 
         case ApplicationConstants.ReturnCode.HWProgrammerFWVersionUnsupported:
+        case ApplicationConstants.ReturnCode.FirmwareDownloadRequired:
           return CMDErrorCodes.HWProgrammerFWVersionUnsupported;
 
         case ApplicationConstants.ReturnCode.HWProgrammerOverloaded_Monitoring:
@@ -327,6 +335,7 @@ namespace Syrovio.Tuner4TRONICConsole
           return CMDErrorCodes.ProgrammingValidationFailed;
 
         case ApplicationConstants.ReturnCode.ProgrammingBatchSizeReached:          
+        case ApplicationConstants.ReturnCode.ProgramLimitReached:
           return CMDErrorCodes.ProgrammingBatchSizeReached;
 
         case ApplicationConstants.ReturnCode.NFCECGPowerIsON:          

@@ -19,7 +19,6 @@ using Syrovio.Tuner4TRONIC.T4TCloudServices;
 
 namespace ProgrammingAPI
 {
-    public delegate void WriteCompleteCallback(ApplicationConstants.ReturnCode returnCode);
     public static class ProgrammingAPI
     {
         private static List<ECGInfo> ecgs = new List<ECGInfo>();
@@ -1932,8 +1931,8 @@ namespace ProgrammingAPI
                 RegisterForProgrammingInterfaceEvents();
                 ProgrammingInterfaceManager.ScanProgrammingInterfaces(true);
                 // The event was reset before the handlers were registered and the scan was
-                // started, so only a Connected change from this scan can release the wait. If no
-                // interface reports Connected within one minute, loading stops with
+                // started, so only the report that ends this scan can release the wait. If the
+                // scan does not report within one minute, loading stops with
                 // PIDriverException and the production file is never parsed.
                 if (isProgrammingInterfaceConnected.WaitOne(TimeSpan.FromMinutes(1)))
                 {
@@ -2410,7 +2409,7 @@ namespace ProgrammingAPI
             {
                 string[] upgradedfiles = null;
                 ApplicationConstants.ProductionFileUpgradeStatus isUpgradePerformed = ApplicationConstants.ProductionFileUpgradeStatus.NotUpgradable;
-                LuminaireDescription upgradedDM = luminaireProductionBL.Upgrade(luminaireProductionfileName, ref upgradedfiles, ref isUpgradePerformed);
+                LuminaireDescription upgradedDM = luminaireProductionBL.Upgrade(luminaireProductionfileName, ref upgradedfiles, ref isUpgradePerformed, false, ApplicationConstants.AppModes.Production);
                 // Only Successful and SuccessfulWithWarning replace the loaded description. Every
                 // other upgrade status keeps the original description but returns
                 // ProductionFileUpgradeFailed, and the caller then stops.
@@ -2640,9 +2639,10 @@ namespace ProgrammingAPI
         #region Compatibility with programming interface
         private static void ProgrammingInterfaceManager_ProgrammingInterfacesChanged(ApplicationConstants.PIChangeType pichangeType)
         {
-            if (pichangeType == ApplicationConstants.PIChangeType.Connected)
+            if (pichangeType == ApplicationConstants.PIChangeType.NoChangesDetected)
             {
-                // Connected is the only change type that releases the one-minute wait in
+                // A full scan always ends with NoChangesDetected, the only change type that
+                // releases the one-minute wait in
                 // LoadLuminaireProduction. Other change types pass straight through to the lock
                 // below.
                 isProgrammingInterfaceConnected.Set();
