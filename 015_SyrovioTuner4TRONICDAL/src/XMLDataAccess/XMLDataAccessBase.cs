@@ -143,12 +143,12 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
         }
 
         /// <summary>
-        /// Extracts every entry of a zip package into a temp folder named after the file,
+        /// Extracts every entry of a zip package into a new temp folder of its own,
         /// decrypting the encrypted ones, and returns the extracted paths.
         /// </summary>
         protected string[] ExtractPackage(string fileName)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "T4T", Path.GetFileNameWithoutExtension(fileName));
+            string folder = Path.Combine(Path.GetTempPath(), "T4T", Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
             List<string> extractedFiles = new List<string>();
             Zipper zipper = new Zipper(fileName, Cryptor.Password);
