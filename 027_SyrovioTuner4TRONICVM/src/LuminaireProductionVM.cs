@@ -1206,7 +1206,7 @@ namespace Syrovio.Tuner4TRONIC.VM
         /// </summary>
         /// <param name="luminaireProductionfileName">Name of the luminaire production file.</param>
         /// <param name="filetobeopeningfromBarCode">if set to <c>true</c> [filetobeopening from bar code].</param>
-        internal void OpenProductionFile(string luminaireProductionfileName, bool filetobeopeningfromBarCode = false)
+        public void OpenProductionFile(string luminaireProductionfileName, bool filetobeopeningfromBarCode = false)
         {
             try
             {
