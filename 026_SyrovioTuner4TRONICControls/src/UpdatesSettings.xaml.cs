@@ -15,8 +15,8 @@ namespace Syrovio.Tuner4TRONIC.Controls
     public partial class UpdatesSettings : UserControl
     {
         /// <summary>
-        /// The markup declares no elements, so this control shows nothing and does nothing beyond
-        /// InitializeComponent.
+        /// Builds the online services settings from the markup; its DataContext is a
+        /// CloudOperationsViewModel.
         /// </summary>
         public UpdatesSettings()
         {

@@ -9,7 +9,7 @@ namespace Syrovio.TUNER4TRONIC.UI
     /// or the luminaire production view model (production mode), the dialog presenter they share
     /// and the page the navigation asks for.
     /// </summary>
-    public class MainWindowVM : BaseMainWindowVM
+    public partial class MainWindowVM : BaseMainWindowVM
     {
         private object page;
 
