@@ -19,7 +19,7 @@ namespace Syrovio.TUNER4TRONIC.UI
     /// the menu with the jobs of the mode, the open file dialog of the menu and the page the
     /// navigation asks for.
     /// </summary>
-    public class MainWindowVM : BaseMainWindowVM
+    public partial class MainWindowVM : BaseMainWindowVM
     {
         private object page;
 
@@ -48,6 +48,11 @@ namespace Syrovio.TUNER4TRONIC.UI
                 configurationVM.CloseLuminaireProject += (sender, e) => NavigationService.NavigateTo(null);
                 this.ModeVM = configurationVM;
                 this.AddDevelopmentEntries(configurationVM);
+            }
+
+            foreach (MenuItemExtended entry in this.ScreenEntries())
+            {
+                this.MenuItems.Add(entry);
             }
 
             NavigationService.Navigated += page => this.Page = page;
