@@ -276,8 +276,9 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             IDaliSequenceFormatInterface daliFileInstance;
 
-            // Getting the file type.
-            if (fileFormat == ApplicationConstants.FileFormats.Melvera)
+            // Getting the file type; a CSV request is formatted by the CSV formatter, which with no
+            // file name writes into the builder.
+            if (fileFormat == ApplicationConstants.FileFormats.Melvera || fileFormat == ApplicationConstants.FileFormats.CSV)
             {
                 daliFileInstance = new DaliCommandCSVDataAcessMelvera();
             }
@@ -658,8 +659,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 isLockPartial = !luminaireConfiguration.MetaData.OEM.LockPartial;
             }
 
-            //Checking for Dali Configuration Write.
-            if (daliCommandType == ApplicationConstants.GenerateDaliCommandType.DALIConfigurationWrite)
+            //Checking for Dali Configuration Write; All gives the write sequence.
+            if (daliCommandType == ApplicationConstants.GenerateDaliCommandType.DALIConfigurationWrite || daliCommandType == ApplicationConstants.GenerateDaliCommandType.All)
             {
                  //Invoke ECG Function
                 if (this.daliSequenceFile != null && this.daliSequenceFile.ECGDevice != null
@@ -682,12 +683,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                                 , isCommandGeneration: true);
                 }
             }
-            else if (daliCommandType == ApplicationConstants.GenerateDaliCommandType.DALIConfigurationRead)
+            else if (daliCommandType == ApplicationConstants.GenerateDaliCommandType.DALIConfigurationRead || daliCommandType == ApplicationConstants.GenerateDaliCommandType.QueriesOnly)
             {
-                // The read path switches the caller's first ECG description to simulation mode
-                // before reading, so this change stays on the passed-in configuration.
-                luminaireConfiguration.ECGDescriptions[0].SetIntefaceType(ApplicationConstants.ProgInterfaceType.SimulationMode); 
-
+                // QueriesOnly gives this read (query) sequence. The read uses the interface type the caller has set on the description, as the
+                // write does, so that its allocations give the memory locations to query.
                 // Invoke ECG Function.
                 this.daliSequenceFile.ECGDevice.ReadConfiguration(luminaireConfiguration.ECGDescriptions[0], true);
             }
@@ -986,8 +985,9 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             lock (this.lockObject)
             {
-                // Both completion states wake the waiting export through the auto-reset event.
-                if (ecgState == ECGStates.ProgrammingCompleted || ecgState == ECGStates.CommandGenerationCompleted)
+                // The completion states, and the end of a read, wake the waiting export through the
+                // auto-reset event.
+                if (ecgState == ECGStates.ProgrammingCompleted || ecgState == ECGStates.CommandGenerationCompleted || ecgState == ECGStates.ReadComplete)
                 {
                     this.programmingCompleteEvent.Set();
 

@@ -467,6 +467,9 @@ namespace ConfigurationAPI
                 MPCFeatureMapper.UpdateSubdevice(luminaireConfiguration);
 
                 luminaireDescription = productionBL.CreateProductionDataModel(luminaireConfiguration.MetaData, luminaireConfiguration.ECGDescriptions, ApplicationConstants.AppModes.Production);
+                // The stream is generated for a DALI bus, so the description's DALI allocations give
+                // the memory locations.
+                luminaireDescription.ECGDescriptions[0].SetIntefaceType(ApplicationConstants.ProgInterfaceType.DALI);
 
                 //Generates Dali messages and Date to write to the file
                 bool daliCmdStreamValue = productionBL.GenerateDaliCommandStream(luminaireDescription, string.Empty, ApplicationConstants.FileFormats.CSV, ApplicationConstants.GenerateDaliCommandType.All, ref daliCmdStream);
@@ -534,6 +537,9 @@ namespace ConfigurationAPI
                 MPCFeatureMapper.UpdateSubdevice(luminaireConfiguration);
 
                 luminaireDescription = productionBL.CreateProductionDataModel(luminaireConfiguration.MetaData, luminaireConfiguration.ECGDescriptions, ApplicationConstants.AppModes.Production);
+                // The stream is generated for a DALI bus, so the description's DALI allocations give
+                // the memory locations.
+                luminaireDescription.ECGDescriptions[0].SetIntefaceType(ApplicationConstants.ProgInterfaceType.DALI);
                 
                 //Generates Dali messages and Date to write to the file
                 bool daliCmdStreamValue = productionBL.GenerateDaliCommandStream(luminaireDescription, string.Empty, ApplicationConstants.FileFormats.CSV, ApplicationConstants.GenerateDaliCommandType.QueriesOnly, ref daliCmdStream);

@@ -13,7 +13,8 @@ namespace ConfigurationAPI.Tests
 {
     /// <summary>
     /// One driver description (GTIN 4052899, firmware 2, hardware 1) with a tuning factor of 50 to
-    /// 100 lies in the description folder below a temporary user folder.
+    /// 100 in memory bank 2 (lock byte at 2, tuning factor at 3) lies in the description folder
+    /// below a temporary user folder.
     /// </summary>
     public class ConfigurationAPITests : IDisposable
     {
@@ -28,7 +29,8 @@ namespace ConfigurationAPI.Tests
             {
                 Version = 4,
                 MetaData = new ECGDescriptionMetaData { GTIN = 4052899, FW_Major = 2, HW_Major = 1, Multiplicity = "1", DeviceDescription = "Driver" },
-                SubDevices = new List<SubDevice> { new SubDevice { PgmName = "TF-0", Programming = true, PropertyList = new List<MPCProperty> { new MPCProperty { PgmName = "TF-0:TuningFactor", Format = new MPCPropertyFormat { ScaleValues = new List<MPCScale> { new MPCScale { SetValue = "80", Default = "100", Min = "50", Max = "100" } } } } } } },
+                SubDevices = new List<SubDevice> { new SubDevice { PgmName = "TF-0", Programming = true, PropertyList = new List<MPCProperty> { Property("TF-0:LockByte", 2, new MPCScale { SetValue = "0", Default = "0", Min = "0", Max = "255" }), Property("TF-0:TuningFactor", 3, new MPCScale { SetValue = "80", Default = "100", Min = "50", Max = "100" }) } } },
+                DaliProperties = new DaliProperties { PropertyList = new List<MPCProperty>() },
             };
             using (var stream = File.Create(Path.Combine(ApplicationConstants.ApplicationDDFilesPath, "dd.xml")))
             {
@@ -39,6 +41,17 @@ namespace ConfigurationAPI.Tests
         public void Dispose()
         {
             Directory.Delete(folder, true);
+        }
+
+        private static MPCProperty Property(string pgmName, byte address, MPCScale scale)
+        {
+            var allocation = new MPCPropertyAllocation { Interface = ApplicationConstants.ProgInterfaceType.DALI, MemAddress = new MPCAllocMemAddress { Bank = 2, ByteField = address }, Size = new MPCAllocSize { ByteCount = 1 } };
+            return new MPCProperty { PgmName = pgmName, AccessType = "RW", Allocations = new[] { allocation }, Format = new MPCPropertyFormat { ScaleValues = new List<MPCScale> { scale } } };
+        }
+
+        private static string[] Lines(string csv)
+        {
+            return csv.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
         }
 
         [Fact]
@@ -60,6 +73,31 @@ namespace ConfigurationAPI.Tests
             string[] extracted = null;
             LuminaireDescription production = new LuminaireProductionBL().Open(Path.Combine(folder, "hall.osrtup"), ref extracted);
             Assert.Equal(60, ((FeatureTuningFactor)production.ECGDescriptions[0].Features.Single(x => x is FeatureTuningFactor)).TuningFactor.Value);
+        }
+
+        [Fact]
+        public void WriteStreamWritesTheSetValueToTheMemoryBank()
+        {
+            var details = (ExtendedECGDetails)ConfigurationAPI.FindMatchingECG("4052899", "2", "1");
+            details.ProgrammableParameters[TuningFactorKey].SetValue = 60;
+            ConfigurationAPI.SetProgrammableParameters(details);
+
+            string[] lines = Lines(ConfigurationAPI.GenerateDaliCommandStreamAsCSV());
+            Assert.StartsWith("Bus Command,", lines[0]);
+            // The bank is unlocked (0x55), the tuning factor 60 goes through DTR1 (199), and the
+            // bank is locked again (0xFF).
+            Assert.Equal(new[] { "85", "60", "255" }, lines.Where(x => x.StartsWith("951,275,199,")).Select(x => x.Split(',')[3]));
+        }
+
+        [Fact]
+        public void ReadStreamQueriesTheAllocatedMemoryLocations()
+        {
+            ConfigurationAPI.FindMatchingECG("4052899", "2", "1");
+
+            string[] lines = Lines(ConfigurationAPI.GenerateDaliCommandStreamForRead());
+            // DTR1 = bank 2 (195), DTR0 = the first address 2 (163), then one READ MEMORY LOCATION
+            // (197) each for the lock byte and the tuning factor.
+            Assert.Equal(new[] { "951,273,195,2", "951,257,163,2", "951,197,x,197", "951,197,x,197" }, lines.Skip(1).Select(x => string.Join(",", x.Split(',').Take(4))));
         }
 
         [Theory]
