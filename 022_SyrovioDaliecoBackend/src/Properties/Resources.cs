@@ -162,6 +162,21 @@ namespace Syrovio.Dalieco.Backend.Properties
             get { return ResourceManager.GetString("IDS_DownloadEmptyConfig", resourceCulture); }
         }
 
+        public static string IDS_UploadConfig
+        {
+            get { return ResourceManager.GetString("IDS_UploadConfig", resourceCulture); }
+        }
+
+        public static string IDS_UploadConfigSuccessful
+        {
+            get { return ResourceManager.GetString("IDS_UploadConfigSuccessful", resourceCulture); }
+        }
+
+        public static string IDS_UploadConfigFailed
+        {
+            get { return ResourceManager.GetString("IDS_UploadConfigFailed", resourceCulture); }
+        }
+
         public static string IDS_UploadKeyLocks
         {
             get { return ResourceManager.GetString("IDS_UploadKeyLocks", resourceCulture); }

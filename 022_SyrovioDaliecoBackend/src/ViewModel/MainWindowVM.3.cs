@@ -512,6 +512,85 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         }
 
         /// <summary>
+        /// Encodes the parameters selected in the upload dialog and writes them to the chosen PC
+        /// buffer of the remote; the mirror of StartDownload.
+        /// </summary>
+        public RelayCommand StartUpload
+        {
+            get
+            {
+                return new RelayCommand(new Action<object>((p) =>
+                {
+                    LogBook.Add(LogCategory.System, LogType.Start, "Start upload configuration");
+                    StatusText = Syrovio.Dalieco.Backend.Properties.Resources.IDS_UploadConfig;
+                    ProgressIndeterminate = true;
+                    Busy = true;
+                    System.Threading.Tasks.Task.Factory.StartNew(new Action(() =>
+                        {
+                            IOResult status = IOResult.notYetUsed;
+                            try
+                            {
+                                // upload options: PC1 or PC2
+                                TargetType target = UploadVM.UploadToPC1
+                                    ? TargetType.PC1
+                                    : TargetType.PC2;
+
+                                // A config byte carries its value in the low nibble and its selected
+                                // bits in the high nibble, as AddParameterDictionary reads it back.
+                                Dictionary<string, string> parameterList = UploadVM.ParameterList.Where(k => k.Value.IsSelected).ToDictionary(k => k.Key, k => k.Value is DALIecoMultiParameter
+                                    ? ((byte.Parse(k.Value.Node.Attribute("Value").Value) & 0x0F) | (k.Value as DALIecoMultiParameter).SelectedBits.Select((bit, i) => bit ? 0x10 << i : 0).Sum()).ToString()
+                                    : k.Value.Node.Attribute("Value").Value);
+
+                                DaliEcoProtocol.ControlID = ControlID;
+                                byte[] data = PCBufferProtocol.Encode(DaliEcoProtocol.Encode(target, parameterList)
+                                    .Select(k => new PCBufferProtocol.Entry(k.ID, k.Coding, k.Data)));
+                                LogBook.Add(LogCategory.System, LogType.Start, string.Format("{0} buffer:", target.ToString()), string.Join(" ", data.Select(b => b.ToString("X2"))));
+
+                                masterRemoteControl.StartSequence();
+                                try
+                                {
+                                    status = masterRemoteControl.Write(target == TargetType.PC1
+                                        ? MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC1Data
+                                        : MasterRemoteControl.MasterRemoteControl.EEPROMAddressTypes.PC2Data
+                                        , data);
+                                }
+                                finally
+                                {
+                                    masterRemoteControl.EndSequence();
+                                }
+
+                                if (status == IOResult.Ack)
+                                {
+                                    // A copy of the written configuration for the diagnose data of the
+                                    // about dialog.
+                                    latestUploadedDaliEcoModel = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0].Deserialize(HDeParameters) as DaliEcoConfigurationV1;
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                LogBook.Add(LogCategory.ErrorOrWarning, LogType.Start, "Write to master remote failed", ex.Message);
+                            }
+                            finally
+                            {
+                                LogBook.Add(LogCategory.System, LogType.Start, string.Format("Write to master remote: {0}", status.ToString()));
+                                StatusText = string.Empty;
+                                ProgressIndeterminate = false;
+                                Busy = false;
+                            }
+
+                            this.MessageBoxVM = new MessageBoxVM(Properties.Resources.IDS_UploadConfig);
+                            this.MessageBoxVM.Finish = new Action<object>(delegate(object o) { });
+                            this.MessageBoxVM.MessageBoxType = status == IOResult.Ack ? MessageBoxType.Info : MessageBoxType.Error;
+                            this.MessageBoxVM.MessageText = status == IOResult.Ack
+                                ? Properties.Resources.IDS_UploadConfigSuccessful
+                                : Properties.Resources.IDS_UploadConfigFailed;
+                            this.MessageBoxVM.IsOpen = true;
+                        }));
+                }));
+            }
+        }
+
+        /// <summary>
         /// Copies one decoded value into the XML leaf that has the same name and registers that
         /// leaf as a parameter. The leaf must carry a "Value" attribute, and parameterList must
         /// contain name; the callers check that before calling.

@@ -497,6 +497,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
             // leaves the current model unchanged.
             if (!path_.EndsWith(DefaultProjectExtension)) {
                 MessageBoxVM = new MessageBoxVM(Syrovio.Dalieco.Backend.Properties.Resources.IDS_Open);
+                MessageBoxVM.Finish = delegate (object o) { };
                 MessageBoxVM.MessageBoxType = MessageBoxType.Error;
                 MessageBoxVM.MessageText = Syrovio.Dalieco.Backend.Properties.Resources.IDS_NoConfigFileSelected;
                 MessageBoxVM.IsOpen = true;

@@ -468,7 +468,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 return showLogBook;
             }
 
-            private set
+            set
             {
                 if (!showLogBook.Equals(value))
                 {

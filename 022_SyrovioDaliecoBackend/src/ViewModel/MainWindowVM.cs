@@ -263,6 +263,29 @@ namespace Syrovio.Dalieco.Backend.ViewModel
             }
         }
 
+        /// <summary>
+        /// Opens the project file whose path is the parameter, as the open file dialog gives it.
+        /// </summary>
+        public RelayCommand OpenConfig
+        {
+            get
+            {
+                return new RelayCommand(this.OpenConfiguration, p => !this.Busy);
+            }
+        }
+
+        /// <summary>
+        /// Saves the configuration to the file whose path is the parameter, as the save file dialog
+        /// gives it.
+        /// </summary>
+        public RelayCommand SaveConfigAs
+        {
+            get
+            {
+                return new RelayCommand(p => this.SaveConfigurationAs(p as string), p => !this.Busy);
+            }
+        }
+
         #endregion
         #region Properties
 

@@ -9,10 +9,17 @@ namespace Syrovio.Dalieco.Backend.ViewModel
     /// </summary>
     public class UploadConfigurationVM : DialogVM
     {
+        public UploadConfigurationVM()
+        {
+            this.UploadToPC1 = true;
+        }
+
         public override string Title
         {
             get { return Resources.ResourceManager.GetString("IDS_ApplicationTitle"); }
         }
+
+        public bool UploadToPC1 { get; set; }
 
         public bool IsExpertModus { get; set; }
 
