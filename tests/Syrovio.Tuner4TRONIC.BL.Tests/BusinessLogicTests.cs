@@ -154,6 +154,58 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             engine.LuminareResults.MaxValue = 0;
             Assert.False(engine.HasMaxBatchSizeReached());
         }
+        [Fact]
+        public void EngineMovesToItsBatchLimitStateOnceTheBatchSizeIsMet()
+        {
+            ProgrammingEngine engine = ProgrammingEngine.Instance;
+            engine.ResetResults(false);
+            engine.ConfigurationDataToBeProgrammed = new LuminaireDescription { ECGDescriptions = new ECGDescriptionCollection { Ecg(4, "80") } };
+            string pass = ECGDetails.ProgrammingStatus.ProgrammingSuccessful.ToString();
+            var results = new LuminaireResults
+            {
+                ECGMetadataCollection = new List<LuminaireResults.ECGMetadata>
+                {
+                    new LuminaireResults.ECGMetadata { GTIN = 4052899, FWMajor = 2, EcgInfo = new List<LuminaireResults.ECG> { new LuminaireResults.ECG { GroupID = Guid.NewGuid(), SN = 1, Result = pass } } }
+                }
+            };
+            engine.LoadResults(new LuminaireDescription { ProgrammingResults = results, ECGDescriptions = new ECGDescriptionCollection() });
+            var states = new List<ProgrammingStates>();
+            StateNotificationHandler onState = (s, e) => states.Add(e.State);
+            engine.ProgrammingStateChanged += onState;
+            try
+            {
+                engine.UpdateBatchSize(1);
+            }
+            finally
+            {
+                engine.ProgrammingStateChanged -= onState;
+                engine.ResetResults(false);
+            }
+
+            Assert.Equal(new[] { ProgrammingStates.MaxBatchSizeReached }, states);
+        }
+
+        [Fact]
+        public void DaliSettingsOfAProductionFileSurviveItsLoad()
+        {
+            ECGDescription ecg = Ecg(4, "80");
+            ecg.DaliProperties = new DaliProperties { PropertyList = new List<MPCProperty> { Property("MinLevel", "40", "1", "254"), Property("MaxLevel", "250", "1", "254"), Property("FadeTime", "2", "0", "15"), Property("FadeRate", "7", "1", "15") } };
+            string file = Path.Combine(folder, "dali.osrtup");
+            string[] extracted = null;
+            var productionBL = new LuminaireProductionBL();
+            using (var configurationBL = new LuminaireConfigurationBL())
+            {
+                LuminaireConfiguration created = configurationBL.CreateNew(new LuminaireConfigurationMetaData { LuminaireName = "Hall", OEM = new OEM() }, new ECGDescriptionCollection { ecg });
+                Assert.True(productionBL.Save(productionBL.CreateProductionDataModel(created.MetaData, created.ECGDescriptions, ApplicationConstants.AppModes.Production), file, null));
+            }
+
+            LuminaireDescription production = productionBL.Open(file, ref extracted);
+
+            var dali = (FeatureDaliSettingsForMultipleInstance)production.ECGDescriptions[0].Features.Single(x => x is FeatureDaliSettingsForMultipleInstance);
+            FeatureDaliSettings settings = Assert.Single(dali.FeatureDaliSettingsValuesofAllInstance);
+            Assert.Equal(new[] { 40, 250, 2, 7 }, new[] { settings.MinLevel.Value, settings.MaxLevel.Value, settings.FadeTime.Value, settings.FadeRate.Value });
+        }
+
         [Theory]
         [InlineData(0, 0, 3, 20, 5.8, 6.3, 17.9, 18.4)]
         [InlineData(50, 0, 6, 21, 3.4, 4.2, 19.8, 20.6)]

@@ -7,9 +7,9 @@ namespace Syrovio.Tuner4TRONIC.VM.Tests
     public class CommonMessageServiceTests
     {
         [Theory]
-        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.Addressing, "IDS_TooManyDevicesConnected")]
-        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.SearchGears, "IDS_SingleECGConfiguration")]
-        [InlineData(ProgrammingStates.StopProgrammingByUserState, ProgrammingStates.None, "IDS_ProgrammingStopped")]
+        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.Addressing, "Too many LED Driver Devices Connected to Hardware Programmer")]
+        [InlineData(ProgrammingStates.LuminaireFound, ProgrammingStates.SearchGears, "Single Driver Device Configuration")]
+        [InlineData(ProgrammingStates.StopProgrammingByUserState, ProgrammingStates.None, "Programming stopped")]
         [InlineData(ProgrammingStates.StopProgrammingByUserState, ProgrammingStates.StopProgrammingByUserState, "")]
         [InlineData(ProgrammingStates.DeviceIdentification, ProgrammingStates.NFCECGPowerIsON, "")]
         [InlineData(ProgrammingStates.None, ProgrammingStates.None, "")]
@@ -21,8 +21,8 @@ namespace Syrovio.Tuner4TRONIC.VM.Tests
         [Fact]
         public void ProgrammedLuminaireAsksForItsRemovalAndTheNextSearchForTheNextOne()
         {
-            Assert.Equal("IDS_LuminaireProgrammed" + Environment.NewLine + "IDS_RemoveLuminaire", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeRemoved));
-            Assert.Equal("IDS_ConnectNextLuminaire", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeConnected, ProgrammingStates.WaitingForLuminaireToBeRemoved));
+            Assert.Equal("Luminaire programmed" + Environment.NewLine + "Remove Luminaire", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeRemoved));
+            Assert.Equal("Connect next luminaire: ", CommonMessageService.GetCommonProgrammingStatusMessage(ProgrammingStates.WaitingForLuminaireToBeConnected, ProgrammingStates.WaitingForLuminaireToBeRemoved));
         }
 
         [Fact]
