@@ -14,11 +14,6 @@ namespace DALIeco
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// The filter of the project files.
-        /// </summary>
-        private const string FileFilter = "SYROVIO DALIeco Project (*.osrde)|*.osrde";
-
-        /// <summary>
         /// The windows of the dialogs shown, by their view model.
         /// </summary>
         private readonly Dictionary<DialogVM, DialogWindow> dialogs = new Dictionary<DialogVM, DialogWindow>();
@@ -104,7 +99,7 @@ namespace DALIeco
         /// </summary>
         private void OnOpen(object sender, RoutedEventArgs e)
         {
-            OpenFileDialog dialog = new OpenFileDialog { Filter = FileFilter, InitialDirectory = this.viewModel.InitialDirectory };
+            OpenFileDialog dialog = new OpenFileDialog { Filter = MainWindowVM.FileFilter, InitialDirectory = this.viewModel.InitialDirectory };
             if (dialog.ShowDialog(this) == true && this.viewModel.OpenConfig.CanExecute(dialog.FileName))
             {
                 this.viewModel.OpenConfig.Execute(dialog.FileName);
@@ -116,7 +111,7 @@ namespace DALIeco
         /// </summary>
         private void OnSaveAs(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog dialog = new SaveFileDialog { Filter = FileFilter, InitialDirectory = this.viewModel.InitialDirectory };
+            SaveFileDialog dialog = new SaveFileDialog { Filter = MainWindowVM.FileFilter, InitialDirectory = this.viewModel.InitialDirectory };
             if (dialog.ShowDialog(this) == true && this.viewModel.SaveConfigAs.CanExecute(dialog.FileName))
             {
                 this.viewModel.SaveConfigAs.Execute(dialog.FileName);

@@ -154,6 +154,7 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             engine.LuminareResults.MaxValue = 0;
             Assert.False(engine.HasMaxBatchSizeReached());
         }
+
         [Fact]
         public void EngineMovesToItsBatchLimitStateOnceTheBatchSizeIsMet()
         {

@@ -59,7 +59,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
         private const string AllFiles = "*.*";
         private const string DefaultProjectExtension = ".osrde";
-        private const string FileFilter = "SYROVIO DALIeco Project (*.osrde)|*.osrde";
+        public const string FileFilter = "SYROVIO DALIeco Project (*.osrde)|*.osrde";
         private const string DataFolder = "Data";
         private const string DocFolder = "Doc";
         private const string SyrovioEulaFileName = "SYROVIO EULA {0}.rtf";

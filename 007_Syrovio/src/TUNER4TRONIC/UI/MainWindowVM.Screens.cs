@@ -6,7 +6,6 @@ using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Controls;
 using Syrovio.Tuner4TRONIC.Resources.Properties;
 using Syrovio.Tuner4TRONIC.VM;
-using Syrovio.Tuner4TRONIC.VM.DialogViewModel;
 using Syrovio.Tuner4TRONIC.VM.T4TDevelopment;
 using Syrovio.Wpf.Controls.GenericAboutControl;
 using Syrovio.Wpf.Controls.GenericAboutControl.View;
@@ -24,7 +23,6 @@ namespace Syrovio.TUNER4TRONIC.UI
     public partial class MainWindowVM
     {
         private ImportDDVM importDD;
-        private OpenFileVM upgradeFileVM;
         private LogViewerVM logbookVM;
 
         /// <summary>
@@ -34,14 +32,6 @@ namespace Syrovio.TUNER4TRONIC.UI
         public ImportDDVM ImportDD
         {
             get { return this.importDD ?? (this.importDD = new ImportDDVM()); }
-        }
-
-        /// <summary>
-        /// Gets the open file dialog of the production file upgrade.
-        /// </summary>
-        public OpenFileVM UpgradeFileVM
-        {
-            get { return this.upgradeFileVM ?? (this.upgradeFileVM = new OpenFileVM { Filter = "Production Files(*.osrtup)|*.osrtup" }); }
         }
 
         /// <summary>
@@ -66,12 +56,10 @@ namespace Syrovio.TUNER4TRONIC.UI
         /// </summary>
         private void ImportDeviceDescription()
         {
-            OpenFileVM openFile = this.ImportDD.OpenFileVMInstance;
-            openFile.IsOpen = true;
-            openFile.IsOpen = false;
-            if (openFile.Result == DialogNewVM.DialogResult.OK && openFile.Data != null)
+            string path = ShowOpenFileDialog(this.ImportDD.OpenFileVMInstance);
+            if (path != null)
             {
-                this.ImportDD.ImportDDFile(openFile.Data.ToString());
+                this.ImportDD.ImportDDFile(path);
             }
         }
 
@@ -81,13 +69,12 @@ namespace Syrovio.TUNER4TRONIC.UI
         /// </summary>
         private void UpgradeProductionFile()
         {
-            this.UpgradeFileVM.IsOpen = true;
-            this.UpgradeFileVM.IsOpen = false;
-            if (this.UpgradeFileVM.Result == DialogNewVM.DialogResult.OK && this.UpgradeFileVM.Data != null)
+            string path = this.ShowOpenFileDialog("Production Files(*.osrtup)|*.osrtup");
+            if (path != null)
             {
                 using (var upgrade = new ProductionUpgradeVM())
                 {
-                    ApplicationConstants.ProductionFileUpgradeStatus status = upgrade.OpenProductionFile(this.UpgradeFileVM.Data.ToString());
+                    ApplicationConstants.ProductionFileUpgradeStatus status = upgrade.OpenProductionFile(path);
                     upgrade.UpgradeSucceededFileCount = status == ApplicationConstants.ProductionFileUpgradeStatus.Success ? 1 : 0;
                     upgrade.AlreadyupgradedFileCount = status == ApplicationConstants.ProductionFileUpgradeStatus.AlreadyUpgraded ? 1 : 0;
                     this.ShowScreen(Resources.IDS_Upgrade, upgrade);

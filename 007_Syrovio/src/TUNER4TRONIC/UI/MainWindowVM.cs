@@ -284,16 +284,26 @@ namespace Syrovio.TUNER4TRONIC.UI
         }
 
         /// <summary>
-        /// Shows the open file dialog.
+        /// Shows an open file dialog.
+        /// </summary>
+        /// <param name="openFile">the view model of the dialog</param>
+        /// <returns>the file chosen, or null when the dialog was cancelled</returns>
+        private static string ShowOpenFileDialog(OpenFileVM openFile)
+        {
+            openFile.IsOpen = true;
+            openFile.IsOpen = false;
+            return openFile.Result == DialogNewVM.DialogResult.OK ? openFile.Data as string : null;
+        }
+
+        /// <summary>
+        /// Shows the open file dialog of the menu.
         /// </summary>
         /// <param name="filter">file types to choose from</param>
         /// <returns>the file chosen, or null when the dialog was cancelled</returns>
         private string ShowOpenFileDialog(string filter)
         {
             this.OpenFileVMInstance.Filter = filter;
-            this.OpenFileVMInstance.IsOpen = true;
-            this.OpenFileVMInstance.IsOpen = false;
-            return this.OpenFileVMInstance.Result == DialogNewVM.DialogResult.OK ? this.OpenFileVMInstance.Data as string : null;
+            return ShowOpenFileDialog(this.OpenFileVMInstance);
         }
     }
 }
