@@ -984,6 +984,754 @@ namespace Syrovio.Dalieco.Backend.ViewModel
         }
       }
     }
+
+    bool HSingleOfficeActive
+    {
+      get { return model.MrcParameters.SingleOfficeActive; }
+
+      set
+      {
+        if (!value.Equals(HSingleOfficeActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Single office key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.SingleOfficeActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Single office key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HOpenPlanOfficeActive
+    {
+      get { return model.MrcParameters.OpenPlanOfficeActive; }
+
+      set
+      {
+        if (!value.Equals(HOpenPlanOfficeActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Open plan office key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.OpenPlanOfficeActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Open plan office key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HCorridorActive
+    {
+      get { return model.MrcParameters.CorridorActive; }
+
+      set
+      {
+        if (!value.Equals(HCorridorActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Corridor key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.CorridorActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Corridor key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HMeetingClassRoomActive
+    {
+      get { return model.MrcParameters.MeetingClassRoomActive; }
+
+      set
+      {
+        if (!value.Equals(HMeetingClassRoomActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Meeting/class room key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.MeetingClassRoomActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Meeting/class room key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HSanitaryRoomActive
+    {
+      get { return model.MrcParameters.SanitaryRoomActive; }
+
+      set
+      {
+        if (!value.Equals(HSanitaryRoomActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Sanitary room key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.SanitaryRoomActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Sanitary room key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStaircaseActive
+    {
+      get { return model.MrcParameters.StaircaseActive; }
+
+      set
+      {
+        if (!value.Equals(HStaircaseActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Staircase key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StaircaseActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Staircase key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HBurnInActive
+    {
+      get { return model.MrcParameters.BurnInActive; }
+
+      set
+      {
+        if (!value.Equals(HBurnInActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Burn-in key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.BurnInActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Burn-in key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HPC1Active
+    {
+      get { return model.MrcParameters.PC1Active; }
+
+      set
+      {
+        if (!value.Equals(HPC1Active))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set PC1 key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.PC1Active = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set PC1 key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HPC2Active
+    {
+      get { return model.MrcParameters.PC2Active; }
+
+      set
+      {
+        if (!value.Equals(HPC2Active))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set PC2 key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.PC2Active = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set PC2 key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HOffsetActive
+    {
+      get { return model.MrcParameters.OffsetActive; }
+
+      set
+      {
+        if (!value.Equals(HOffsetActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Offset key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.OffsetActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Offset key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HCh1RockerActive
+    {
+      get { return model.MrcParameters.Ch1RockerActive; }
+
+      set
+      {
+        if (!value.Equals(HCh1RockerActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Ch1 rocker key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.Ch1RockerActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Ch1 rocker key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HAutoSetupActive
+    {
+      get { return model.MrcParameters.AutoSetupActive; }
+
+      set
+      {
+        if (!value.Equals(HAutoSetupActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Auto setup key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.AutoSetupActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Auto setup key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HCh2RockerActive
+    {
+      get { return model.MrcParameters.Ch2RockerActive; }
+
+      set
+      {
+        if (!value.Equals(HCh2RockerActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Ch2 rocker key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.Ch2RockerActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Ch2 rocker key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HManualSetupActive
+    {
+      get { return model.MrcParameters.ManualSetupActive; }
+
+      set
+      {
+        if (!value.Equals(HManualSetupActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Manual setup key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.ManualSetupActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Manual setup key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByLevelOffActive
+    {
+      get { return model.MrcParameters.StandByLevelOffActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByLevelOffActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by level off key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByLevelOffActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by level off key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByLevel10Active
+    {
+      get { return model.MrcParameters.StandByLevel10Active; }
+
+      set
+      {
+        if (!value.Equals(HStandByLevel10Active))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by level 10 key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByLevel10Active = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by level 10 key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByLevel30Active
+    {
+      get { return model.MrcParameters.StandByLevel30Active; }
+
+      set
+      {
+        if (!value.Equals(HStandByLevel30Active))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by level 30 key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByLevel30Active = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by level 30 key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByLevel50Active
+    {
+      get { return model.MrcParameters.StandByLevel50Active; }
+
+      set
+      {
+        if (!value.Equals(HStandByLevel50Active))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by level 50 key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByLevel50Active = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by level 50 key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTime30secActive
+    {
+      get { return model.MrcParameters.StandByTime30secActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTime30secActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time 30sec key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTime30secActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time 30sec key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTime5minActive
+    {
+      get { return model.MrcParameters.StandByTime5minActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTime5minActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time 5min key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTime5minActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time 5min key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HLightRegulationOnActive
+    {
+      get { return model.MrcParameters.LightRegulationOnActive; }
+
+      set
+      {
+        if (!value.Equals(HLightRegulationOnActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Light regulation on key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.LightRegulationOnActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Light regulation on key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HMotionDetectionOnActive
+    {
+      get { return model.MrcParameters.MotionDetectionOnActive; }
+
+      set
+      {
+        if (!value.Equals(HMotionDetectionOnActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Motion detection on key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.MotionDetectionOnActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Motion detection on key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTime15minActive
+    {
+      get { return model.MrcParameters.StandByTime15minActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTime15minActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time 15min key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTime15minActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time 15min key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTime30minActive
+    {
+      get { return model.MrcParameters.StandByTime30minActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTime30minActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time 30min key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTime30minActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time 30min key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HLightRegulationSemiAutoActive
+    {
+      get { return model.MrcParameters.LightRegulationSemiAutoActive; }
+
+      set
+      {
+        if (!value.Equals(HLightRegulationSemiAutoActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Light regulation semi-auto key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.LightRegulationSemiAutoActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Light regulation semi-auto key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HMotionDetectionSemiAutoActive
+    {
+      get { return model.MrcParameters.MotionDetectionSemiAutoActive; }
+
+      set
+      {
+        if (!value.Equals(HMotionDetectionSemiAutoActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Motion detection semi-auto key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.MotionDetectionSemiAutoActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Motion detection semi-auto key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTime60minActive
+    {
+      get { return model.MrcParameters.StandByTime60minActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTime60minActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time 60min key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTime60minActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time 60min key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HStandByTimeInfiniteActive
+    {
+      get { return model.MrcParameters.StandByTimeInfiniteActive; }
+
+      set
+      {
+        if (!value.Equals(HStandByTimeInfiniteActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Stand-by time infinite key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.StandByTimeInfiniteActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Stand-by time infinite key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HLightRegulationOffActive
+    {
+      get { return model.MrcParameters.LightRegulationOffActive; }
+
+      set
+      {
+        if (!value.Equals(HLightRegulationOffActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Light regulation off key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.LightRegulationOffActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Light regulation off key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HMotionDetectionOffActive
+    {
+      get { return model.MrcParameters.MotionDetectionOffActive; }
+
+      set
+      {
+        if (!value.Equals(HMotionDetectionOffActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Motion detection off key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.MotionDetectionOffActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Motion detection off key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HUpActive
+    {
+      get { return model.MrcParameters.UpActive; }
+
+      set
+      {
+        if (!value.Equals(HUpActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Up key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.UpActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Up key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HRightActive
+    {
+      get { return model.MrcParameters.RightActive; }
+
+      set
+      {
+        if (!value.Equals(HRightActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Right key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.RightActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Right key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HDownActive
+    {
+      get { return model.MrcParameters.DownActive; }
+
+      set
+      {
+        if (!value.Equals(HDownActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Down key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.DownActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Down key failed", e.Message);
+          }
+        }
+      }
+    }
+
+    bool HLeftActive
+    {
+      get { return model.MrcParameters.LeftActive; }
+
+      set
+      {
+        if (!value.Equals(HLeftActive))
+        {
+          try
+          {
+            LogBook.Add(LogCategory.ActionCmds, LogType.Action, string.Format("Set Left key {0}", value ? "active" : "inactive"));
+
+            model.MrcParameters.LeftActive = value;
+          }
+          catch (Exception e)
+          {
+            LogBook.Add(LogCategory.Warning, LogType.Action, "Set Left key failed", e.Message);
+          }
+        }
+      }
+    }
        
   }
 }
