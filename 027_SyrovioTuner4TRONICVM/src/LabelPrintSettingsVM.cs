@@ -59,6 +59,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             {
                 this.dialogPresenterVM.CurrentDialogView = this;
                 this.dialogPresenterVM.IsOpen = true;
+                this.dialogPresenterVM.IsOpen = false;
             }
         }
 

@@ -75,6 +75,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             {
                 this.dialogPresenterVM.CurrentDialogView = this;
                 this.dialogPresenterVM.IsOpen = true;
+                this.dialogPresenterVM.IsOpen = false;
             }
         }
 

@@ -89,6 +89,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             this.SelectedInterface = this.ProgrammingInterfaces.FirstOrDefault();
             this.dialogPresenterVM.CurrentDialogView = this;
             this.dialogPresenterVM.IsOpen = true;
+            this.dialogPresenterVM.IsOpen = false;
         }
 
         private void Ok()

@@ -60,6 +60,7 @@ namespace Syrovio.TUNER4TRONIC.UI
             if (path != null)
             {
                 this.ImportDD.ImportDDFile(path);
+                this.MenuItems[0] = NewEntry((LuminaireConfigurationVM)this.ModeVM);
             }
         }
 

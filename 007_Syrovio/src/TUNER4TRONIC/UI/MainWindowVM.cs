@@ -151,22 +151,7 @@ namespace Syrovio.TUNER4TRONIC.UI
         {
             Func<bool> loaded = () => configurationVM.IsLoadedSuccesfully;
             Func<bool> ecgSelected = () => configurationVM.IsLoadedSuccesfully && configurationVM.ECGSelected != null;
-            MenuItemExtended newEntry = new MenuItemExtended(Resources.IDS_New, null);
-            foreach (ECGDescription ecgDescription in DeviceDescriptionBL.Instance.OpenAll())
-            {
-                // Each new configuration gets its own copy of the description; loading leaves the
-                // wait cursor on.
-                newEntry.MenuItemsCollection.Add(Entry(ecgDescription.MetaData.DeviceTypeName, () =>
-                {
-                    if (configurationVM.Confirm_Save_PendingChanges())
-                    {
-                        configurationVM.OpenLuminaireConfiguration((ECGDescription)ecgDescription.SerializePlainFile(ecgDescription));
-                        Mouse.OverrideCursor = null;
-                    }
-                }));
-            }
-
-            this.MenuItems.Add(newEntry);
+            this.MenuItems.Add(NewEntry(configurationVM));
             this.MenuItems.Add(Entry(Resources.IDS_NewFromLuminaire, () => this.OpenDevelopmentFile(configurationVM, "ECG Files(*.osrtue)|*.osrtue", configurationVM.OpenECGConfiguration, Resources.IDS_NewFromECGFileFailed, Resources.IDS_NewFromECGFileFailed)));
             this.MenuItems.Add(Entry(Resources.IDS_NewFromProduction, () => this.OpenDevelopmentFile(configurationVM, "Production Files(*.osrtup)|*.osrtup", path => configurationVM.OpenLuminaireProductionConfiguration(path) != OpenLuminaireConfigurationFileStatus.UnknownVersion, Resources.IDS_OpenProductionUnSupportedFileVersion, Resources.IDS_NewFromProductionFailed)));
             this.MenuItems.Add(Entry(Resources.IDS_Open, () => this.OpenDevelopmentFile(configurationVM, "Luminaire Files(*.osrtul)|*.osrtul", path => configurationVM.OpenLuminaireConfiguration(path) != OpenLuminaireConfigurationFileStatus.UnknownVersion, Resources.IDS_OpenLuminaireUnSupportedFileVersion, Resources.IDS_OpenLuminaireFailed)));
@@ -195,6 +180,31 @@ namespace Syrovio.TUNER4TRONIC.UI
             this.MenuItems.Add(Entry(Resources.IDS_CompareConfigurations, configurationVM.CompareConfiguration, loaded));
             this.MenuItems.Add(Entry(Resources.IDS_GenerateProductionFile, () => configurationVM.GenerateProductionConfiguration(), loaded));
             this.MenuItems.Add(Entry(Resources.IDS_Programing, configurationVM.ProgramConfiguration, ecgSelected));
+        }
+
+        /// <summary>
+        /// Builds the "New" entry: one entry per device description of the store.
+        /// </summary>
+        /// <param name="configurationVM">the luminaire configuration view model</param>
+        /// <returns>the entry</returns>
+        private static MenuItemExtended NewEntry(LuminaireConfigurationVM configurationVM)
+        {
+            MenuItemExtended newEntry = new MenuItemExtended(Resources.IDS_New, null);
+            foreach (ECGDescription ecgDescription in DeviceDescriptionBL.Instance.OpenAll())
+            {
+                // Each new configuration gets its own copy of the description; loading leaves the
+                // wait cursor on.
+                newEntry.MenuItemsCollection.Add(Entry(ecgDescription.MetaData.DeviceTypeName, () =>
+                {
+                    if (configurationVM.Confirm_Save_PendingChanges())
+                    {
+                        configurationVM.OpenLuminaireConfiguration((ECGDescription)ecgDescription.SerializePlainFile(ecgDescription));
+                        Mouse.OverrideCursor = null;
+                    }
+                }));
+            }
+
+            return newEntry;
         }
 
         /// <summary>
