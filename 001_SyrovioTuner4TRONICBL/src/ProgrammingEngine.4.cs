@@ -377,13 +377,13 @@ namespace Syrovio.Tuner4TRONIC.BL
                 return ApplicationConstants.ReturnCode.ProgrammingAbortionECGContainedPowerWhileProgrammingNFCFailed;
 
             // In auto or manual programming, every state at or above ProgrammingError, as well as
-            // Ready and VerificatonFailed, is treated as a final error.
+            // Ready, VerificatonFailed and the success state, is treated as a final status.
             if (IsAutoProgramming() || IsManualProgramming())
             {
                 //Condition to determine final status of the programming. Whatever is the last state ubtil which the program
                 //proceeds is considered to be the final status
 
-                if (stateEventArgs.State >= ProgrammingStates.ProgrammingError || stateEventArgs.State == ProgrammingStates.Ready || stateEventArgs.State == ProgrammingStates.VerificatonFailed) // Programming Error. handling all return codes grater than 300 as ProgrammingError.
+                if (stateEventArgs.State >= ProgrammingStates.ProgrammingError || stateEventArgs.State == ProgrammingStates.Ready || stateEventArgs.State == ProgrammingStates.VerificatonFailed || stateEventArgs.State == ProgrammingStates.ProgrammingFinishedSuccess) // Programming Error. handling all return codes grater than 300 as ProgrammingError.
                 {
 
                     //To handle the error code [Batch size end]
@@ -391,7 +391,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         return ApplicationConstants.ReturnCode.ExceededNumberOfAllowedFailures;
                     else if (lastProgrammingState != stateEventArgs.State || (lastProgrammingState == ProgrammingStates.VerifyingProgramming && stateEventArgs.State == ProgrammingStates.VerifyingProgramming))
                     {
-                        // Only a new failure state is returned and remembered; a repeat of the
+                        // Only a new final state is returned and remembered; a repeat of the
                         // same state falls through to the final return, except
                         // VerifyingProgramming, which is passed through every time it repeats.
                         lastProgrammingState = stateEventArgs.State;
@@ -405,7 +405,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 if (stateEventArgs.State == ProgrammingStates.Ready)
                 {
                     // Outside auto or manual programming, Ready returns the last remembered
-                    // failure state instead of Ready itself, so the earlier result is kept.
+                    // final state instead of Ready itself, so the earlier result is kept.
                     return (ApplicationConstants.ReturnCode)lastProgrammingState;
                 }
                 else if (stateEventArgs.State >= ProgrammingStates.ProgrammingError) // Programming Error. handling all return codes grater than 300 as ProgrammingError.
