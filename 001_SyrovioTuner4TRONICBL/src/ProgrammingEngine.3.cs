@@ -467,9 +467,9 @@ namespace Syrovio.Tuner4TRONIC.BL
             {
                 if (programmingThread != null)
                 {
-                    // Thread.Abort raises ThreadAbortException in the target thread; the reference
-                    // is then cleared so the thread is not aborted twice.
-                    programmingThread.Abort();
+                    // Thread.Interrupt raises ThreadInterruptedException in the target thread; the
+                    // reference is then cleared so the thread is not interrupted twice.
+                    programmingThread.Interrupt();
                     programmingThread = null;
                 }
             }
@@ -514,15 +514,15 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                 if (currentProgrammingInterface != null)
                 {
-                    // Stop is requested on the luminaire device before the thread is aborted, so
-                    // the device side is told that the tool ended programming.
+                    // Stop is requested on the luminaire device before the thread is interrupted,
+                    // so the device side is told that the tool ended programming.
                     currentProgrammingInterface.LuminaireDevice.StopProgramming(InitiatedBy.Tool);
                 }
 
                 if (programmingThread != null)
                 {
                     // Unlike CleanupProgrammingThread, the field is not cleared here.
-                    programmingThread.Abort();
+                    programmingThread.Interrupt();
                 }
 
                 // Listeners are notified with null sender and arguments once the abort steps have

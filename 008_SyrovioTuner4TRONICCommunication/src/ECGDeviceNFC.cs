@@ -392,7 +392,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             ecgDescription = ecgDescriptionToBeProgrammed;
 
             // Identification runs on a background thread so the caller is not blocked.
-            // StopProgramming aborts this thread through the stored reference.
+            // StopProgramming interrupts this thread through the stored reference.
             queryMemBankThread = new Thread(() =>
             {
                 IsScanMode = true;
@@ -611,7 +611,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 stopProgress = true;
                 if (queryMemBankThread != null)
                 {
-                    queryMemBankThread.Abort();
+                    queryMemBankThread.Interrupt();
                 }
 
                 if (nfcReaderHelper != null)

@@ -77,12 +77,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
     /// <summary>
     /// Holds the most recently started background read. Each Read or Present call replaces it, so
-    /// StopOperation can only abort the last one started.
+    /// StopOperation can only interrupt the last one started.
     /// </summary>
     Thread currentRunningThread;
     /// <summary>
-    /// Aborts the running background read, if any, and sets the stopped flag. Once the flag is set,
-    /// every Raise method except RaiseNoMemoryBanksToBeRead stays silent, so no completion or
+    /// Interrupts the running background read, if any, and sets the stopped flag. Once the flag is
+    /// set, every Raise method except RaiseNoMemoryBanksToBeRead stays silent, so no completion or
     /// failure is reported for the stopped read.
     /// </summary>
     public void StopOperation()
@@ -91,7 +91,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
       {
         if ((currentRunningThread != null) && (currentRunningThread.IsAlive))
         {
-          currentRunningThread.Abort();
+          currentRunningThread.Interrupt();
         }
         this.IsCurrentOperationStopped = true;
       }

@@ -54,15 +54,15 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// </summary>
         public void StopOperation()
         {
-            // Thread.Abort raises ThreadAbortException on the worker thread, not here; the flag is
-            // set afterwards so every event raiser stays silent for the rest of the run.
+            // Thread.Interrupt raises ThreadInterruptedException on the worker thread, not here;
+            // the flag is set afterwards so every event raiser stays silent for the rest of the run.
             try
             {
                 // A null thread means no operation was ever started; stopping then only sets the
                 // flag.
                 if (currentRunningThread!=null && currentRunningThread.IsAlive)
                 {
-                    currentRunningThread.Abort();
+                    currentRunningThread.Interrupt();
                 }
                 // This flag is never cleared in this class, so after one stop every later event
                 // from this instance stays suppressed.
@@ -76,7 +76,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         public void WriteProperty(ApplicationConstants.ParameterType parameterType, object value, INFCTag nfcTag)
         {
-            // Each operation replaces currentRunningThread, so StopOperation can abort only the
+            // Each operation replaces currentRunningThread, so StopOperation can interrupt only the
             // most recently started one.
             currentRunningThread= new Thread(() =>
             { 

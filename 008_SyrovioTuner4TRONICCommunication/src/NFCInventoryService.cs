@@ -200,7 +200,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // its next pass instead of sending another inventory.
                 this.isScanningEnabled = false;
                 // Cancelled is reported before the timer and thread are torn down, so the handler
-                // sees it even if the abort throws.
+                // sees it even if the interrupt throws.
                 this.nfcResultEventHandler.Invoke(NFCInventoryResult.Cancelled, null);
                 if (this.pollingTimer != null)
                 {
@@ -210,9 +210,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 if (this.scanTagThread != null)
                 {
-                    // Aborting can interrupt the thread in the middle of a reader command; both
+                    // Interrupting stops the thread at its next wait, not in a reader command; both
                     // exception handlers below swallow whatever this raises.
-                    this.scanTagThread.Abort();
+                    this.scanTagThread.Interrupt();
                     this.scanTagThread = null;
                 }
             }

@@ -48,11 +48,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
 			if (ecgDescriptionToBeProgrammed != null)
 			{
-				SubDevice bank0SubDevice = ecgDescriptionToBeProgrammed.SubDevices.First(x => x.PgmName.Contains("Bank0"));
+				SubDevice bank0SubDevice = ecgDescriptionToBeProgrammed.SubDevices.FirstOrDefault(x => x.PgmName.Contains("Bank0"));
 
 				if (bank0SubDevice != null)
 				{
-					MPCProperty serialNumberPropertyFromBank0SubDevice = bank0SubDevice.PropertyList.First(p => p.PgmName == "Bank0:SerialNumber" && p.Allocation != null && p.Allocation.MemAddress != null);
+					MPCProperty serialNumberPropertyFromBank0SubDevice = bank0SubDevice.PropertyList.FirstOrDefault(p => p.PgmName == "Bank0:SerialNumber" && p.Allocation != null && p.Allocation.MemAddress != null);
 
 					if (serialNumberPropertyFromBank0SubDevice != null)
 					{
@@ -733,13 +733,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
 			// password. ValData subdevices are left out here because monitoring data is read by
 			// its own methods.
 			MPCProperty memBankProp = ecgDescription.SubDevices.Where(x => x.Readable && !x.PgmName.Contains("ValData")).SelectMany(x => x.PropertyList.Where(z => z.Allocation != null && z.Allocation.MemAddress != null &&
-					  z.Allocation.MemAddress.Bank == tocEntry.MemoryIndex && z.Allocation.Interface == ApplicationConstants.ProgInterfaceType.NFC), (x, y) => y).FirstOrDefault();
+					  z.Allocation.MemAddress.Bank == tocEntry.MemoryIndex && z.Allocations.Any(a => a.Interface == ApplicationConstants.ProgInterfaceType.NFC)), (x, y) => y).FirstOrDefault();
 
 			// DALI properties are consulted only when no subdevice property maps to this bank.
 			if (memBankProp == null && ecgDescription.DaliProperties != null && ecgDescription.DaliProperties.PropertyList != null && ecgDescription.DaliProperties.Readable)
 			{
 				memBankProp = ecgDescription.DaliProperties.PropertyList.FirstOrDefault(z => z.Allocation != null && z.Allocation.MemAddress != null &&
-					  z.Allocation.MemAddress.Bank == tocEntry.MemoryIndex && z.Allocation.Interface == ApplicationConstants.ProgInterfaceType.NFC);
+					  z.Allocation.MemAddress.Bank == tocEntry.MemoryIndex && z.Allocations.Any(a => a.Interface == ApplicationConstants.ProgInterfaceType.NFC));
 			}
 
 			// A bank that no property maps to is skipped and counts as success, so it does not

@@ -1,5 +1,6 @@
 // Stand-in for the transponder lying on the reader: an ISO 15693 tag whose UID, IC reference and
-// memory blocks are read from the file named by the environment variable NFC_TAG_FILE.
+// memory blocks are read from the file named by the environment variable NFC_TAG_FILE. Like a real
+// tag it keeps what is written: written blocks are saved back to that file, in the same format.
 //
 // Tag file: hex text, whitespace ignored, '#' starts a comment to the end of the line. Bytes 0-7 are
 // the UID as the reader prints it (E0, manufacturer code, ...), byte 8 is the IC reference that Get
@@ -16,6 +17,7 @@ namespace LORNEBEX
         public const int BlockSize = 4;
         public const string TagFileVariable = "NFC_TAG_FILE";
 
+        public string FilePath;
         public byte[] Uid;
         public byte IcRef;
         public byte[] Memory;
@@ -41,7 +43,7 @@ namespace LORNEBEX
             }
             byte[] memory = new byte[(bytes.Length - 9 + BlockSize - 1) / BlockSize * BlockSize];
             Array.Copy(bytes, 9, memory, 0, bytes.Length - 9);
-            return new SimulatedTag { Uid = bytes.Take(8).ToArray(), IcRef = bytes[8], Memory = memory };
+            return new SimulatedTag { FilePath = path, Uid = bytes.Take(8).ToArray(), IcRef = bytes[8], Memory = memory };
         }
 
         /// <summary>
@@ -95,6 +97,7 @@ namespace LORNEBEX
         public void WriteBlocks(int block, byte[] data)
         {
             Array.Copy(data, 0, Memory, block * BlockSize, data.Length);
+            File.WriteAllText(FilePath, Convert.ToHexString(Uid) + " " + IcRef.ToString("X2") + "\n" + string.Join("\n", Memory.Chunk(16).Select(Convert.ToHexString)) + "\n");
         }
 
         private static byte[] Error(byte code)
