@@ -176,7 +176,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 LogBook.Add(LogType.Debug, err);
             }
-            catch (System.Threading.ThreadAbortException)
+            catch (System.Threading.ThreadInterruptedException)
             { }
         }
         
