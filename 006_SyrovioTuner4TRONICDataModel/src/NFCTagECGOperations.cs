@@ -424,7 +424,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // BitConverter gives bytes in machine order, which is least significant byte first on
             // a little-endian machine. The width of the array follows the type of setValue, not
             // ByteCount; a byte or sbyte is widened to short, the overload .NET Framework bound.
-            byte[] newValues = setValue is byte || setValue is sbyte ? BitConverter.GetBytes((short)setValue) : BitConverter.GetBytes(setValue);
+            byte[] newValues = Binary.GetBytes(setValue);
             if (newValues != null)
             {
                 // A new buffer of ByteCount bytes is made when the sizes differ, so only the
@@ -476,7 +476,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                                                                                   Math.Max(property.Allocation.Size.ByteCount, (byte)1),
                                                                                   property.Format.HexBytes.TypeField);
 
-            byte[] newValues = setValue is byte || setValue is sbyte ? BitConverter.GetBytes((short)setValue) : BitConverter.GetBytes(setValue);
+            byte[] newValues = Binary.GetBytes(setValue);
             if (newValues != null)
             {
                 if (values == null || values.Count() != newValues.Count())

@@ -720,7 +720,7 @@ namespace Syrovio.Tuner4TRONIC.Communication {
         convertedValue = Binary.ConvertValueTo(value.ToString(), Math.Max(property.Allocation.Size.ByteCount, (byte)1), property.Format.HexBytes.TypeField);
       }
 
-      byte[] bytes = GetBytes(convertedValue);
+      byte[] bytes = Binary.GetBytes(convertedValue);
 
       var values = new byte[property.Allocation.Size.ByteCount];
       // With network byte order, only the first ByteCount bytes of the BitConverter output are
@@ -1057,7 +1057,7 @@ namespace Syrovio.Tuner4TRONIC.Communication {
       // The byte length follows the runtime type chosen by ConvertValueTo. Example: two-byte
       // 0x1234 with network byte order is taken as 34 12 from GetBytes on a little-endian machine
       // and then reversed to 12 34.
-      byte[] bytes = GetBytes(convertedValue);
+      byte[] bytes = Binary.GetBytes(convertedValue);
 
       if (values == null) {
         values = new byte[property.Allocation.Size.ByteCount];
@@ -1155,15 +1155,6 @@ namespace Syrovio.Tuner4TRONIC.Communication {
         return propertyBit;
       }
       return null;
-    }
-
-    /// <summary>
-    /// BitConverter.GetBytes for a value whose type is known only at run time. A byte or sbyte is
-    /// widened to short, the overload .NET Framework bound it to; newer frameworks also offer
-    /// GetBytes(Half), which makes the call ambiguous for them.
-    /// </summary>
-    internal static byte[] GetBytes(dynamic value) {
-      return value is byte || value is sbyte ? BitConverter.GetBytes((short)value) : BitConverter.GetBytes(value);
     }
 
     /// <summary>

@@ -731,7 +731,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // (the low-order bytes on little-endian) and then reversed, e.g. a 2-byte allocation
             // of 0x00001234 gives {0x12, 0x34}. In the other branch the full GetBytes array is
             // returned, so its length can differ from ByteCount.
-            bytes = MemoryBankBase.GetBytes(value);
+            bytes = Binary.GetBytes(value);
             if (values == null)
             {
                 values = new byte[property.Allocation.Size.ByteCount];

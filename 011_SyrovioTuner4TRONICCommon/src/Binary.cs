@@ -350,6 +350,16 @@ namespace Syrovio.Tuner4TRONIC.Common
             return null;
         }   // end "object ConvertValueTo(string value, byte dataLength, string xmlDatatype)"
 
+        /// <summary>
+        /// BitConverter.GetBytes for a value whose type is known only at run time. A byte or sbyte is
+        /// widened to short, the overload .NET Framework bound it to; newer frameworks also offer
+        /// GetBytes(Half), which makes the call ambiguous for them.
+        /// </summary>
+        public static byte[] GetBytes(dynamic value)
+        {
+            return value is byte || value is sbyte ? BitConverter.GetBytes((short)value) : BitConverter.GetBytes(value);
+        }
+
         /// <summary>   Query if 'value' is negative. </summary>
         /// <param name="value">    The value. </param>
         /// <returns>   true if negative; otherwise false.   </returns>
