@@ -7,6 +7,7 @@ using System.Threading;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication;
 using Syrovio.Tuner4TRONIC.DataModel;
+using Syrovio.Tuner4TRONIC.Tests;
 using PI = Syrovio.Tuner4TRONIC.Common.ApplicationConstants.ProgInterfaceType;
 
 namespace Syrovio.Tuner4TRONIC.BL.Tests
@@ -40,63 +41,18 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             Directory.Delete(folder, true);
         }
 
-        private static ByteArray WithCrc(params byte[] data)
-        {
-            var bytes = new ByteArray(data);
-            bytes.AddUshort(CrcValidator.CalcCrc16CcittFalse(bytes, bytes.Count));
-            return bytes;
-        }
-
-        /// <summary>
-        /// An NFC2 tag of 256 bytes, every part followed by its CRC-16/CCITT-FALSE: the
-        /// identification register (GTIN 4052899123456, firmware 3, hardware 2, two memory banks,
-        /// status register at 0x30, control register at 0x34), the table of contents at 0x14, the
-        /// status register (driver off), the control register, bank 0 at 0x40 with the serial number
-        /// 12345 and bank 1 at 0x50 with the tuning factor 100.
-        /// </summary>
-        private string TagFile()
-        {
-            var memory = new byte[256];
-            WithCrc(0, 0x03, 0xAF, 0xA3, 0x9C, 0xD1, 0x00, 3, 0, 2, 2, 2, 0, 0x30, 0, 0x34, 0, 0).ToArray().CopyTo(memory, 0x00);
-            WithCrc(0, 0, 1, 8, 0, 0x40, 0, 1, 1, 4, 0, 0x50).ToArray().CopyTo(memory, 0x14);
-            WithCrc(0, 0).ToArray().CopyTo(memory, 0x30);
-            WithCrc(new byte[9]).ToArray().CopyTo(memory, 0x34);
-            WithCrc(0, 0, 0x30, 0x39, 0, 0, 0, 0).ToArray().CopyTo(memory, 0x40);
-            WithCrc(100, 0, 0, 0).ToArray().CopyTo(memory, 0x50);
-            string file = Path.Combine(folder, "tag.hex");
-            File.WriteAllText(file, "E0 02 4E 11 22 33 44 55  4E  # UID, IC reference\n" + Convert.ToHexString(memory));
-            return file;
-        }
-
         private static byte[] ReadTagMemory(string file)
         {
             return Convert.FromHexString(Regex.Replace(Regex.Replace(File.ReadAllText(file), "#[^\n]*", ""), @"\s+", "")).Skip(9).ToArray();
         }
 
         /// <summary>
-        /// The production data model that mkprodnfc saves: sub device Bank0 (not programmed) with
-        /// the serial number in bank 0, sub device TF-0 (programmed) with the tuning factor 80 in
-        /// bank 1, every allocation given for NFC and PlainMemory.
+        /// The production data model of the driver with TF-0 marked for programming, as mkprodnfc
+        /// saves it.
         /// </summary>
         private static LuminaireDescription Production()
         {
-            MPCProperty Property(string name, byte bank, byte bytes, string type, string value) => new MPCProperty
-            {
-                PgmName = name,
-                AccessType = "RW",
-                Allocations = new[] { PI.NFC, PI.PlainMemory }.Select(i => new MPCPropertyAllocation { Interface = i, MemAddress = new MPCAllocMemAddress { Bank = bank }, Size = new MPCAllocSize { ByteCount = bytes } }).ToArray(),
-                Format = new MPCPropertyFormat { ScaleValues = new List<MPCScale> { new MPCScale { SetValue = value, Default = value, Min = "0", Max = value == "80" ? "100" : "4294967295", TypeField = type } } },
-            };
-            var ecg = new ECGDescription
-            {
-                Version = 4,
-                MetaData = new ECGDescriptionMetaData { GTIN = 4052899123456, FW_Major = 3, HW_Major = 2, Multiplicity = "1", SupportedInterfaceTypes = new[] { new InterfaceType { ProgrammingInterface = PI.NFC }, new InterfaceType { ProgrammingInterface = PI.Any } } },
-                SubDevices = new List<SubDevice>
-                {
-                    new SubDevice { PgmName = "Bank0", Programming = false, PropertyList = new List<MPCProperty> { Property("Bank0:SerialNumber", 0, 4, "xsd:unsignedInt", "0") } },
-                    new SubDevice { PgmName = "TF-0", Programming = true, PropertyList = new List<MPCProperty> { Property("TF-0:TuningFactor", 1, 1, "xsd:unsignedByte", "80") } },
-                },
-            };
+            ECGDescription ecg = NfcDriver.Description(true);
             var productionBL = new LuminaireProductionBL();
             using (var configurationBL = new LuminaireConfigurationBL())
             {
@@ -159,7 +115,7 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
         [Fact]
         public void MarkedTuningFactorIsWrittenToTheTagAndStaysInItsFile()
         {
-            string tag = TagFile();
+            string tag = NfcDriver.WriteTag(folder);
 
             List<ProgrammingStates> states = Program(Production(), Path.Combine(folder, "hall.osrtup"), tag);
 
@@ -167,14 +123,14 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             // Bank 1 at 0x50: the tuning factor 80 in byte 0, then the bank's CRC; bank 0 keeps
             // the serial number.
             byte[] memory = ReadTagMemory(tag);
-            Assert.Equal(WithCrc(80, 0, 0, 0).ToArray(), memory.Skip(0x50).Take(6));
-            Assert.Equal(WithCrc(0, 0, 0x30, 0x39, 0, 0, 0, 0).ToArray(), memory.Skip(0x40).Take(10));
+            Assert.Equal(NfcDriver.WithCrc(80, 0, 0, 0).ToArray(), memory.Skip(0x50).Take(6));
+            Assert.Equal(NfcDriver.WithCrc(0, 0, 0x30, 0x39, 0, 0, 0, 0).ToArray(), memory.Skip(0x40).Take(10));
         }
 
         [Fact]
         public void FailingWriteEndsTheRunWithAnErrorAndLeavesTheTag()
         {
-            string tag = TagFile();
+            string tag = NfcDriver.WriteTag(folder);
             LuminaireDescription production = Production();
             // 300 does not fit the tuning factor's byte, so making its bytes fails in the write.
             production.ECGDescriptions[0].SubDevices[1].PropertyList[0].Format.Scale.SetValue = "300";
@@ -182,7 +138,7 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             List<ProgrammingStates> states = Program(production, Path.Combine(folder, "hall.osrtup"), tag);
 
             Assert.Contains(ProgrammingStates.ProgrammingFinishedError, states);
-            Assert.Equal(WithCrc(100, 0, 0, 0).ToArray(), ReadTagMemory(tag).Skip(0x50).Take(6));
+            Assert.Equal(NfcDriver.WithCrc(100, 0, 0, 0).ToArray(), ReadTagMemory(tag).Skip(0x50).Take(6));
         }
     }
 }
