@@ -91,7 +91,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         }
                     }
 
-                    if (oldOpenedPropertyDClightLevel != null && openedPropertyDclightLevel != null)
+                    if (oldOpenedPropertyDClightLevel != null && openedPropertyDclightLevel != null && oldOpenedPropertyDaliParamLock != null)
                     {
                         // The old EmergencyMode decides the new level. When it is "0",
                         // DCLightLevel is forced to 255 and the old Dalilevel is ignored. Any
