@@ -60,9 +60,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                         || ecgInstance.MetaData.InterfaceTypes.Contains(ApplicationConstants.ProgInterfaceType.OTConfig_0_5mA_MC_25)
                         || ecgInstance.MetaData.InterfaceTypes.Contains(ApplicationConstants.ProgInterfaceType.OTConfig_0_5mA_MC_17))
                 {
-                    MPCProperty astroDIM4DimModeProperty = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == fourdiminterface.PropAstroDim4Mode);
+                    MPCProperty astroDIM4DimModeProperty = astroDim4DimFeature.AstroDimSubMode == null ? null : subDevice.PropertyList.FirstOrDefault(x => x.PgmName == fourdiminterface.PropAstroDim4Mode);
 
-                    int dayLightActivated = astroDim4DimFeature.AstroDimSubMode.Value;
+                    int dayLightActivated = astroDIM4DimModeProperty != null ? astroDim4DimFeature.AstroDimSubMode.Value : 0;
 
                     // The enum form takes priority over the scale form, in the same order as on
                     // the reading side. The value is the raw sub-mode number as text.
