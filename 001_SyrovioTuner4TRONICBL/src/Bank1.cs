@@ -223,6 +223,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                     // The supported types list starts empty on every extraction.
                                     // The type extractors and the Off check below fill it in.
                                     featureLuminaireInfo.SupportedLuminaireTypes = new List<ApplicationConstants.LuminaireInfoType>();
+                                    featureLuminaireInfoType3 = null;
 
                                     if (null != featureLuminaireInfo.ContentFormatVersion && null != featureLuminaireInfo.VendorSpecificContent)
                                     {
@@ -281,9 +282,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                                             featureLuminaireInfo.SupportedLuminaireTypes.Add(ApplicationConstants.LuminaireInfoType.Off);
                                         }
 
-                                        // The feature fields are static and are not cleared here.
-                                        // A type 3 result from an earlier device can still be
-                                        // present even if this device does not support type 3.
+                                        // The type 3 feature field is cleared above, so it is set
+                                        // only when this device supports type 3.
                                         if (featureLuminaireInfoType3 != null)
                                         {
                                             SetValuesForParametersBasedOnActiverRef(sdevice);
@@ -413,13 +413,13 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         configIdFromDevice = configuration.MetaData.ConfigID.ID;
                         
-                        // Config Format is wrong so Set "fffffffffffff"( Disabled ) Value.
+                        // Config Format is wrong so Set the Disabled Value.
                         if (!ApplicationConstants.CheckValidConfigID(configIdFromDevice))
                         {
                             // An invalid ID is written as the disabled pattern. The stored ID is
                             // then cleared so that it is not reused, and the programming flag is
                             // kept in sync with the subdevice.
-                            propertyConfigId.Format.Scale.SetValue = "0xfffffffffffff";
+                            propertyConfigId.Format.Scale.SetValue = "0xFFFFFFFFFFFFFFFFFFFFFFFFFF";
                             configuration.MetaData.ConfigID.ID = string.Empty;
                             configuration.MetaData.ConfigID.IsProgramming = subDevice.Programming;
                         }
