@@ -125,7 +125,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 stunde = Convert.ToInt32(Math.Truncate(down_count / 3600.0));
                 minuten = Convert.ToInt32(Math.Truncate((down_count % 3600.0) / 60.0));
                 sekunden = Convert.ToInt32(Math.Truncate(down_count)) % 60;
-            } while (SunPosition(year, month, day, stunde, minuten, sekunden, lat, lon, timezone) > 0.0 && down_count > 86400);
+            } while (SunPosition(year, month, day, stunde, minuten, sekunden, lat, lon, timezone) > 0.0 && down_count <= 86400);
             
             // Starts one step back because the loop adds a step before its first test.
             double up_count = down_count - resolution;
@@ -139,7 +139,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     break; // found state change
                 }
-            } while (up_count < 86400);
+            } while (up_count <= 86400);
             
             // Any count past the end of the day means no crossing was found, for example polar day
             // or polar night.
@@ -191,7 +191,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 stunde = Convert.ToInt32(Math.Truncate(down_count / 3600.0));
                 minuten = Convert.ToInt32(Math.Truncate((down_count % 3600.0) / 60.0));
                 sekunden = Convert.ToInt32(Math.Truncate(down_count)) % 60;
-            } while (SunPosition(year, month, day, stunde, minuten, sekunden, lat, lon, timezone) > 0 && down_count > 0);
+            } while (SunPosition(year, month, day, stunde, minuten, sekunden, lat, lon, timezone) > 0 && down_count >= 0);
             
             // Starts one step forward because the loop subtracts a step before its first test.
             double up_count = down_count + resolution;
@@ -205,7 +205,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     break;
                 }
-            }while (up_count > 0);
+            }while (up_count >= 0);
             
             // A negative count means the scan ran past the start of the day without a crossing, so
             // NaN is returned.

@@ -70,6 +70,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
             // Initializing midnight shift sum value to 0
             double midnightshiftSum = 0.0;
+            int nightCount = 0;
 
             // Setting the date as 1st January of the current year
             DateTime scheduleDate = new DateTime(DateTime.Now.Year, 1, 1);
@@ -93,12 +94,17 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // Shift of the middle of the night from midnight in hours
                 double numericNightShift = sunSetTime + (numericNight / 2) - 24;
 
-                // Adding night shift values for all days
-                midnightshiftSum = midnightshiftSum + numericNightShift;
+                // Adding night shift values for all days; a night without sunset or sunrise
+                // (polar day or night, NaN) is left out of the average
+                if (!double.IsNaN(numericNightShift))
+                {
+                    midnightshiftSum = midnightshiftSum + numericNightShift;
+                    nightCount++;
+                }
             }
 
             // Converting the average night shift value into minutes
-            return Convert.ToInt32((midnightshiftSum * 60) / 366);
+            return nightCount == 0 ? 0 : Convert.ToInt32((midnightshiftSum * 60) / nightCount);
         }
 
         /// <summary>

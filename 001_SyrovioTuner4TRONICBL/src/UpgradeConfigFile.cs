@@ -38,6 +38,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             double sunsetDegree = 0, sunriseDegree = 0;
             double totalValue = 0.0;
+            int nightCount = 0;
             // The loop starts at 1 January of the current local year, so the result can change
             // with the year it runs in.
             DateTime currDT = new DateTime(DateTime.Now.Year, 1, 1);
@@ -66,13 +67,18 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // 24 = 1.0, so that night's middle falls one hour after midnight. A middle before
                 // midnight gives a negative value.
                 double virtualmdhrs = sunsetDegree + (postmdhrs / 2) - 24;
-                totalValue += virtualmdhrs;
+                // A night without sunset or sunrise (polar day or night, NaN) is left out.
+                if (!double.IsNaN(virtualmdhrs))
+                {
+                    totalValue += virtualmdhrs;
+                    nightCount++;
+                }
             }
 
-            // The sum of the hourly midpoints is turned into minutes and averaged over the 366
-            // nights, so an average of 0.5 hours returns 30. Convert.ToInt32 rounds to the nearest
+            // The sum of the hourly midpoints is turned into minutes and averaged over the nights
+            // counted, so an average of 0.5 hours returns 30. Convert.ToInt32 rounds to the nearest
             // integer, and ties go to the even one.
-            return Convert.ToInt32(totalValue * 60 / 366);
+            return nightCount == 0 ? 0 : Convert.ToInt32(totalValue * 60 / nightCount);
         }
 
         /// <summary>

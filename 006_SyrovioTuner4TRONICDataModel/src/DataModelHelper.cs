@@ -767,12 +767,13 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         public DateTime DoubleTimeToDate(DateTime date, double time)
         {
             DateTime dateTime = DateTime.Now;
-            var ts = TimeSpan.FromHours(time);
             try
             {
+                // A time of NaN (no sunrise or sunset, polar day or night) throws here too.
+                var ts = TimeSpan.FromHours(time);
                 dateTime = new DateTime(date.Year, date.Month, date.Day, ts.Hours, ts.Minutes, ts.Seconds);
             }
-            catch (ArgumentOutOfRangeException)
+            catch (ArgumentException)
             {
             }
 
