@@ -134,8 +134,8 @@ namespace Syrovio.Tuner4TRONIC.BL
             double amanecer = 0 - InitialTime;
             double finDia = 24 * 3600.0;
             int hor, min, sec; // time
-            // amanecer is never above finDia on the first pass, so this loop runs once and leaves
-            // amanecer at 0.
+            // Steps forward from midnight while the sun is above the horizon. If it never goes
+            // down, amanecer ends past finDia and NaN is returned.
             do
             {
                 amanecer = amanecer + InitialTime;
@@ -146,7 +146,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 min = Convert.ToInt32(Math.Truncate((amanecer % 3600) / 60));
                 sec = Convert.ToInt32(Math.Truncate(amanecer)) % 60;
             }
-            while (SunPosition(year, month, day, hor, min, sec, lat, lon, timezone) > 0 && amanecer > finDia);
+            while (SunPosition(year, month, day, hor, min, sec, lat, lon, timezone) > 0 && amanecer <= finDia);
             T = amanecer - InitialTime;
             // Steps forward 15 minutes at a time until the altitude first reaches zero or above.
             // This gives a bracket amanecer..T around the sunrise.
@@ -164,7 +164,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 }
             }
             while (T < finDia);
-            if (amanecer <= finDia && T <= finDia)
+            if (amanecer <= finDia && T <= finDia && SunPosition(year, month, day, hor, min, sec, lat, lon, timezone) >= 0)
             {
                 // Bisection starts at the middle of the bracket and halves the step until it is at
                 // most one second. Example: a 21600 s bracket needs 15 halvings (21600 / 2^15 ≈
@@ -217,7 +217,8 @@ namespace Syrovio.Tuner4TRONIC.BL
             // which SunPosition only uses in arithmetic.
             double anochecer = 24 * 3600.0 + InitialTime;
             int horas, minutos, segundos; // time
-            // Steps back from midnight while the sun is above the horizon, stopping at 0 s.
+            // Steps back from midnight while the sun is above the horizon. If it never goes down,
+            // anochecer ends below 0 s and NaN is returned.
             do
             {
                 anochecer = anochecer - InitialTime;
@@ -227,7 +228,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 minutos = Convert.ToInt32(Math.Truncate((anochecer % 3600) / 60));
                 segundos = Convert.ToInt32(Math.Truncate(anochecer)) % 60;
             }
-            while (SunPosition(year, month, day, horas, minutos, segundos, lat, lon, timezone) > 0 && anochecer > amanecer);
+            while (SunPosition(year, month, day, horas, minutos, segundos, lat, lon, timezone) > 0 && anochecer >= amanecer);
             T = anochecer + InitialTime;
             // Steps back from anochecer to the first time at or above the horizon, so T..anochecer
             // brackets the sunset.
@@ -245,7 +246,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 }
             }
             while (T > amanecer);
-            if (T >= amanecer && anochecer >= amanecer)
+            if (T >= amanecer && anochecer >= amanecer && SunPosition(year, month, day, horas, minutos, segundos, lat, lon, timezone) >= 0)
             {
                 // Bisection over that bracket, down to a step of at most one second.
                 InitialTime = anochecer - T;
