@@ -91,6 +91,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             subDevice.LockProgramming = constantlumenfeature.LockProgramming;           
 
             var clmCmdByte7Property = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == iconstLumenInterface.PropClmCmdBit7);
+            isClmEnabled = false;
             if (clmCmdByte7Property != null && constantlumenfeature.ConstLumenEnabled != null)
             {
                 // A zero multiplier writes 0 rather than dividing. Otherwise the stored value is
@@ -219,7 +220,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 SubDevice nfc3Subdevice = ecgInstance.SubDevices.FirstOrDefault(x => x.PgmName == "NFC3");
                 nfc3Subdevice.SetIntefaceType(ProgInterfaceType.NFC3);
                 // otConfigSubDevice may be null when no "OTConfig-2" subdevice exists.
-                // GetCalculatedValueOfPWMCycleProperty dereferences it without a check.
+                // GetCalculatedValueOfPWMCycleProperty then writes no PWM cycle value.
                 SubDevice otConfigSubDevice = ecgInstance.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-2");
                 ConvertAndUpdateNFC3SubdeviceFromCLMsubdevice(nfc3Subdevice, subDevice, otConfigSubDevice, iconstLumenInterface);
             }
@@ -241,10 +242,9 @@ namespace Syrovio.Tuner4TRONIC.BL
 
             // Get the values to which conversion must be done.
             GetPropertiesAndValuesInCLMSubDevice(subDevice, iconstLumenInterface, out newListOperatingLevel, out newListOperatingTime);
-            // isClmEnabled is static and set by the last channel processed in
-            // UpdateConstantLumenInstance. Because this conversion runs once per channel inside
-            // that loop, the decision follows whichever channel ran just before it, and the flag
-            // keeps that value between calls.
+            // isClmEnabled is static and set by the channel just processed in
+            // UpdateConstantLumenInstance. It is cleared for each channel first, so a channel
+            // without the enable property or value counts as disabled.
             if (isClmEnabled)
             {
                 // Graph calcualtion
@@ -355,7 +355,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             MPCProperty mpcProperty = nfcSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == "NFC3:PWM-Cycle");
             MPCProperty mpcCLMCurrentValueProperty = nfcSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == "NominalPwmCycle");
             IOTConfig oTConfig = new MPCOTConfig24DIM();
-            MPCProperty otStorageProperty = otConfigSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == oTConfig.CsmNominalCurrent);
+            MPCProperty otStorageProperty = otConfigSubDevice == null ? null : otConfigSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == oTConfig.CsmNominalCurrent);
             // If any of the three properties is missing, the result stays default(KeyValuePair),
             // with a null key and value 0. UpdateNFC3SubdeviceAfterCalculation then matches no
             // property, so nothing is written for it.
