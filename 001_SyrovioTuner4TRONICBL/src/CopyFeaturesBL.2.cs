@@ -82,11 +82,11 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         // When the hex lengths differ, the source value overwrites the leading
                         // characters and the target keeps its own tail. For example, a source
-                        // "AB12" and a target "00000000" give "AB120000". Substring throws if the
-                        // source value is longer than the target value.
-                        int index = mpcPropertySource.Format.ListofHexBytes[instanceSupportedInSource].SetValue.Length;
+                        // "AB12" and a target "00000000" give "AB120000". A source value longer
+                        // than the target value is cut to the target's length.
+                        int index = Math.Min(mpcPropertySource.Format.ListofHexBytes[instanceSupportedInSource].SetValue.Length, mpcPropertyTarget.Format.ListofHexBytes[instanceSupportedInTarget].SetValue.Length);
                         string newSetValue = mpcPropertyTarget.Format.ListofHexBytes[instanceSupportedInTarget].SetValue.Substring(index);
-                        newSetValue = mpcPropertySource.Format.ListofHexBytes[instanceSupportedInSource].SetValue + newSetValue;
+                        newSetValue = mpcPropertySource.Format.ListofHexBytes[instanceSupportedInSource].SetValue.Substring(0, index) + newSetValue;
                         mpcPropertyTarget.Format.ListofHexBytes[instanceSupportedInTarget].SetValue = newSetValue;
                     }
                     else
