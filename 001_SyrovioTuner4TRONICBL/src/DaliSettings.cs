@@ -42,7 +42,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 else if ((daliProperties != null && daliProperties.Programming) || (dt6SubDevice != null && dt6SubDevice.Programming))
                 {
 
-                    if (ecgInstance.MetaData.DALIClearAddress != features.FeatureDaliSettingsValuesofAllInstance[0].DALIClearAddress.Value)
+                    if (features != null && features.FeatureDaliSettingsValuesofAllInstance != null && features.FeatureDaliSettingsValuesofAllInstance.Count > 0
+                        && ecgInstance.MetaData.DALIClearAddress != features.FeatureDaliSettingsValuesofAllInstance[0].DALIClearAddress.Value)
                     {
                         ecgInstance.MetaData.DALIClearAddress = features.FeatureDaliSettingsValuesofAllInstance[0].DALIClearAddress.Value;
                     }
@@ -59,8 +60,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 }
 
                 // Each feature entry is written back using its list index as the channel index.
-                // This stays correct only while extraction kept every channel, so that list index
-                // and channel still line up.
+                // Extraction stops at the first missing channel, so list index and channel line up.
                 if (features != null && features.FeatureDaliSettingsValuesofAllInstance != null)
                 {
                     for (int i = 0; i < features.FeatureDaliSettingsValuesofAllInstance.Count; i++)
@@ -112,8 +112,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 daliSettings.DeviceInterfaceTypes = ecgInstance.MetaData.InterfaceTypes;
                 daliSettings.FeatureDaliSettingsValuesofAllInstance = new List<FeatureDaliSettings>();
                 // The bound is inclusive, so a device reporting MaxNumberofChannelsSupported of 2
-                // is read for channels 0, 1 and 2. Channels that return null are skipped, so list
-                // positions need not match channel numbers once a channel is missing.
+                // is read for channels 0, 1 and 2. Reading stops at the first channel that returns
+                // null, so list positions keep matching channel numbers.
                 for (int instanceValue = 0; instanceValue <= maxchannel; instanceValue++)
                 {
                     // The instance value is set on the ECG before extraction so that property
@@ -123,6 +123,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                     if (daliFeature != null)
                     {
                         daliSettings.FeatureDaliSettingsValuesofAllInstance.Add(daliFeature);
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
             }
@@ -311,15 +315,15 @@ namespace Syrovio.Tuner4TRONIC.BL
                             if (fadeTimeBaseProperty.DeviceType == ((int)MPCPropertyDeviceType.Normal).ToString() || fadeTimeBaseProperty.DeviceType == null)
                             {
 
-                                // Reversing the read mapping means dividing by the multiplier,
-                                // truncating to an integer and subtracting the offset. For
-                                // example, with a value of 250, a multiplier of 100 and an offset
-                                // of 1, 250 / 100 = 2.5 truncates to 2, and 2 − 1 gives a raw
-                                // value of 1. The minimum and maximum are converted the same way
+                                // Reversing the read mapping means subtracting the offset,
+                                // dividing by the multiplier and truncating to an integer. For
+                                // example, with a value of 301, a multiplier of 100 and an offset
+                                // of 1, 301 − 1 = 300, and 300 / 100 gives a raw value of 3.
+                                // The minimum and maximum are converted the same way
                                 // so the raw value can be clamped into the raw range.
-                                decimal value = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : ((int)(dalisettingfeature.ExtendedFadeTimeBase.Value / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier) - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset);
-                                decimal minvalue = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : ((int)(dalisettingfeature.ExtendedFadeTimeBase.MinValue / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier) - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset);
-                                decimal maxvalue = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : ((int)(dalisettingfeature.ExtendedFadeTimeBase.MaxValue / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier) - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset);
+                                decimal value = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : (int)((dalisettingfeature.ExtendedFadeTimeBase.Value - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset) / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier);
+                                decimal minvalue = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : (int)((dalisettingfeature.ExtendedFadeTimeBase.MinValue - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset) / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier);
+                                decimal maxvalue = (fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier == 0) ? 0 : (int)((dalisettingfeature.ExtendedFadeTimeBase.MaxValue - fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Offset) / fadeTimeBaseProperty.Format.ScaleValues[instanceValue].Multiplier);
                                 if (value < minvalue)
                                 {
                                     value = minvalue;
@@ -401,7 +405,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                 decimal value = (systemFailureColourTemperature.Format.Scale.Multiplier == 0) ? 0 : dalisettingfeature.SystemFailureColourTemperature.Value / systemFailureColourTemperature.Format.Scale.Multiplier;
 
                                 if (systemFailureColourTemperature.Format.ScaleValues.FindIndex(x => x.Channel == instanceValue) != -1)
-                                    systemFailureColourTemperature.Format.Scale.SetValue = value.ToString(CultureInfo.InvariantCulture);
+                                    systemFailureColourTemperature.Format.ScaleValues[instanceValue].SetValue = value.ToString(CultureInfo.InvariantCulture);
                             }
                         }
 
