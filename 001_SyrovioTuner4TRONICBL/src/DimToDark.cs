@@ -90,6 +90,8 @@ namespace Syrovio.Tuner4TRONIC.BL
             // are all equal, so the value cannot be changed. If the property is missing, this
             // returns true and the feature is still added.
             if (subDevice.PropertyList.Any(x => x.PgmName == dimToDark.PropD2DConfigEnable)
+                && subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format != null
+                && subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format.Scale != null
                 && subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format.Scale.Min == subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format.Scale.Max
                 && subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format.Scale.Min == subDevice.PropertyList.FirstOrDefault(y => y.PgmName == dimToDark.PropD2DConfigEnable).Format.Scale.Default)
             {
