@@ -70,25 +70,25 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // Each level is matched by its property name, not its list position. A
                         // level missing from the feature is passed as null and skipped by
                         // UpdatempcProperty.
-                        var d2wdl0 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:DimLevel0");
+                        var d2wdl0 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:DimLevel0");
                         UpdatempcProperty("D2W-0:DimLevel0", subDevice, d2wdl0);
-                        var d2wdl1 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:DimLevel1");
+                        var d2wdl1 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:DimLevel1");
                         UpdatempcProperty("D2W-0:DimLevel1", subDevice, d2wdl1);
-                        var d2wdl2 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:DimLevel2");
+                        var d2wdl2 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:DimLevel2");
                         UpdatempcProperty("D2W-0:DimLevel2", subDevice, d2wdl2);
-                        var d2wdl3 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:DimLevel3");
+                        var d2wdl3 = featureDimtoWarm.DimLevel.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:DimLevel3");
                         UpdatempcProperty("D2W-0:DimLevel3", subDevice, d2wdl3);
                     }
 
                     if (featureDimtoWarm.ColourTemperature != null)
                     {
-                        var d2wcctl0 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:CCTLevel0");
+                        var d2wcctl0 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:CCTLevel0");
                         UpdatempcProperty("D2W-0:CCTLevel0", subDevice, d2wcctl0);
-                        var d2wcctl1 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:CCTLevel1");
+                        var d2wcctl1 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:CCTLevel1");
                         UpdatempcProperty("D2W-0:CCTLevel1", subDevice, d2wcctl1);
-                        var d2wcctl2 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:CCTLevel2");
+                        var d2wcctl2 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:CCTLevel2");
                         UpdatempcProperty("D2W-0:CCTLevel2", subDevice, d2wcctl2);
-                        var d2wcctl3 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x.PropertyPgmName == "D2W-0:CCTLevel3");
+                        var d2wcctl3 = featureDimtoWarm.ColourTemperature.FirstOrDefault(x => x != null && x.PropertyPgmName == "D2W-0:CCTLevel3");
                         UpdatempcProperty("D2W-0:CCTLevel3", subDevice, d2wcctl3);
                     }
                 }
@@ -129,7 +129,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             if (featureDimtoWarm.DimLevel != null && featureDimtoWarm.ColourTemperature != null)
             {
                 // Validate Dim table values. After the first dim level of 0, the following dim and CCT values are set to off.
-                var dtmwZeroList = featureDimtoWarm.DimLevel.Select((s, i) => new { i, s }).Where(x => x.s.Value == 0);
+                var dtmwZeroList = featureDimtoWarm.DimLevel.Select((s, i) => new { i, s }).Where(x => x.s != null && x.s.Value == 0);
                 if (dtmwZeroList.Any())
                 {
                     // The loop starts just after the first zero dim level. Every later dim and CCT
@@ -139,8 +139,15 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         // Entries up to and including the zero keep their values; only the rows
                         // after it are cleared.
-                        featureDimtoWarm.DimLevel[i].Value = featureDimtoWarm.DimLevel[i].Off;
-                        featureDimtoWarm.ColourTemperature[i].Value = featureDimtoWarm.ColourTemperature[i].Off;
+                        if (featureDimtoWarm.DimLevel[i] != null)
+                        {
+                            featureDimtoWarm.DimLevel[i].Value = featureDimtoWarm.DimLevel[i].Off;
+                        }
+
+                        if (featureDimtoWarm.ColourTemperature[i] != null)
+                        {
+                            featureDimtoWarm.ColourTemperature[i].Value = featureDimtoWarm.ColourTemperature[i].Off;
+                        }
                     }
                 }
             }
