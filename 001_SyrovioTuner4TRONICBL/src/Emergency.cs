@@ -127,12 +127,16 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // extracting resolve against channel i.
                 ecgInstance.SetInstanceValue(i);
                 FeatureEmergencyMode eachInstanceValue = ExtractEmergencyModeValueFromSubDevice(subDevice, ecgInstance, i);
-                // A channel whose extraction failed returns null and is skipped, so list positions
-                // can drift from channel numbers after a failure. The update path writes element i
-                // to ScaleValues[i].
+                // A channel whose extraction failed returns null. Reading stops there, so list
+                // positions keep matching channel numbers; the update path writes element i to
+                // ScaleValues[i].
                 if (eachInstanceValue != null)
                 {
                     emergencymodefeature.FeatureEmergencyModeValuesofAllInstance.Add(eachInstanceValue);
+                }
+                else
+                {
+                    break;
                 }
             }
         }
