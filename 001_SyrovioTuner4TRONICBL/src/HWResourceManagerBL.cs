@@ -249,8 +249,9 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <param name="isValueTobeBroadcast"></param>
         public void UpdateHWPortUsageValueAndNotifyDependentFeatures(string subdeviceName, bool value, string gtin, bool isValueTobeBroadcast = true)
         {
-            hwresourceList = HWResourceMasterListForLuminaire.FirstOrDefault(x => x.Key.GTIN_NAED == gtin).Value;
-            UpdateHWPortUsageValue(subdeviceName, value, Guid.NewGuid(), isValueTobeBroadcast, hwresourceList);
+            KeyValuePair<ECGDescriptionIdentificationHelperForHWResource, List<HWResource>> templist = HWResourceMasterListForLuminaire.FirstOrDefault(x => x.Key.GTIN_NAED == gtin);
+            hwresourceList = templist.Value;
+            UpdateHWPortUsageValue(subdeviceName, value, templist.Key != null ? templist.Key.ECGDescriptionGUID : Guid.NewGuid(), isValueTobeBroadcast, hwresourceList);
         }
 
         /// <summary>
@@ -275,7 +276,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         featureSubdevice.PortUsageValue = value;
                     }
 
-                    if (isValueTobeBroadcast)
+                    if (isValueTobeBroadcast && featureSubdevice != null)
                     {
                         // This holds every feature on the same port, not only lower ones. Each
                         // other feature is revalidated against its own current value, and the
@@ -285,7 +286,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         {
                             if (lowerPriorityFeature.SubdeviceName != featureSubdevice.SubdeviceName)
                             {
-                                bool modifiedValue = ValidateValueBasedOnPortAvailability(lowerPriorityFeature.SubdeviceName, lowerPriorityFeature.PortUsageValue, featureGuid);
+                                bool modifiedValue = ValidateValue(lowerPriorityFeature.SubdeviceName, lowerPriorityFeature.PortUsageValue, hwresourceList);
 
                                 RaiseHWReourceAllocation(lowerPriorityFeature.SubdeviceName, modifiedValue, featureGuid);
                             }
