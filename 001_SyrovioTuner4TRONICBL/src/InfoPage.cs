@@ -162,8 +162,13 @@ namespace Syrovio.Tuner4TRONIC.BL
                     hexValueBytes.Insert(0, 0);
                 }
 
-                // If the digits outnumber byteCount, the loop below writes past the array and
-                // throws IndexOutOfRangeException.
+                // If the digits outnumber byteCount, only the least significant byteCount digits
+                // are kept.
+                if (hexValueBytes.Count > byteCount)
+                {
+                    hexValueBytes.RemoveRange(0, hexValueBytes.Count - byteCount);
+                }
+
                 byte[] encodedValue = new byte[byteCount];
                 for (int index = 0; index < hexValueBytes.Count; index++)
                 {
