@@ -319,9 +319,9 @@ namespace Syrovio.Tuner4TRONIC.BL
             try
             {
                 PropertyBase<T> mpcDaliprop = null;
-                // PropertyList is not null-checked here, so a null list throws and the catch
-                // returns null. The subdevice fallback is then never tried.
-                if (daliProperties != null && daliProperties.PropertyList.Any())
+                // A null or empty PropertyList skips the DALI lookup and falls through to the
+                // subdevice lookup.
+                if (daliProperties != null && daliProperties.PropertyList != null && daliProperties.PropertyList.Any())
                 {
                     mpcDaliprop = GetScaleResolvedDALIProperty<T>(daliProperties.PropertyList, propertyName);
                 }
