@@ -168,8 +168,11 @@ namespace Syrovio.Tuner4TRONIC.BL
                 else if (featureOperatingCurrent.MaxOperatingCurrent != null && featureOperatingCurrent.InterfaceType == OperatingInterfaceType.FixedCurrent)
                 {
                     var scaleNominal = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == otconfig.CsmNominalCurrent);
-                    decimal converter = (scaleNominal.Format.Scale.Multiplier == 0) ? 0 : featureOperatingCurrent.MaxOperatingCurrent.Value / scaleNominal.Format.Scale.Multiplier;
-                    scaleNominal.Format.Scale.SetValue = converter.ToString(CultureInfo.InvariantCulture);
+                    if (scaleNominal != null)
+                    {
+                        decimal converter = (scaleNominal.Format.Scale.Multiplier == 0) ? 0 : featureOperatingCurrent.MaxOperatingCurrent.Value / scaleNominal.Format.Scale.Multiplier;
+                        scaleNominal.Format.Scale.SetValue = converter.ToString(CultureInfo.InvariantCulture);
+                    }
                 }                
                 else
                 {
@@ -373,9 +376,9 @@ namespace Syrovio.Tuner4TRONIC.BL
             if(otconfig.Subdevicename == "OpsCur-0")
             {
                 MPCProperty csmCmdBit0 = MPCPropertyMapper.GetProperty(subDevice, otconfig.CsmCmdBit0);
-                PropertyBase<int> CmdLed2Bit = MPCFormatResolver.ResolveScale<int>(csmCmdBit0.Format.Scale, subDevice.PgmName, csmCmdBit0.PgmName);
+                PropertyBase<int> CmdLed2Bit = (csmCmdBit0 == null) ? null : MPCFormatResolver.ResolveScale<int>(csmCmdBit0.Format.Scale, subDevice.PgmName, csmCmdBit0.PgmName);
 
-                if (!((CmdLed2Bit.MinValue == CmdLed2Bit.MaxValue)))
+                if (CmdLed2Bit != null && !((CmdLed2Bit.MinValue == CmdLed2Bit.MaxValue)))
                 {
                     if (CmdLed2Bit != null && (CmdLed2Bit.Value == 1))
                     {
