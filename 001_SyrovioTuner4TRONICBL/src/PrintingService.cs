@@ -137,17 +137,21 @@ namespace Syrovio.Tuner4TRONIC.BL
                     List<IECGDevice> listofCurECG = new List<IECGDevice>();
                     // A programmed device belongs to description i when its DeviceType equals the
                     // description's DeviceTypeName, or when ECGInfo.Equals(description, true)
-                    // holds. If no device matches, the devices of description i + 1 are used
-                    // instead, so ECGDescriptions must then hold at least i + 2 entries.
+                    // holds. If no device matches and description i + 1 exists, its devices are
+                    // used instead; otherwise the list stays empty.
                     if (ecgDescriptionProgrammed.Any(x => (x.ECGInfo.DeviceType != null && x.ECGInfo.DeviceType == luminaireConfigurationforReportandLable.ECGDescriptions[i].MetaData.DeviceTypeName) || x.ECGInfo.Equals(luminaireConfigurationforReportandLable.ECGDescriptions[i],true)))
                     {
                         listofCurECG = ecgDescriptionProgrammed.Where(x => (x.ECGInfo.DeviceType != null && x.ECGInfo.DeviceType == luminaireConfigurationforReportandLable.ECGDescriptions[i].MetaData.DeviceTypeName) || x.ECGInfo.Equals(luminaireConfigurationforReportandLable.ECGDescriptions[i],true)).ToList();
                         currentECGDescription = luminaireConfigurationforReportandLable.ECGDescriptions[i];
                     }
-                    else
+                    else if (i + 1 < luminaireConfigurationforReportandLable.ECGDescriptions.Count)
                     {
                         listofCurECG = ecgDescriptionProgrammed.Where(x => (x.ECGInfo.DeviceType != null && x.ECGInfo.DeviceType == luminaireConfigurationforReportandLable.ECGDescriptions[i + 1].MetaData.DeviceTypeName) || x.ECGInfo.Equals(luminaireConfigurationforReportandLable.ECGDescriptions[i + 1],true)).ToList();
                         currentECGDescription = luminaireConfigurationforReportandLable.ECGDescriptions[i + 1];
+                    }
+                    else
+                    {
+                        currentECGDescription = luminaireConfigurationforReportandLable.ECGDescriptions[i];
                     }
                     // Each matching programmed device gives one data row. With no matches, the
                     // file holds only the header.
@@ -213,22 +217,21 @@ namespace Syrovio.Tuner4TRONIC.BL
                             {
                                 sb.Append(item.Value + ",");
                             }
-                            // With more than one formatted entry, each entry's file goes to the
-                            // spool folder as Output{count}.csv. For example, three entries give
-                            // Output1.csv, Output2.csv and Output3.csv. With a single entry,
-                            // filepathtosavetheFile is used. The name is set only inside this
-                            // loop, so an entry with no devices or no rows keeps the previous
-                            // path.
-                            if (listofformatteddatafromdatamodel.Count > 1)
-                            {
-                                maxipathtosaveFile = spoolingFolderPath + "\\Output" + count + ".csv";
-                            }
                         }
                         if (sb.ToString().EndsWith(","))
                         {
                             sb.Remove(sb.Length - 1, 1);
                         }
                         sb.AppendLine();
+                    }
+                    // With more than one formatted entry, each entry's file goes to the
+                    // spool folder as Output{count}.csv. For example, three entries give
+                    // Output1.csv, Output2.csv and Output3.csv. With a single entry,
+                    // filepathtosavetheFile is used. The name is set for every entry, including
+                    // one with no devices or no rows.
+                    if (listofformatteddatafromdatamodel.Count > 1)
+                    {
+                        maxipathtosaveFile = spoolingFolderPath + "\\Output" + count + ".csv";
                     }
                     // Writing stops at the first file that fails and returns false. Files already
                     // written for earlier entries stay in the folder.
