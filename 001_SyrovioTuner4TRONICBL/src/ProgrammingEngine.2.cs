@@ -398,10 +398,10 @@ namespace Syrovio.Tuner4TRONIC.BL
 
         public void StartProgramming(ApplicationConstants.AppModes appmode, bool auto, bool isNewProgramming, bool verifyProgramming, bool useFileCode, string unlockCode, ILuminaire luminaireConfiguration, string filePath, bool enableSingleProgramming, ApplicationConstants.ProgrammingModes programmingmode, bool disableFamilyProgramming, byte shortAddress)
         {
-            // Unlike the other overloads, this one leaves resetMonitoringDataErrorCounters as it
-            // was.
+            // Like the other overloads, this one clears resetMonitoringDataErrorCounters.
             programmParameter = false;
             programmMonitoringDataParameter = false;
+            resetMonitoringDataErrorCounters = false;
             this.filePath = filePath;
             applicatioMode = appmode;
             lastAutoProgrammedDeiveInfo = null;
