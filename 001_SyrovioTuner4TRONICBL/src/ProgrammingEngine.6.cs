@@ -142,12 +142,11 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // FirstOrDefault yields null and the next member access throws, which the
                         // general catch below turns into a failed programming result.
                         MPCProperty mpcParent = luminaireConfigurationDataToBeProgrammed.ECGDescriptions[0].SubDevices.FirstOrDefault(x => x.PgmName.Contains("ValData") && x.SubsetIndexInInterger == parameterTobeProgrammed.SubsetIndex).PropertyList.FirstOrDefault(x => x.PgmName.Contains("MonitoringDataContent"));
-                        MPCPropertyAllocation propertyAddress = mpcParent.Allocation;
                         // The write address is the parameter's byte offset added to the
                         // MonitoringDataContent base, e.g. base 0x40 plus parameter offset 0x06
-                        // gives 0x46. propertyAddress is the same Allocation object as the parent
-                        // property here, so the base address stored on mpcParent is changed as
-                        // well. A second run against the same description adds the offset again.
+                        // gives 0x46. propertyAddress is a copy of the parent's allocation, so the
+                        // base address stored on mpcParent stays unchanged.
+                        MPCPropertyAllocation propertyAddress = new MPCPropertyAllocation() { Interface = mpcParent.Allocation.Interface, RFPasswordIndex = mpcParent.Allocation.RFPasswordIndex, Instance = mpcParent.Allocation.Instance, NetworkByteOrder = mpcParent.Allocation.NetworkByteOrder, Size = mpcParent.Allocation.Size, Class = mpcParent.Allocation.Class, MemAddress = new MPCAllocMemAddress() { Bank = mpcParent.Allocation.MemAddress.Bank, BitField = mpcParent.Allocation.MemAddress.BitField } };
                         propertyAddress.MemAddress.ByteField = (short)(mpcParent.Allocation.MemAddress.ByteField + ((MPCProperty)parameterTobeProgrammed).Allocation.MemAddress.ByteField);
 
                         // Values shorter than the allocated size are padded with trailing zero
@@ -305,15 +304,22 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             switch (e.ECGState)
             {
-                // StatusFailure is reported here as a success, exactly like StatusSuccess.
                 case Communication.StateMachine.ECGStates.StatusSuccess:
-                case Communication.StateMachine.ECGStates.StatusFailure:
                     {
                         programmingStatusReturnCode = GetReturnCode(new StateEventArgs() { State = ProgrammingStates.ProgrammingFinishedSuccess });
 
                         UpdateCurrentProgrammingStatusAndReturnCode(ECGDetails.ProgrammingStatus.Successful, programmingStatusReturnCode);
 
                         FiniteStateMachine.CurrentState.Run(StateMachineAction.ECGProgrammingFinished);
+                        break;
+                    }
+                case Communication.StateMachine.ECGStates.StatusFailure:
+                    {
+                        programmingStatusReturnCode = GetReturnCode(new StateEventArgs() { State = ProgrammingStates.ProgrammingFinishedError });
+
+                        UpdateCurrentProgrammingStatusAndReturnCode(ECGDetails.ProgrammingStatus.Failed, programmingStatusReturnCode);
+
+                        FiniteStateMachine.CurrentState.Run(StateMachineAction.ProgrammingFinishedWithError);
                         break;
                     }
                 case Communication.StateMachine.ECGStates.CommunicationLost:
