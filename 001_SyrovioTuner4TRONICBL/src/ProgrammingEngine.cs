@@ -641,7 +641,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
                     else
                     {
-                        filteredEcgDescription = configurationProgrammingData.ECGDescriptions
+                        filteredEcgDescription = configurationProgrammingData.ECGDescriptions?
                         .Where(x => x.MetaData.GTIN == devicesprogrammed.GTIN &&
                         x.MetaData.FW_Major == devicesprogrammed.FWMajor &&
                         x.MetaData.HW_Major == devicesprogrammed.HWMajor).FirstOrDefault();
