@@ -77,7 +77,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <summary>
         /// Defines a lock object which locks the block of scanning the available NFC devices.
         /// </summary>
-        private static object lockScanNFCUnit = new object();
+        private static object lockScanNFCUnit = lockScanDaliUnit;
 
         /// <summary>
         /// Defines a lock object which locks the block of scanning all the available programming devices.
@@ -87,7 +87,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <summary>
         /// Defines a lock object which locks the block of scanning the available OT devices.
         /// </summary>
-        private static object lockScanOTUnit = new object();
+        private static object lockScanOTUnit = lockScanDaliUnit;
 
         /// <summary>
         /// List of all scanned programming devices.
@@ -591,8 +591,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         public static void ScanProgrammingInterfaces(bool rescanAll)
         {
             // This lock only serialises full scans. USB event handlers call the per-type scans
-            // directly, taking just that type's lock, so they can run alongside a full scan of
-            // another type.
+            // directly; those scans share one lock because they all change programmingInterfaces.
             lock (lockScanObject)
             {
                 ScanDaliUnits(rescanAll);
