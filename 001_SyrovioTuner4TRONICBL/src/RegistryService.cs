@@ -36,16 +36,22 @@ namespace Syrovio.Tuner4TRONIC.BL
             try
             {
                 RegistryKey rKey = Registry.CurrentUser.OpenSubKey(subkey, true);
-                // The default is written only when the whole subkey is missing.
+                // The default is written when the subkey or the value is missing.
                 if (rKey == null)
                 {
                      SetValueInRegistry(defaultvaluetobesaved, registrykey, subkey);
                     return defaultvaluetobesaved;
                 }
-                // A missing value under an existing key gives null, which converts to false and is
-                // not written back. Values written as bool are stored as the strings "True" or
+                // A missing value under an existing key gives null, so the default is written and
+                // returned. Values written as bool are stored as the strings "True" or
                 // "False", which this parses.
-                return Convert.ToBoolean(rKey.GetValue(registrykey));
+                object storedValue = rKey.GetValue(registrykey);
+                if (storedValue == null)
+                {
+                    SetValueInRegistry(defaultvaluetobesaved, registrykey, subkey);
+                    return defaultvaluetobesaved;
+                }
+                return Convert.ToBoolean(storedValue);
             }
             catch (Exception ex) { LogBook.Add(LogType.EXCEPTION, ex); return false; }
         }
