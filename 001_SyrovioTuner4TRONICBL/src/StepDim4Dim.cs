@@ -115,9 +115,8 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// </summary>
         internal static void UpdateSubdeviceFromFeatures(SubDevice subDevice, ECGDescription ecgInstance, IStepDIM4DIMInterface stepDIM4DIMInterface)
         {
-            // Only the first step-dim feature in the collection is written back, whichever
-            // sub-device it came from.
-            var stepDIM4DIM = (FeatureStepDim4Dim)ecgInstance.Features.FirstOrDefault(x => x is FeatureStepDim4Dim);
+            // The step-dim feature extracted from this sub-device, matched by PgmName, is written back.
+            var stepDIM4DIM = (FeatureStepDim4Dim)ecgInstance.Features.FirstOrDefault(x => x is FeatureStepDim4Dim && ((FeatureStepDim4Dim)x).PgmName == subDevice.PgmName);
             if (stepDIM4DIM != null)
             {
                 subDevice.Programming = stepDIM4DIM.Programming;
