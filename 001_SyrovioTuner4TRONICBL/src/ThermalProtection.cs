@@ -237,9 +237,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                 }
                 else
                 {
-                    // This compares the sub-device name to a full property name. Unless they are
-                    // equal, the ThermProtA-1 flag is read.
-                    if (subDevice.PgmName == "ThermProtA-0:EnableOtp")
+                    // This compares the sub-device name. Unless it is ThermProtA-0, the
+                    // ThermProtA-1 flag is read.
+                    if (subDevice.PgmName == "ThermProtA-0")
                     {
                         featureThermalProtection.OtpFeature = MPCPropertyMapper.GetScaleResolvedProperty<int>(subDevice, "ThermProtA-0:EnableOtp");
                     }
@@ -345,8 +345,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
 
                     // Version10 applies the same pinned-range rules as the resistor path.
-                    // TempShutOff is only created in the final branch, so the middle branch relies
-                    // on it existing already.
+                    // TempShutOff is created in the middle and final branches.
                     if (IsDefaultMinMaxOffAreEqual(featureThermalProtection.ShutDownTemperature))
                     {
                         featureThermalProtection.IsShutOffTemperatureEditable = false;
@@ -354,6 +353,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
                     else if (IsMinMaxDefaultValuesAreEqualButNotEqualToOffValue(featureThermalProtection.ShutDownTemperature))
                     {
+                        featureThermalProtection.TempShutOff = new PropertyBase<int>(subDevice.PgmName, thermalProtectionInterface.TpmTbShutOff);
                         featureThermalProtection.TempShutOff.Value = 1;
                         featureThermalProtection.IsShutOffTemperatureEditable = false;
                     }
@@ -404,7 +404,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // ThermalConstantThresholdEnable is always set by
                     // ExtractThermalProtectionEnabledValue, which runs earlier; for Version20 it
                     // comes from the mode property and may be null if that property is absent.
-                    if (featureThermalProtection.ThermalConstantThresholdEnable.Value == 0)
+                    if (featureThermalProtection.ThermalConstantThresholdEnable == null || featureThermalProtection.ThermalConstantThresholdEnable.Value == 0)
                     {
                         if (IsDefaultMinMaxOffAreEqual(featureThermalProtection.ShutDownTemperature))
                         {
@@ -529,7 +529,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 var propertyCurrTpmMode = MPCPropertyMapper.GetScaleResolvedProperty<int>(subDevice, thermalProtectionInterface.TpmMode);
 
                 featureThermalProtection.ThermalConstantThresholdEnable = new PropertyBase<int>(subDevice.PgmName, thermalProtectionInterface.TpmMode);
-                if (featureThermalProtection.ThermalConstantThresholdEnable != null)
+                if (featureThermalProtection.ThermalConstantThresholdEnable != null && propertyCurrTpmMode != null)
                 {
                     // Version10 stores the mode inverted relative to the feature flag: device mode
                     // 1 means the constant-threshold flag is 0, and any other mode means 1.
@@ -773,7 +773,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             {
                 // Version20 constant-threshold mode writes resistances computed from temperatures
                 // through the sensor's NTC curve instead of the edited resistance values.
-                if (thermalProtectionFeature.TPMVersion == ThermalProtectionVersionType.Version20 && thermalProtectionFeature.ThermalConstantThresholdEnable.Value == 1)
+                if (thermalProtectionFeature.TPMVersion == ThermalProtectionVersionType.Version20 && thermalProtectionFeature.ThermalConstantThresholdEnable != null && thermalProtectionFeature.ThermalConstantThresholdEnable.Value == 1)
                 {
                     var tpmRbStartDerating = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == thermalProtInterface.TpmRbStartDerating);
                     if (tpmRbStartDerating != null && thermalProtectionFeature.SensorData != null && thermalProtectionFeature.PowerReductionStartTemperature != null)
@@ -827,7 +827,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         var tpmRbShutOff = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == thermalProtInterface.TpmRbShutOff);
                         if (tpmRbShutOff != null && thermalProtectionFeature.ShutOffResistance != null)
                         {
-                            if (thermalProtectionFeature.ResistorShutOff.Value == 1)
+                            if (thermalProtectionFeature.ResistorShutOff == null || thermalProtectionFeature.ResistorShutOff.Value == 1)
                             {
                                 decimal scaleValue = tpmRbShutOff.Format.Scale.Multiplier == decimal.Zero ? decimal.Zero : thermalProtectionFeature.ShutOffResistance.Value / tpmRbShutOff.Format.Scale.Multiplier;
                                 tpmRbShutOff.Format.Scale.SetValue = scaleValue.ToString(CultureInfo.InvariantCulture);
