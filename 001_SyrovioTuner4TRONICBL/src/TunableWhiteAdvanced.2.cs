@@ -42,10 +42,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // or source value skips that property and leaves its SetValue as it was.
                     var led0Nominalcurrent = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == "TWA-0:Nominalcurrent-Led0");
                     if (led0Nominalcurrent != null && led0Nominalcurrent.Format != null && led0Nominalcurrent.Format.Scale != null
-                                                    && featureTWA.RatedCurrentLEDCH1 != null)
+                                                    && featureOutputCurrent != null && featureOutputCurrent.RatedCurrentLEDCH1 != null)
                     {
                         // Channel-1 current comes from the operating-current feature rather than
-                        // the TWA feature in this branch, though only the TWA value is
+                        // the TWA feature in this branch, and that value is
                         // null-checked. A zero multiplier writes 0 instead of throwing
                         // DivideByZeroException; e.g. 700 with multiplier 10 gives SetValue "70".
                         decimal result = led0Nominalcurrent.Format.Scale.Multiplier == 0 ? 0 : ((decimal)featureOutputCurrent.RatedCurrentLEDCH1.Value) / led0Nominalcurrent.Format.Scale.Multiplier;
@@ -56,15 +56,16 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                     var led1Nominalcurrent = subDevice.PropertyList.FirstOrDefault(x => x.PgmName == "TWA-0:Nominalcurrent-Led1");
                     if (led1Nominalcurrent != null && led1Nominalcurrent.Format != null && led1Nominalcurrent.Format.Scale != null
-                                                    && featureTWA.RatedCurrentLEDCH2 != null)
+                                                    && featureOutputCurrent != null && featureOutputCurrent.RatedCurrentLEDCH2 != null)
                     {
                         decimal result = led1Nominalcurrent.Format.Scale.Multiplier == 0 ? 0 : ((decimal)featureOutputCurrent.RatedCurrentLEDCH2.Value) / led1Nominalcurrent.Format.Scale.Multiplier;
                         led1Nominalcurrent.Format.Scale.SetValue = result.ToString(CultureInfo.InvariantCulture);
                     }
                     // Runs after both current properties are written, so the subdevice leaves this
-                    // branch carrying the operating-current feature's programming instead of the
-                    // TWA programming set above.
-                    subDevice.Programming = featureOutputCurrent.Programming;
+                    // branch carrying the operating-current feature's programming, when that
+                    // feature exists, instead of the TWA programming set above.
+                    if (featureOutputCurrent != null)
+                        subDevice.Programming = featureOutputCurrent.Programming;
                 }
                 else
                 {
