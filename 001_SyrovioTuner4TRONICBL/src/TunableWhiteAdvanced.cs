@@ -97,8 +97,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 else
                 {
                     // Covers 65535, values up to 32768 and a null ID; a null SelectedLEDModuleID
-                    // throws here when the filter first reads .Value.
-                    matchingLEDModuleType = featureTWAdvanced.SupportedLEDModuleTypes.Where(x => x.LEDModuleID == featureTWAdvanced.SelectedLEDModuleID.Value && x.IsCustomType == false)
+                    // matches no entry.
+                    matchingLEDModuleType = featureTWAdvanced.SupportedLEDModuleTypes.Where(x => featureTWAdvanced.SelectedLEDModuleID != null && x.LEDModuleID == featureTWAdvanced.SelectedLEDModuleID.Value && x.IsCustomType == false)
                         .ToList();
                 }
 
@@ -121,7 +121,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // For a custom module this compares the ID with the 32768 offset already
                     // removed.
-                    if (featureTWAdvanced.SelectedLEDModuleID.Value == ledModuleData.LEDModuleID)
+                    if (featureTWAdvanced.SelectedLEDModuleID != null && featureTWAdvanced.SelectedLEDModuleID.Value == ledModuleData.LEDModuleID)
                     {
                         featureTWAdvanced.SelectedLEDModule = featureTWAdvanced.SupportedLEDModuleTypes.FirstOrDefault(x => x.LEDModuleID == ledModuleData.LEDModuleID && x.LEDModuleName == selectedModuleTypeNameProperty && x.LEDModuleType == ledModuleData.LEDModuleType);
                     }
@@ -137,7 +137,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                 // A module whose ID type is NONE resets the stored ID to 0 so it matches the
                 // placeholder's ID.
-                if (featureTWAdvanced.SelectedLEDModule != null && featureTWAdvanced.SelectedLEDModule.LEDModuleIDType == TWLEDModuleID.NONE)
+                if (featureTWAdvanced.SelectedLEDModule != null && featureTWAdvanced.SelectedLEDModuleID != null && featureTWAdvanced.SelectedLEDModule.LEDModuleIDType == TWLEDModuleID.NONE)
                 {
                     featureTWAdvanced.SelectedLEDModuleID.Value = 0;
                 }
