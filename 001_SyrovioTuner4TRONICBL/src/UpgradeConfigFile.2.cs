@@ -70,7 +70,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         POwer.Format.Scale.SetValue = oldAstroPowerOnLevel.Format.Scale.SetValue;
                     }
 
-                    if (oldAstroOpMode != null)
+                    if (oldAstroOpMode != null && olda26SandardInverseFlag != null && openedAstro1OpMode != null)
                     {
                         var olddimmingmodestring =
                             ConstantValues.Instance.OldDimminModeWithValues.Find(
@@ -116,7 +116,8 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                     if (oldAstroShiftA22Workhours != null && olda13MinimalDimmingLevelAstro1 != null)
                     {
-                        if (oldAstro1TimeLevel2 != null && oldAstro1TimeLevel5 != null)
+                        if (oldAstro1TimeLevel2 != null && oldAstro1TimeLevel5 != null
+                            && oldAstroA11Latitude != null && oldAstroA10Longitude != null && oldAstroN24TimeShiftTOGMT != null)
                         {
                             TimeSpan timeDiffOfLevell2andlevel5 = GetTimeDiffrence(oldAstro1TimeLevel2.Format.Scale.SetValue, oldAstro1TimeLevel5.Format.Scale.SetValue);
                             // The shift is measured from the middle of the level 2..5 window. For
@@ -124,11 +125,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                             // midpoint is 00:00.
                             double timeDiffofhalf = Convert.ToDouble(timeDiffOfLevell2andlevel5.TotalMinutes / 2);
                             DateTime poistionOfhalf = DateTime.Parse(oldAstro1TimeLevel2.Format.Scale.SetValue);
-                            // Times shown with an AM designator are moved to the next day, so a
-                            // window point after midnight falls after the evening start. This
-                            // branch is taken only when the current culture's short time pattern
-                            // prints "AM".
-                            poistionOfhalf = poistionOfhalf.ToString("t").Contains("AM") ? poistionOfhalf.AddDays(1) : poistionOfhalf;
+                            // Morning times are moved to the next day, so a window point after
+                            // midnight falls after the evening start.
+                            poistionOfhalf = poistionOfhalf.Hour < 12 ? poistionOfhalf.AddDays(1) : poistionOfhalf;
 
                             string maxOfLatitude = oldAstroA11Latitude.Format.Scale.Max;
                             string setvalueOfLatitude = oldAstroA11Latitude.Format.Scale.SetValue;
@@ -164,14 +163,16 @@ namespace Syrovio.Tuner4TRONIC.BL
                         }
                     }
 
-                    if (oldAstroShiftA222Midnight != null && olda14MinimalDimmingLevelAstro2 != null)
+                    if (oldAstroShiftA222Midnight != null && olda14MinimalDimmingLevelAstro2 != null
+                        && oldAstro1TimeLevel3 != null && oldAstro1TimeLevel4 != null
+                        && oldAstroA11Latitude != null && oldAstroA10Longitude != null && oldAstroN24TimeShiftTOGMT != null)
                     {
                         // The same midpoint calculation as for shift 1, applied to the level 3..4
                         // window.
                         TimeSpan timediff3to4 = GetTimeDiffrence(oldAstro1TimeLevel3.Format.Scale.SetValue, oldAstro1TimeLevel4.Format.Scale.SetValue);
                         double timeDiffofhalf = Math.Truncate(timediff3to4.TotalMinutes / 2);
                         DateTime poistionOfhalf = DateTime.Parse(oldAstro1TimeLevel3.Format.Scale.SetValue);
-                        poistionOfhalf = poistionOfhalf.ToString("t").Contains("AM") ? poistionOfhalf.AddDays(1) : poistionOfhalf;
+                        poistionOfhalf = poistionOfhalf.Hour < 12 ? poistionOfhalf.AddDays(1) : poistionOfhalf;
 
                         string maxOfLatitude = oldAstroA11Latitude.Format.Scale.Max;
                         string setvalueOfLatitude = oldAstroA11Latitude.Format.Scale.SetValue;
