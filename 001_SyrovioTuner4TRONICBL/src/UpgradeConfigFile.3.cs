@@ -112,8 +112,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                         oldDimLength2.Format.Scale.SetValue = totalminutes;
                     }
                     // This block also reads the source Latitude, Longitude and TimeShiftToGMT, and
-                    // only the shift and time-level properties are null-checked before them.
-                    if (openedDimShift1 != null && oldDimShift1 != null && old3DimLevel2WhiteBalanceHigh != null && old3DimLevel5LevelDown != null)
+                    // they are null-checked together with the shift and time-level properties.
+                    if (openedDimShift1 != null && oldDimShift1 != null && old3DimLevel2WhiteBalanceHigh != null && old3DimLevel5LevelDown != null
+                        && openedLatitude != null && openedLongitude != null && openedTimeShiftToGMT != null)
                     {
                         TimeSpan diff = GetTimeDiffrence(old3DimLevel2WhiteBalanceHigh.Format.Scale.SetValue,
                                                       old3DimLevel5LevelDown.Format.Scale.SetValue);
@@ -122,10 +123,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                         double diffMinutes = Convert.ToDouble(diff.TotalMinutes.ToString()) / 2d;
 
                         DateTime logTime = DateTime.Parse(old3DimLevel2WhiteBalanceHigh.Format.Scale.SetValue);
-                        // The short time pattern of the current culture decides this. A morning
-                        // time is moved to the next day so that it falls after an evening start,
-                        // but cultures without an "AM" designator never get the extra day.
-                        if (logTime.ToString("t").Contains("AM"))
+                        // The hour of day decides this. A morning
+                        // time is moved to the next day so that it falls after an evening start.
+                        if (logTime.Hour < 12)
                         {
                             logTime = logTime.AddDays(1d);
                         }
@@ -193,7 +193,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
                     // The second shift takes its centre between Timelevel3 and Timelevel4, using
                     // the same midnight reference as the first shift.
-                    if (openedDimShift2 != null && oldDimShift2 != null && old3DimLevel3WhiteBalanceLow != null && old3DimLevel4LevelDownstart != null)
+                    if (openedDimShift2 != null && oldDimShift2 != null && old3DimLevel3WhiteBalanceLow != null && old3DimLevel4LevelDownstart != null
+                        && openedLatitude != null && openedLongitude != null && openedTimeShiftToGMT != null)
                     {
                         TimeSpan whitebalancelowdiff = GetTimeDiffrence(old3DimLevel3WhiteBalanceLow.Format.Scale.SetValue,
                             old3DimLevel4LevelDownstart.Format.Scale.SetValue);
@@ -204,7 +205,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         int timelowdifference = Convert.ToInt32(whitebalancelowdiff.TotalMinutes.ToString()) / 2;
 
                         DateTime dateTimeLower = DateTime.Parse(old3DimLevel3WhiteBalanceLow.Format.Scale.SetValue);
-                        if (dateTimeLower.ToString("t").Contains("AM"))
+                        if (dateTimeLower.Hour < 12)
                         {
                             dateTimeLower = dateTimeLower.AddDays(1d);
                         }
