@@ -252,7 +252,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                         var switchofffadetimes = ConstantValues.Instance.AstroDimSwitchOffRangeValuesForUpgrade.FirstOrDefault(x => x.Key.ToString() == openedAstro1SwitchOFFFadeTime.Format.Scale.SetValue);
                         // When the old mode is "0", the switch-off fade is forced to 255, whatever
                         // the mapping table returns.
-                        if (openedAstro1Mode.Format.Scale.SetValue == "0")
+                        if (openedAstro1Mode != null && openedAstro1Mode.Format.Scale.SetValue == "0")
                         {
                             deviceSwitchOffFadeTime.Format.Scale.SetValue = "255";
                             deviceSwitchOffFadeTime.Format.Scale.SetValue = "255";
