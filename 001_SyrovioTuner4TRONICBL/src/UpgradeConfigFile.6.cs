@@ -93,7 +93,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                             }
                         }
                     }
-                    else
+                    else if (openedFadeTime != null && toFadeTimeProperty != null)
                     {
                         // When the new description has no fast fade time, the old fade time must
                         // be a key of DSFadeTime. The matched key is written back unchanged.
