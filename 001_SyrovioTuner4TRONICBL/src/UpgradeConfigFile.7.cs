@@ -238,8 +238,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 if (subdevice.PgmName == "OT Config")
                 {
                     // Finding the properties NominalCurrent, TuningFactor and Bit0 of current opened configuration file.
-                    var subDeviceOTConfigPropertyNominalCurrent = subdevice.PropertyList.First(q => q.PgmName == "NominalCurrent");
-                    var subDeviceOTConfigPropertyTuningFactor = subdevice.PropertyList.First(q => q.PgmName == "TuningFactor");
+                    var subDeviceOTConfigPropertyNominalCurrent = subdevice.PropertyList.Where(q => q.PgmName == "NominalCurrent").FirstOrDefault();
+                    var subDeviceOTConfigPropertyTuningFactor = subdevice.PropertyList.Where(q => q.PgmName == "TuningFactor").FirstOrDefault();
                     // Only Bit0 is read here. Bit1 is not used for OT Config 1.
                     var subDeviceOTConfigPropertProgramAllowedorNotBit0 = subdevice.PropertyList.Where(q => q.PgmName == "OT Config:Command Bit0").FirstOrDefault();
 
