@@ -105,7 +105,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                         // This needs both new operate flags, because every mapping below writes
                         // them as a pair.
-                        if ((tempTDControlCFOperativetouchDim != null) && ((tempProperty2 != null) && (tempProperty3 != null)))
+                        if ((tempTDControlCFOperativetouchDim != null) && (tempTDControlTDOperativeTouchDim != null) && ((tempProperty2 != null) && (tempProperty3 != null)))
                     {
                         // The old pair (CFOperative, TDOperative) maps onto the new pair
                         // (TDOperate, CFOperate) as follows: ("0","0") becomes ("0","0"),
