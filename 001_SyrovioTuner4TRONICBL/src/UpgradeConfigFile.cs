@@ -50,7 +50,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 SunDawn sunlocationCurrentDay, sunlocationNextDay;
                 GetSunLocation(currDT, out sunlocationCurrentDay, out sunlocationNextDay, selectedOffset, selectedLatitude, selectedLongitude);
                 // When either day has no result, the values from the previous iteration are
-                // reused, and that night still counts towards the 366 in the average. Before any
+                // reused, and that night still counts in the average. Before any
                 // result exists, both values stay 0.
                 if (sunlocationCurrentDay != null && sunlocationNextDay != null)
                 {
@@ -252,6 +252,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             try
             {
                 var availabledevicecollection = this.devicedescriptionbl.OpenAll();
+                bool luminconfigcreated = false;
                 foreach (ECGDescription oldEcgDescriptions in luminaireConfigDataModel.ECGDescriptions)
                 {
                     // Matching uses GTIN and major firmware only, and the first match wins. A
@@ -261,10 +262,15 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         if (luminaireConfigDataModel.Version == 1)
                         {
-                            // A version 1 file is rebuilt as version 4 and holds only the matched
-                            // description. MetaData is the input's own object, so the OEM writes
+                            // A version 1 file is rebuilt as version 4 and holds the matched
+                            // descriptions. MetaData is the input's own object, so the OEM writes
                             // below also change luminaireConfigDataModel.
-                            this.luminconfig = new LuminaireConfiguration { Version = 4, ECGDescriptions = new ECGDescriptionCollection(), MetaData = luminaireConfigDataModel.MetaData };
+                            if (!luminconfigcreated)
+                            {
+                                this.luminconfig = new LuminaireConfiguration { Version = 4, ECGDescriptions = new ECGDescriptionCollection(), MetaData = luminaireConfigDataModel.MetaData };
+                                luminconfigcreated = true;
+                            }
+
                             this.luminconfig.ECGDescriptions.Add(upgrdtedecgdescrptn);
                         }
                         else
@@ -277,9 +283,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                             continue;
                         }
                       
-                        // luminconfig is rebuilt for every old description, so the returned
-                        // configuration holds only what was built for the last one in the list.
-                        foreach (ECGDescription item in this.luminconfig.ECGDescriptions)
+                        // Only the description matched for this old description is upgraded here.
+                        foreach (ECGDescription item in new[] { upgrdtedecgdescrptn })
                         {
                             foreach (SubDevice subitem in item.SubDevices)
                             {
@@ -450,6 +455,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             try
             {
                 var availabledevicecollection = this.devicedescriptionbl.OpenAll();
+                bool lumindesccreated = false;
                 foreach (ECGDescription oldEcgDescriptions in oldLuminaireDescription.ECGDescriptions)
                 {
                     var upgrdtedecgdescrptn = availabledevicecollection.Where(x => x.MetaData.GTIN == oldEcgDescriptions.MetaData.GTIN && x.MetaData.FW_Major == oldEcgDescriptions.MetaData.FW_Major);
@@ -457,13 +463,17 @@ namespace Syrovio.Tuner4TRONIC.BL
                     // throws and stops the remaining ones.
                     if (upgrdtedecgdescrptn != null && upgrdtedecgdescrptn.Count() > 0)
                     {
-                        // This is rebuilt for each old description, so the returned description
-                        // holds only the last one. MetaData is shared with the input, so OEM
-                        // writes also change oldLuminaireDescription.
-                        this.lumindesc = new LuminaireDescription { Version = 4, ECGDescriptions = new ECGDescriptionCollection(), MetaData = oldLuminaireDescription.MetaData };
+                        // This is built once and holds the matched descriptions. MetaData is
+                        // shared with the input, so OEM writes also change oldLuminaireDescription.
+                        if (!lumindesccreated)
+                        {
+                            this.lumindesc = new LuminaireDescription { Version = 4, ECGDescriptions = new ECGDescriptionCollection(), MetaData = oldLuminaireDescription.MetaData };
+                            lumindesccreated = true;
+                        }
+
                         this.lumindesc.ECGDescriptions.Add(upgrdtedecgdescrptn.First());
 
-                        foreach (ECGDescription item in this.lumindesc.ECGDescriptions)
+                        foreach (ECGDescription item in new[] { upgrdtedecgdescrptn.First() })
                         {
                             foreach (SubDevice subitem in item.SubDevices)
                             {
@@ -653,12 +663,11 @@ namespace Syrovio.Tuner4TRONIC.BL
 
             TimeSpan diff = curtimelevl.Subtract(prevtimelevl);
 
-            string ptl = DateTime.Parse(prevTimeLevel).ToString("t");
-            string ctl = DateTime.Parse(currentTimeLevel).ToString("t");
+            string ptl = DateTime.Parse(prevTimeLevel).ToString("hh:mm tt", System.Globalization.CultureInfo.InvariantCulture);
+            string ctl = DateTime.Parse(currentTimeLevel).ToString("hh:mm tt", System.Globalization.CultureInfo.InvariantCulture);
 
-            // The AM/PM test depends on the current culture's short time pattern. Where that
-            // pattern has no AM or PM designator, neither branch matches and zero is returned. An
-            // AM start with a PM end also returns zero.
+            // The AM/PM test uses the invariant culture's designators. An AM start with a PM end
+            // returns zero.
             if ((ptl.Contains("PM") && ctl.Contains("PM")) || (ptl.Contains("AM") && ctl.Contains("AM")))
             {
                 timediff = diff;
