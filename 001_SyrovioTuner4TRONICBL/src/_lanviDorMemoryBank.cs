@@ -25,12 +25,12 @@ namespace Syrovio.Tuner4TRONIC.BL
             subDevice.Programming = astroFeature.Programming;
             // The driver-wide DALI programming flag follows the feature only while the device is
             // being programmed; otherwise it is always cleared.
-            if (ecgInstance.IsProgramming)
+            if (ecgInstance.DaliProperties != null && ecgInstance.IsProgramming)
             {
                 ecgInstance.DaliProperties.Programming = astroFeature.Programming;    
             
             }
-            else
+            else if (ecgInstance.DaliProperties != null)
             {
                 ecgInstance.DaliProperties.Programming = false;
             }
