@@ -161,14 +161,14 @@ namespace NFCBaseLib.NfcReader {
 
     /// <summary>
     /// Aligned ranges use a plain division. Otherwise the count spans from the first to the last
-    /// touched block, and it can be one too many when the end falls on a boundary. For example,
-    /// start 2 with length 6 gives (8/4) - 0 + 1 = 3 blocks.
+    /// touched block, found from the address of the last byte. For example,
+    /// start 2 with length 6 gives (7/4) - 0 + 1 = 2 blocks.
     /// </summary>
     private int CalcBlockCount(int len, int startAddress, int blockSize) {
       if (startAddress % blockSize == 0 && len % blockSize == 0) {
         return len / blockSize;
       } else {
-        return (startAddress + len) / blockSize - startAddress / blockSize + 1;
+        return (startAddress + len - 1) / blockSize - startAddress / blockSize + 1;
       }
     }
 
