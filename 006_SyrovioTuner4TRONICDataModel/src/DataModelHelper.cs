@@ -920,8 +920,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             if (nextStamp != value)
             {
-                string MainTimeStamp = value.ToString("t");
-                string NextTimeStamp = nextStamp.ToString("t");
+                string MainTimeStamp = value.ToString("hh:mm tt", CultureInfo.InvariantCulture);
+                string NextTimeStamp = nextStamp.ToString("hh:mm tt", CultureInfo.InvariantCulture);
 
                 // If sunset is a PM timestamp and sunrise is also a PM timestamp
                 if (MainTimeStamp.Contains("PM") && NextTimeStamp.Contains("PM"))
@@ -959,9 +959,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             if (nextStamp != value && value != prevStamp && prevStamp != nextStamp)
             {
-                string MainTimeStamp = value.ToString("t");
-                string MainPrevTimeStamp = prevStamp.ToString("t");
-                string MainNextTimeStamp = nextStamp.ToString("t");
+                string MainTimeStamp = value.ToString("hh:mm tt", CultureInfo.InvariantCulture);
+                string MainPrevTimeStamp = prevStamp.ToString("hh:mm tt", CultureInfo.InvariantCulture);
+                string MainNextTimeStamp = nextStamp.ToString("hh:mm tt", CultureInfo.InvariantCulture);
 
                 if (MainTimeStamp.Contains("PM") && MainPrevTimeStamp.Contains("PM") && MainNextTimeStamp.Contains("PM"))
                 {
@@ -1012,9 +1012,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             TimeSpan v2 = new TimeSpan(0, 0, 0, 0, 0);
 
             // Fetch the Current timestamp
-            string MainTimeStamp = currentTime.ToString("t");
-            string MainPrevTimeStamp = prevStamp.ToString("t");
-            string MainNextTimeStamp = nextStamp.ToString("t");
+            string MainTimeStamp = currentTime.ToString("hh:mm tt", CultureInfo.InvariantCulture);
+            string MainPrevTimeStamp = prevStamp.ToString("hh:mm tt", CultureInfo.InvariantCulture);
+            string MainNextTimeStamp = nextStamp.ToString("hh:mm tt", CultureInfo.InvariantCulture);
 
             // Calculate the time difference between current and prevstamp
             TimeSpan diffBetweenMainNPrev = currentTime.Subtract(prevStamp);
