@@ -367,10 +367,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <param name="item"></param>
         public void Insert(int index, ECGDescription item)
         {
-            // The change is raised before the insert, so listeners read the list before it holds
-            // the new item.
-            RaisePropertyChanged(() => list);
+            // The change is raised after the insert, so listeners read the list holding the new
+            // item.
             list.Insert(index, item);
+            RaisePropertyChanged(() => list);
         }
 
         /// <summary>
@@ -380,10 +380,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <returns></returns>
         public bool Remove(ECGDescription item)
         {
-            // Raised before the removal and whether or not the item was found; Removed is not
-            // raised here.
-            RaisePropertyChanged(() => list);
-            return list.Remove(item);
+            // Raised after the removal and only when the item was found; Removed is raised too.
+            bool removed = list.Remove(item);
+            if (removed)
+            {
+                RaisePropertyChanged(() => list);
+                RaiseItemRemoved(item);
+            }
+            return removed;
         }
 
         /// <summary>
@@ -392,8 +396,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <param name="index"></param>
         public void RemoveAt(int index)
         {
-            // Raises neither property change nor Removed.
+            // Raises property change and Removed.
+            ECGDescription item = list[index];
             list.RemoveAt(index);
+            RaisePropertyChanged(() => list);
+            RaiseItemRemoved(item);
         }
         #endregion Generic interface methods
         #region IsNewOSRAMECGAllowed
