@@ -1,6 +1,7 @@
 namespace Syrovio.Tuner4TRONIC.DataModel
 {
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Xml.Serialization;
@@ -463,10 +464,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             get
             {
                 decimal outputVerDecimalToModel;
-                // Parsing uses the current culture, so a value such as "1.5" may parse differently
-                // on systems that use a comma as the decimal separator. Text that cannot be parsed
+                // Parsing uses the invariant culture, so a value such as "1.5" parses the same
+                // on every system. Text that cannot be parsed
                 // gives zero instead of throwing.
-                if (!String.IsNullOrEmpty(MonitoringDataVersion) && decimal.TryParse(MonitoringDataVersion, out outputVerDecimalToModel))
+                if (!String.IsNullOrEmpty(MonitoringDataVersion) && decimal.TryParse(MonitoringDataVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out outputVerDecimalToModel))
                 {
                     return outputVerDecimalToModel;
                 }
