@@ -472,12 +472,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         }
 
         /// <summary>
-        /// Same 255 rule; the decimal is formatted with the invariant culture before being parsed
+        /// Same 255 rule; the decimal is formatted with the current culture before being parsed
         /// back in GetTime.
         /// </summary>
         public string GetSwitchOnFadeTime()
         {
-            string time = this.GetTime(this.SwitchOnFadeTime.Value.ToString(CultureInfo.InvariantCulture));
+            string time = this.GetTime(this.SwitchOnFadeTime.Value.ToString());
             if (this.SwitchOnFadeTime.Value == 255)
             {
                 return "OFF";
@@ -490,7 +490,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
         public string GetSwitchOnFadeTimeDefault()
         {
-            string time = this.GetTime(this.SwitchOnFadeTime.DefaultValue.ToString(CultureInfo.InvariantCulture));
+            string time = this.GetTime(this.SwitchOnFadeTime.DefaultValue.ToString());
             if (this.SwitchOnFadeTime.DefaultValue == 255)
             {
                 return "OFF";
@@ -1111,8 +1111,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             string strHrs, strMns;
             // Uses the current culture to parse, so the caller's string must be formatted the same
-            // way; the switch-on fade getters format with the invariant culture while the other
-            // getters do not.
+            // way; all the fade getters format with the current culture.
             int time = Convert.ToInt32(Convert.ToDouble(value));
             int hours = time / 60;
             int minutes = Math.Abs(time) % 60;
