@@ -244,6 +244,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 					where t.Value < 255
 					select t into x
 					select x.Value).ToList();
+				if (list.Count == 0 || list2.Count == 0)
+				{
+					return 0.0;
+				}
 				double[] array = new double[list.Count];
 				for (int i = 0; i < array.Length - 1; i++)
 				{
