@@ -2334,7 +2334,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
                         string propName_fade_MultipleChannel = this.GroupNameToBeDisplayedForEachInstance != null ? this.IsMultipleChannelModeEnabledForSelectedOperatingMode ? this.GroupNameToBeDisplayedForEachInstance + "." + LanguageHandler.GetValue("IDS_FadeTime") : LanguageHandler.GetValue("IDS_FadeTime") : LanguageHandler.GetValue("IDS_FadeTime");
 
-                        featureFade.Properties.Add(new FeatureSummaryProperty(this.PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.FadeTime)), this.DisplayInSummary, propName_fade_MultipleChannel, fastfadetimedefault + " " + "s", fastfadetimedefaultvalue + " " + "s", display_fastfadetime_value, display_fastfadetimedefaultvalue, this.FadeTime.PropertyPgmName));
+                        featureFade.Properties.Add(new FeatureSummaryProperty(this.PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.FastFadeTime)), this.DisplayInSummary, propName_fade_MultipleChannel, fastfadetimedefault + " " + "s", fastfadetimedefaultvalue + " " + "s", display_fastfadetime_value, display_fastfadetimedefaultvalue, this.FastFadeTime.PropertyPgmName));
                         return;
                     }
                 }
