@@ -102,25 +102,25 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     {
                         // Looks up the row whose Dali value equals the level and rounds its output
                         // to a whole percent, for example 12.6 shows as "13%". If no row matches,
-                        // FirstOrDefault returns null and reading LogOutput throws.
-                        String defaultValue = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(
+                        // the text is empty.
+                        String defaultValue = DataModelHelper.Instance.T4TLevelValues.Where(
                             x => 
                             {
                                 return x.Dali == this.DimmingLevel.DefaultValue;
                             }
-                            ).FirstOrDefault().LogOutput)) + "%";
-                        String changedValue = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(
+                            ).Select(x => Math.Round(Convert.ToDouble(x.LogOutput)) + "%").FirstOrDefault() ?? string.Empty;
+                        String changedValue = DataModelHelper.Instance.T4TLevelValues.Where(
                             x =>
                             {
                                 return x.Dali == this.DimmingLevel.Value;
                             }
-                            ).FirstOrDefault().LogOutput)) + "%";
+                            ).Select(x => Math.Round(Convert.ToDouble(x.LogOutput)) + "%").FirstOrDefault() ?? string.Empty;
                         group.Properties.Add(new FeatureSummaryProperty(this.PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_DimmingLevel"), this.DimmingLevel.Value, this.DimmingLevel.DefaultValue, changedValue, defaultValue, string.Empty));
                     }
                     else
                     {
-                        String defaultValue = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.DimmingLevel.DefaultValue).FirstOrDefault().LinearOutput)) + "%";
-                        String changedValue = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.DimmingLevel.Value).FirstOrDefault().LinearOutput)) + "%";
+                        String defaultValue = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.DimmingLevel.DefaultValue).Select(x => Math.Round(Convert.ToDouble(x.LinearOutput)) + "%").FirstOrDefault() ?? string.Empty;
+                        String changedValue = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.DimmingLevel.Value).Select(x => Math.Round(Convert.ToDouble(x.LinearOutput)) + "%").FirstOrDefault() ?? string.Empty;
                         group.Properties.Add(new FeatureSummaryProperty(this.PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_DimmingLevel"), this.DimmingLevel.Value, this.DimmingLevel.DefaultValue, changedValue, defaultValue, string.Empty));
                     }
                 }
@@ -171,9 +171,10 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             switch (propertyName)
             {
-                // A change to either name revalidates the whole group. Every other name returns
+                // A change to any of these names revalidates the whole group. Every other name returns
                 // the last stored state unchanged.
                 case "MinimumDimmingLevel":
+                case "DimmingLevel":
                 case "DimmingCurve":
                     return ValidateDimmingGroupBox(ref dimmingSettingsGroup);
                 default:
