@@ -585,9 +585,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             switch (propertyName)
             {
-                // The case is "DaliLevel" with a capital L, while the property is named Dalilevel,
-                // so a lambda over Dalilevel lands in the default case and returns daliGrpBox
-                // without revalidating it.
+                // Both spellings resolve to the same validation, since callers pass either the
+                // property name "Dalilevel" or the "DaliLevel" key.
+                case "Dalilevel":
                 case "DaliLevel":
                     if (Dalilevel != null)
                     {
