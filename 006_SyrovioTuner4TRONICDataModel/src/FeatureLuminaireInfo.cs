@@ -109,9 +109,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <returns>Summary</returns>
         public override FeatureSummary ToSummary()
         {
-            // ContentFormatVersion is dereferenced without a null check here, although the
-            // fallback below allows it to be null.
-            if (this.SelectedFeatureLuminareInfoType!= null && this.ContentFormatVersion.Value!=this.ContentFormatVersion.Off)
+            // ContentFormatVersion may be null; that case goes to the fallback below.
+            if (this.SelectedFeatureLuminareInfoType!= null && this.ContentFormatVersion != null && this.ContentFormatVersion.Value!=this.ContentFormatVersion.Off)
             {
                 return this.SelectedFeatureLuminareInfoType.ToSummary();
             }                        
