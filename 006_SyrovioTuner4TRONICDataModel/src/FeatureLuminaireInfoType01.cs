@@ -483,7 +483,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // An Error here takes priority over the non-printable Warning below, so a group with
             // both problems shows only the Error. A text longer than 22 characters, or a number
             // outside MinValue..MaxValue, is an error unless the value equals Off.
-            if ((AdditionalLuminaireInfo != null && AdditionalLuminaireInfo.Value.Length > 22 && AdditionalLuminaireInfo.Value != AdditionalLuminaireInfo.Off)
+            if ((AdditionalLuminaireInfo != null && AdditionalLuminaireInfo.Value != null && AdditionalLuminaireInfo.Value.Length > 22 && AdditionalLuminaireInfo.Value != AdditionalLuminaireInfo.Off)
                 || ((OemIdentification != null) && (OemIdentification.MinValue > OemIdentification.Value || OemIdentification.Value > OemIdentification.MaxValue) && (OemIdentification.Value != OemIdentification.Off)
                 || (OemGTIN != null) && ((OemGTIN.MinValue > OemGTIN.Value || OemGTIN.Value > OemGTIN.MaxValue) && (OemGTIN.Value != OemGTIN.Off)
                 ) || (!IsLuminareInfoTypePropertyInRange(NominalInputPower)) || !IsLuminareInfoTypePropertyInRange(ColorTemperature)
