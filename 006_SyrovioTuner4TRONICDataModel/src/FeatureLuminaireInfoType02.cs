@@ -379,6 +379,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <param name="parameterNameInActiveState">Name of the parameter in the in active state</param>
         private void DisplayParameterDetailsInSummary(PropertyBase<string> parameterToBeDisplayed, FeatureSummaryGroup featureSummaryGroup, string parameterNameActiveState, string parameterNameInActiveState)
         {
+            if (parameterToBeDisplayed == null)
+            {
+                return;
+            }
+
             if (parameterToBeDisplayed.Value == parameterToBeDisplayed.Off)
             {
                 string pgmValueStr = parameterToBeDisplayed.DefaultValue == parameterToBeDisplayed.Off ? LanguageHandler.GetValue("IDS_Not_Active") : LanguageHandler.GetValue("IDS_Available");
@@ -388,14 +393,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             }
             else
             {
-                string parameterToBeDisplayedVal = parameterToBeDisplayed.Value;
+                string parameterToBeDisplayedVal = parameterToBeDisplayed.Value ?? string.Empty;
                 // The text goes through string.Format below, so literal braces must be doubled.
                 // For example, "A{1}" becomes "A{{1}}" and prints as "A{1}". Without this, user
                 // text holding braces would throw FormatException or be read as a placeholder.
                 parameterToBeDisplayedVal = parameterToBeDisplayedVal.Replace("{", "{{");
                 parameterToBeDisplayedVal = parameterToBeDisplayedVal.Replace("}", "}}");
 
-                featureSummaryGroup.Properties.Add(new FeatureSummaryProperty(this.PgmName, Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue(parameterNameActiveState), parameterToBeDisplayed.Value, parameterToBeDisplayed.DefaultValue,string.Format(parameterToBeDisplayedVal), string.Format(parameterToBeDisplayed.DefaultValue), string.Empty));
+                featureSummaryGroup.Properties.Add(new FeatureSummaryProperty(this.PgmName, Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue(parameterNameActiveState), parameterToBeDisplayed.Value, parameterToBeDisplayed.DefaultValue,string.Format(parameterToBeDisplayedVal), string.Format("{0}", parameterToBeDisplayed.DefaultValue), string.Empty));
             }
         }
 
