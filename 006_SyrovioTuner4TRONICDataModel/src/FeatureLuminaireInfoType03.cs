@@ -326,11 +326,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 // If both the Date of Manufacture and the programming date is off, then display as off with month nd year off.
                 if (LuminaireWeekOfManufacture.Value == LuminaireWeekOfManufacture.Off && LuminaireYearOfManufacture.Value == LuminaireYearOfManufacture.Off && UseProgrammingDate.Value == false)
                 {
-                    // Actual and displayable texts are computed from the defaults alike, so both
-                    // read not active only when both defaults are Off, else available.
+                    // Actual text is computed from the defaults and displayable text from the
+                    // current values; each reads not active only when both are Off, else available.
                     string actualValue = (LuminaireWeekOfManufacture.DefaultValue == LuminaireWeekOfManufacture.Off) && (LuminaireYearOfManufacture.DefaultValue == LuminaireYearOfManufacture.Off) ?
                         LanguageHandler.GetValue("IDS_Not_Active") : LanguageHandler.GetValue("IDS_Available");
-                    string displayableValue = (LuminaireWeekOfManufacture.DefaultValue == LuminaireWeekOfManufacture.Off) && (LuminaireYearOfManufacture.DefaultValue == LuminaireYearOfManufacture.Off) ?
+                    string displayableValue = (LuminaireWeekOfManufacture.Value == LuminaireWeekOfManufacture.Off) && (LuminaireYearOfManufacture.Value == LuminaireYearOfManufacture.Off) ?
                         LanguageHandler.GetValue("IDS_Not_Active") : LanguageHandler.GetValue("IDS_Available");
 
                     
@@ -480,11 +480,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 // Braces are doubled because the text is passed to string.Format as the format
                 // string; a lone brace would throw FormatException.
-                string parameterValue = parameterToBeDisplayed.Value;
+                string parameterValue = parameterToBeDisplayed.Value ?? string.Empty;
                 parameterValue = parameterValue.Replace("{", "{{");
                 parameterValue = parameterValue.Replace("}", "}}");
                 featureSummaryGroup.Properties.Add(new FeatureSummaryProperty(PgmName, Brushes.Black, DisplayInSummary, LanguageHandler.GetValue(parameterNameActiveState),
-                    parameterToBeDisplayed.Value, parameterToBeDisplayed.DefaultValue, string.Format(parameterValue), string.Format(parameterToBeDisplayed.DefaultValue), string.Empty));
+                    parameterToBeDisplayed.Value, parameterToBeDisplayed.DefaultValue, string.Format(parameterValue), string.Format("{0}", parameterToBeDisplayed.DefaultValue), string.Empty));
             }
         }
         /// <summary>
