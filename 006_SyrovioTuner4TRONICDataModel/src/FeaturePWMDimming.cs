@@ -105,8 +105,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 if (PWMDimmingThreshold != null)
                 {
                     // The threshold only matters in hybrid mode, so it is left out of the summary
-                    // otherwise; this reads PWMThreshold without a null check.
-                    if(PWMThreshold.Value == 1)
+                    // otherwise, or when PWMThreshold is missing.
+                    if(PWMThreshold != null && PWMThreshold.Value == 1)
                     lowLevelDimmingGroup.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, DisplayInSummary, "PWM Dimming Below", PWMDimmingThreshold.Value, PWMDimmingThreshold.DefaultValue, PWMDimmingThreshold.Value + " mA",
                                                             PWMDimmingThreshold.DefaultValue + " mA", string.Empty));
                 }
