@@ -627,15 +627,15 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <returns>group statte</returns>
         private CustomGroupBoxDM PDTimingGroupStateValidation(ref CustomGroupBoxDM grpBoxPDTiming)
         {
-            // Validation proceeds if either list is loaded. If any of the three properties is
+            // Validation proceeds only when all three lists are loaded. If any of the three properties is
             // null, the box keeps its previous state.
-            if (ConstantListValues.Instance.StartFadeTimes != null || ConstantListValues.Instance.HoldTimes != null)
+            if (ConstantListValues.Instance.StartFadeTimes != null && ConstantListValues.Instance.HoldTimes != null && ConstantListValues.Instance.EndFadeTimes != null)
             {
                 if (StartFadeTime != null && HoldTime != null && EndFadeTime != null)
                 {
                     var SelectedStartFadeTime = ConstantListValues.Instance.StartFadeTimes.Find(x => x.Key == StartFadeTime.Value);
                     var SelectedHoldTime = ConstantListValues.Instance.HoldTimes.Find(x => x.Key == HoldTime.Value);
-                    var SelectedEndFadeTime = ConstantListValues.Instance.StartFadeTimes.Find(x => x.Key == EndFadeTime.Value);
+                    var SelectedEndFadeTime = ConstantListValues.Instance.EndFadeTimes.Find(x => x.Key == EndFadeTime.Value);
                     // A key with no entry in its list is detected through a null Value, and any
                     // single unmatched timing marks the whole group as an error.
                     if (SelectedStartFadeTime.Value == null || SelectedHoldTime.Value == null || SelectedEndFadeTime.Value == null)
