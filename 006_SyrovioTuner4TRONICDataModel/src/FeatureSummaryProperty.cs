@@ -73,7 +73,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     && ConnectedLuminairePropInfo.Title == LanguageHandler.GetValue("IDS_MinLevel")
                     && CurrentLuminairePropInfo.Title == LanguageHandler.GetValue("IDS_MinLevel"))
                 {
-                    return ConnectedLuminairePropInfo.SetValue != CurrentLuminairePropInfo.SetValue;
+                    return !object.Equals(ConnectedLuminairePropInfo.SetValue, CurrentLuminairePropInfo.SetValue);
                 }
 
                 return false;
@@ -100,7 +100,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 {
                     if (ConnectedLuminairePropInfo.SetValue != null && CurrentLuminairePropInfo.SetValue != null)
                     {
-                        return CurrentLuminairePropInfo.SetValue != ConnectedLuminairePropInfo.SetValue;
+                        return !object.Equals(CurrentLuminairePropInfo.SetValue, ConnectedLuminairePropInfo.SetValue);
                     }
 
                     // Reached only when at least one set value is null.
