@@ -406,11 +406,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             FeatureSummary summary = new FeatureSummary(LanguageHandler.GetValue("IDS_CorridorFunctionality"),
                 DisplayInSummary, Programming, IsFeatureDisplayedInUI);
+            summary.Groups = summary.Groups ?? new List<FeatureSummaryGroup>();
             if (TDControlTDMode != null)
             {
                 FeatureSummaryGroup summaryGroupMode = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_TDCFMode"));
-                // Groups is only created inside this block, so a null TDControlTDMode leaves it
-                // unset for the Add calls below.
+                // Groups is created again inside this block, so the mode group is added first.
                 summary.Groups = new List<FeatureSummaryGroup>();
                 summary.Groups.Add(summaryGroupMode);
                 summaryGroupMode.Properties = new List<FeatureSummaryProperty>();
@@ -758,6 +758,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             FeatureSummary summary = new FeatureSummary(LanguageHandler.GetValue("IDS_TouchDIM_TouchDIMSensor"),
                 DisplayInSummary, Programming, IsFeatureDisplayedInUI);
+            summary.Groups = summary.Groups ?? new List<FeatureSummaryGroup>();
 
 
             if (TDControlTDMode != null)
