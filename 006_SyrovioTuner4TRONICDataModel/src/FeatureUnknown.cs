@@ -101,9 +101,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                                 ? mpcProperty.Display.Name[0].Value + ".Active"
                                 : string.Empty;
 
-                            // Both value and default come from Format.Scale.Default, not from the
-                            // stored value: "0" gives "No", any other string gives "Yes".
-                            propertyValue = (mpcProperty.Format.Scale.Default == "0" ? "No" : "Yes");
+                            // The value comes from Format.Scale.SetValue and the default from
+                            // Format.Scale.Default: "0" gives "No", any other string gives "Yes".
+                            propertyValue = (mpcProperty.Format.Scale.SetValue == "0" ? "No" : "Yes");
                             propertyDefault = (mpcProperty.Format.Scale.Default == "0" ? "No" : "Yes");
                         }
                         // The raw value and default are passed alongside the formatted strings, so
