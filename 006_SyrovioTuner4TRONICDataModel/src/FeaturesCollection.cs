@@ -167,9 +167,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             }
             else
             {
-                // This lookup ignores the program name and returns the first feature of the type,
-                // which may belong to a different sub-device than the one requested.
-                FeatureBase feature = this.list.Where(x => x.GetType() == featureType).FirstOrDefault();
+                // This lookup uses the same type and program name match as the check above, so it
+                // returns the feature of the requested sub-device.
+                FeatureBase feature = this.list.Where(x => x.GetType() == featureType && x.PgmName == subDeviceProgramName).FirstOrDefault();
                 return feature;
             }
         }
