@@ -1534,32 +1534,43 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Helper
         {
             if (null != twbaseType.TemperatureMinCH1 && null != twbaseType.TemperatureMedCH1 && null != twbaseType.TemperatureMaxCH1 && null != twbaseType.ColourCoordinateTemperatureXMinCH1 && null != twbaseType.ColourCoordinateTemperatureXMedCH1 && null != twbaseType.ColourCoordinateTemperatureXMaxCH1)
             {
-                // Here the x and y fits share one guard that checks only the x inputs. The y call
-                // reads the Y properties' .Value without its own null check.
+                // The x and y fits are guarded separately, each checking its own inputs.
                 K2_cx_T_ch1 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.TemperatureMinCH1.Value, twbaseType.TemperatureMedCH1.Value, twbaseType.TemperatureMaxCH1.Value, twbaseType.ColourCoordinateTemperatureXMinCH1.Value, twbaseType.ColourCoordinateTemperatureXMedCH1.Value, twbaseType.ColourCoordinateTemperatureXMaxCH1.Value);
+            }
 
+            if (null != twbaseType.TemperatureMinCH1 && null != twbaseType.TemperatureMedCH1 && null != twbaseType.TemperatureMaxCH1 && null != twbaseType.ColourCoordinateTemperatureYMinCH1 && null != twbaseType.ColourCoordinateTemperatureYMedCH1 && null != twbaseType.ColourCoordinateTemperatureYMaxCH1)
+            {
                 K2_cy_T_ch1 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.TemperatureMinCH1.Value, twbaseType.TemperatureMedCH1.Value, twbaseType.TemperatureMaxCH1.Value, twbaseType.ColourCoordinateTemperatureYMinCH1.Value, twbaseType.ColourCoordinateTemperatureYMedCH1.Value, twbaseType.ColourCoordinateTemperatureYMaxCH1.Value);
             }
 
             if (null != twbaseType.TemperatureMinCH2 && null != twbaseType.TemperatureMedCH2 && null != twbaseType.TemperatureMaxCH2 && null != twbaseType.ColourCoordinateTemperatureXMinCH2 && null != twbaseType.ColourCoordinateTemperatureXMedCH2 && null != twbaseType.ColourCoordinateTemperatureXMaxCH2)
             {
                 K2_cx_T_ch2 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.TemperatureMinCH2.Value, twbaseType.TemperatureMedCH2.Value, twbaseType.TemperatureMaxCH2.Value, twbaseType.ColourCoordinateTemperatureXMinCH2.Value, twbaseType.ColourCoordinateTemperatureXMedCH2.Value, twbaseType.ColourCoordinateTemperatureXMaxCH2.Value);
+            }
 
+            if (null != twbaseType.TemperatureMinCH2 && null != twbaseType.TemperatureMedCH2 && null != twbaseType.TemperatureMaxCH2 && null != twbaseType.ColourCoordinateTemperatureYMinCH2 && null != twbaseType.ColourCoordinateTemperatureYMedCH2 && null != twbaseType.ColourCoordinateTemperatureYMaxCH2)
+            {
                 K2_cy_T_ch2 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.TemperatureMinCH2.Value, twbaseType.TemperatureMedCH2.Value, twbaseType.TemperatureMaxCH2.Value, twbaseType.ColourCoordinateTemperatureYMinCH2.Value, twbaseType.ColourCoordinateTemperatureYMedCH2.Value, twbaseType.ColourCoordinateTemperatureYMaxCH2.Value);
             }
 
             if (null != twbaseType.RatedCurrentOfLedMinCH1 && null != twbaseType.RatedCurrentOfLedMedCH1 && null != twbaseType.RatedCurrentOfLedMaxCH1 && null != twbaseType.ColourCoordinateCurrentXMinCH1 && null != twbaseType.ColourCoordinateCurrentXMedCH1 && null != twbaseType.ColourCoordinateCurrentXMaxCH1)
             {
-                // The y fit is inside the x-only guard, as with the temperature pair above.
+                // The y fit has its own guard, as with the temperature pair above.
                 K2_cx_I_ch1 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.RatedCurrentOfLedMinCH1.Value, twbaseType.RatedCurrentOfLedMedCH1.Value, twbaseType.RatedCurrentOfLedMaxCH1.Value, twbaseType.ColourCoordinateCurrentXMinCH1.Value, twbaseType.ColourCoordinateCurrentXMedCH1.Value, twbaseType.ColourCoordinateCurrentXMaxCH1.Value);
+            }
 
+            if (null != twbaseType.RatedCurrentOfLedMinCH1 && null != twbaseType.RatedCurrentOfLedMedCH1 && null != twbaseType.RatedCurrentOfLedMaxCH1 && null != twbaseType.ColourCoordinateCurrentYMinCH1 && null != twbaseType.ColourCoordinateCurrentYMedCH1 && null != twbaseType.ColourCoordinateCurrentYMaxCH1)
+            {
                 K2_cy_I_ch1 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.RatedCurrentOfLedMinCH1.Value, twbaseType.RatedCurrentOfLedMedCH1.Value, twbaseType.RatedCurrentOfLedMaxCH1.Value, twbaseType.ColourCoordinateCurrentYMinCH1.Value, twbaseType.ColourCoordinateCurrentYMedCH1.Value, twbaseType.ColourCoordinateCurrentYMaxCH1.Value);
             }
 
             if (null != twbaseType.RatedCurrentOfLedMinCH2 && null != twbaseType.RatedCurrentOfLedMedCH2 && null != twbaseType.RatedCurrentOfLedMaxCH2 && null != twbaseType.ColourCoordinateCurrentXMinCH2 && null != twbaseType.ColourCoordinateCurrentXMedCH2 && null != twbaseType.ColourCoordinateCurrentXMaxCH2)
             {
                 K2_cx_I_ch2 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.RatedCurrentOfLedMinCH2.Value, twbaseType.RatedCurrentOfLedMedCH2.Value, twbaseType.RatedCurrentOfLedMaxCH2.Value, twbaseType.ColourCoordinateCurrentXMinCH2.Value, twbaseType.ColourCoordinateCurrentXMedCH2.Value, twbaseType.ColourCoordinateCurrentXMaxCH2.Value);
+            }
 
+            if (null != twbaseType.RatedCurrentOfLedMinCH2 && null != twbaseType.RatedCurrentOfLedMedCH2 && null != twbaseType.RatedCurrentOfLedMaxCH2 && null != twbaseType.ColourCoordinateCurrentYMinCH2 && null != twbaseType.ColourCoordinateCurrentYMedCH2 && null != twbaseType.ColourCoordinateCurrentYMaxCH2)
+            {
                 K2_cy_I_ch2 = GetLEDCoefficientK2ForColourCoordinate(twbaseType.RatedCurrentOfLedMinCH2.Value, twbaseType.RatedCurrentOfLedMedCH2.Value, twbaseType.RatedCurrentOfLedMaxCH2.Value, twbaseType.ColourCoordinateCurrentYMinCH2.Value, twbaseType.ColourCoordinateCurrentYMedCH2.Value, twbaseType.ColourCoordinateCurrentYMaxCH2.Value);
             }
         }
