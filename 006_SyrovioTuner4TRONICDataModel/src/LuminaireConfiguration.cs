@@ -234,11 +234,16 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 return true;
             }
 
+            if (this.ECGDescriptions == null)
+            {
+                return false;
+            }
+
             foreach (ECGDescription ecgItem in this.ECGDescriptions)
             {
                 // For each device, its MetaData is checked first, then the device itself, then
                 // each of its features.
-                if (ecgItem.MetaData.IsDirty)
+                if (ecgItem.MetaData != null && ecgItem.MetaData.IsDirty)
                 {
                     return true;
                 }
@@ -577,6 +582,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 {
                     this.ECGDescriptions.Reset();
                 }
+            }
+
+            if (this.ECGDescriptions == null)
+            {
+                return;
             }
 
             foreach (ECGDescription ecgItem in this.ECGDescriptions)
