@@ -45,7 +45,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // There are two fixed slots, index 0 and index 1, in step with the two-element arrays
             // above. An ECG index of 2 or higher would throw on these arrays.
             this.programDataValues.Add(new Dictionary<string, string>());
-            luminaire.ECGDescriptions[0].Features.ToSummary();
+            luminaire?.ECGDescriptions?.FirstOrDefault()?.Features?.ToSummary();
             // Defaults to empty strings so these fields are sent as "" rather than null when the
             // luminaire supplies nothing.
             this.Tool_version = string.Empty;
@@ -416,7 +416,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                                     luminaire.ECGDescriptions[intCount].MetaData.InterfaceTypes.Contains(
                                         ApplicationConstants.ProgInterfaceType.DALI2))
                                 {
-                                    this.ModelID = luminaire.ECGDescriptions[0].MetaData.ModelID.ToString();
+                                    this.ModelID = luminaire.ECGDescriptions[intCount].MetaData.ModelID.ToString();
                                 }
                             }
                         }
