@@ -181,7 +181,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         public ulong CreateBitMaskStore(KeyValuePair<string, TagField> partOfContent)
         {
             // Mask of LengthInBits ones, for example 16 bits gives 0xFFFF.
-            return (ulong)System.Math.Pow(2, partOfContent.Value.LengthInBits) - 1;
+            return partOfContent.Value.LengthInBits >= 64 ? ulong.MaxValue : (ulong)System.Math.Pow(2, partOfContent.Value.LengthInBits) - 1;
         }
 
         public ulong DetermineValueStore(int byteCount, ulong bitmask, KeyValuePair<string, TagField> partOfContent, ByteArray data)
@@ -225,7 +225,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             // Inverted mask that clears only the field's own bits. For 4 bits at bit offset 0 it
             // is ~0xF, so the upper nibble of that byte keeps its stored value.
-            return ~(((ulong)System.Math.Pow(2, partOfContent.Value.LengthInBits) - 1) << partOfContent.Value.OffsetInBits);
+            return ~(this.CreateBitMaskStore(partOfContent) << partOfContent.Value.OffsetInBits);
         }
 
         public ulong DetermineValueRestore(int byteCount, ulong bitmask, KeyValuePair<string, TagField> partOfContent)

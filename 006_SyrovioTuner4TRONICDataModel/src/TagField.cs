@@ -29,8 +29,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 // Every assignment is trimmed to the field width. With LengthInBits 4, assigning
                 // 0x1F stores 0xF.
-                ulong Shifter = (ulong)Math.Pow(2, this.LengthInBits);
-                Shifter--;
+                ulong Shifter = this.LengthInBits >= 64 ? ulong.MaxValue : (ulong)Math.Pow(2, this.LengthInBits) - 1;
                 this.internalValue = value & Shifter;
             }
         }
