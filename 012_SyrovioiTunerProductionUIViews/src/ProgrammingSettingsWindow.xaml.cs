@@ -447,12 +447,12 @@ namespace Syrovio.iTuner.ProductionUI.Views
 
         /// <summary>
         /// Accepts a part only if it is non-blank and parses to 0-255, so "255" passes and "256"
-        /// fails. Text that is not an integer makes Convert.ToInt32 throw instead of returning
-        /// false.
+        /// fails. Text that is not an integer is invalid.
         /// </summary>
         private bool IsValidMasterKeyValues(TextBox masterKeyTextBoxReference)
         {
-            return !string.IsNullOrWhiteSpace(masterKeyTextBoxReference.Text) && (Convert.ToInt32(masterKeyTextBoxReference.Text) >= 0 && !(Convert.ToInt32(masterKeyTextBoxReference.Text) > 255));
+            int value;
+            return !string.IsNullOrWhiteSpace(masterKeyTextBoxReference.Text) && int.TryParse(masterKeyTextBoxReference.Text, out value) && (value >= 0 && !(value > 255));
         }
 
         #endregion

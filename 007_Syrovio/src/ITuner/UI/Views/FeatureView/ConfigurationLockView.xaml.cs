@@ -141,10 +141,11 @@ namespace Syrovio.ITuner.UI.Views.FeatureView
         {
             // Valid only when the part is not blank, lies in 0..255, the combined master key is
             // not zero, and the master and service keys differ. The text is parsed with
-            // Convert.ToInt32, and the blank test runs first so an empty part is never passed to
+            // int.TryParse, and the blank test runs first so an empty part is never passed to
             // it.
+            int masterKeyPart;
             return !string.IsNullOrWhiteSpace(masterKeyTextBoxReference.Text)
-                            && Convert.ToInt32(masterKeyTextBoxReference.Text) >= 0 && Convert.ToInt32(masterKeyTextBoxReference.Text) <= 255
+                            && int.TryParse(masterKeyTextBoxReference.Text, out masterKeyPart) && masterKeyPart >= 0 && masterKeyPart <= 255
                             && !this.IsMasterKeyValueisequalto255orEqualTo0() && !this.IsMasterKeyAndServiceKeysAreSame();
         }
 
@@ -159,8 +160,9 @@ namespace Syrovio.ITuner.UI.Views.FeatureView
         {
             // Same rule as for a master key part, but the zero test uses the combined service key.
             // The test for equal keys is shared, so a match marks parts of both keys red.
+            int serviceKeyPart;
             return !string.IsNullOrWhiteSpace(serviceKeyTextBoxReference.Text)
-                            && Convert.ToInt32(serviceKeyTextBoxReference.Text) >= 0 && Convert.ToInt32(serviceKeyTextBoxReference.Text) <= 255
+                            && int.TryParse(serviceKeyTextBoxReference.Text, out serviceKeyPart) && serviceKeyPart >= 0 && serviceKeyPart <= 255
                             && !this.IsServiceKeyValueisequalto255orEqualTo0() && !this.IsMasterKeyAndServiceKeysAreSame();
         }
 
