@@ -68,7 +68,8 @@ namespace Syrovio.ITuner.UI.Views.FeatureView
         private void TextBoxPreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Keys pass only while the current text is empty or a whole number from 1 to 32000.
-            if (!string.IsNullOrEmpty((sender as TextBox).Text) && (Convert.ToInt32((sender as TextBox).Text) > 0) && (Convert.ToInt32((sender as TextBox).Text) <= 32000))
+            int keyValue;
+            if (!string.IsNullOrEmpty((sender as TextBox).Text) && int.TryParse((sender as TextBox).Text, out keyValue) && (keyValue > 0) && (keyValue <= 32000))
             {
                 (sender as TextBox).ClearValue(Border.BorderBrushProperty);
                 e.Handled = false;
@@ -84,7 +85,7 @@ namespace Syrovio.ITuner.UI.Views.FeatureView
                 {
                     (sender as TextBox).BorderBrush = new SolidColorBrush(System.Windows.Media.Colors.Red);
                     (sender as TextBox).BorderThickness = new Thickness(1.05, 1.05, 1.05, 1.05);
-                    e.Handled = true;
+                    e.Handled = !(e.Key == Key.Back || e.Key == Key.Delete);
                 }
             }
         }
@@ -110,7 +111,8 @@ namespace Syrovio.ITuner.UI.Views.FeatureView
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Unlike the key handler, empty text here also gets the red border.
-            if (!string.IsNullOrEmpty((sender as TextBox).Text) && (Convert.ToInt32((sender as TextBox).Text) > 0) && (Convert.ToInt32((sender as TextBox).Text) <= 32000))
+            int textValue;
+            if (!string.IsNullOrEmpty((sender as TextBox).Text) && int.TryParse((sender as TextBox).Text, out textValue) && (textValue > 0) && (textValue <= 32000))
             {
                 (sender as TextBox).ClearValue(Border.BorderBrushProperty);
                 e.Handled = false;
