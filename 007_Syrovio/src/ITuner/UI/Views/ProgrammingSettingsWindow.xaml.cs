@@ -43,9 +43,8 @@ namespace Syrovio.ITuner.UI.Views
         private static void OnPaste(object sender, DataObjectPastingEventArgs e)
         {
             var textString = e.SourceDataObject.GetData(DataFormats.Text) as string;
-            // Pastes containing a non-digit or the exact text "0000" are cancelled. A null from
-            // GetData, when no text format is present, would throw inside Regex.IsMatch.
-            if (IsTextNumeric(textString) || textString == "0000")
+            // Pastes without text, containing a non-digit or the exact text "0000" are cancelled.
+            if (textString == null || IsTextNumeric(textString) || textString == "0000")
             {
                 e.Handled = true;
                 e.CancelCommand();
@@ -414,12 +413,13 @@ namespace Syrovio.ITuner.UI.Views
 
         private bool IsValidMasterKeyValues(TextBox masterKeyTextBoxReference)
         {
-            // Accepts 0–255. Convert.ToInt32 throws FormatException on non-digit text and
-            // OverflowException on values outside Int32, and the master-key boxes have no input
-            // filter here.
+            // Accepts 0–255. Non-digit text and values outside Int32 are treated as invalid, as
+            // the master-key boxes have no input filter here.
+            int value;
             return (!string.IsNullOrWhiteSpace(masterKeyTextBoxReference.Text) &&
-                    Convert.ToInt32(masterKeyTextBoxReference.Text) >= 0 &&
-                    Convert.ToInt32(masterKeyTextBoxReference.Text) <= 255);
+                    int.TryParse(masterKeyTextBoxReference.Text, out value) &&
+                    value >= 0 &&
+                    value <= 255);
         }
 
         private void MasterKeyUnlockCodeRadioButton_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)

@@ -462,7 +462,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 			}
 
 			string text = e.SourceDataObject.GetData(DataFormats.Text) as string;
-			if (!this.IsTimeTextAllowed(text))
+			if (text == null || !this.IsTimeTextAllowed(text))
 			{
 				e.Handled = true;
 				e.CancelCommand();
