@@ -38,7 +38,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         /// <summary>
         /// Event handler for ValueChangedEvent
         /// </summary>
-        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<int>), typeof(AstroDimTextBox));
+        public static readonly RoutedEvent ValueChangedEvent = EventManager.RegisterRoutedEvent("ValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<object>), typeof(AstroDimTextBox));
 
         /// <summary>
         /// Event handler for DisplayValueChangedEvent.
@@ -74,7 +74,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         /// <summary>
         /// Event handler for ObjectIndexChangedEvent.
         /// </summary>
-        public static readonly RoutedEvent ObjectIndexChangedEvent = EventManager.RegisterRoutedEvent("ObjectIndexChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<IValueConverter>), typeof(AstroDimTextBox));
+        public static readonly RoutedEvent ObjectIndexChangedEvent = EventManager.RegisterRoutedEvent("ObjectIndexChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<string>), typeof(AstroDimTextBox));
 
         #endregion //Events
 
@@ -129,12 +129,12 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 if (obj is AstroDimTextBox)
                 {
-                    dayByChart = new List<ChartAxisValue>();
+                    AstroDimTextBox target = (AstroDimTextBox)obj;
+                    target.dayByChart = new List<ChartAxisValue>();
                     // Anything other than a List<ChartAxisValue> or null throws
-                    // InvalidCastException here. The field is static, so the list last set on any
-                    // instance is the one every instance validates against.
-                    dayByChart = (List<ChartAxisValue>)value;
-                    return dayByChart;
+                    // InvalidCastException here. Each instance validates against its own list.
+                    target.dayByChart = (List<ChartAxisValue>)value;
+                    return target.dayByChart;
                 }
 
                 throw new NotSupportedException();
@@ -455,11 +455,10 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             }
             else
             {
-                // Without text data on the clipboard this is null, and Regex.IsMatch throws
-                // ArgumentNullException.
+                // Without text data on the clipboard this is null, and the paste is cancelled.
                 string text = e.SourceDataObject.GetData(DataFormats.Text) as string;
 
-                if (!IsTimeTextAllowed(text))
+                if (text == null || !IsTimeTextAllowed(text))
                 {
                     e.Handled = true;
                     e.CancelCommand();
@@ -513,7 +512,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 try
                 {
-                    if (Value is DateTime)
+                    if (Value is DateTime || bool.Parse(IsTimeValue))
                     {
                         Value = ValidateTextValue(TxtBox.Text);
                     }
@@ -549,12 +548,10 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         {
             try
             {
-                if (Value is DateTime)
+                if (Value is DateTime || bool.Parse(IsTimeValue))
                 {
-                    // The text is parsed again only when the current HH:mm does not contain it.
-                    // With Value 08:30, typing "8" or "8:30" or clearing the box leaves 08:30 in
-                    // place, because all three are substrings.
-                    if (!Convert.ToDateTime(Value).ToString("HH:mm").Contains(TxtBox.Text))
+                    // The text is parsed again only when it differs from the current HH:mm.
+                    if (!(Value is DateTime) || Convert.ToDateTime(Value).ToString("HH:mm") != TxtBox.Text)
                     {
                         Value = ValidateTextValue(TxtBox.Text);
                     }
@@ -573,8 +570,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         }
 
         /// <summary>
-        /// Runs after every change of DataList or Value. It reads the static list shared by all
-        /// instances and does nothing while that list is null or empty. ObjectIndex must hold
+        /// Runs after every change of DataList or Value. It reads the list of this instance
+        /// and does nothing while that list is null or empty. ObjectIndex must hold
         /// integer text and IsTimeValue must hold "True" or "False", or the Parse calls throw.
         /// Setting Value or DisplayValue in here runs the change callbacks again, and a Value
         /// change re-enters this method.
@@ -812,7 +809,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
         #region [ Private Membership ]
         
-        private static List<ChartAxisValue> dayByChart;
+        private List<ChartAxisValue> dayByChart;
         
         private DateTime scheduleTime = new DateTime();
         private string scheduleLevel;
