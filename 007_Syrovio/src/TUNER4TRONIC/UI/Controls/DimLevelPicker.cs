@@ -48,7 +48,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<IValueConverter>), typeof(DimLevelPicker));
 
         public static readonly RoutedEvent DataListValueChangedEvent = EventManager.RegisterRoutedEvent("DataListValueChanged",
-            RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<IValueConverter>), typeof(DimLevelPicker));
+            RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<List<double>>), typeof(DimLevelPicker));
 
         // Using a DependencyProperty as the backing store for Value.
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(decimal), typeof(DimLevelPicker),
@@ -71,7 +71,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 if (obj is DimLevelPicker)
                 {
-                    decimal displayValueConverted = (Convert.ToDecimal((obj as DimLevelPicker).DisplayValue));
+                    decimal displayValueConverted;
+                    decimal.TryParse((obj as DimLevelPicker).DisplayValue, out displayValueConverted);
 
                     decimal newValue = Convert.ToDecimal(value);
                     // Records the incoming value before snapping, so previousValue can differ from
@@ -283,6 +284,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
         private ContentControl body;
 
+        private bool disabledForEqualBounds;
+
         #endregion
 
         #region Types
@@ -369,7 +372,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
                             // Setting the typed text first lets Value's coercion snap it to a list
                             // entry, so the IndexOf below looks up an entry from the list.
-                            dimLevelPicker.Value = Convert.ToDecimal(dimLevelPicker.TxtBox.Text);
+                            dimLevelPicker.Value = Convert.ToDecimal(new NullConverter().ConvertBack(dimLevelPicker.TxtBox.Text, typeof(decimal), null, CultureInfo.InvariantCulture));
 
                             if (dimLevelPicker.DataList.Count > 0)
                             {
@@ -415,7 +418,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                                 dimLevelPicker.TxtBox.Text = previousValue;
                             }
 
-                            dimLevelPicker.Value = Convert.ToDecimal(dimLevelPicker.TxtBox.Text);
+                            dimLevelPicker.Value = Convert.ToDecimal(new NullConverter().ConvertBack(dimLevelPicker.TxtBox.Text, typeof(decimal), null, CultureInfo.InvariantCulture));
 
                             if (dimLevelPicker.DataList.Count > 0)
                             {
@@ -698,6 +701,12 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
         private void ValidateRangeIfControlIsEnabled()
         {
+            if (this.disabledForEqualBounds && !this.IsMinimumAndMaximumValuesareSame)
+            {
+                this.disabledForEqualBounds = false;
+                this.IsEnabled = true;
+            }
+
             // -1 is checked first, so the "no value" marker shows red even when -1 lies inside the
             // range.
             if (this.Value == -1)
@@ -712,6 +721,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 // Equal bounds allow a single value, so the control is disabled. The text box
                 // inherits IsEnabled, which fires TxtBox_EnabledChanged.
+                this.disabledForEqualBounds = true;
                 this.IsEnabled = false;
                 this.TxtBox.ClearValue(Border.BorderBrushProperty);
             }
@@ -739,9 +749,9 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                 }
                 else if (this.TxtBox.Text.Contains("."))
                 {
-                    // Text with a '.' is snapped, not range-checked. With an empty DataList this
-                    // stores 0.
-                    this.Value = this.GetValueToBeDisplayedInUI(this.TxtBox.Text);
+                    // Text with a '.' is not range-checked. It is snapped to the list, or stored
+                    // as typed when DataList is empty.
+                    this.Value = this.DataList.Count > 0 ? this.GetValueToBeDisplayedInUI(this.TxtBox.Text) : Convert.ToDecimal(this.TxtBox.Text);
                 }
                 else if (string.IsNullOrEmpty(this.TxtBox.Text) || IsTextNumeric(this.TxtBox.Text) ||
                     (Convert.ToDecimal(this.TxtBox.Text) < this.MinimalValue || Convert.ToDecimal(this.TxtBox.Text) > this.MaximalValue))
@@ -837,7 +847,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                 string text = e.SourceDataObject.GetData(DataFormats.Text) as string;
                 // Pasted text with any non-digit is refused, so a pasted '.' is rejected even
                 // though a typed one is allowed. Drag-and-drop is always refused.
-                if (IsTextNumeric(text))
+                if (text == null || IsTextNumeric(text))
                 {
                     e.Handled = true;
                     e.CancelCommand();
@@ -875,6 +885,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                     }
                     else if (this.IsMinimumAndMaximumValuesareSame)
                     {
+                        this.disabledForEqualBounds = true;
                         this.IsEnabled = false;
                         this.TxtBox.ClearValue(Border.BorderBrushProperty);
                     }
@@ -909,6 +920,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                     }
                     else if (this.IsMinimumAndMaximumValuesareSame)
                     {
+                        this.disabledForEqualBounds = true;
                         this.IsEnabled = false;
                         this.TxtBox.ClearValue(Border.BorderBrushProperty);
                     }
@@ -955,7 +967,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                         }
 
                         // With a list, Value ends at the entry nearest the text. Without one, text
-                        // below MinimalValue is raised to it, and no upper bound is applied here.
+                        // outside the range is moved to the nearer bound.
                         if (this.DataList.Count > 0)
                         {
                             double tmpValue = double.Parse(this.TxtBox.Text);
@@ -967,6 +979,10 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                             if (Convert.ToDecimal(TxtBox.Text) < this.MinimalValue)
                             {
                                 TxtBox.Text = this.MinimalValue.ToString();
+                            }
+                            else if (Convert.ToDecimal(TxtBox.Text) > this.MaximalValue)
+                            {
+                                TxtBox.Text = this.MaximalValue.ToString();
                             }
 
                             this.Value = Convert.ToDecimal(this.TxtBox.Text);
@@ -1038,8 +1054,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
         private void TxtBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Settles the value the same way Enter does: snap to the list, or raise text below
-            // MinimalValue to it. No upper bound is applied.
+            // Settles the value the same way Enter does: snap to the list, or move text outside
+            // the range to the nearer bound.
             if (this.DataList.Count > 0)
             {
                 double tmpValue = double.Parse(this.TxtBox.Text);
@@ -1050,6 +1066,10 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                 if (Convert.ToDecimal(TxtBox.Text) < this.MinimalValue)
                 {
                     TxtBox.Text = this.MinimalValue.ToString();
+                }
+                else if (Convert.ToDecimal(TxtBox.Text) > this.MaximalValue)
+                {
+                    TxtBox.Text = this.MaximalValue.ToString();
                 }
 
                 this.Value = Convert.ToDecimal(this.TxtBox.Text);
