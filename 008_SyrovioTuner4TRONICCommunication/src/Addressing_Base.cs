@@ -720,9 +720,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         public void Init(IDaliUnit daliunit)
         {
-            // The unit is stored only when Container already exists. On the first call from a
-            // constructor, Container is still null, so the unit is not stored.
-            if (daliunit != null && daliunit is DaliUnit && this.Container != null)
+            // The unit is stored whenever one is given. On the first call from a constructor,
+            // Container is still null and is created below.
+            if (daliunit != null && daliunit is DaliUnit)
             {
                 this.daliunit = (DaliUnit)daliunit;
             }
