@@ -561,9 +561,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         }
                     }
 
-                    // The block counts as final when start + count + 1 reaches the list length,
-                    // e.g. start 0, count 3 and 4 steps.
-                    if (daliSequenceStep.HighByte + daliSequenceStep.DaliType + 1 >= Sequence.Count)
+                    // The block counts as final when start + count reaches the list length,
+                    // e.g. start 0, count 3 and 3 steps.
+                    if (daliSequenceStep.HighByte + daliSequenceStep.DaliType >= Sequence.Count)
                     {
                         try
                         {
