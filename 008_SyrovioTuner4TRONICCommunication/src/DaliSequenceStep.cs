@@ -59,7 +59,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
             this.HighByte = highByte;
             this.LowByte = lowByte;
             this.Comment = comments;
-            // The expectedAnswer argument is not stored here, so ExpectedValue stays 0.
+            // The expectedAnswer argument is stored as ExpectedValue.
+            this.ExpectedValue = expectedAnswer;
             this.functionNr = functionNR;
                   
       }
@@ -88,12 +89,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
         }
 
       /// <summary>
-      /// The expectedAnswer argument is not used. Every field comes from the USB layout at offset.
+      /// The expectedAnswer argument is stored as ExpectedValue. Every other field comes from the USB layout at offset.
       /// </summary>
       public DaliSequenceStep(byte[] data, byte offset,  byte expectedAnswer = 0x00)
       {
           this.commandType = CommandType.Other;
           this.FromUsbBinary(data,offset);
+          this.ExpectedValue = expectedAnswer;
       }
 
         /// <summary>
