@@ -135,8 +135,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             get
             {
-                // This dereferences DaliProperties without the null check that IsSupported has.
-                if (this.ecgDescription.DaliProperties.Readable == false)
+                // Returns false when the description has no DALI properties, as IsSupported does.
+                if (this.ecgDescription.DaliProperties == null || this.ecgDescription.DaliProperties.Readable == false)
                 {
                     return false;
                 }
