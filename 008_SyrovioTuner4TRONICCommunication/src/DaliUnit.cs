@@ -1163,12 +1163,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 }
             }
 
-            // ClearDaliSequence sets currentSequence to null, so the check below is always false
-            // and DlgResult is not called here.
+            // ClearDaliSequence sets currentSequence to null, so the sequence is kept first and
+            // its result callback is still called here, with Timeout so no handler counts it as
+            // a reply.
+            DaliSequence timedOutSequence = this.currentSequence;
             this.ClearDaliSequence();
-            if (this.currentSequence != null)
+            if (timedOutSequence != null && timedOutSequence.DlgResult != null)
             {
-                this.currentSequence.DlgResult(0, TypeSequenceResult.UnknownError, this.currentSequence);
+                timedOutSequence.DlgResult(0, TypeSequenceResult.Timeout, timedOutSequence);
             }
 
             // In left out scenario, ECG communication missing scenario causes timeout in DALI Communication. Dali Comm timeout doesn't happen
@@ -1240,15 +1242,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // If any offset is returned from Dali Programmer this code must be changed.
             if (daliNameQueryResult[4] == 0 && daliNameQueryResult[5] == 0)
             {
-                byte[] magicCopy = new byte[50];
                 int offset = 6;
+                byte[] magicCopy = new byte[daliNameQueryResult.Length - offset];
                 // The name runs from byte 6 up to the first 0xFF. If there is no 0xFF, the code
-                // copies 50 - 6 = 44 bytes, because endIndex falls back to the buffer length of 50
-                // and not to the length of the reply.
+                // copies up to the end of the reply.
                 int endIndex = Array.FindIndex(daliNameQueryResult, offset, x => x == 0xFF);
                 if (endIndex < 0)
                 {
-                    endIndex = magicCopy.Length;
+                    endIndex = daliNameQueryResult.Length;
                 }
 
                 // If the terminator is found right at offset 6, the length is 0 and the name
@@ -1260,7 +1261,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 }
 
                 Array.Copy(daliNameQueryResult, offset, magicCopy, 0, tmpLength);
-                // The 50-byte buffer is padded with zeros. Removing "\0" removes the padding, and
+                // The name buffer is padded with zeros. Removing "\0" removes the padding, and
                 // it also removes any NUL characters inside the name.
                 this.daliMagicName = new string(Encoding.UTF8.GetChars(magicCopy)).Replace("\0", string.Empty);
             }
