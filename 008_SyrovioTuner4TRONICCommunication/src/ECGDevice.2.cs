@@ -36,13 +36,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
             monitoringDataParameterSubsetIndex = parameterSubsetIndex;
             monitoringDataBytes = valueInBytes;
 
-            // This assumes an earlier description has already been assigned, because it is
-            // dereferenced before being replaced.
-            EcgDescriptionToProgram.SetIsProgrammableValueofEachMPCProperty(null);
             // The description is replaced by the result of SerializePlainFile, so later changes to
-            // EcgDescriptionToProgram do not reach the caller's ecgDescription. The clear on line
-            // 45 still acts on the previous description.
+            // EcgDescriptionToProgram do not reach the caller's ecgDescription. The clear below
+            // acts on the new copy.
             EcgDescriptionToProgram = ecgDescription.SerializePlainFile(ecgDescription) as ECGDescription;
+            EcgDescriptionToProgram.SetIsProgrammableValueofEachMPCProperty(null);
             EcgDescriptionToProgram.SetIntefaceType(ApplicationConstants.ProgInterfaceType.IEC);
 
             InitializeMPCPages();
@@ -121,7 +119,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             // Only the first sub-device is reset here. The rest are dequeued one by one from
             // MonitoringDataMPCPage_ProcessCompleted, so resets run strictly one after another.
-            // Dequeue throws if the page lists no resettable sub-devices.
+            // If the page lists no resettable sub-devices, the status is reported at once.
+            if (!monitoringDataSubDeviceToBeReset.Any())
+            {
+                RaiseResetMonitoringDataStatus(true);
+                return;
+            }
+
             var sd = monitoringDataSubDeviceToBeReset.Dequeue();
 
             ResetErrorofEachSubDevice(sd);
