@@ -391,10 +391,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                 // bit level operation
                                 byte valueFromDevice = 0, valueFromProgram = 0;
 
-                                // Only the bits from BitField up to BitCount are copied into the
+                                // Only the BitCount bits starting at BitField are copied into the
                                 // two bytes being compared. Bits outside that range stay zero on
                                 // both sides, so they never cause a mismatch.
-                                for (byte bitfield = mpcProperty.Allocation.MemAddress.BitField; bitfield < mpcProperty.Allocation.Size.BitCount; bitfield++)
+                                for (byte bitfield = mpcProperty.Allocation.MemAddress.BitField; bitfield < mpcProperty.Allocation.MemAddress.BitField + mpcProperty.Allocation.Size.BitCount; bitfield++)
                                 {
                                     if (Binary.CheckBit((uint)compareValue.Value, bitfield))
                                     {
