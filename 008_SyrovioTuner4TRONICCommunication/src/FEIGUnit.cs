@@ -868,13 +868,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
 							ecgStatus = 0;
 						}
 
-						if (ecgStatus == 0 && Math.Abs(remainingUnWriteableTotalDataBlocks - remainingUnWriteableDataBlockAddress + 1 - (writeableDataBlocksStartAdd + writeableDataBlocksTotal)) > 0)
+						if (ecgStatus == 0 && (remainingUnWriteableDataBlockAddress < writeableDataBlocksStartAdd ? remainingUnWriteableDataBlockAddress + remainingUnWriteableTotalDataBlocks - (writeableDataBlocksStartAdd + writeableDataBlocksTotal) : remainingUnWriteableTotalDataBlocks) > 0)
 						{
 							// The second write starts just after the bank0 range when the data
 							// began before it. Otherwise it starts at the data's own start
 							// address.
 							int remainingUnWritableDataBlocksAfterStartAdd = remainingUnWriteableDataBlockAddress < writeableDataBlocksStartAdd ? writeableDataBlocksStartAdd + writeableDataBlocksTotal : remainingUnWriteableDataBlockAddress;
-							int remainingUnWritableDataBlocksAfterTotal = (remainingUnWriteableDataBlockAddress < writeableDataBlocksStartAdd) ? (remainingUnWriteableTotalDataBlocks - remainingUnWritableDataBlocksAfterStartAdd + 1) : (remainingUnWriteableTotalDataBlocks);
+							int remainingUnWritableDataBlocksAfterTotal = (remainingUnWriteableDataBlockAddress < writeableDataBlocksStartAdd) ? (remainingUnWriteableDataBlockAddress + remainingUnWriteableTotalDataBlocks - remainingUnWritableDataBlocksAfterStartAdd) : (remainingUnWriteableTotalDataBlocks);
 							ecgStatus = this.ProgramBlocks(nfcTagInfo, mode, remainingUnWritableDataBlocksAfterStartAdd, remainingUnWritableDataBlocksAfterTotal);
 						}
 					}
@@ -1429,12 +1429,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
 			}
 			else
 			{               
-				// One extra page is added when the start is not on a boundary. Start 40 with 64
-				// blocks gives ceil(64/32) = 2, plus 1 for offset 8, so 3 pages.
+				// One extra page is added when the start offset pushes the end past one more
+				// boundary. Start 40 with 64 blocks gives ceil(64/32) = 2, plus 1 for offset 8, so 3 pages.
 				numberOfPagesToRead = (int)Math.Ceiling((double)totalDataBlocks / MaxBlocksPerPageToRead);
 
 				// check start index location respect to standard block of 32 data blocks
-				if ((dataBlockStartIndex % MaxBlocksPerPageToRead) > 0)
+				if ((dataBlockStartIndex % MaxBlocksPerPageToRead) + ((totalDataBlocks - 1) % MaxBlocksPerPageToRead) >= MaxBlocksPerPageToRead)
 				{
 					numberOfPagesToRead = numberOfPagesToRead + 1;
 				}
@@ -1479,10 +1479,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 				{
 					if ((pageIndex + 1) == numberOfPagesToRead)
 					{
-						// When the end falls on a 32-block boundary, this gives 0 and the page is
-						// skipped by the next check. Example: start 0 with 64 blocks reads 32 +
-						// 32, and a third page would be 64 % 32 = 0.
-						currentPageTotalBlocks = (dataBlockStartIndex + totalDataBlocks) % MaxBlocksPerPageToRead;
+						// When the end falls on a 32-block boundary, the last page reads a full
+						// 32 blocks. Example: start 0 with 64 blocks reads 32 + 32.
+						currentPageTotalBlocks = ((dataBlockStartIndex + totalDataBlocks - 1) % MaxBlocksPerPageToRead) + 1;
 					}
 					else
 					{
@@ -1735,6 +1734,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
 							Thread.Sleep(200);
 						}
 					}
+				}
+
+				if (ecgStatus != 0)
+				{
+					break;
 				}
 			}
 
