@@ -63,13 +63,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 state.Initialize();
                 // Notification runs on a thread-pool task, so handlers may run after later
                 // transitions and on another thread.
+                var newState = value;
                 Task.Factory.StartNew(() =>
                 {
                     if (this.StateChanged != null)
                     {
-                        // The closure reads the field when the task runs, so a quick second
-                        // assignment can make both notifications carry the newer state.
-                        this.StateChanged(state);
+                        // The closure uses the state captured at assignment, so each
+                        // notification carries the state it was raised for.
+                        this.StateChanged(newState);
                     }
                 });
             }
