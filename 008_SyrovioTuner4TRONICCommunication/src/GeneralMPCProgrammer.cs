@@ -23,6 +23,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private int daliSequenceFramedCount;
         private readonly List<DaliSequence> sequenceReceivedCollection = new List<DaliSequence>();
         private List<string> subdeviceProgrammed;
+        private bool framingFailed;
         #endregion
 
         #region Constructor
@@ -246,6 +247,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                              && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
             CreateDaliSequenceOfSpecifiedDevices(subDevices);
+            if (this.framingFailed)
+            {
+                return;
+            }
             // The framed count is captured before sending starts. The reply handler compares
             // against it to decide when the run is complete.
             this.daliSequenceFramedCount = MemBankSequence.Count();
@@ -272,6 +277,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                              && PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase));
 
             CreateDaliSequenceOfSpecifiedDevices(subDevices);
+            if (this.framingFailed)
+            {
+                return;
+            }
             this.daliSequenceFramedCount = MemBankSequence.Count();
             if (this.daliSequenceFramedCount == 0)
             {
@@ -325,6 +334,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
 
             CreateDaliSequenceOfSpecifiedDevices(subDevices);
+            if (this.framingFailed)
+            {
+                return;
+            }
 
             this.daliSequenceFramedCount = MemBankSequence.Count();
             if (this.daliSequenceFramedCount == 0)
@@ -355,6 +368,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
             CreateDaliSequenceOfSpecifiedDevices(subDevices);
+            if (this.framingFailed)
+            {
+                return;
+            }
             this.daliSequenceFramedCount = MemBankSequence.Count();
             if (this.daliSequenceFramedCount == 0)
             {
@@ -381,6 +398,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
             CreateDaliSequenceOfSpecifiedDevices(subDevices);
+            if (this.framingFailed)
+            {
+                return;
+            }
 
             this.daliSequenceFramedCount = MemBankSequence.Count();
             if (this.daliSequenceFramedCount == 0)
@@ -562,6 +583,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private void CreateDaliSequenceOfSpecifiedDevices(
             IEnumerable<SubDevice> subDevices)
         {
+            this.framingFailed = false;
             try
             {
                 // Reset clears the previously framed sequence. Without it, commands from an
@@ -587,6 +609,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             catch (Exception exception)
             {
                 LogBook.Add(LogType.Error, exception);
+                this.framingFailed = true;
                 this.RaiseProgrammingFailed();
             }
         }
