@@ -47,6 +47,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private List<string> subdeviceToBeRead;
 
         private readonly List<DaliSequence> sequenceReceivedCollection = new List<DaliSequence>();
+
+        private bool readFailureRaised;
         
         #endregion
 
@@ -184,8 +186,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 // Completion is detected only when the number of accepted replies equals the
                 // number of framed sequences. A reply rejected by the check above is never
-                // counted, so one invalid or timed-out reply keeps the read from completing or
-                // reporting failure here.
+                // counted, so one invalid or timed-out reply keeps the read from completing and
+                // is reported as a failure below instead.
                 if (daliSequenceFramedCount == sequenceReceivedCollection.Count)
                 {
                     try
@@ -258,6 +260,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     }
                 }
             }
+            else if (!readFailureRaised)
+            {
+                readFailureRaised = true;
+                Task.Factory.StartNew(this.RaiseReadFailure);
+            }
         }
 
         /// <summary>
@@ -278,6 +285,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // Old replies are cleared before the new sequences are framed and counted, so the
             // completion check compares counts from the same pass.
             this.sequenceReceivedCollection.Clear();
+            this.readFailureRaised = false;
 
             // Generates the sequence.
             this.CreateDataReadAllDaliSequence(updateConfiguration, isReadingInAddressedMode);
