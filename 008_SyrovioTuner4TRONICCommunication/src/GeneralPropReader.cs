@@ -114,10 +114,16 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <param name="sequence">dali sequence</param>
         public override void DaliSequenceResultHandler(byte port, TypeSequenceResult result, DaliSequence sequence)
         {
-            // Invalid or timed-out replies are dropped and not counted, so a single lost reply
-            // means the count never matches and no value is reported.
+            // Invalid or timed-out replies are not counted; the first one ends the current query
+            // and the caller gets a failed completion without a value.
             if (sequence.ReplyType == TypeReply.Invalid || sequence.ReplyType == TypeReply.Timeout || result == TypeSequenceResult.Timeout)
             {
+                if (this.currentAction != PageAction.None)
+                {
+                    this.currentAction = PageAction.None;
+                    this.RaiseProcessCompleted(new PageProcessArgs(PageProcessResult.Failed));
+                }
+
                 return;
             }
 
