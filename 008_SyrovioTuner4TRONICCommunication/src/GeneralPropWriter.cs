@@ -498,7 +498,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             Reset();
 
-            var bank1Subdevice = ecgDescription.SubDevices.Where(x => x.PgmName == "Bank1").FirstOrDefault(y => y.Programming = true);
+            var bank1Subdevice = ecgDescription.SubDevices.Where(x => x.PgmName == "Bank1").FirstOrDefault(y => y.Programming == true);
 
             var subDevices = ecgDescription.SubDevices.Where(IsProgrammable);     //Ignore subs read-only=1 nonprogrammable
 
@@ -564,7 +564,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 {
                     // Every scale type, including default, takes the same path, so the value is
                     // handed to FormatScaleHandler as it stands.
-                    switch (luminaireInfoMpc.Format.Scale.TypeField)
+                    switch (luminaireInfoMpc.Format?.Scale?.TypeField)
                     {
                         case MPCProperty.ScaleType.HexBytes:
                         case MPCProperty.ScaleType.Time:
