@@ -217,6 +217,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         else
                         {
                             MultipleDaliMagicFound = true;
+                            if (oDev != null)
+                            {
+                                oDev.Dispose();
+                            }
                             return null;
                         }
                     }
@@ -550,6 +554,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         RegisterForDeviceNotifications(IntPtr.Zero);
 
                         IsNewlyArrived = true;
+                        isDeviceOpen = true;
                     }
                     catch (Exception e)
                     {
@@ -558,12 +563,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     }
                     finally
                     {
-                        // Set in finally, so IsOpen becomes true and OnDeviceAdded is raised even
-                        // when reading the caps threw.
-                        isDeviceOpen = true;
+                        // The preparsed data is freed on every exit; IsOpen and OnDeviceAdded
+                        // follow only when the streams and the first read were set up.
                         HidD_FreePreparsedData(ref lpData);
-                        RaiseOnDeviceAdded();
                     }
+                    RaiseOnDeviceAdded();
                     return;
                 }
                 // GenerateWithWinError reads the last Win32 error, so no other Win32 call may run
