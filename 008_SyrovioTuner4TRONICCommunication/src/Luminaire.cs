@@ -1463,8 +1463,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
             else if (ecgState == ECGStates.ProgrammingTerminated)
             {
-                // A terminated special-mode activation is still reported as complete.
-                this.RaiseLuminaireProgrammingComplete();
+                // A terminated special-mode activation is reported as a failure.
+                this.RaiseLuminaireProgrammingFailed();
             }
             else
             {
@@ -1883,6 +1883,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
             ecgDevice.ECGScanCompleted -= this.ECGDevice_ECGScanCompleted;
             ecgDevice.ECGScanCompleted += this.ECGDevice_ECGScanCompleted;
 
+            // The handle is reset before ScanDeviceInfo is started, so a scan that completes
+            // synchronously still leaves the handle set for the wait below.
+            this.scanInformationReceivedEvent.Reset();
             if (this.luminaireConfiguration != null)
             {
                 ecgDevice.ScanDeviceInfo(this.luminaireConfiguration.ECGDescriptions.FirstOrDefault(), broadcast, getPowerStatusOnly);
@@ -1892,10 +1895,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 ecgDevice.ScanDeviceInfo(null, broadcast, getPowerStatusOnly);
             }
 
-            // The handle is reset after ScanDeviceInfo is started. If the scan completes
-            // synchronously and sets the handle before this reset, the set is lost and the wait
-            // runs for the full 20 seconds.
-            this.scanInformationReceivedEvent.Reset();
+
             // The wait blocks the calling thread for up to 20 seconds until
             // ECGDevice_ECGScanCompleted sets the handle. Returning false on a timeout or a stop
             // ends the caller's scan loops.
@@ -2370,7 +2370,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         }
         private void MonitoringDataMPCPage_ProcessCompleted(bool status)
         {
-            this.RaiseResetMonitoringDataStatus(true);
+            this.RaiseResetMonitoringDataStatus(status);
         }
 
         private void RaiseResetMonitoringDataStatus(bool status)
