@@ -197,7 +197,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // The filtered properties are kept in a field because ParseLockByteResponse reads
                 // them later to decode the replies.
                 this.emconfigLockByteProperties = mpcSubDevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.ConfigLockByte.ToUpper()));
-                MPCProperty propertyConfigLockByte = this.emconfigLockByteProperties.First();
+                MPCProperty propertyConfigLockByte = this.emconfigLockByteProperties.FirstOrDefault();
 
                 if (propertyConfigLockByte == null)
                 {

@@ -1271,9 +1271,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // The match is a case-insensitive substring, so the Unused variant is included as
                 // well. The first match drives the read address.
                 this.masterPasswordStatusInfoProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains("MSK-0:MasterPwdStatusInfo".ToUpper()));
-                // First throws on an empty set instead of returning null, so the null check below
-                // never catches a missing property.
-                MPCProperty prop = masterPasswordStatusInfoProperties.First();
+                // FirstOrDefault returns null on an empty set, so the check below catches a
+                // missing property.
+                MPCProperty prop = masterPasswordStatusInfoProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
@@ -1311,7 +1311,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // ServicePwdStatusInfo-Unused.
                 this.servicePasswordStatusInfoProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains("MSK-0:ServicePwdStatusInfo".ToUpper()));
                 
-                MPCProperty prop = servicePasswordStatusInfoProperties.First();
+                MPCProperty prop = servicePasswordStatusInfoProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
@@ -1350,7 +1350,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.permissionserviceProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(pgmlierals.ConfiguruationLockPermService.ToUpper()));
 
                 
-                MPCProperty prop = permissionserviceProperties.First();
+                MPCProperty prop = permissionserviceProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
@@ -1389,7 +1389,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.permissionuserProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(pgmlierals.ConfiguruationLockPermUser.ToUpper()));
 
                 
-                MPCProperty prop = permissionuserProperties.First();
+                MPCProperty prop = permissionuserProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
@@ -1428,7 +1428,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // arrive.
                 this.masterPasswordProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(configurationLockFeatureMPCProperties.ConfigurationLockMasterPWD.ToUpper()));
 
-                var prop = masterPasswordProperties.First();
+                var prop = masterPasswordProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
@@ -1464,7 +1464,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 this.servicePasswordProperties = subdevice.PropertyList.Where(x => x.Allocation != null && x.PgmName.ToUpper().Contains(configurationLockFeatureMPCProperties.ConfiguruationLockServicePwd.ToUpper()));
 
-                MPCProperty prop = servicePasswordProperties.First();
+                MPCProperty prop = servicePasswordProperties.FirstOrDefault();
                 if (prop == null)
                 {
                     return;
