@@ -766,6 +766,9 @@ namespace Syrovio.Tuner4TRONIC.Communication {
         // format is present. The order is Scale, HexBytes, ExpValues, EnumValues, Enum.
         convertedValue = ExtractReplyValue(mpcProperty.Allocation.MemAddress.Bank
                 , (byte)mpcProperty.Allocation.MemAddress.ByteField, receivedSequenceCollection);
+        if (convertedValue == null) {
+          return null;
+        }
         if (mpcProperty.Format.Scale != null) {
           byte[] valueArray = new byte[1];
           valueArray[0] = convertedValue;
@@ -987,12 +990,12 @@ namespace Syrovio.Tuner4TRONIC.Communication {
         }
 
         // This is decided once for the whole batch so that repetitions are not split across
-        // sequences. When it is true, every repetition is passed the force flag and so opens its
-        // own sequence.
+        // sequences. When it is true, only the first repetition is passed the force flag, so the
+        // batch starts one new sequence.
         bool addToNewSequence = (daliSequence != null) && ((daliSequence.Count + daliCommandItem.MaxCommandsToBeSent) > daliSequence.MaxDaliCommands);
 
         for (int counter = 0; counter < daliCommandItem.MaxCommandsToBeSent; counter++) {
-          AddDaliCommandSequenceStepToThisSequence(this.WriteValueCommand(higByte, lowByte, "DaliCommands", expectedResult, bitand, bitor), addToNewSequence);
+          AddDaliCommandSequenceStepToThisSequence(this.WriteValueCommand(higByte, lowByte, "DaliCommands", expectedResult, bitand, bitor), addToNewSequence && counter == 0);
         }
       } else if (daliCommandItem.Delay != null) {
         double delay;
