@@ -82,7 +82,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
                     this.DaliCommandItemQueue.Enqueue(item);
                 }
 
-                this.DaliCommandItemQueue.OrderBy(x => x.CommandNumber);
+                this.DaliCommandItemQueue = new Queue<DaliCommandItem>(this.DaliCommandItemQueue.OrderBy(x => x.CommandNumber));
             }
         }
 
@@ -100,7 +100,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
                     this.DaliCommandItemQueue.Enqueue(item);
                 }
 
-                this.DaliCommandItemQueue.OrderBy(x => x.CommandNumber);
+                this.DaliCommandItemQueue = new Queue<DaliCommandItem>(this.DaliCommandItemQueue.OrderBy(x => x.CommandNumber));
             }
         }
 
@@ -139,8 +139,24 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
 
                     if (daliCommandItem != null && daliCommandItem.Delay != null)
                     {
-                        this.DaliCommandItemQueue.Dequeue();
-                        this.AddDaliCommandsToDaliSequence(daliCommandItem);
+                        // Each Delay item waits, then the items up to the next Delay are framed
+                        // as one more batch, and the framed count grows by its sequences.
+                        this.Reset();
+                        while (this.DaliCommandItemQueue.Any() && !this.MemBankSequence.Any())
+                        {
+                            this.AddDaliCommandsToDaliSequence(this.DaliCommandItemQueue.Dequeue());
+                            while (this.DaliCommandItemQueue.Any() && this.DaliCommandItemQueue.First().Delay == null)
+                            {
+                                this.AddDaliCommandsToDaliSequence(this.DaliCommandItemQueue.Dequeue());
+                            }
+                        }
+
+                        if (this.MemBankSequence.Any())
+                        {
+                            this.daliSequenceFramedCount += this.MemBankSequence.Count();
+                            this.UpdateQueueStartSequence(this.controlGearBase);
+                            return;
+                        }
                     }
                 }
 
