@@ -491,7 +491,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
           // The device counts as already programmed offline only when its MSK memory bank is among
           // the banks flagged in the programming request register and the password read for it is
           // not zero.
-          if ((indexListForProgrammableMemoryBank.Count > index) && indexListForProgrammableMemoryBank.Contains(index))
+          if (indexListForProgrammableMemoryBank.Contains(index))
           {
             return (passwordValue != 0);
           }
