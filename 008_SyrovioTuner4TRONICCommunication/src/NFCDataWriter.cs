@@ -855,9 +855,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             {
                                 return false;
                             }
-                            // Every pass adds the same banks again, which would make ToDictionary
-                            // throw on duplicate keys as soon as there are two or more passes with
-                            // any bank present.
+                            // Every pass adds the same banks again, so duplicates are removed
+                            // before the dictionary is built.
                             memoryBankNumber.AddRange(GetMemoryBankNumber(ecgDescription.DaliProperties));
                         }
                     }
@@ -873,7 +872,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
             // Bank numbers are stored both as key and value, so each must fit a byte;
             // Convert.ToByte throws above 255.
-            memoryBankObject = memoryBankNumber.ToDictionary(x => Convert.ToInt16(x), x => Convert.ToByte(x));
+            memoryBankObject = memoryBankNumber.Distinct().ToDictionary(x => Convert.ToInt16(x), x => Convert.ToByte(x));
             // The instance selection is put back to 0 afterwards so later operations do not run
             // against the last channel written.
             ecgDescription.SetInstanceValue(0);
