@@ -496,6 +496,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     }, new object());
                     return;
                 }
+                catch (ThreadInterruptedException)
+                {
+                    return;
+                }
                 catch (Exception err)
                 {
                     this.asyncOperation.Post(delegate(object argobj)
@@ -614,6 +618,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     {
                         readerDisconnected(string.Empty);
                     }, new object());
+                    this.StopTimer();
                     return false;
                 }
 
@@ -649,6 +654,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                     }, new object());
                                 }
 
+                                this.StopTimer();
                                 return false;
                             }
                         }
