@@ -84,6 +84,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         // of the new detection, so its existing connection survives the rescan.
                         INFCUnit nfcUnit = scannedNFCUnits.Where(x => x.DeviceID == nfcUnitdetected.DeviceID).FirstOrDefault();
 
+                        if (nfcUnit != null)
+                        {
+                            nfcUnitdetected.Close();
+                        }
+
                         if (nfcUnit == null)
                         {
                             nfcUnitdetected.DeviceFound = true;
@@ -184,6 +189,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             if (fU.Connect(dispose: false))
                             {
                                 FEIGUnit fUSpec = FEIGUnitFactory.GetSpecificFEIGUnit(fU.NFCReaderType, (uint)deviceID);
+                                fU.Close();
 
                                 fUSpec.SaveReaderComPortDeviceID = (uint)deviceID;
 
