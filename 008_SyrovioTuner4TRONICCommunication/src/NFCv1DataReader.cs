@@ -107,13 +107,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
             //we have to read even the monitoring data parameters
             protectedAddress = protectedAddress > maxAddress ? protectedAddress : maxAddress;
 
-            // Block index of the lowest readable byte, rounded up, so a start address that is not
-            // a multiple of 4 skips its partial block. Example: minAddress 6 gives block 2 (byte
-            // 8), so bytes 6 and 7 are not read.
-            int startBlockAddress = (int)Math.Ceiling(minAddress / 4.0);
-            // Block count covers the byte span from minAddress to protectedAddress, rounded up.
-            // Example: min 6, protected 21 gives ceil(15 / 4) = 4 blocks.
-            int totalBlocks = (int)Math.Ceiling((protectedAddress - minAddress) / 4.0);
+            // Block index of the lowest readable byte, rounded down, so a start address that is not
+            // a multiple of 4 still reads its partial block. Example: minAddress 6 gives block 1
+            // (byte 4).
+            int startBlockAddress = (int)Math.Floor(minAddress / 4.0);
+            // Block count covers the byte span from the first block start to protectedAddress,
+            // rounded up. Example: min 6, protected 21 gives ceil(17 / 4) = 5 blocks.
+            int totalBlocks = (int)Math.Ceiling((protectedAddress - startBlockAddress * 4) / 4.0);
             #endregion Get minimum and maximum address
 
             var dataBlocks = ReadTransponderData(startBlockAddress, totalBlocks);
@@ -216,10 +216,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 maxAddress = ecgDescription.DaliProperties.PropertyList.ToArray().Where(p => p.Allocation != null && p.Allocation.MemAddress != null && p.Allocation.Size != null).
                         Max(x => x.Allocation.MemAddress.ByteField + x.Allocation.Size.ByteCount);
             }
-            // Only the first OTConfig sub-device in the description is searched. If it has no
-            // property with this PgmName, the sequence is empty and the Min below throws
-            // InvalidOperationException.
-            IEnumerable<MPCProperty> subDevices1 = readableSubDevices.Select(x => x.PropertyList.Where(y => y.PgmName == otconfiguration.PgmName)).FirstOrDefault();
+            // All OTConfig sub-devices are searched for properties with this PgmName. If none has
+            // one, the property itself is used.
+            IEnumerable<MPCProperty> subDevices1 = readableSubDevices.SelectMany(x => x.PropertyList.Where(y => y.PgmName == otconfiguration.PgmName)).DefaultIfEmpty(otconfiguration);
             var minAddress = subDevices1.Where(x => x.Allocation != null && x.Allocation.MemAddress != null).Min(x => x.Allocation.MemAddress.ByteField);
 
             var protectedAddress = subDevices1.Where(x => x.Allocation != null && x.Allocation.MemAddress != null).
@@ -232,10 +231,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // Floor keeps the first byte of the property inside the first block read. Example:
             // minAddress 6 gives block 1, which starts at byte 4.
             startBlockAddress = (int)Math.Floor(minAddress / 4.0); //Pagewise read so floor has been taken
-            // Count is taken from the byte span and not from the floored block start, so a span
-            // that crosses a block boundary can end one block short. Example: min 6, protected 14
-            // gives 2 blocks from block 1, covering bytes 4 to 11.
-            totalBlocks = (int)Math.Ceiling((protectedAddress - minAddress) / 4.0);
+            // Count is taken from the floored block start, so a span that crosses a block boundary
+            // is fully covered. Example: min 6, protected 14 gives 3 blocks from block 1, covering
+            // bytes 4 to 15.
+            totalBlocks = (int)Math.Ceiling((protectedAddress - startBlockAddress * 4) / 4.0);
         }
 
         private bool ReadFromDataBlocks(MPCProperty mpcProperty, Dictionary<short, byte> dataBlocks)
