@@ -718,7 +718,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             foreach (var item in dataValues)
             {
-                if (allReadableProperties.Any(x => x.Allocation != null && x.Allocation.MemAddress != null &&
+                if (allReadableProperties.Any(x => x.Allocation != null && x.Allocation.MemAddress != null && x.Allocation.Size != null &&
                             item.Key >= x.Allocation.MemAddress.ByteField &&
                             item.Key < x.Allocation.MemAddress.ByteField +
                             (byte)Math.Max((int)x.Allocation.Size.ByteCount, (x.Allocation.Size.BitCount > 0) ? 1 : 0) &&
