@@ -117,6 +117,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                 // A port that does not answer is disposed, and if it was new it is
                                 // not cached.
                                 deviceInstance.Dispose();
+                                if (!forceRefresh)
+                                {
+                                    scannedOTProgrammers.Remove(deviceInstance);
+                                }
                             }
                         }
 
