@@ -942,7 +942,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>
         /// Query Random Address Low
         /// </summary>
-        DALI_C_QueryRandomAddressLow = 194,
+        DALI_C_QueryRandomAddressLow = 196,
 
         /// <summary>
         /// Query Random Address Mid
@@ -952,7 +952,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <summary>
         /// Query Random Address High
         /// </summary>
-        DALI_C_QueryRandomAddressHigh = 196,
+        DALI_C_QueryRandomAddressHigh = 194,
 
         /// <summary>
         /// Read Memory Location
