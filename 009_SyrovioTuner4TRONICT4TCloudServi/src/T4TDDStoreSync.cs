@@ -53,7 +53,7 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
                             Thread.Sleep(waitForDuration);
 
                             List<string> fileRefsToDownload = GetMismatchingLocalDDFileNames(ddInfoList);
-                            if (fileRefsToDownload != null && fileRefsToDownload.Count > 0)
+                            if (fileRefsToDownload != null)
                             {
                                 Thread.Sleep(waitForDuration);
 
@@ -468,7 +468,7 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
             {
                 using (var client = new System.Net.Http.HttpClient())
                 {
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
 
                     client.BaseAddress = new Uri(url);
                     client.DefaultRequestHeaders.Add("x-api-key", ApplicationHelper.GetMachineId());
