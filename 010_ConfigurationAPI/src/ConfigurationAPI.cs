@@ -159,8 +159,8 @@ namespace ConfigurationAPI
                         hwECGDescriptions = matchingGTINList.FirstOrDefault(x => x.MetaData.HW_Major == hardwareVersionSetValue);
                     }
 
-                    // When fw and hw each match some record but never the same one, none of these
-                    // branches returns and matchedECG stays null.
+                    // When fw and hw each match some record but never the same one, the last
+                    // branch reports that the combination does not match.
                     if (fwECGDescriptions == null && hwECGDescriptions == null && isHWSelected)
                     {
                         //Both fw and hw dont have any matching
@@ -175,6 +175,11 @@ namespace ConfigurationAPI
                     {
                         //Hw doesnt match with any record
                         return ApplicationConstants.ReturnCode.HwVersionDontMatch;
+                    }
+                    else
+                    {
+                        //Fw and hw match different records, but no record matches both
+                        return ApplicationConstants.ReturnCode.BothFwHwDontMatch;
                     }
                 }
 
