@@ -240,9 +240,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     if (configIdProperty != null)
                     {
-                        // Only the text before the first "ff" or "00" substring is kept, converted
-                        // into a 13 byte buffer. For example, "414243ff..." keeps "414243".
-                        byte[] vendorSpecificContentBytes = Binary.ConvertHexStringToBytes(configIdProperty.Format.Scale.SetValue.Split(new string[] { "ff", "00" }, StringSplitOptions.None)[0], 13);
+                        // Only the bytes before the first 0xFF or 0x00 byte are kept. For example,
+                        // "414243ff..." keeps 0x41 0x42 0x43.
+                        byte[] vendorSpecificContentBytes = Binary.ConvertHexStringToBytes(configIdProperty.Format.Scale.SetValue, 13).TakeWhile(x => x != 0xff && x != 0x00).ToArray();
                         // The bytes are read as UTF-8, and any NUL characters left over from the
                         // fixed buffer are removed. For example, "414243" gives "ABC".
                         string configIdConverted = new string(Encoding.UTF8.GetChars(vendorSpecificContentBytes)).Replace("\0", string.Empty);

@@ -79,9 +79,8 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                 else if (mpcPropertyCodeID != null)
                 {
-                    // The hex text is cut at the first "ff" or "00" to drop the padding. Any
-                    // encoded byte that itself contains those digit pairs also ends the ID early.
-                    byte[] idBytes = Binary.ConvertHexStringToBytes(mpcPropertyCodeID.Format.Scale.SetValue.Split(new[] { "ff", "00" }, StringSplitOptions.None)[0], 13);
+                    // The bytes are cut at the first 0xFF or 0x00 byte to drop the padding.
+                    byte[] idBytes = Binary.ConvertHexStringToBytes(mpcPropertyCodeID.Format.Scale.SetValue, 13).TakeWhile(x => x != 0xff && x != 0x00).ToArray();
                     // Null characters left from converting into a fixed 13-byte buffer are removed
                     // from the decoded text.
                     string id = new string(Encoding.UTF8.GetChars(idBytes)).Replace("\0", string.Empty);

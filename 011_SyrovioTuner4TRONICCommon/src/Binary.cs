@@ -300,6 +300,10 @@ namespace Syrovio.Tuner4TRONIC.Common
                 {
                     return Convert.ToInt64(value);
                 }
+                else if (string.Compare(xmlDatatype, "xsd:int", true) == 0 && (Binary.IsNegative(value)))
+                {
+                    return Convert.ToInt32(value);
+                }
                 else if (string.Compare(xmlDatatype, "xsd:boolean", true) == 0)
                 {
                     // "xsd:boolean" is parsed as a byte, so only numeric text such as "0" or "1"
@@ -434,10 +438,15 @@ namespace Syrovio.Tuner4TRONIC.Common
             }
 
             // arguments valid, continue with conversion.
+            if (value.Length % 2 != 0)
+            {
+                value = "0" + value;
+            }
+
             byte[] returnValue = new byte[value.Length / 2];
 
             // Pairs are read left to right, so the first pair becomes element 0: "1234" gives {
-            // 0x12, 0x34 }. With an odd digit count the last digit is dropped: "abc" gives { 0xab
+            // 0x12, 0x34 }. An odd digit count gets a leading zero: "abc" gives { 0x0a, 0xbc
             // }. Null text throws NullReferenceException at value.Length.
             for (int index = 0; index < returnValue.Length; index++)
             {
