@@ -26,11 +26,11 @@ namespace Syrovio.Tuner4TRONIC.Common
             int min = Convert.ToInt32(timeSpan.Minutes, System.Globalization.CultureInfo.InvariantCulture);
             // Minutes become hundredths via "0.mm" × 1.67 rounded to 2 places, close to mm/60: 30
             // gives 0.5, 45 gives 0.75, 59 gives 0.99. Seconds are ignored.
-            double tempMin = Math.Round((double.Parse(@"0." + min.ToString("00")) * 1.67), 2);
+            double tempMin = Math.Round((double.Parse(@"0." + min.ToString("00"), System.Globalization.CultureInfo.InvariantCulture) * 1.67), 2);
 
             adTime = hours + tempMin;
 
-            if (dateValue.ToString("tt").Contains("PM"))
+            if (dateValue.ToString("tt", System.Globalization.CultureInfo.InvariantCulture).Contains("PM"))
             {
                 adTime -= 12;
             }
@@ -64,7 +64,7 @@ namespace Syrovio.Tuner4TRONIC.Common
             double hours = Convert.ToDouble(timeSpan.Hours, System.Globalization.CultureInfo.InvariantCulture);
 
             int min = Convert.ToInt32(timeSpan.Minutes, System.Globalization.CultureInfo.InvariantCulture);
-            double tempMin = Math.Round((double.Parse(@"0." + min.ToString("00")) * 1.67), 2);
+            double tempMin = Math.Round((double.Parse(@"0." + min.ToString("00"), System.Globalization.CultureInfo.InvariantCulture) * 1.67), 2);
 
             adTime = hours + tempMin;
 
