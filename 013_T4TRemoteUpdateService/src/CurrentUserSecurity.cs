@@ -54,10 +54,10 @@ namespace T4TRemoteUpdateService
                     //If we find one that matches the identity we are looking for
                     if (rule.AccessControlType.Equals(AccessControlType.Deny))
                     {
-                        // A rule counts only if it covers every requested bit. A Deny for Read
-                        // does not block a request for Write, and a partial Allow does not grant
-                        // it.
-                        if ((rule.FileSystemRights & right) == right)
+                        // A Deny counts if it covers any requested bit; an Allow only if it covers
+                        // every one. A Deny for Read does not block a request for Write, and a
+                        // partial Allow does not grant it.
+                        if ((rule.FileSystemRights & right) != 0)
                         {
                             if (rule.IsInherited)
                                 isDenyRuleViaInherit = true;
