@@ -163,9 +163,9 @@ namespace T4TRemoteUpdateService
         {
             try
             {
-                // Creates an empty file even when there are no names to save. Reading that empty
-                // file later throws in the XML serializer.
-                if (!File.Exists(ChangeSetFileNamesListFilePath))
+                // Creates the file only when there are names to save, so no empty file is left
+                // behind for the XML serializer to read.
+                if (!File.Exists(ChangeSetFileNamesListFilePath) && applicationFileNames != null && applicationFileNames.Count > 0)
                 {
                     File.Create(ChangeSetFileNamesListFilePath).Close();
                 }
