@@ -402,7 +402,14 @@ namespace Syrovio.Tuner4TRONICConsole
         // Starting Programming
         Task.Factory.StartNew(() =>
         {
-          ProgrammingAPI.ProgrammingAPI.Program(WriteCompleted);          
+          try
+          {
+            ProgrammingAPI.ProgrammingAPI.Program(WriteCompleted);
+          }
+          catch
+          {
+            WriteCompleted(ApplicationConstants.ReturnCode.GeneralApplicationError);
+          }
         });
         
         // WaitOne without a timeout returns only after Set, so this branch is never taken and the
