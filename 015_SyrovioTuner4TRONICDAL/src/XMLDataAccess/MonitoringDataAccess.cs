@@ -13,6 +13,8 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
     {
         #region Properties
 
+        private static XmlSerializer plainFileSerializer;
+
         public override FileFormats FileFormat
         {
             get
@@ -96,9 +98,11 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
             Type[] xmlIncludeTypes = new Type[]
             {
             };
-            // An XmlSerializer built with overrides is not cached by the framework, so a new one
-            // is generated on every call.
-            XmlSerializer serializer = new XmlSerializer(typeof(ValuableData), overrides, xmlIncludeTypes, null, null);
+            // An XmlSerializer built with overrides is not cached by the framework, so it is
+            // kept in a static field and generated only once.
+            if (plainFileSerializer == null)
+                plainFileSerializer = new XmlSerializer(typeof(ValuableData), overrides, xmlIncludeTypes, null, null);
+            XmlSerializer serializer = plainFileSerializer;
             using (StreamReader stream = new StreamReader(fileName))
             {
                 // Reading BaseStream lets the serializer detect the encoding from the XML
