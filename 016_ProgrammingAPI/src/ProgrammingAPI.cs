@@ -413,6 +413,7 @@ namespace ProgrammingAPI
         public static void Program(WriteCompleteCallback callback)
         {
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            writeCompleteCallback = callback;
 
             if (Helper.IsExpired(Version))
             {
@@ -425,8 +426,8 @@ namespace ProgrammingAPI
                 RaiseWriteCallBack(ApplicationConstants.ReturnCode.LuminaireProgramming);
                 return;
             }
-            // The callback is stored only after the expiry and no-file checks, so those two
-            // failures go to the previous callback, if one is still set.
+            // The callback is stored before the expiry and no-file checks, so those two
+            // failures go to this caller's callback.
             writeCompleteCallback = callback;
 
             // With a writable file, the stored results decide the batch limit. With a read-only
@@ -660,6 +661,7 @@ namespace ProgrammingAPI
         public static void Program(string masterKey, bool verifyProgramming, bool enableSingleProgramming, bool disableFamilyProgramming, WriteCompleteCallback callback)
         {
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            writeCompleteCallback = callback;
 
             if (Helper.IsExpired(Version))
             {
@@ -678,8 +680,8 @@ namespace ProgrammingAPI
             // caller's values are ignored.
             OverwriteProgrammingSettings(false, masterKey, verifyProgramming, enableSingleProgramming, disableFamilyProgramming);
 
-            // The callback is set after the settings are applied, so the expiry and no-file checks
-            // above report to the previous callback, if one is still set.
+            // The callback is set before the expiry and no-file checks, so those checks above
+            // report to this caller's callback.
             writeCompleteCallback = callback;
 
             if (!ApplicationConstants.CheckFileIsReadOnly(luminaireProductionFileName))
