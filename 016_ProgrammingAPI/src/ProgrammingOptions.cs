@@ -129,7 +129,7 @@ namespace ProgrammingAPI
                 }
                 else if(fullHex.Length >= 8)
                 {
-                    unlockCodeObject = fullHex.Substring(0, 10); //5 bytes
+                    unlockCodeObject = fullHex.Substring(0, System.Math.Min(10, fullHex.Length)); //5 bytes
                 }
                 else if (unlockBytes.Count() >= 2 && unlockBytes.Count() < 4)
                 {
