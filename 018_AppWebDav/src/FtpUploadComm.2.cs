@@ -112,7 +112,7 @@ namespace App.WebDav
                 request.Request.UserAgent = this.Host;
                 if (!this.headers.ContainsKey("Content-Type"))
                 {
-                    request.Request.ContentType = string.Format("{0}; {1}", "application/x-www-form-urlencoded", request.Boundary);
+                    request.Request.ContentType = string.Format("{0}; boundary={1}", "multipart/form-data", request.Boundary);
                 }
 
                 // The content length must match the exact bytes written later: the remaining file
