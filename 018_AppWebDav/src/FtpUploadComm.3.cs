@@ -22,7 +22,7 @@ namespace App.WebDav {
             // get description
             FtpWebRequest req;
             req = CreateRequest() as FtpWebRequest;
-            req.Method = "MFMT";
+            req.Method = "SIZE";
             req.KeepAlive = false;
             req.EnableSsl = tls;
             QueryRemoteFileInfo(item, req, out missing);
@@ -32,7 +32,7 @@ namespace App.WebDav {
             if (!missing) {
               if (policy == UploadOverwritePolicy.CreateOnly) throw new IOException("File already exists on this path");
               req = CreateRequest() as FtpWebRequest;
-              req.Method = "MLST";
+              req.Method = "MDTM";
               req.KeepAlive = false;
               req.EnableSsl = tls;
               QueryRemoteFileInfo(item, req, out missing);
@@ -91,19 +91,19 @@ namespace App.WebDav {
         if (resp.StatusCode != FtpStatusCode.FileStatus)
           throw new FtpStatusException((int)resp.StatusCode, "");
         switch (req.Method) {
-          case "MFMT":
+          case "SIZE":
             item.size = resp.ContentLength;
             break;
-          case "MLST":
+          case "MDTM":
             item.lastmod = resp.LastModified.ToUniversalTime();
             break;
         }
       } catch (WebException exc) {
         resp = (exc.Response as FtpWebResponse);
-        // A NotLoggedIn reply is reported to the caller through callerror instead of an exception;
+        // A file-unavailable reply is reported to the caller through callerror instead of an exception;
         // every other failure becomes an FtpStatusException carrying the server status, or the
         // WebException status when there is no response.
-        if (resp != null) callerror = (resp.StatusCode == FtpStatusCode.NotLoggedIn);
+        if (resp != null) callerror = (resp.StatusCode == FtpStatusCode.ActionNotTakenFileUnavailable);
         if (!callerror) throw new FtpStatusException((int)(resp != null ? resp.StatusCode : (FtpStatusCode)exc.Status), "", exc);
       } finally {
         if (resp != null) ((IDisposable)resp).Dispose();
@@ -124,7 +124,7 @@ namespace App.WebDav {
       bool success = false;
       try {
         var req = CreateRequest(uri.GetLeftPart(UriPartial.Authority) + "/" + path + "/") as FtpWebRequest;
-        req.Method = "MLST";
+        req.Method = "LIST";
         req.KeepAlive = false;
         req.EnableSsl = tls;
         using (var resp = (FtpWebResponse)req.GetResponse()) {
@@ -145,7 +145,7 @@ namespace App.WebDav {
       foreach (var dir in dirs) {
         cur = (cur + "/" + dir);
         var req = CreateRequest(cur) as FtpWebRequest;
-        req.Method = "MFCT";
+        req.Method = "MKD";
         req.KeepAlive = false;
         req.EnableSsl = tls;
 
