@@ -271,19 +271,20 @@ namespace App.WebDav
 					oClientRequest.AppendLine(string.Format(StringTable.Get(59124), StringTable.Get(60908), this.ExtraHeader));
 				}
 
-				oClientRequest.AppendLine();
-
-				if (p_oRequest.UseMultipart)
-				{
-					oClientRequest.Append(oFormHeader.ToString());
-				}
-				else if (p_oRequest.ResumeOffset.HasValue)
+				if (!p_oRequest.UseMultipart && p_oRequest.ResumeOffset.HasValue)
 				{
 					if (p_oRequest.ResumeOffset.Value > ConstantTable.Get(3346))
 					{
 						oClientRequest.AppendLine(TextFormatter.Concat(StringTable.Get(58800), string.Format(StringTable.Get(61903), p_oRequest.ResumeOffset.Value, p_oRequest.TotalBytes - ConstantTable.Get(3350), p_oRequest.TotalBytes)));
 						p_oRequest.Resuming = ConstantTable.Get(3354) != 0;
 					}
+				}
+
+				oClientRequest.AppendLine();
+
+				if (p_oRequest.UseMultipart)
+				{
+					oClientRequest.Append(oFormHeader.ToString());
 				}
 
 				byte[] baWriteBuffer = Encoding.ASCII.GetBytes(oClientRequest.ToString());
