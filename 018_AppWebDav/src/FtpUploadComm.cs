@@ -29,7 +29,7 @@ namespace App.WebDav
                 {
                     long payloadRemaining = 0;
                     DateTime timerStart = new DateTime(0);
-                    uint totalRead = 0;
+                    long totalRead = 0;
 
                     if (job.StatusDelegate != null)
                     {
