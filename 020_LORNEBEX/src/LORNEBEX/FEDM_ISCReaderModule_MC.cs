@@ -303,8 +303,8 @@ namespace LORNEBEX
                   // The returned count can be below the announced length; only that many bytes are
                   // copied.
                   int iRspLen = Module1.FETCL_GetResponseData(iApduHnd, pRspApdu, iRspApduLen);
-                  // When the read returns zero or a negative value, the callback is not invoked at
-                  // all for this reply.
+                  // A negative read is passed on as the error code with no data; a read of zero
+                  // bytes is reported as -109, like a reply with no length.
                   if (iRspLen >= 0 && iRspLen > 0)
                     {
                       byte[] arrRedirArray = new byte[iRspLen];
@@ -318,6 +318,10 @@ namespace LORNEBEX
                         } while (i < iRspLen);
                       }
                       m_cbFedmTclApduResponseDelegate(0, arrRedirArray);
+                   }
+                  else
+                   {
+                      m_cbFedmTclApduResponseDelegate(iRspLen < 0 ? iRspLen : -109, null);
                    }
                   // The scratch buffer is released on every path that allocated it, after the
                   // callback has returned, so the callback must not hold a pointer into it.
