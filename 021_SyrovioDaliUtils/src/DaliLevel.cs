@@ -41,7 +41,7 @@ namespace Syrovio.Dali.Utils {
                 // After clamping, 100% becomes (2 + 1) × 253/3 + 1 = 254.
                 percent = Math.Min(100, percent);
                 // Dim to Lamp Power Lv
-                daliValue = percent.Equals(0) ? Convert.ToByte(0) : Convert.ToByte(Math.Round((Math.Log10(percent) + 1) * DaliDevisor + 1));
+                daliValue = percent.Equals(0) ? Convert.ToByte(0) : Convert.ToByte(Math.Max(1, Math.Round((Math.Log10(percent) + 1) * DaliDevisor + 1)));
             }
             return new DaliLevel(daliValue);
         }
