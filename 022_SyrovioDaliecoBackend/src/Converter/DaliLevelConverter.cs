@@ -54,7 +54,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                             {
                                 result = Resources.IDS_OFF;
                             }
-                            else if ((byte)daliLevel < 85)
+                            else if (parameter == null && (byte)daliLevel < 85)
                             {
                                 result = Resources.IDS_OFF;
                             }
