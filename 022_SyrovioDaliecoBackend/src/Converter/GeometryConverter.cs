@@ -82,7 +82,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                     {
                         // Text is scaled back by 32 and cast to byte, which throws an
                         // OverflowException above 255, for example at "8.0". Empty text gives 0.
-                        return (byte)System.Math.Round(decimal.Parse(value.ToString(), culture) * 32);
+                        return (decimal)(byte)System.Math.Round(decimal.Parse(value.ToString(), culture) * 32);
                     }
                     else
                     {
