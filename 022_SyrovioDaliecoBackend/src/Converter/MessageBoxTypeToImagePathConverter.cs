@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using System.Windows.Media.Imaging;
 
 using Syrovio.Dalieco.Backend.ViewModel;
 
@@ -35,15 +36,14 @@ namespace Syrovio.Dalieco.Backend.Converter
                     default:
                         throw new ArgumentOutOfRangeException("value");
                 }
-                // The path string is returned for ImageSource targets too; WPF turns the string
-                // into an image when it sets the property.
+                // For ImageSource targets the path is loaded into a bitmap image.
                 if (targetType == typeof(string))
                 {
                     return szResult;
                 }
                 else if (targetType == typeof(System.Windows.Media.ImageSource))
                 {
-                    return szResult;
+                    return new BitmapImage(new Uri(szResult, UriKind.Relative));
                 }
                 else
                 {
