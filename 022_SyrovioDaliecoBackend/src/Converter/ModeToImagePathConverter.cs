@@ -41,14 +41,14 @@ namespace Syrovio.Dalieco.Backend.Converter
                         szResult = "Images/Open_planOffice.png";
                         break;
                 }
-                // The string also serves ImageSource targets; WPF converts the path when binding.
+                // ImageSource targets get the picture loaded from the same path.
                 if (targetType == typeof(string))
                 {
                     return szResult;
                 }
                 else if (targetType == typeof(System.Windows.Media.ImageSource))
                 {
-                    return szResult;
+                    return new System.Windows.Media.ImageSourceConverter().ConvertFromString(szResult);
                 }
                 else
                 {
