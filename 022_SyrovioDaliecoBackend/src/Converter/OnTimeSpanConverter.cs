@@ -60,7 +60,7 @@ namespace Syrovio.Dalieco.Backend.Converter
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The target must be byte, though an int is returned.
+            // The target must be byte, and a byte is returned.
             if (targetType == typeof(byte))
             {
                 if (value is string)
@@ -91,7 +91,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                         // Text TimeSpan.TryParse cannot read throws instead of returning 0.
                         throw new FormatException("value");
                     }
-                    return iValue;
+                    return (byte)iValue;
                 }
                 else
                 {
