@@ -42,7 +42,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                             {
                                 result = Resources.IDS_Auto;
                             }
-                            else if ((byte)daliLevel < 85)
+                            else if (numericUpDown == null && (byte)daliLevel < 85)
                             {
                                 result = Resources.IDS_Auto;
                             }
@@ -79,8 +79,12 @@ namespace Syrovio.Dalieco.Backend.Converter
             {
                 if (value is string)
                 {
-                    // Only the auto text maps to 0; the off text shown for 255 is parsed as a
-                    // number and throws.
+                    // Only the auto text maps to 0; the off text shown for 255 maps back to
+                    // 255.
+                    if (!string.IsNullOrEmpty(value as string) && (value as string).ToUpper().Equals(Resources.IDS_OFF.ToUpper()))
+                    {
+                        return System.Convert.ToDecimal(255);
+                    }
                     if (!string.IsNullOrEmpty(value as string) && !((value as string).ToUpper().Equals(Resources.IDS_Auto.ToUpper())))
                     {
                         return System.Convert.ToDecimal((byte)(DaliLevel)System.Convert.ToDouble(value, culture));
