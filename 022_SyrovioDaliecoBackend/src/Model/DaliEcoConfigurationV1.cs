@@ -61,10 +61,12 @@ namespace Syrovio.Dalieco.Backend.Model
             // The mode range is SINGLE_OFFICE (0) to STAIRCASE (5), so NONE (6) lies outside it
             // even though it is the default passed by the parameterless constructor.
             baseFunctions.Mode = new Entity<byte>(Convert.ToByte(Modes.SINGLE_OFFICE), Convert.ToByte(Modes.STAIRCASE), Convert.ToByte(defaultMode));
+            baseFunctions.PropertyChanged += OnPropertyChanged;
 
 
 
             advancedFunctions = new DaliecoModeIndependentV1();
+            advancedFunctions.PropertyChanged += OnPropertyChanged;
 
         }
         #endregion
