@@ -151,7 +151,7 @@ namespace Syrovio.Dalieco.Backend.Model
         {
             rawDocument = new XDocument();
             DaliEcoPCSoftwareModel model = new DaliEcoPCSoftwareModel();
-            // The flag is cleared only on success; when an exception is rethrown it is left set.
+            // The flag is cleared when loading ends, whether it succeeds or an exception is rethrown.
             IsDeserializing   = true;
             try
             {
@@ -236,7 +236,10 @@ namespace Syrovio.Dalieco.Backend.Model
                 LogBook.Add(LogType.Exception, e);
                 throw;
             }
-            IsDeserializing   = false;
+            finally
+            {
+                IsDeserializing   = false;
+            }
             return model;
         }        
 
