@@ -436,7 +436,7 @@ namespace Syrovio.Dalieco.Backend.Model
                     // on channel coupling diferents values to the both channels allows.
                     if (this.channelCoupling.Value == false)
                     {
-                        this.onLevelCh2 = new Entity<byte>(
+                        this.onLevelCh1 = new Entity<byte>(
                             onLevelCh1.Min,
                             onLevelCh1.Max,
                             onLevelCh1.Value,
