@@ -322,7 +322,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                             {
                                 // StartSequence is called before the null check below. If
                                 // masterRemoteControl is null, this throws and goes to the catch,
-                                // and EndSequence in finally throws as well.
+                                // and EndSequence in finally is skipped.
                                 this.masterRemoteControl.StartSequence();
                                 IEnumerable<KeyDefinition.Keys> keys = Enum.GetValues(typeof(KeyDefinition.Keys)).OfType<KeyDefinition.Keys>();
                                 // Each key takes 3 bytes at offset key * 3. Example: with 4 keys
@@ -427,9 +427,11 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                             }
                             finally
                             {
-                                // EndSequence always runs, pairing with StartSequence even on
-                                // failure. The busy state is cleared here after every outcome.
-                                this.masterRemoteControl.EndSequence();
+                                // EndSequence runs whenever a remote is connected, pairing with
+                                // StartSequence even on failure. The busy state is cleared here
+                                // after every outcome.
+                                if (this.masterRemoteControl != null)
+                                    this.masterRemoteControl.EndSequence();
                                 this.StatusText = string.Empty;
                                 this.ProgressIndeterminate = false;
                                 this.Busy = false;
@@ -626,7 +628,8 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                             }
                             finally
                             {
-                                this.masterRemoteControl.EndSequence();
+                                if (this.masterRemoteControl != null)
+                                    this.masterRemoteControl.EndSequence();
                                 this.StatusText = string.Empty;
                                 this.ProgressIndeterminate = false;
                                 this.Busy = false;
