@@ -133,8 +133,8 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
 
                         string path_ = path;
                         // Unsaved edits or an unnamed project are first written to a temp project,
-                        // so the diagnostic zip holds the state shown on screen. This save also
-                        // clears Changed and adds the temp path to the MRU list.
+                        // so the diagnostic zip holds the state shown on screen. This save leaves
+                        // Changed and the MRU list untouched.
                         if (this.Changed || string.IsNullOrWhiteSpace(path)) {
                             path_ = Path.GetTempPath();
                             path_ = Path.Combine(path_, ServiceProjectTempName);
@@ -633,11 +633,13 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
 
                 if (!temporary) {
                     this.path = path;
+                    this.Changed = false;
                 }
-                this.Changed = false;
 
                 InitialDirectory = Path.GetDirectoryName(this.path);
-                AddToMruList(path);
+                if (!temporary) {
+                    AddToMruList(path);
+                }
             }
             catch (Exception e) {
                 LogBook.Add(LogCategory.Protocol, LogType.Error, "Save configuration failed", e.Message);
@@ -647,6 +649,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                 MessageBoxVM.MessageBoxType = MessageBoxType.Error;
                 MessageBoxVM.MessageText = Syrovio.Dalieco.Backend.Properties.Resources.IDS_SaveFailed;
                 MessageBoxVM.IsOpen = true;
+                return false;
             }
             finally {
                 if (fs != null) {
