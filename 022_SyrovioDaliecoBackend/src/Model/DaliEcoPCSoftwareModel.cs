@@ -175,7 +175,7 @@ namespace Syrovio.Dalieco.Backend.Model
                         // number falls through and keeps the default configuration.
                         if (ulong.Parse(rootAttributes.ElementAt(0)) == model.DeParameters.Version)
                         {    
-                        XmlSerializer           xml = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0];
+                        XmlSerializer           xml = new XmlSerializer(typeof(DaliEcoConfigurationV1));
                                     model.DeParameters = xml.Deserialize(part.GetStream()) as DaliEcoConfigurationV1;
                     }
                     else if (ulong.Parse(rootAttributes.ElementAt(0)) >= model.DeParameters.Version)
@@ -206,7 +206,7 @@ namespace Syrovio.Dalieco.Backend.Model
                         // configuration's version, not its own.
                         if (ulong.Parse(rootAttributes.ElementAt(0)) == model.DeParameters.Version)
                         {
-                            XmlSerializer           xml = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                            XmlSerializer           xml = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                                         model.MrcParameters = xml.Deserialize(part.GetStream()) as MasterRemoteControlConfigurationV1;
                         }
                         else if (ulong.Parse(rootAttributes.ElementAt(0)) >= model.DeParameters.Version)
@@ -270,12 +270,12 @@ namespace Syrovio.Dalieco.Backend.Model
                     PackagePart  dePart = package .CreatePart(deUri, "text/xml", CompressionOption.Normal);
                     // The serializer is built from the runtime type of the configuration, so a
                     // derived instance is written with its own members.
-                    XmlSerializer    xml = XmlSerializer.FromTypes(new Type[] { DeParameters.GetType() })[0];
+                    XmlSerializer    xml = new XmlSerializer(DeParameters.GetType());
                                      xml.Serialize(dePart.GetStream(), DeParameters);
                                         dePart.GetStream().Flush();
                     Uri          mrcUri = new Uri(MasterRemotePartPath, UriKind.Relative);
                     PackagePart mrcPart = package .CreatePart(mrcUri, "text/xml", CompressionOption.Normal);
-                    xml                 = XmlSerializer.FromTypes(new Type[] { MrcParameters.GetType() })[0];
+                    xml                 = new XmlSerializer(MrcParameters.GetType());
                                           xml.Serialize(mrcPart.GetStream(), MrcParameters);
                                           mrcPart.GetStream().Flush();
                 }

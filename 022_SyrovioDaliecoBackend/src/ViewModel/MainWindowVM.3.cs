@@ -98,7 +98,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                                 // The type is deserialized and then serialized again
                                                 // into a memory stream that is never read. A
                                                 // malformed file still throws here.
-                                                XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                                                XmlSerializer serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
 
                                                 mrcParameters = serializer.Deserialize(stream) as MasterRemoteControlConfigurationV1;
 
@@ -312,7 +312,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                                                             MemoryStream memStream = new MemoryStream();
 
-                                                            XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliecoModeDependentV1) })[0];
+                                                            XmlSerializer serializer = new XmlSerializer(typeof(DaliecoModeDependentV1));
                                                             // The cached template streams are shared between
                                                             // downloads, so they are rewound before each
                                                             // deserialize.
@@ -320,11 +320,11 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                                                             configuration.ModeDependent = serializer.Deserialize(dataModels[modeName]) as DaliecoModeDependentV1;
 
-                                                            serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliecoModeIndependentV1) })[0];
+                                                            serializer = new XmlSerializer(typeof(DaliecoModeIndependentV1));
                                                             dataModels[IndependentXml].Seek(0L, SeekOrigin.Begin);
                                                             configuration.ModeIndependent = serializer.Deserialize(dataModels[IndependentXml]) as DaliecoModeIndependentV1;
 
-                                                            serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0];
+                                                            serializer = new XmlSerializer(typeof(DaliEcoConfigurationV1));
 
                                                             serializer.Serialize(memStream, configuration);
                                                             memStream.Seek(0L, SeekOrigin.Begin);
@@ -370,7 +370,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                                             showParameterList = true;
                                                             DownloadedVM = new DownloadedConfigurationVM(IsRegulatedMode);
                                                             MemoryStream memStream = new MemoryStream();
-                                                            XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0];
+                                                            XmlSerializer serializer = new XmlSerializer(typeof(DaliEcoConfigurationV1));
                                                             serializer.Serialize(memStream, model.DeParameters);
                                                             memStream.Seek(0L, SeekOrigin.Begin);
                                                             XDocument document = XDocument.Load(memStream);
@@ -563,7 +563,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                 {
                                     // A copy of the written configuration for the diagnose data of the
                                     // about dialog.
-                                    latestUploadedDaliEcoModel = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0].Deserialize(HDeParameters) as DaliEcoConfigurationV1;
+                                    latestUploadedDaliEcoModel = new XmlSerializer(typeof(DaliEcoConfigurationV1)).Deserialize(HDeParameters) as DaliEcoConfigurationV1;
                                 }
                             }
                             catch (Exception ex)

@@ -33,7 +33,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                         // The serializer for the whole configuration type is used so the document
                         // covers both the mode dependent and the mode independent parts of
                         // model.DeParameters.
-                        XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0];
+                        XmlSerializer serializer = new XmlSerializer(typeof(DaliEcoConfigurationV1));
                         serializer.Serialize(ms, model.DeParameters);
 
                         // Seek position one
@@ -253,7 +253,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                         this.dataModels[modeSelectionVM.SelectedMode.ToString()].Seek(0, SeekOrigin.Begin);
 
                         // Fill the mode dependent part of the configuration
-                        XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { this.model.DeParameters.ModeDependent.GetType() })[0];
+                        XmlSerializer serializer = new XmlSerializer(this.model.DeParameters.ModeDependent.GetType());
                         // The stored stream is rewound before each read, because an earlier
                         // deserialize leaves it at the end.
                         currentConfiguration.ModeDependent = serializer.Deserialize(this.dataModels[modeSelectionVM.SelectedMode.ToString()]) as DaliecoModeDependentV1;
@@ -265,7 +265,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                         this.dataModels[IndependentXml].Seek(0, SeekOrigin.Begin);
 
                         // Fill the mode independent part of the configuration
-                        XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { this.model.DeParameters.ModeIndependent.GetType() })[0];
+                        XmlSerializer serializer = new XmlSerializer(this.model.DeParameters.ModeIndependent.GetType());
                         currentConfiguration.ModeIndependent = serializer.Deserialize(this.dataModels[IndependentXml]) as DaliecoModeIndependentV1;
                     }
 
@@ -282,13 +282,13 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                         // The edited configuration and the model's device parameters are
                         // serialized with the same type. This lets DALIecoParameterList compare
                         // them field by field. Both streams are rewound before the call.
-                        XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0].Serialize(configurationStream, currentConfiguration);
+                        new XmlSerializer(typeof(DaliEcoConfigurationV1)).Serialize(configurationStream, currentConfiguration);
                         configurationStream.Seek(0, SeekOrigin.Begin);
 
                         // Create a data stream with the device parameters of the model
                         using (MemoryStream deviceParametersStream = new MemoryStream())
                         {
-                            XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0].Serialize(deviceParametersStream, this.model.DeParameters);
+                            new XmlSerializer(typeof(DaliEcoConfigurationV1)).Serialize(deviceParametersStream, this.model.DeParameters);
                             deviceParametersStream.Seek(0, SeekOrigin.Begin);
 
                             this.UploadVM.ParameterList = DALIecoParameterList(configurationStream, deviceParametersStream);
@@ -368,7 +368,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         // save uploaded parameters to use on undo reset
                                         using (MemoryStream mMS = new MemoryStream())
                                         {
-                                            XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                                            XmlSerializer serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                                             serializer.Serialize(mMS, model.MrcParameters);
                                             mMS.Flush();
                                             mMS.Seek(0, SeekOrigin.Begin);
@@ -558,7 +558,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                                         // with the OEM flag forced off.
                                         mrcParamsStream.OemModeActive = false;
                                         MemoryStream mrcDownloadStream = new MemoryStream();
-                                        XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                                        XmlSerializer serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                                         serializer.Serialize(mrcDownloadStream, mrcParamsStream);
                                         SetPropertyAction action = new SetPropertyAction(this, "HResetRemoteControlKeyLocks", mrcDownloadStream);
                                         historyManager.RecordAction(action);

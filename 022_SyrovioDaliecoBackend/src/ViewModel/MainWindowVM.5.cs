@@ -53,17 +53,17 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                                 // The streams are shared and read repeatedly, so each one is
                                 // rewound before it is deserialized.
                                 dataModels[DaliEcoPCSoftwareModel.DefaultMode].Seek(0, SeekOrigin.Begin);
-                                serializer = XmlSerializer.FromTypes(new Type[] { EscapedModel.DeParameters.ModeDependent.GetType() })[0];
+                                serializer = new XmlSerializer(EscapedModel.DeParameters.ModeDependent.GetType());
                                 EscapedModel.DeParameters.ModeDependent = serializer.Deserialize(dataModels[DaliEcoPCSoftwareModel.DefaultMode]) as DaliecoModeDependentV1;
                             }
                             if (dataModels.ContainsKey(IndependentXml)) {
                                 dataModels[IndependentXml].Seek(0, SeekOrigin.Begin);
-                                serializer = XmlSerializer.FromTypes(new Type[] { EscapedModel.DeParameters.ModeIndependent.GetType() })[0];
+                                serializer = new XmlSerializer(EscapedModel.DeParameters.ModeIndependent.GetType());
                                 EscapedModel.DeParameters.ModeIndependent = serializer.Deserialize(dataModels[IndependentXml]) as DaliecoModeIndependentV1;
                             }
                             if (dataModels.ContainsKey(KeyLockXml)) {
                                 dataModels[KeyLockXml].Seek(0, SeekOrigin.Begin);
-                                serializer = XmlSerializer.FromTypes(new Type[] { EscapedModel.MrcParameters.GetType() })[0];
+                                serializer = new XmlSerializer(EscapedModel.MrcParameters.GetType());
                                 EscapedModel.MrcParameters = serializer.Deserialize(dataModels[KeyLockXml]) as MasterRemoteControlConfigurationV1;
                             }
                             // The cached key locks belong to the previous configuration and are
@@ -71,7 +71,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                             keyLocks = null;
 
                             MemoryStream stream = new MemoryStream();
-                            serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoPCSoftwareModel) })[0];
+                            serializer = new XmlSerializer(typeof(DaliEcoPCSoftwareModel));
                             serializer.Serialize(stream, EscapedModel);
 
                             // ### Backup the old value to the history
@@ -159,7 +159,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                             path_ = Path.Combine(path_, ServiceProjectLatestDaliEco);
                             path_ = Path.ChangeExtension(path_, string.Empty);
                             Stream fs = new FileStream(path_, FileMode.Create);
-                            XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliEcoConfigurationV1) })[0];
+                            XmlSerializer serializer = new XmlSerializer(typeof(DaliEcoConfigurationV1));
                             serializer.Serialize(fs, latestUploadedDaliEcoModel);
                             fs.Close();
                             AboutVM.DiagnoseVM.ZipDiagnoseModel.AddFile(path_, ServiceUploadedPath, true, false, ZipFileEntry.EntryType.ProductSpecific);
@@ -169,7 +169,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                             path_ = Path.Combine(path_, ServiceProjectLatestMasterRemote);
                             path_ = Path.ChangeExtension(path_, string.Empty);
                             Stream fs = new FileStream(path_, FileMode.Create);
-                            XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                            XmlSerializer serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                             serializer.Serialize(fs, latestUploadedMrcModel);
                             fs.Close();
                             AboutVM.DiagnoseVM.ZipDiagnoseModel.AddFile(path_, ServiceUploadedPath, true, false, ZipFileEntry.EntryType.ProductSpecific);
@@ -293,23 +293,23 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                     reference.DeParameters = new DaliEcoConfigurationV1();
 
                     // ### Dali Mode RAM dependent
-                    serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliecoModeDependentV1) })[0];
+                    serializer = new XmlSerializer(typeof(DaliecoModeDependentV1));
                     // The default data model streams are shared and read many times, so each one
                     // is rewound before it is deserialized.
                     dataModels[DaliEcoPCSoftwareModel.DefaultMode.ToString()].Seek(0, SeekOrigin.Begin);
                     reference.DeParameters.ModeDependent = serializer.Deserialize(dataModels[DaliEcoPCSoftwareModel.DefaultMode.ToString()]) as DaliecoModeDependentV1;
 
                     // ### Dali Mode RAM independent
-                    serializer = XmlSerializer.FromTypes(new Type[] { typeof(DaliecoModeIndependentV1) })[0];
+                    serializer = new XmlSerializer(typeof(DaliecoModeIndependentV1));
                     dataModels[IndependentXml].Seek(0, SeekOrigin.Begin);
                     reference.DeParameters.ModeIndependent = serializer.Deserialize(dataModels[IndependentXml]) as DaliecoModeIndependentV1;
 
                     // ### Dali Key locks
-                    serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                    serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                     dataModels[KeyLockXml].Seek(0, SeekOrigin.Begin);
                     reference.MrcParameters = serializer.Deserialize(dataModels[KeyLockXml]) as MasterRemoteControlConfigurationV1;
 
-                    serializer = XmlSerializer.FromTypes(new Type[] { ((object)model).GetType() })[0];
+                    serializer = new XmlSerializer(((object)model).GetType());
                     // Changed is cleared so the flag itself cannot cause a mismatch against the
                     // live model.
                     reference.Changed = false;
@@ -321,7 +321,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                 }
 
                 // ### Compare reference to current model
-                serializer = XmlSerializer.FromTypes(new Type[] { ((object)model).GetType() })[0];
+                serializer = new XmlSerializer(((object)model).GetType());
                 using (Stream current = new MemoryStream())
                 {
                     serializer.Serialize(current, model);
@@ -397,7 +397,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                 if (dataModels.ContainsKey(keyLockName)) {
                     Stream stream = dataModels[keyLockName];
                     stream.Seek(0, SeekOrigin.Begin);
-                    XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof(MasterRemoteControlConfigurationV1) })[0];
+                    XmlSerializer serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
                     MasterRemoteControlConfigurationV1 keylocks = serializer.Deserialize(stream) as MasterRemoteControlConfigurationV1;
 
                     // Three bytes per key. With 10 keys each buffer holds 30 bytes, and key value
@@ -455,19 +455,19 @@ namespace Syrovio.Dalieco.Backend.ViewModel {
                 // ### Dali Mode RAM dependent
                 if (dataModels.ContainsKey(DaliEcoPCSoftwareModel.DefaultMode)) {
                     dataModels[DaliEcoPCSoftwareModel.DefaultMode].Seek(0, SeekOrigin.Begin);
-                    serializer = XmlSerializer.FromTypes(new Type[] { newModel.DeParameters.ModeDependent.GetType() })[0];
+                    serializer = new XmlSerializer(newModel.DeParameters.ModeDependent.GetType());
                     newModel.DeParameters.ModeDependent = serializer.Deserialize(dataModels[DaliEcoPCSoftwareModel.DefaultMode]) as DaliecoModeDependentV1;
                 }
                 // ### Dali Mode RAM independent
                 if (dataModels.ContainsKey(IndependentXml)) {
                     dataModels[IndependentXml].Seek(0, SeekOrigin.Begin);
-                    serializer = XmlSerializer.FromTypes(new Type[] { newModel.DeParameters.ModeIndependent.GetType() })[0];
+                    serializer = new XmlSerializer(newModel.DeParameters.ModeIndependent.GetType());
                     newModel.DeParameters.ModeIndependent = serializer.Deserialize(dataModels[IndependentXml]) as DaliecoModeIndependentV1;
                 }
                 // ### Dali Key locks
                 if (dataModels.ContainsKey(KeyLockXml)) {
                     dataModels[KeyLockXml].Seek(0, SeekOrigin.Begin);
-                    serializer = XmlSerializer.FromTypes(new Type[] { newModel.MrcParameters.GetType() })[0];
+                    serializer = new XmlSerializer(newModel.MrcParameters.GetType());
                     newModel.MrcParameters = serializer.Deserialize(dataModels[KeyLockXml]) as MasterRemoteControlConfigurationV1;
                 }
                 newModel.Changed = false;

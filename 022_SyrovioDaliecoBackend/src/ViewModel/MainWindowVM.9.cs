@@ -285,9 +285,9 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 }
                 else
                 {
-                    // XmlSerializer.FromTypes builds a serializer for each type given; only
-                    // ProgramSettingsV1 is requested, so index 0 is that serializer.
-                    var serializer = XmlSerializer.FromTypes(new Type[] { typeof(ProgramSettingsV1) })[0];
+                    // The XmlSerializer constructor reuses the cached serializer for
+                    // ProgramSettingsV1.
+                    var serializer = new XmlSerializer(typeof(ProgramSettingsV1));
                     using (var stream = new System.IO.FileStream(file, System.IO.FileMode.Open))
                     {
                         settings = serializer.Deserialize(stream) as ProgramSettingsV1;

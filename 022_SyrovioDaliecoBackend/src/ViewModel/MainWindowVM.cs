@@ -300,9 +300,9 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 // to 0, as the setters here do. Each get creates a new MemoryStream, which the
                 // caller owns.
                 MemoryStream result = new MemoryStream();
-                // FromTypes is given the runtime type of the model, so a derived model type is
+                // The serializer is given the runtime type of the model, so a derived model type is
                 // serialized with its own members.
-                XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { model.GetType() })[0];
+                XmlSerializer serializer = new XmlSerializer(model.GetType());
                 serializer.Serialize(result, model);
                 return result;
             }
@@ -326,7 +326,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // The type is fixed as DaliEcoPCSoftwareModel. If deserialization fails or the
                     // cast returns null, a failure leaves the old model in place, while a null
                     // result replaces it with null.
-                    XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { typeof( DaliEcoPCSoftwareModel ) })[0];
+                    XmlSerializer serializer = new XmlSerializer(typeof( DaliEcoPCSoftwareModel ));
                     var tmp = serializer.Deserialize(value) as DaliEcoPCSoftwareModel;
                     this.model = tmp;
                 }
@@ -347,7 +347,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 MemoryStream result = new MemoryStream();
                 // Only the mode-dependent part of the model is serialized. Mode-independent
                 // settings are not included in this stream.
-                XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { model.DeParameters.ModeDependent.GetType() })[0];
+                XmlSerializer serializer = new XmlSerializer(model.DeParameters.ModeDependent.GetType());
                 serializer.Serialize(result, model.DeParameters.ModeDependent);
                 return result;
             }
@@ -367,7 +367,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                 {
                     // The serializer is built from the current ModeDependent runtime type. A null
                     // result from the "as" cast is still assigned.
-                    XmlSerializer serializer = XmlSerializer.FromTypes(new Type[] { model.DeParameters.ModeDependent.GetType() })[0];
+                    XmlSerializer serializer = new XmlSerializer(model.DeParameters.ModeDependent.GetType());
                     DaliecoModeDependentV1 tmp = serializer.Deserialize(value) as DaliecoModeDependentV1;
                     model.DeParameters.ModeDependent = tmp;
                 }
