@@ -1955,6 +1955,8 @@ namespace Syrovio.MasterRemoteControl
         LogBook.Add(LogType.Error, ex);
       }
 
+      this.portMasterRemoteControl = null;
+
       return available;
     }
 
@@ -2556,6 +2558,10 @@ namespace Syrovio.MasterRemoteControl
           dataLengthRemaining -= currentCount;
           currentAddress += (uint)currentCount;
         }
+        else if (result == IOResult.Ack)
+        {
+          result = IOResult.ParamInvalid;
+        }
       }
 
       return result;
@@ -2584,7 +2590,7 @@ namespace Syrovio.MasterRemoteControl
       // Do till all data readed
       int currentPos = 0;
       bool readResult = true;
-      while (dataLengthRemaining > 0 && readResult != false)
+      while (dataLengthRemaining > 0 && readResult != false && result == IOResult.Ack)
       {
         byte[] receiveBuffer = null;
         int receiveSize = 0;
@@ -2599,7 +2605,7 @@ namespace Syrovio.MasterRemoteControl
           readResult = answer.Ack == Ack;
           // The check byte covers the user data only: type, address, count and data.
           readResult &= answer.ChkB == CheckByte(answer.Data);
-          if (readResult != true)
+          if (readResult != true || answer.Data.Length == 0)
           {
             result = IOResult.ParamInvalid;
           }
@@ -2612,6 +2618,10 @@ namespace Syrovio.MasterRemoteControl
           currentPos += answer.Data.Length;
           dataLengthRemaining -= answer.Data.Length;
           startAddress += answer.Data.Length;
+        }
+        else if (result == IOResult.Ack)
+        {
+          result = IOResult.ParamInvalid;
         }
       }
 
