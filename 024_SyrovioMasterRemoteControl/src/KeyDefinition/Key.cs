@@ -167,8 +167,8 @@ namespace Syrovio.MasterRemoteControl.KeyDefinition {
 
         #region Override
         /// <summary>
-        /// Equality compares id plus both flag arrays element by element; the hash is not derived
-        /// from these values.
+        /// Equality compares id plus both flag arrays element by element; the hash is taken from the
+        /// id, so equal keys hash alike.
         /// </summary>
         public override bool Equals(object obj) {
             if (obj is Key) {
@@ -181,7 +181,7 @@ namespace Syrovio.MasterRemoteControl.KeyDefinition {
         }
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return this.Id.GetHashCode();
         }
         #endregion
     }

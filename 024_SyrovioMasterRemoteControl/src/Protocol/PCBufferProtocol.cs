@@ -33,7 +33,7 @@ namespace Syrovio.MasterRemoteControl.Protocol {
             }
 
             public override int GetHashCode() {
-                return base.GetHashCode();
+                return (Id << 16) | (Command << 8) | Data;
             }
         }
 
