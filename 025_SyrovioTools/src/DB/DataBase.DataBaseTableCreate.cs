@@ -97,6 +97,7 @@ namespace Syrovio.Tools.DB
             if (i < this.rowList.Count - 1) result += ",";
           }
         }
+        result = result.TrimEnd(',');
         result += ")";
 
       }
