@@ -92,11 +92,11 @@ namespace Syrovio.Tools.Firmware
 		{
 			try
 			{
-				// For a bare file name GetDirectoryName returns an empty string and
-				// Directory.Exists("") is false, so CreateDirectory("") is reached and throws,
-				// which the empty catch hides.
+				// For a bare file name GetDirectoryName returns an empty string, so no
+				// directory is created and the file is written relative to the current
+				// directory.
 				string path = Path.GetDirectoryName(filename);
-				if (false == Directory.Exists(path))
+				if ((false == string.IsNullOrEmpty(path)) && (false == Directory.Exists(path)))
 				{
 					Directory.CreateDirectory(path);
 				}
