@@ -125,7 +125,7 @@ namespace Syrovio.Tools.Firmware
 			try
 			{
 				string dir = Path.GetDirectoryName(fileName);
-				if (!Directory.Exists(dir))
+				if (!String.IsNullOrEmpty(dir) && !Directory.Exists(dir))
 				{
 					Directory.CreateDirectory(dir);
 				}
