@@ -73,6 +73,10 @@ namespace Syrovio.Tools.Mvvm
         #region Dispose
         public void Dispose()
         {
+            if (model != null)
+            {
+                model.PropertyChanged -= OnModelPropertyChanged;
+            }
             GC.SuppressFinalize(this);
         }
         #endregion
@@ -118,6 +122,10 @@ namespace Syrovio.Tools.Mvvm
         #region Connect Model/Disconnect Model
         public void ConnectModel(BaseModel model)
         {
+            if (this.model != null)
+            {
+                this.model.PropertyChanged -= OnModelPropertyChanged;
+            }
             this.model = model;
             this.model.PropertyChanged += OnModelPropertyChanged;
         }
