@@ -234,7 +234,7 @@ namespace Syrovio.Tools.Report
 
       #region Title
       // The root title becomes the single h1. Subsections get heading levels from their depth.
-      if (parSection.Title.Length != 0)
+      if (!string.IsNullOrEmpty(parSection.Title))
       {
         result += this.AddHtmlCode("<h1>", false);
         result += this.AddHtmlCode(parSection.Title, false);
@@ -300,7 +300,7 @@ namespace Syrovio.Tools.Report
       string curLine;
       int depth = 0;
 
-      if (parSection.Title.Length != 0)
+      if (!string.IsNullOrEmpty(parSection.Title))
       {
         #region Prepare
         // HTML has only h1 to h6, so anything deeper than 6 is capped. For example, depth 8 gives
