@@ -289,7 +289,7 @@ namespace Syrovio.Tools.XML
                     }
                 }
             }
-            catch { }
+            catch { state |= XmlFileSyrovioRead.ReadState.NotAllItemsRead; }
         }
 
         /// <summary>
