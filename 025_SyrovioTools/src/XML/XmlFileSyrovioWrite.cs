@@ -271,7 +271,7 @@ namespace Syrovio.Tools.XML
                 writer = new XmlWriter();
                 Open();
             }
-            catch { }
+            catch { TerminateXmlWriter(); throw; }
         }
 
     }
