@@ -65,6 +65,8 @@ namespace Syrovio.Tools.XML
                         }
                     }
                     fileStream.Close();
+                    stream.Close();
+                    stream = new FileStream(parDumpFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 }
             }
             catch { }
