@@ -152,7 +152,14 @@ namespace Syrovio.Tools.Zip
         /// </summary>
         public override int GetHashCode()
         {
-            return (base.GetHashCode());
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (fileName == null ? 0 : fileName.GetHashCode());
+                hash = hash * 31 + (filePath == null ? 0 : filePath.GetHashCode());
+                hash = hash * 31 + (pathInZip == null ? 0 : pathInZip.GetHashCode());
+                return hash;
+            }
         }
     }
 }
