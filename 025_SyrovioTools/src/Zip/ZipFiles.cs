@@ -321,10 +321,10 @@ namespace Syrovio.Tools.Zip
                         {
                             foreach ( ManagementObject mo in searcher.Get() )
                             {
-                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} width", mo["Name"] ), mo["ScreenWidth"].ToString() ) );
-                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} height", mo["Name"] ), mo["ScreenHeight"].ToString() ) );
-                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} DPI X", mo["Name"] ), mo["PixelsPerXLogicalInch"].ToString() ) );
-                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} DPI Y", mo["Name"] ), mo["PixelsPerYLogicalInch"].ToString() ) );
+                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} width", mo["Name"] ), Convert.ToString( mo["ScreenWidth"] ) ) );
+                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} height", mo["Name"] ), Convert.ToString( mo["ScreenHeight"] ) ) );
+                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} DPI X", mo["Name"] ), Convert.ToString( mo["PixelsPerXLogicalInch"] ) ) );
+                                wText.Add( new KeyValuePair<string, string>( string.Format( "{0} DPI Y", mo["Name"] ), Convert.ToString( mo["PixelsPerYLogicalInch"] ) ) );
                                 // Divides logical DPI by 0.96 to get a percentage; for example,
                                 // 120 DPI gives 125%.
                                 wText.Add( new KeyValuePair<string, string>( string.Format( "{0} scaling", mo["Name"] ), string.Format( "{0}%", Convert.ToDouble( mo["PixelsPerXLogicalInch"] ) / 0.96 ) ) );
