@@ -197,7 +197,7 @@ namespace Syrovio.Tools.Zip
             string current = Directory.GetCurrentDirectory();
             string base1 = targetDirectory;            
             Uri uri1 = new Uri(packagePart.Uri.ToString().TrimStart('/'), UriKind.Relative);            
-            Uri uri2 = new Uri(new Uri(base1, UriKind.Absolute), uri1);
+            Uri uri2 = new Uri(new Uri(Path.GetFullPath(base1), UriKind.Absolute), uri1);
             string path = uri2.LocalPath;
             string fullBase = Path.GetFullPath(targetDirectory);
             if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
