@@ -126,7 +126,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
         public static readonly RoutedEvent OffValueChangedEvent = EventManager.RegisterRoutedEvent("OffValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<decimal>), typeof(DimtoWarmTextBox));
 
         /// <summary>The is off supported value changed event</summary>
-        public static readonly RoutedEvent IsOffSupportedValueChangedEvent = EventManager.RegisterRoutedEvent("IsOffSupportedValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<decimal>), typeof(DimtoWarmTextBox));
+        public static readonly RoutedEvent IsOffSupportedValueChangedEvent = EventManager.RegisterRoutedEvent("IsOffSupportedValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<bool>), typeof(DimtoWarmTextBox));
 
         /// <summary>The is in error value changed event</summary>
         public static readonly RoutedEvent IsErrorEvent = EventManager.RegisterRoutedEvent("IsError", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<bool>), typeof(DimtoWarmTextBox));
@@ -423,10 +423,6 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 if (e.Key == Key.Enter)
                 {
                     decimal newValue = 0;
-                    // Zeroing Value first makes the later assignment a real change. The Value
-                    // callback then runs and DisplayValue is reformatted even when the entered
-                    // number equals the current Value, unless that number is zero.
-                    this.Value = newValue;
 
                     if (!string.IsNullOrEmpty(displayValue))
                     {
@@ -451,9 +447,11 @@ namespace Syrovio.Tuner4TRONIC.Controls
 
                     if (!this.IsTextNumeric(displayValue))
                     {
-                        // Empty text restores the text saved when the box gained focus. For every
-                        // feature, that text passes through the colour temperature conversion.
-                        this.Value = Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(this.previousValue));
+                        // Empty text restores the text saved when the box gained focus. For colour
+                        // temperature, that text passes through the colour temperature conversion.
+                        // Zeroing first makes the restore a real change, so DisplayValue is rewritten.
+                        this.Value = 0;
+                        this.Value = this.T4TFeatureName == "ColourTemperature" ? Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(this.previousValue)) : Convert.ToDecimal(this.previousValue);
                         this.ClearValue(BorderBrushProperty);
                         return;
                     }
@@ -469,6 +467,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
                             {
                                 if (this.T4TFeatureName == "ColourTemperature")
                                 {
+                                    this.Value = 0;
                                     this.Value = Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(this.previousValue));
                                     this.ClearValue(BorderBrushProperty);
                                     return;
@@ -483,6 +482,10 @@ namespace Syrovio.Tuner4TRONIC.Controls
                         }
                     }
 
+                    // Zeroing Value just before the assignment makes it a real change. The Value
+                    // callback then runs and DisplayValue is reformatted even when the entered
+                    // number equals the current Value, unless that number is zero.
+                    this.Value = 0;
                     this.Value = newValue;
 
                     this.ClearValue(BorderBrushProperty);
@@ -535,6 +538,12 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 else
                 {
                     newValue = this.MinValue;
+                }
+
+                // After Enter, zeroing first makes the reset a real change, as in the Enter path.
+                if (e.Key == Key.Enter)
+                {
+                    this.Value = 0;
                 }
 
                 this.Value = newValue;
