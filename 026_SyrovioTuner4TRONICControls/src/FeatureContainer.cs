@@ -25,12 +25,12 @@ namespace Syrovio.Tuner4TRONIC.Controls
                                   new PropertyMetadata(null));
 
         /// <summary>
-        /// Registered with a null default for a bool type. The property must be set before the
-        /// getter runs, because the cast to bool fails on null.
+        /// Registered with a false default for a bool type. The getter may run before the
+        /// property is set, and then returns false.
         /// </summary>
         public static readonly DependencyProperty FeatureSelectedProperty =
                           DependencyProperty.Register("FeatureSelected", typeof(bool), typeof(FeatureContainer),
-                                  new PropertyMetadata(null));
+                                  new PropertyMetadata(false));
 
 
         public object Feature
