@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Printing;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -36,6 +37,10 @@ namespace Syrovio.Tuner4TRONIC.Controls
         BitmapSource bmpSource;
         Bitmap bmpPage;
         PngBitmapEncoder png;
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public SummaryDataView()
         {
@@ -118,10 +123,10 @@ namespace Syrovio.Tuner4TRONIC.Controls
                         pixelsPerInchX = 340;
                         pixelsPerInchY = 340;
 
-                        // The bitmap is created only once and reused on later prints. Its pixel
-                        // size comes from the first print's page width and content height. For
+                        // The bitmap is reused on later prints and created again when the page
+                        // width or content height changes its pixel size. For
                         // example, a width of 100 at this zoom gives 372 pixels.
-                        if (bmp == null)
+                        if (bmp == null || bmp.PixelWidth != Convert.ToInt32(capabilities.PageImageableArea.ExtentWidth * zoom) || bmp.PixelHeight != Convert.ToInt32(objectToPrint.ActualHeight * zoom))
                         {
                             bmp = new RenderTargetBitmap(Convert.ToInt32(capabilities.PageImageableArea.ExtentWidth * zoom), Convert.ToInt32(objectToPrint.ActualHeight * zoom), pixelsPerInchX, pixelsPerInchY, PixelFormats.Pbgra32);
                         }
@@ -241,11 +246,19 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             pageImage = new Image();
-            bmpSource = Imaging.CreateBitmapSourceFromHBitmap(
-                 bmpPage.GetHbitmap(),
-                 IntPtr.Zero,
-                 Int32Rect.Empty,
-                 BitmapSizeOptions.FromWidthAndHeight(bmp.Width, rowCount));
+            IntPtr hBitmap = bmpPage.GetHbitmap();
+            try
+            {
+                bmpSource = Imaging.CreateBitmapSourceFromHBitmap(
+                     hBitmap,
+                     IntPtr.Zero,
+                     Int32Rect.Empty,
+                     BitmapSizeOptions.FromWidthAndHeight(bmp.Width, rowCount));
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
 
             pageImage.Source = bmpSource;
             pageImage.VerticalAlignment = VerticalAlignment.Top;
