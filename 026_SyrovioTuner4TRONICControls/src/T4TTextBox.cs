@@ -103,7 +103,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
         public static readonly RoutedEvent IsOffSupportedValueChangedEvent =
                                                   EventManager.RegisterRoutedEvent("IsOffSupportedValueChanged",
                                                                                   RoutingStrategy.Bubble,
-                                                                                  typeof(RoutedPropertyChangedEventHandler<decimal>), typeof(T4TTextBox));
+                                                                                  typeof(RoutedPropertyChangedEventHandler<bool>), typeof(T4TTextBox));
 
         public static readonly RoutedEvent IsErrorEvent =
                                           EventManager.RegisterRoutedEvent("IsError",
@@ -225,6 +225,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
         public override void TextBox_Loaded(object sender, RoutedEventArgs e)
         {
             TextBox t = (TextBox)sender;
+            decimal loadedValue;
 
             // On load the current text is validated once with the same per-feature rules used
             // while typing.
@@ -354,6 +355,12 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                         {
                             this.Text = string.Empty;
                             this.Focus();
+                            DisplayRedBorder(t);
+                            e.Handled = true;
+                            IsError = true;
+                        }
+                        else if (!Decimal.TryParse(this.Text, out loadedValue))
+                        {
                             DisplayRedBorder(t);
                             e.Handled = true;
                             IsError = true;
@@ -757,15 +764,16 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                 }
                 else
                 {
-                    // Non-numeric WorkFlowView text loses its last character; the re-entered
-                    // handler repeats this until the text parses or is empty.
+                    // Non-numeric WorkFlowView text loses the character before the caret (or the
+                    // last one when the caret is at the start); the re-entered handler repeats
+                    // this until the text parses or is empty.
                     if (!string.IsNullOrWhiteSpace(this.Text))
                     {
-                        this.Text = this.Text.Remove(this.Text.Count() - 1);
+                        int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
+                        this.Text = this.Text.Remove(removeAt, 1);
                         if (this.Text.Count() > 0)
                         {
-                            this.SelectionStart = this.Text.Length - 1;
-                            this.Select(this.Text.Length, 0);
+                            this.Select(Math.Min(removeAt, this.Text.Length), 0);
                         }
                     }
                 }
@@ -791,15 +799,16 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                             {
                                 if (isDecimalVal == false)
                                 {
-                                    // For text like "1e5" the last character is dropped. Each
-                                    // removal re-enters this handler, giving "1e" and then "1".
+                                    // For text like "1e5" the character before the caret (or the
+                                    // last one when the caret is at the start) is dropped, so "e"
+                                    // typed into "15" gives "15". Each removal re-enters this handler.
                                     if (!string.IsNullOrWhiteSpace(this.Text))
                                     {
-                                        this.Text = this.Text.Remove(this.Text.Count() - 1);
+                                        int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
+                                        this.Text = this.Text.Remove(removeAt, 1);
                                         if (this.Text.Count() > 0)
                                         {
-                                            this.SelectionStart = this.Text.Length - 1;
-                                            this.Select(this.Text.Length, 0);
+                                            this.Select(Math.Min(removeAt, this.Text.Length), 0);
                                         }
                                     }
                                     else if (T4TFeatureName != "ConstantLumen")
@@ -854,15 +863,16 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                     {
                         if (!string.IsNullOrWhiteSpace(Text))
                         {
-                            // Non-numeric input loses its last character, so "12a" becomes "12".
+                            // Non-numeric input loses the character before the caret (or the last
+                            // one when the caret is at the start), so typing "a" into "12" gives "12".
                             // Each removal re-enters this handler until the text parses or is
                             // empty.
-                            this.Text = this.Text.Remove(this.Text.Count() - 1);
+                            int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
+                            this.Text = this.Text.Remove(removeAt, 1);
 
                             if (this.Text.Count() > 0)
                             {
-                                this.SelectionStart = this.Text.Length - 1;
-                                this.Select(this.Text.Length, 0);
+                                this.Select(Math.Min(removeAt, this.Text.Length), 0);
                             }
                         }
                         else
@@ -998,8 +1008,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                         if (Convert.ToDecimal(Text) > Convert.ToDecimal(MaxValue) || Convert.ToDecimal(Text) < Convert.ToDecimal(MinValue))
                         {
                             // The off-value exception applies only while IsOffSupported is true.
-                            // When it is false, an out-of-range value falls through to the
-                            // PreviousValue check below.
+                            // When it is false, an out-of-range value is flagged.
                             if (Convert.ToBoolean(IsOffSupported))
                             {
                                 if (Convert.ToDecimal(Text) != Convert.ToDecimal(OffValue))
@@ -1013,6 +1022,12 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                                     // skipped.
                                     return;
                                 }
+                            }
+                            else
+                            {
+                                IsError = true;
+                                DisplayRedBorder(this);
+                                return;
                             }
                         }
 

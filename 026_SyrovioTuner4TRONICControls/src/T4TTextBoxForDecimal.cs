@@ -91,7 +91,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
 
         #region IDecimalValueSupportedProperty
         public static readonly RoutedEvent IsDecimalSupportedValueChangedEvent = EventManager.RegisterRoutedEvent(
-           "IsDecimalValueSupportedValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<decimal>), typeof(T4TTextBoxForDecimal));
+           "IsDecimalValueSupportedValueChanged", RoutingStrategy.Bubble, typeof(RoutedPropertyChangedEventHandler<bool>), typeof(T4TTextBoxForDecimal));
 
         /// <summary>
         /// Default value for the decimal support.
