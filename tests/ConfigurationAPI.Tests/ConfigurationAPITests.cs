@@ -111,6 +111,26 @@ namespace ConfigurationAPI.Tests
         }
 
         [Fact]
+        public void FirmwareAndHardwareOfTwoDifferentDriversDoNotMatch()
+        {
+            // a second description of the same GTIN with firmware 3 and hardware 5
+            var serializer = new XmlSerializer(typeof(ECGDescriptions));
+            ECGDescriptions other;
+            using (var stream = File.OpenRead(Path.Combine(ApplicationConstants.ApplicationDDFilesPath, "dd.xml")))
+            {
+                other = (ECGDescriptions)serializer.Deserialize(stream);
+            }
+            other.ECGDescriptionsCollection[0].MetaData.FW_Major = 3;
+            other.ECGDescriptionsCollection[0].MetaData.HW_Major = 5;
+            using (var stream = File.Create(Path.Combine(ApplicationConstants.ApplicationDDFilesPath, "dd2.xml")))
+            {
+                serializer.Serialize(stream, other);
+            }
+
+            Assert.Equal(ReturnCode.BothFwHwDontMatch, ConfigurationAPI.FindMatchingECG("4052899", "2", "5"));
+        }
+
+        [Fact]
         public void ParametersThatNameNoFeatureAreRefused()
         {
             ConfigurationAPI.FindMatchingECG("4052899", "2");

@@ -90,6 +90,7 @@ namespace NFCBaseLib.Tests
             reader.Connect(0);
             Assert.True(reader.DetectTag());
             Assert.Equal(new byte[] { 2, 3, 4, 5, 6, 7 }, reader.Read(2, 6).ToArray());
+            Assert.Equal(new byte[] { 14, 15 }, reader.Read(14, 2).ToArray());
             reader.Write(5, new ByteArray(new byte[] { 0xAA, 0xBB }));
             Assert.Equal(new byte[] { 4, 0xAA, 0xBB, 7 }, reader.Read(4, 4).ToArray());
             var e = Assert.Throws<NfcReaderException>(() => reader.Read(16, 4));

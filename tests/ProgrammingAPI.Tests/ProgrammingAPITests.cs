@@ -125,6 +125,19 @@ namespace ProgrammingAPI.Tests
         }
 
         [Fact]
+        public void ProgramWithoutLoadedFileTellsTheCaller()
+        {
+            LeaveTestSyncContext();
+            ProgrammingAPI.LoadProductionFile(Path.Combine(folder, "missing.osrtup"));
+            var results = new List<ReturnCode>();
+
+            ProgrammingAPI.Program(results.Add);
+            ProgrammingAPI.Program("0x12345678", true, true, true, results.Add);
+
+            Assert.Equal(new[] { ReturnCode.LuminaireProgramming, ReturnCode.LuminaireProgramming }, results);
+        }
+
+        [Fact]
         public void LuminaireInfoIsWrittenIntoTheLoadedFileWithinItsRange()
         {
             LeaveTestSyncContext();

@@ -16,6 +16,7 @@ namespace Syrovio.Dali.Utils.Tests
         [Theory]
         [InlineData(150.0, 254)]
         [InlineData(-5.0, 0)]
+        [InlineData(0.05, 1)]
         [InlineData(double.NaN, 255)]
         public void PercentIsClampedAndNaNIsTheMask(double percent, byte level)
         {

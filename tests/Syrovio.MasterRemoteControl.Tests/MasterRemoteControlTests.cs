@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Syrovio.Port;
 using Syrovio.Tools.Logging;
 
@@ -35,6 +36,20 @@ namespace Syrovio.MasterRemoteControl.Tests
         }
 
         [Theory]
+        [InlineData(0x11)]
+        [InlineData(0x12)]
+        public void WriteFailsInsteadOfRepeatingWhenAnAcknowledgedFrameHasNoAnswer(int command)
+        {
+            var device = new FakeDevice { MuteCommand = command };
+            using var remote = Connect(device);
+
+            var write = Task.Run(() => remote.Write(MasterRemoteControl.EEPROMAddressTypes.PC1Data, new byte[] { 1, 2, 3 }));
+
+            Assert.True(write.Wait(10000));
+            Assert.Equal(IOResult.ParamInvalid, write.Result);
+        }
+
+        [Theory]
         [InlineData(0x00EFFFFFu, 1)]
         [InlineData(0x00F003FFu, 2)]
         public void WriteOutsideTheMemoryRangeSendsNothing(uint address, int length)
@@ -63,6 +78,7 @@ namespace Syrovio.MasterRemoteControl.Tests
             public readonly List<int> Writes = new List<int>();
             public readonly List<int> Reads = new List<int>();
             public bool CorruptReadAnswers;
+            public int MuteCommand;
             public int Frames;
 
             public event Action<PortState> OnStateChanged;
@@ -92,6 +108,11 @@ namespace Syrovio.MasterRemoteControl.Tests
                 lock (this)
                 {
                     receive = send[0] == 0x02 ? this.Answer(send.Take(sendLength).ToArray()) : new byte[] { 0x00 };
+                    if (send[0] == 0x02 && (send[2] | (send[3] << 8)) == this.MuteCommand)
+                    {
+                        receive = new byte[0];
+                    }
+
                     receiveLength = receive.Length;
                     return IOResult.Ack;
                 }

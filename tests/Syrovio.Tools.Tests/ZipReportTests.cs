@@ -53,5 +53,17 @@ namespace Syrovio.Tools.Tests
             Assert.Contains("<tr><td><b>Name</b></td>", html);
             Assert.Contains("<td>&nbsp;</td>", html);
         }
+
+        [Fact]
+        public void HtmlReportLeavesOutHeadingsOfUntitledSections()
+        {
+            ReportSection root = new ReportSection { Title = null };
+            root.AddSubSection(new ReportSection { Title = null });
+
+            string html = new ReportGeneratorHTML().GenerateHTML(root);
+
+            Assert.DoesNotContain("<h1>", html);
+            Assert.Contains("</BODY>", html);
+        }
     }
 }

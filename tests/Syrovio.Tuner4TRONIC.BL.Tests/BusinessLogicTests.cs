@@ -282,6 +282,74 @@ namespace Syrovio.Tuner4TRONIC.BL.Tests
             }
         }
 
+        // Write-back of step-dim and thermal features, and the upgrade of a version 1 configuration.
+        [Fact]
+        public void EachStepDimSubDeviceGetsItsOwnLevelBackOnSave()
+        {
+            ECGDescription ecg = Ecg(4, "80");
+            ecg.SubDevices = new List<SubDevice> { StepDim("SD-0", "30"), StepDim("SD-1", "70") };
+            var luminaire = new LuminaireConfiguration { MetaData = new LuminaireConfigurationMetaData(), ECGDescriptions = new ECGDescriptionCollection { ecg } };
+
+            MPCFeatureMapper.Map(luminaire);
+            MPCFeatureMapper.UpdateSubdevice(luminaire);
+
+            Assert.Equal(new[] { "30", "70" }, ecg.SubDevices.Select(x => x.PropertyList[0].Format.Scale.SetValue));
+        }
+
+        [Fact]
+        public void OverTemperatureProtectionOfA2DimDriverIsRead()
+        {
+            ECGDescription ecg = Ecg(4, "80");
+            ecg.MetaData.SupportedInterfaceTypes = new[] { new InterfaceType { ProgrammingInterface = ApplicationConstants.ProgInterfaceType.DALI } };
+            ecg.SubDevices = new List<SubDevice> { new SubDevice { PgmName = "ThermProtA-0", Programming = true, PropertyList = new List<MPCProperty> { Property("ThermProtA-0:EnableOtp", "1", "0", "1") } } };
+
+            MPCFeatureMapper.Map(new LuminaireConfiguration { MetaData = new LuminaireConfigurationMetaData(), ECGDescriptions = new ECGDescriptionCollection { ecg } });
+
+            Assert.Equal(1, ((FeatureThermalProtection)ecg.Features.Single(x => x is FeatureThermalProtection)).OtpFeature.Value);
+        }
+
+        [Fact]
+        public void VersionOneConfigurationKeepsEveryDescriptionAndItsDimLengthOnUpgrade()
+        {
+            ECGDescription first = Ecg(4, "80"), second = Ecg(4, "80");
+            second.MetaData.GTIN = 4052900;
+            first.SubDevices.Add(new SubDevice { PgmName = "LANVIDOR", PropertyList = new List<MPCProperty> { Property("LANVIDOR:DimLength_1", "0", "0", "1440") } });
+            first.DaliProperties = new DaliProperties { PropertyList = new List<MPCProperty>() };
+            using (var stream = File.Create(Path.Combine(ApplicationConstants.ApplicationDDFilesPath, "dd.xml")))
+            {
+                new XmlSerializer(typeof(ECGDescriptions)).Serialize(stream, new ECGDescriptions { ECGDescriptionsCollection = new ECGDescriptionCollection { first, second } });
+            }
+
+            ECGDescription oldFirst = Ecg(1, "70"), oldSecond = Ecg(1, "70");
+            oldSecond.MetaData.GTIN = 4052900;
+            oldFirst.DaliProperties = new DaliProperties { DaliPropertyList = new List<MPCProperty>() };
+            oldFirst.SubDevices.Add(new SubDevice { PgmName = "lanviDorMemoryBank", PropertyList = new List<MPCProperty> { Property("LANVIDOR:Timelevel2", "22:00", null, null), Property("LANVIDOR:Timelevel5", "00:00", null, null) } });
+            var old = new LuminaireConfiguration { Version = 1, MetaData = new LuminaireConfigurationMetaData { OEM = new OEM() }, ECGDescriptions = new ECGDescriptionCollection { oldFirst, oldSecond } };
+
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            LuminaireConfiguration upgraded;
+            try
+            {
+                // A 24-hour clock: the short time pattern shows no AM or PM.
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                upgraded = new UpgradeConfigFile().UpgradeFile(old);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Equal(2, upgraded.ECGDescriptions.Count);
+            Assert.Equal(4052900, (long)upgraded.ECGDescriptions[1].MetaData.GTIN);
+            // 22:00 to 00:00 is 120 minutes.
+            Assert.Equal("120", upgraded.ECGDescriptions[0].SubDevices[1].PropertyList[0].Format.Scale.SetValue);
+        }
+
+        private static SubDevice StepDim(string name, string level)
+        {
+            return new SubDevice { PgmName = name, Programming = true, PropertyList = new List<MPCProperty> { Property(name + ":SDLevel", level, "0", "100") } };
+        }
+
         private static ECGDescription Ecg(int version, string tuningFactor)
         {
             return new ECGDescription

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Syrovio.Tuner4TRONIC.Common;
 using static Syrovio.Tuner4TRONIC.Common.ApplicationConstants;
@@ -55,6 +57,31 @@ namespace Syrovio.Tuner4TRONIC.Common.Tests
             Assert.Equal("0x01020AFF", ConvertDecimalValueTo4BytesHexValue(parts));
             Assert.Equal("0x00001234", Convert2BytePWDInto4ByteValue("0x1234"));
             Assert.Equal(5, ConvertBinaryValueToDecimalValue(ConvertDecimalValueToBinaryValue(5)));
+        }
+
+        [Fact]
+        public void OddHexDigitsAndNegativeIntKeepTheirValue()
+        {
+            Assert.Equal(new byte[] { 0x05 }, Binary.ConvertHexStringToBytes("5", 1));
+            Assert.Equal(new byte[] { 0x0a, 0xbc }, Binary.ConvertHexStringToBytes("abc", 2));
+            Assert.Equal(-5, Binary.ConvertValueTo("-5", 4, "xsd:int"));
+        }
+
+        [Fact]
+        public void TimeScaleDoesNotDependOnTheCulture()
+        {
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+            try
+            {
+                var time = new DateTime(2024, 1, 1, 13, 30, 0);
+                Assert.Equal(13.5, time.TimeToDouble());
+                Assert.Equal(1.5, time.ADTimeToDouble());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Syrovio.Tuner4TRONIC.Common;
+using Syrovio.Tuner4TRONIC.Communication.MemoryBanks;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using Syrovio.Tuner4TRONIC.DataModel;
 
@@ -70,6 +71,72 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             Assert.True(done.Wait(5000));
             Assert.Equal("4660", level.Format.Scale.SetValue);
             Assert.Equal("3", flag.Format.Scale.SetValue);
+        }
+
+        [Fact]
+        public void ReaderReportsAFailureWhenAReplyIsInvalid()
+        {
+            ECGDescription ecg = Descriptions.Ecg("Mode-0", Descriptions.Property("Mode-0:Level", Dali, 1, 5, 1, "0"));
+            ecg.SetIntefaceType(Dali);
+            var simulator = new DaliUnitSimulator();
+            var reader = new GeneralMPCReader(ecg, (ControlGearBase)simulator.ECGDevice, false);
+            var failed = new ManualResetEventSlim();
+            reader.ReadFailed += failed.Set;
+
+            reader.ReadAllSubdevices(null, true, false);
+            DaliSequence sequence = simulator.ECGDevice.DaliSequenceQueue.First();
+            sequence.ReplyType = TypeReply.Invalid;
+            reader.DaliSequenceResultHandler(0, TypeSequenceResult.Ok, sequence);
+
+            Assert.True(failed.Wait(5000));
+        }
+
+        [Fact]
+        public void DaliCommandsAreSentInNumberOrderAndThoseAfterADelayBeforeCompletion()
+        {
+            ECGDescription ecg = Descriptions.Ecg("Mode-0");
+            ecg.DaliCommands = new List<DaliCommandSet>
+            {
+                new DaliCommandSet
+                {
+                    Order = "pre",
+                    DaliCommandSequence = new List<DaliCommandItem>
+                    {
+                        new DaliCommandItem { CommandNumber = 3, DaliCommand = "FF91", ExpectedResult = "None", Bit_And = "FF", Bit_Or = "00", MaxCommandsToBeSent = 1 },
+                        new DaliCommandItem { CommandNumber = 1, DaliCommand = "FF90", ExpectedResult = "None", Bit_And = "FF", Bit_Or = "00", MaxCommandsToBeSent = 1 },
+                        new DaliCommandItem { CommandNumber = 2, Delay = "0" },
+                    }
+                }
+            };
+            var simulator = new DaliUnitSimulator();
+            var page = new DaliCommandsProcessingPage(ecg, (ControlGearBase)simulator.ECGDevice, false);
+            var results = new List<PageProcessResult>();
+            var sent = new List<string>();
+            page.ProcessCompleted += (sender, e) => results.Add(e.Result);
+
+            page.GeneratePreProcessingDaliCommandsSequenceQueue(null);
+            page.CreateDaliSequenceItemForProcessing();
+            while (simulator.ECGDevice.DaliSequenceQueue.Count > 0)
+            {
+                DaliSequence sequence = simulator.ECGDevice.DaliSequenceQueue.Dequeue();
+                sent.AddRange(sequence.Sequence.Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")));
+                page.DaliSequenceResultHandler(0, TypeSequenceResult.Ok, sequence);
+            }
+
+            Assert.Equal(new[] { "FF90", "FF91" }, sent);
+            Assert.Equal(new[] { PageProcessResult.Completed }, results);
+        }
+
+        [Fact]
+        public void SequenceCompletesOnlyWithTheAnswerBlockOfItsLastStep()
+        {
+            var sequence = new DaliSequence();
+            Enumerable.Range(0, 4).ToList().ForEach(i => sequence.AddTwoByteCommand(0xFF, (byte)i));
+            // USB answer block frame: type, port, answer count, index of the first step, then the answers.
+            DaliSequenceStep Block(byte start, byte count) => new DaliSequenceStep(new byte[] { 136, 0, count, start, 0, 0 }.Concat(new byte[52]).ToArray(), 0);
+
+            Assert.False(sequence.SetAnswer(Block(0, 3)));
+            Assert.True(sequence.SetAnswer(Block(3, 1)));
         }
 
         [Fact]

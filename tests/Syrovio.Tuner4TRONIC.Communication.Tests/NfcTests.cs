@@ -81,6 +81,24 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             Assert.Equal(new byte[] { 49, 50, 51, 52 }, image.Memory.Skip(48).Take(4));
         }
 
+        [Fact]
+        public void Nfcv1ReadTakesTheWholeBlockOfAPropertyThatStartsInsideIt()
+        {
+            INFCUnit unit = TagImage.Create(out TagImage image);
+            image.Memory[14] = 0x12;
+            image.Memory[15] = 0x34;
+            ECGDescription ecg = Descriptions.Ecg("OTConfig-0", Descriptions.Property("OTConfig-0:Current", ApplicationConstants.ProgInterfaceType.NFC, 0, 14, 2, "0", "xsd:unsignedShort"));
+            var tag = new NFCv1Tag();
+            var reader = new NFCv1DataReader(ecg, unit, TagInfo);
+            var read = new ManualResetEventSlim();
+            reader.ReadComplete += read.Set;
+
+            reader.ReadAllMemoryBanksDataToTagObject(tag);
+
+            Assert.True(read.Wait(5000));
+            Assert.Equal(new byte[] { 0x12, 0x34 }, new[] { tag.ConfigData[14], tag.ConfigData[15] });
+        }
+
         [Theory]
         [InlineData(0xA3, true, true)]
         [InlineData(0x00, true, false)]

@@ -28,5 +28,20 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Tests
             Assert.Equal(2, bytes.Mid(3, 10).Count);
             Assert.True(bytes == new ByteArray(new byte[] { 0x12, 0x0A, 0xBC, 0x00, 0x03 }));
         }
+
+        [Fact]
+        public void TagContentKeepsEveryBitOfTheGtin()
+        {
+            var bytes = new byte[52];
+            System.BitConverter.GetBytes(4062172061767ul).CopyTo(bytes, 28);
+            var data = new ByteArray(bytes);
+            var content = new TagContent();
+
+            content.UpdateContent(data);
+
+            Assert.Equal(4062172061767ul, content.Gtin.Value);
+            content.Gtin.Value = 4062172061766ul;
+            Assert.Equal(4062172061766ul, System.BitConverter.ToUInt64(content.RestoreDataAll().ToArray(), 28));
+        }
     }
 }

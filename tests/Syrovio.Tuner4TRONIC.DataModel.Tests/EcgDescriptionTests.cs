@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
@@ -78,6 +79,21 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Tests
             ecg.SubDevices[0].PropertyList[0].Format.Scale.SetValue = setValue;
 
             Assert.Equal(expected, ecg.IsProgrammingInMultipleInstanceMode());
+        }
+
+        [Fact]
+        public void MonitoringDataVersionReadsTheDotAsDecimalSeparatorInEveryCulture()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.1m, new ECGDescriptionMetaData { MonitoringDataVersion = "1.1" }.MonitoringDataVersionInDecimal);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Fact]

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Syrovio.Tuner4TRONIC.DataModel;
 
 namespace Syrovio.Tuner4TRONIC.DataModel.Tests
@@ -62,6 +64,22 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Tests
 
             Assert.Equal(valid, property.IsValid(value));
             Assert.Equal(valid ? 0 : 1, new List<string>(property.Validate(value)).Count);
+        }
+
+        [Fact]
+        public void AstroDimTimeOrderHoldsUnderTheGermanCulture()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(DataModelHelper.Instance.ValidateTimeInIncreasingOrder(new DateTime(2000, 1, 1, 13, 0, 0), new DateTime(2000, 1, 1, 14, 0, 0)));
+                Assert.True(DataModelHelper.Instance.ValidateTimeInIncreasingOrder(new DateTime(2000, 1, 1, 14, 0, 0), new DateTime(2000, 1, 1, 13, 0, 0), new DateTime(2000, 1, 1, 15, 0, 0)));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Fact]

@@ -69,6 +69,15 @@ namespace T4TRemoteUpdateService.Tests
         }
 
         [Fact]
+        public void SavingNoFileNamesLeavesNothingToRead()
+        {
+            // the remote update folder is made below this test's folder
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
+            T4THelper.SaveApplicationFileNamesFromPatch(Names());
+            Assert.Empty(T4THelper.GetApplicationFileNamesFromSavedList());
+        }
+
+        [Fact]
         public void OfflineUpdateChangeSetListsItsFiles()
         {
             string file = Path.Combine(dir, "offline.xml");
