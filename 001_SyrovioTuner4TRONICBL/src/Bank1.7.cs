@@ -27,8 +27,8 @@ namespace Syrovio.Tuner4TRONIC.BL
 				for (int i = startingByteIndex; i < (startingByteIndex + byteCount); i++)
 				{
 					// Indices past the end of the vendor data are skipped, which leaves the
-					// trailing slots as zero; after the reversal those zeros become the high-order
-					// bytes.
+					// trailing slots as zero; after the reversal those zeros become the low-order
+					// bytes, so the bytes read keep their places as the field's leading bytes.
 					if (i < vendorInformation.Length)
 					{
 						reversedBytes[index] = vendorInformation[i];
