@@ -769,12 +769,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                     // this until the text parses or is empty.
                     if (!string.IsNullOrWhiteSpace(this.Text))
                     {
-                        int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
-                        this.Text = this.Text.Remove(removeAt, 1);
-                        if (this.Text.Count() > 0)
-                        {
-                            this.Select(Math.Min(removeAt, this.Text.Length), 0);
-                        }
+                        this.RemoveCharacterBeforeCaret();
                     }
                 }
             }
@@ -804,12 +799,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                                     // typed into "15" gives "15". Each removal re-enters this handler.
                                     if (!string.IsNullOrWhiteSpace(this.Text))
                                     {
-                                        int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
-                                        this.Text = this.Text.Remove(removeAt, 1);
-                                        if (this.Text.Count() > 0)
-                                        {
-                                            this.Select(Math.Min(removeAt, this.Text.Length), 0);
-                                        }
+                                        this.RemoveCharacterBeforeCaret();
                                     }
                                     else if (T4TFeatureName != "ConstantLumen")
                                     {
@@ -867,13 +857,7 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                             // one when the caret is at the start), so typing "a" into "12" gives "12".
                             // Each removal re-enters this handler until the text parses or is
                             // empty.
-                            int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
-                            this.Text = this.Text.Remove(removeAt, 1);
-
-                            if (this.Text.Count() > 0)
-                            {
-                                this.Select(Math.Min(removeAt, this.Text.Length), 0);
-                            }
+                            this.RemoveCharacterBeforeCaret();
                         }
                         else
                         {
@@ -1141,6 +1125,20 @@ DependencyProperty.Register("IsOffSupported", typeof(bool), typeof(T4TTextBox), 
                 // red border.
                 txtBox.Text = Convert.ToDecimal(MinValue).ToString();
                 txtBox.ClearValue(TextBox.BorderBrushProperty);
+            }
+        }
+
+        /// <summary>
+        /// Removes the character before the caret (the last one when the caret is at the start) and
+        /// leaves the caret where it was removed. Setting Text re-enters TextChanged.
+        /// </summary>
+        private void RemoveCharacterBeforeCaret()
+        {
+            int removeAt = this.CaretIndex > 0 && this.CaretIndex <= this.Text.Length ? this.CaretIndex - 1 : this.Text.Length - 1;
+            this.Text = this.Text.Remove(removeAt, 1);
+            if (this.Text.Count() > 0)
+            {
+                this.Select(Math.Min(removeAt, this.Text.Length), 0);
             }
         }
     }
