@@ -145,10 +145,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
                         while (this.DaliCommandItemQueue.Any() && !this.MemBankSequence.Any())
                         {
                             this.AddDaliCommandsToDaliSequence(this.DaliCommandItemQueue.Dequeue());
-                            while (this.DaliCommandItemQueue.Any() && this.DaliCommandItemQueue.First().Delay == null)
-                            {
-                                this.AddDaliCommandsToDaliSequence(this.DaliCommandItemQueue.Dequeue());
-                            }
+                            this.FrameItemsUpToNextDelay();
                         }
 
                         if (this.MemBankSequence.Any())
@@ -176,19 +173,9 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
             }
 
             // Items are framed in queue order up to the first one with a Delay. That item and
-            // everything after it stay queued for the result handler. The loop walks a ToList copy
-            // so it can dequeue from the live queue, which must already have been built by one of
-            // the Generate methods.
-            foreach (DaliCommandItem item in this.DaliCommandItemQueue.ToList())
-            {
-                if (item.Delay != null)
-                {
-                    break;
-                }
-
-                this.DaliCommandItemQueue.Dequeue();
-                this.AddDaliCommandsToDaliSequence(item);
-            }
+            // everything after it stay queued for the result handler. The queue must already have
+            // been built by one of the Generate methods.
+            this.FrameItemsUpToNextDelay();
 
             this.sequenceReceivedCollection.Clear();
             // The framed count is taken after all sequences are queued, and the result handler
@@ -200,6 +187,17 @@ namespace Syrovio.Tuner4TRONIC.Communication.MemoryBanks
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Dequeues and frames the queued items up to the next one with a Delay, which stays queued.
+        /// </summary>
+        void FrameItemsUpToNextDelay()
+        {
+            while (this.DaliCommandItemQueue.Any() && this.DaliCommandItemQueue.Peek().Delay == null)
+            {
+                this.AddDaliCommandsToDaliSequence(this.DaliCommandItemQueue.Dequeue());
+            }
+        }
 
         void RaiseProcessCompleted(PageProcessResult processResult)
         {
