@@ -365,9 +365,10 @@ namespace Syrovio.Tuner4TRONIC.Controls
             }
             else
             {
-                // This range check needs txtBox.Text to parse as a decimal. Empty text throws
-                // here.
-                if ((Convert.ToDecimal(txtBox.Text)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(txtBox.Text)) > Convert.ToDecimal(MaxValue))
+                // This range check needs txtBox.Text to parse as a decimal. Empty or unparseable
+                // text skips it and clears the border.
+                decimal enabledValue;
+                if (decimal.TryParse(txtBox.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out enabledValue) && (enabledValue < Convert.ToDecimal(MinValue) || enabledValue > Convert.ToDecimal(MaxValue)))
                 {
                     DisplayRedBorder(txtBox);
                 }
@@ -416,14 +417,16 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 {
                     val = Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(val)).ToString();
                 }
-                if (result == false)
+                decimal enteredValue;
+                if (result == false || !decimal.TryParse(txtBox.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out enteredValue))
                 {
                     DisplayRedBorder(txtBox);
                     e.Handled = true;
                     return;
                 }
 
-                if (Convert.ToDecimal(txtBox.Text) > Convert.ToDecimal(MaxValue) || Convert.ToDecimal(txtBox.Text) < Convert.ToDecimal(MinValue))
+                var checkedValue = T4TFeatureName == "TunableWhiteBasicMode" ? Convert.ToDecimal(val, CultureInfo.InvariantCulture) : enteredValue;
+                if (checkedValue > Convert.ToDecimal(MaxValue) || checkedValue < Convert.ToDecimal(MinValue))
                 {
                     DisplayRedBorder(txtBox);
                     e.Handled = true;
@@ -431,7 +434,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 }
 
                 txtBox.ClearValue(Border.BorderBrushProperty);
-                Value = Convert.ToDecimal(txtBox.Text);
+                Value = enteredValue;
             }
 
             if (IsDecimalValueSupported)
@@ -445,7 +448,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
                     // KeyDown fires before the character is inserted, so this builds the text as
                     // it will look after the key. The typed digit replaces the selection. For
                     // example "12.5" with the caret at 2 and key 3 gives "123.5".
-                    var target = Convert.ToDecimal(txtBox.Text.Substring(0, txtBox.SelectionStart) + e.Key.ToString().Substring(e.Key.ToString().Length - 1) + txtBox.Text.Substring(txtBox.SelectionStart + txtBox.SelectionLength));
+                    var target = Convert.ToDecimal(txtBox.Text.Substring(0, txtBox.SelectionStart) + e.Key.ToString().Substring(e.Key.ToString().Length - 1) + txtBox.Text.Substring(txtBox.SelectionStart + txtBox.SelectionLength), CultureInfo.InvariantCulture);
                     if(T4TFeatureName== "TunableWhiteBasicMode")
                     {
                         target = Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(target.ToString()));
@@ -545,7 +548,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
             {
                 if (!string.IsNullOrEmpty(currentVal))
                 {
-                    if ((Convert.ToDecimal(currentVal)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal)) > Convert.ToDecimal(MaxValue))
+                    if ((Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) > Convert.ToDecimal(MaxValue))
                     {
                         DisplayRedBorder(txtBox);
                         e.Handled = true;
@@ -572,9 +575,10 @@ namespace Syrovio.Tuner4TRONIC.Controls
             {
                 currentVal = Convert.ToInt32(ApplicationHelper.Instance.ConvertColourTemperatureValues(txtBox.Text)).ToString();
             }
-            // In WPF, handling PreviewLostKeyboardFocus cancels the focus change. Empty text
-            // therefore keeps focus in the box, marked red.
-            if (string.IsNullOrEmpty(txtBox.Text))
+            // In WPF, handling PreviewLostKeyboardFocus cancels the focus change. Empty or
+            // unparseable text therefore keeps focus in the box, marked red.
+            decimal enteredValue;
+            if (string.IsNullOrEmpty(txtBox.Text) || !decimal.TryParse(txtBox.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out enteredValue))
             {
                 DisplayRedBorder(txtBox);
                 e.Handled = true;
@@ -584,19 +588,18 @@ namespace Syrovio.Tuner4TRONIC.Controls
             else
             {
                 txtBox.ClearValue(Border.BorderBrushProperty);
-                // Value is assigned before the range check below. An out-of-range entry still
-                // reaches Value, and the check only marks the border and holds focus.
-                Value = Convert.ToDecimal(txtBox.Text);
             }
             if (!string.IsNullOrEmpty(currentVal))
             {
-                if ((Convert.ToDecimal(currentVal)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal)) > Convert.ToDecimal(MaxValue))
+                if ((Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) > Convert.ToDecimal(MaxValue))
                 {
                     DisplayRedBorder(txtBox);
                     e.Handled = true;
                     return;
                 }
             }
+            // Value is assigned only after the range check above passes.
+            Value = enteredValue;
         }
 
         /// <summary>
@@ -637,9 +640,9 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 }
                 else
                 {
-                    // Unanchored, so this matches whenever the text contains at least one digit
-                    // anywhere. For example "1a" matches.
-                    var regex = new Regex(@"[0-9]+");
+                    // Anchored, so this matches only when the text is made of digits alone. For
+                    // example "1a" does not match.
+                    var regex = new Regex(@"^[0-9]+$");
                     if (!regex.IsMatch(txtBox.Text))
                     {
                         IsError = true;
@@ -706,7 +709,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 {
                     if (!string.IsNullOrEmpty(currentVal))
                     {
-                        if ((Convert.ToDecimal(currentVal)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal)) > Convert.ToDecimal(MaxValue))
+                        if ((Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) < Convert.ToDecimal(MinValue) || (Convert.ToDecimal(currentVal, CultureInfo.InvariantCulture)) > Convert.ToDecimal(MaxValue))
                         {
                             DisplayRedBorder(txtBox);
                             e.Handled = true;
@@ -726,7 +729,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
             {
                 // Any exception from the conversions above, such as non-numeric or overflowing
                 // text, resets the text to MinValue and clears the red border.
-                txtBox.Text = MinValue.ToString();
+                txtBox.Text = MinValue.ToString(CultureInfo.InvariantCulture);
                 txtBox.ClearValue(Border.BorderBrushProperty);
             }
         }
