@@ -22,12 +22,13 @@ namespace Syrovio.Tuner4TRONIC.VM
         private string errorToolTip = string.Empty;
 
         /// <summary>
-        /// A nonzero gtin only switches the dialog into unknown-device mode. The GTIN property
-        /// still starts at zero until it is set.
+        /// A nonzero gtin also switches the dialog into unknown-device mode. The GTIN property
+        /// starts with the given gtin.
         /// </summary>
         public AddDummyECGVM(ulong gtin, string devicetype, string vendor, string description)
         {
             this.DeviceType = devicetype;
+            this.GTIN = gtin;
             this.Vendor = vendor;
             this.Description = description;
 
