@@ -114,10 +114,10 @@ namespace Syrovio.Tuner4TRONIC.VM
         {
             get
             {
-                // Unlike the other properties this one has no null check, so it throws when
+                // Like the other properties this one falls back, returning false when
                 // EcgDescription or MetaData is null. A firmware major version of zero marks an
                 // engineering sample.
-                if (EcgDescription.MetaData.FW_Major == 0)
+                if (EcgDescription != null && EcgDescription.MetaData != null && EcgDescription.MetaData.FW_Major == 0)
                     return true;
                 else
                     return false;
