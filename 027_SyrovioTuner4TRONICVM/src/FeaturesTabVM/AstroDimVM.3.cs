@@ -577,6 +577,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                             this.UpdateDimDurationToDataModel();
                         }
                     }
+                    else
+                    {
+                        this.RaisePropertyChanged(() => this.SelectedLocation);
+                    }
 
                     this.RaisePropertyChanged(() => this.CalculateDayLightSaving);
                 }
