@@ -32,10 +32,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (this.objfeatureAstroDim3Dim.ListofAstroDimSubMode != null && this.objfeatureAstroDim3Dim.ListofAstroDimSubMode.Count > 0)
                 {
                     ListofAstroDIMSubMode = this.objfeatureAstroDim3Dim.ListofAstroDimSubMode;
-                    // AstoBasedMode.Value is read here without a null check; the null case is
-                    // handled only after this lookup.
+                    // When AstoBasedMode is null no sub mode item is selected.
                     this.selectedAstroDIMSubModeItem = this.objfeatureAstroDim3Dim.ListofAstroDimSubMode
-                        .FirstOrDefault(x => x.SubModeValue == this.objfeatureAstroDim3Dim.AstoBasedMode.Value);
+                        .FirstOrDefault(x => this.objfeatureAstroDim3Dim.AstoBasedMode != null && x.SubModeValue == this.objfeatureAstroDim3Dim.AstoBasedMode.Value);
                 }
 
                 if (this.objfeatureAstroDim3Dim.AstoBasedMode != null)
@@ -151,10 +150,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 this.ListofAstroDIMSubMode = this.ValidateAstroDIMSubModeGroupBasedonOperatingMode(this.objfeatureAstroDim4Dim.ListofAstroDimSubMode);
                 if (this.objfeatureAstroDim4Dim.ListofAstroDimSubMode != null && this.objfeatureAstroDim4Dim.ListofAstroDimSubMode.Count > 0)
                 {
-                    // This reads AstroDimSubMode.Value and throws if the sub mode is null while
-                    // the list is not empty.
+                    // When AstroDimSubMode is null no sub mode item is selected.
                     this.selectedAstroDIMSubModeItem = this.objfeatureAstroDim4Dim.ListofAstroDimSubMode
-                        .Where(x => x.SubModeValue == this.objfeatureAstroDim4Dim.AstroDimSubMode.Value)
+                        .Where(x => this.objfeatureAstroDim4Dim.AstroDimSubMode != null && x.SubModeValue == this.objfeatureAstroDim4Dim.AstroDimSubMode.Value)
                         .FirstOrDefault();
                 }
 
@@ -309,10 +307,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             if (length < overlapValue)
             {
                 // The ratio (overlap + length) / length is always greater than 1, so only part of
-                // the gap is added on top of the gap itself. The result is capped at the higher of
+                // the gap is added on top of the lower level. The result is capped at the higher of
                 // the two levels.
                 var slope = Math.Round(overlapValue + length, 4) / Math.Round(length, 4);
-                levelvalue = (levelGap / slope) + levelGap1;
+                levelvalue = (levelGap / slope) + Math.Min(level1, level2);
                 if (levelvalue > Math.Max(level1, level2))
                 {
                     levelvalue = Math.Max(level1, level2);
