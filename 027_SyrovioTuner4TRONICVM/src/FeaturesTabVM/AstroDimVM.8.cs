@@ -57,7 +57,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = 0,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleSunSet),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleSunSet),
-                        IsTodaysValue = selSchedulesValue.DTScheduleSunSet.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleSunSet.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1 || SelectedAstroDimSubMode == 2)
@@ -82,7 +82,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = Convert.ToDouble(SOutputLevel1),
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
-                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR2.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR2.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1)
@@ -118,7 +118,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = Convert.ToDouble(SOutputLevel2),
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
-                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR3.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR3.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1)
@@ -154,7 +154,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = Convert.ToDouble(SOutputLevel3),
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
-                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR4.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR4.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1)
@@ -191,7 +191,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = Convert.ToDouble(SOutputLevel4),
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
-                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR5.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleTimeSR5.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1)
@@ -227,7 +227,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         OutputLevel = Convert.ToDouble(SOutputLevel5),
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleSunRise),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleSunRise),
-                        IsTodaysValue = selSchedulesValue.DTScheduleSunRise.ToString("tt").Contains("PM")
+                        IsTodaysValue = selSchedulesValue.DTScheduleSunRise.Hour >= 12
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1)
@@ -546,7 +546,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                                 // X8 reaches it here. Both this call and the one below read X7 as
                                 // zero.
                                 X7 = 0;
-                                X5 = CalculateLevel(2, arrayChart[onSwitchoffIndex - 1].OutputLevel, arrayChart[onSwitchoffIndex].OutputLevel, (X8 + X7), (arrayChart[5].ScaleValueOfTime - (X8 + X7)) - dayByChartNodes[i].OperatingTime);
+                                X5 = CalculateLevel(2, arrayChart[onSwitchoffIndex - 1].OutputLevel, arrayChart[onSwitchoffIndex].OutputLevel, (X8 + X7), (arrayChart[5].ScaleValueOfTime - (X8 + X7)) - dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime);
 
                             }
                             else
