@@ -1484,6 +1484,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         permissions.OnlyMasterKeyPermissionIsSelected = true;
                     }
                 }
+
+                this.UpdatePermissionsValuetoDatamodel(false);
             }
         }
 
