@@ -136,7 +136,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             set
             {
                 isDIMToDarkEnabledOptionIsChecked = value;
-                if (this.featureDimToDark != null)
+                if (this.featureDimToDark != null && this.featureDimToDark.IsDIMToDarkEnabled != null)
                     this.featureDimToDark.IsDIMToDarkEnabled.Value = Convert.ToInt32(value);
                 // Dependent features are notified on every set, even when the value did not
                 // change.
