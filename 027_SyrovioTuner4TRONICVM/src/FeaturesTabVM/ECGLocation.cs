@@ -12,10 +12,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
     {
         private LocationParameters selectedLocation;
         /// <summary>
-        /// Static, so the value is shared by all instances and reflects whichever instance was
-        /// constructed last.
+        /// Per instance, so the value reflects the device type this instance was constructed
+        /// with.
         /// </summary>
-        private static bool is4DimType;
+        private bool is4DimType;
         private FeatureAstroDim3Dim objfeatureAstroDim3Dim;
         private FeatureAstroDim4Dim objfeatureAstroDim4Dim;
         private double selectedLongitude;
