@@ -79,6 +79,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             duplexCommunicatortoBroadcast = new DuplexCommunicator(guid, string.Empty);
             CreateEmergencyModeInstances(featureEmergencyModeForMultipleInstance, guid, featureDaliSettingsForMultipleInstance);
             BindDataModelToUI();
+            this.guid = guid;
             // Programming set in the DALI settings selects this feature as well. Going through the
             // setter means the selection is also broadcast and pushed to every instance.
             if (featureDaliSettingsForMultipleInstance != null && featureDaliSettingsForMultipleInstance.Programming)
@@ -86,10 +87,6 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 Selected = true;
             }
 
-            // The guid field is assigned only after the Selected setter has run, so a broadcast
-            // sent from that setter carries the guid field's value at that point, not the
-            // parameter.
-            this.guid = guid;
             RaisePropertyChanged(() => Selected);
             RaisePropertyChanged(() => CheckBoxIcon);
             GetFeatureState();
@@ -346,8 +343,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         else
                         {
                             // When no DALI entry exists at this index, the view model is built
-                            // from instance 0, not the instance at this index.
-                            emergencyModeVM = new EmergencyModeVM(featureEmergencyModeForMultipleInstance.FeatureEmergencyModeValuesofAllInstance[0], guid);
+                            // from the instance at this index alone.
+                            emergencyModeVM = new EmergencyModeVM(featureEmergencyModeForMultipleInstance.FeatureEmergencyModeValuesofAllInstance[index], guid);
                         }
                     }
                     else
