@@ -130,6 +130,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             BindDataModelToUI();
          
                   
+            this.guid = guid;
+
             // When the DALI settings are marked for programming, this feature is selected for
             // programming too.
             if ((this.featureDS != null) && (this.featureDS.Programming))
@@ -138,7 +140,6 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 this.objEmergencyMode.Programming = true;
             }
 
-            this.guid = guid;
             this.RaisePropertyChanged(() => this.Selected);
             this.RaisePropertyChanged(() => this.CheckBoxIcon);
             this.GetFeatureState(this.objEmergencyMode);
