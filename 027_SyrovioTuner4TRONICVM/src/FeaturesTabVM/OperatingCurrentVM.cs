@@ -1282,7 +1282,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     // The thermal-protection checkbox is mirrored only on WiFi devices. The
                     // options checkbox is mirrored on all devices.
-                    if (this.objfeatureOperatingCurrent.DeviceInterfaceTypes.Contains(AppConstants.ProgInterfaceType.WiFi))
+                    if (this.objfeatureOperatingCurrent != null && this.objfeatureOperatingCurrent.DeviceInterfaceTypes.Contains(AppConstants.ProgInterfaceType.WiFi))
                     {
                         // The field is written directly so the IsChecked setter does not send the
                         // value back to its sender and loop.
