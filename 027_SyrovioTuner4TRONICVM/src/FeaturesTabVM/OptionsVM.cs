@@ -49,9 +49,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             this.guid = guid;
             // A default model is created first, so this field is never null after this
-            // constructor, even when null is passed in. The VM then stays in operating-current
-            // mode and the members that check this field see a model.
+            // constructor, even when null is passed in. The VM is then marked unavailable, and
+            // the members that check this field see a model.
             featureOperatingCurrent = new FeatureOperatingCurrent();
+            if (featureOperatingCurrentModel == null)
+            {
+                Available = false;
+            }
             if (featureOperatingCurrentModel != null)
             {
                 featureOperatingCurrent = featureOperatingCurrentModel;
@@ -845,13 +849,12 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             RaisePropertyChanged(() => this.IsSoftSwitchOffAllowed);
             RaisePropertyChanged(() => this.SoftSwitchOffEnabled);
             RaisePropertyChanged(() => this.SelectedSoftSwitchOff);
-            // This notification fires before the group state is recomputed below. The allowed
-            // group box is notified only after its new state is assigned.
-            RaisePropertyChanged(() => this.SoftSwitchOffGroupBoxStatus);
+            // Both group boxes are notified only after their new states are assigned.
 
             softSwitchOffGroupBoxStatus = featureGeneralFeaturesModule.GetGroupState(() => SelectedSoftSwitchOff);
             softSwitchOffAllowedGroupBoxStatus = featureGeneralFeaturesModule.GetGroupState(() => IsSoftSwitchOffAllowed);
 
+            RaisePropertyChanged(() => this.SoftSwitchOffGroupBoxStatus);
             RaisePropertyChanged(() => this.SoftSwitchOffAllowedGroupBoxStatus);
             
             GetFeatureState(featureGeneralFeaturesModule);
