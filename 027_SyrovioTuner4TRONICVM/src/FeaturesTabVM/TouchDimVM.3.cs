@@ -362,8 +362,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
             // The touch-dim control group state is keyed on ShortPushEnabled.
             grpIsTouchDIMControlEnabled = featureTDCF.GetGroupState(() => ShortPushEnabled);
-            // The group field is set here, but IsTouchDIMEnabledGroupState itself was raised
-            // earlier in this method.
+            // The group field is set here, and IsTouchDIMEnabledGroupState is raised again
+            // so the new state is shown.
+            RaisePropertyChanged(() => IsTouchDIMEnabledGroupState);
             RaisePropertyChanged(() => SelectedMainsOnDaliLevelDisplayValue);
             RaisePropertyChanged(() => MainsOnOutputLevelOffValue);
             RaisePropertyChanged(() => IsMainsOnOutputLevelOffSupported);
