@@ -290,14 +290,15 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     if (sender is int)
                     {
                         // A new DALI maximum caps both the standby level and its upper bound. The
-                        // level is clamped first so it never exceeds the new max. The max can only
-                        // shrink here, because Math.Min keeps the lower of the old and new values.
-                        int maximumlevel = featureDS.MaxLevel.Value;
-                        if (standByDaliLevel > Math.Min(standByDaliLevelMax, maximumlevel))//50%
+                        // level is clamped first so it never exceeds the new max. The max is the
+                        // lower of the feature's own maximum and the new DALI maximum, so it can grow
+                        // as well as shrink.
+                        int maximumlevel = StandByDaliLevelMax;
+                        if (standByDaliLevel > maximumlevel)//50%
                         {
-                            standByDaliLevel = Math.Min(standByDaliLevelMax, maximumlevel);
+                            standByDaliLevel = maximumlevel;
                         }
-                        standByDaliLevelMax = Math.Min(standByDaliLevelMax, maximumlevel);//50%
+                        standByDaliLevelMax = maximumlevel;//50%
                         this.RaisePropertyChanged(() => this.StandByDaliLevel);
                         this.RaisePropertyChanged(() => this.StandByDaliLevelMax);
                         this.RaisePropertyChanged(() => this.PhysicalMinLevel);
