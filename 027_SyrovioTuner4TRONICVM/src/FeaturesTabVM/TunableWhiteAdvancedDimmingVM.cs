@@ -244,10 +244,12 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         internal override sealed bool ResettoDefaultValue()
         {
-            // Only PWMThreshold is reset here; the analog threshold keeps its value.
-            if (featurePWMDimming != null && featurePWMDimming.PWMThreshold.DefaultValue != featurePWMDimming.PWMThreshold.Value)
+            // Both thresholds are reset here; a null analog threshold is skipped.
+            if (featurePWMDimming != null && CanShowResetWarning())
             {
                 featurePWMDimming.PWMThreshold.Value = featurePWMDimming.PWMThreshold.DefaultValue;
+                if (featurePWMDimming.PWMDimmingThreshold != null)
+                    featurePWMDimming.PWMDimmingThreshold.Value = featurePWMDimming.PWMDimmingThreshold.DefaultValue;
                 BindDataModelToUI();
             }
             // True is returned whether or not anything changed.
