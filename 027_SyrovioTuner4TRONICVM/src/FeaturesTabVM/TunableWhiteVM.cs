@@ -604,6 +604,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 RaisePropertyChanged(() => PhysicalWarmestForeground);
                 RaisePropertyChanged(() => PhysicalCoolestForeground);
                 GetFeatureState(featureTW);
+                GetLatest();
                 RaisePropertyChanged(() => IsFeatureDisplayedInUI);
             }
             
