@@ -752,7 +752,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     }
                     else
                     {
-                        lstextractedImgFilePath = this.lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(extractedluminaireImagefileName));
+                        lstextractedImgFilePath = this.lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(extractedluminaireImageFileName));
                     }
 
                     this.createNewLuminaireVM.LuminaireImage = lstextractedImgFilePath;
@@ -2095,7 +2095,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                     }
                 }
             }
-            else
+            else if (this.ECGSelected != null)
             {
                 var configurationLock = this.ECGSelected.ECGFeaturesVMCollection.Where(x => x is ConfigurationLockVM).FirstOrDefault();
                 if (configurationLock != null)
