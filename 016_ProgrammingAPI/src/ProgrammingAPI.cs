@@ -2461,9 +2461,10 @@ namespace ProgrammingAPI
                             luminaireFullFilepath = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Equals(Path.GetFileName(luminaireImageName)));
                             CopyImageToAppFolder(luminaireFullFilepath, Path.GetFileNameWithoutExtension(luminaireFileName));
                         }
-                        // This second lookup overrides the file-name-only match above, so the path
-                        // used later is always the one found with the space replacement.
-                        luminaireFullFilepath = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(luminaireImageName));
+                        else
+                        {
+                            luminaireFullFilepath = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(luminaireImageName));
+                        }
                     }
 
                     if (!string.IsNullOrEmpty(luminaireFullFilepath))

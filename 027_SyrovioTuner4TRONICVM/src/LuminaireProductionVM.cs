@@ -1704,8 +1704,10 @@ namespace Syrovio.Tuner4TRONIC.VM
                             luminaireImagePathNew = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Equals(Path.GetFileName(luminaireImageName)));
                             this.CopyImageToAppFolder(luminaireImagePathNew, Path.GetFileNameWithoutExtension(luminaireFileName));
                         }
-
-                        luminaireImagePathNew = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(luminaireImageName));
+                        else
+                        {
+                            luminaireImagePathNew = lstExtractedFiles.FirstOrDefault(x => Path.GetFileName(x).Replace("%20", " ").Equals(luminaireImageName));
+                        }
                     }
 
                     // From here on the luminaire image is referred to by its extracted file name.
@@ -2003,14 +2005,14 @@ namespace Syrovio.Tuner4TRONIC.VM
             // for dialogs raised while loading.
             this.dialogPresenterVM.IsOpen = false;
             this.dialogPresenterVM.CurrentDialogView = null;
-            // Version 1 is refused here. Versions up to 4 are passed on with the barcode flag, and
+            // Version 1 is refused here. Versions up to 5 are passed on with the barcode flag, and
             // OpenProductionFile applies its own version rules again.
             if (luminaireDescription.Version == 1)
             {
                 DialogService.Show(Resources.IDS_OldProductionFile, "Tuner4TRONIC Production",
                                         MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK);
             }
-            else if (luminaireDescription.Version <= 4)
+            else if (luminaireDescription.Version <= 5)
             {
                 this.luminaireproductionFilepath = luminaireFilePath;
                 this.lstExtractedFiles = extractedFiles;
