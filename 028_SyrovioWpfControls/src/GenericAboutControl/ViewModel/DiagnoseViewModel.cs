@@ -93,8 +93,8 @@ namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
             // The checkbox state starts from whatever project-file flag the zip model already
             // carries, so the setter below begins in step with the model.
             this.AddCurrentProject = this.ZipDiagnoseModel.FileTypesToAddIsSet(ZipFileEntry.EntryType.ProjectFile);
-            // The worker is built once and reused; RunWorkerAsync throws if the command fires
-            // again while a previous run is still busy.
+            // The worker is built once and reused; a new run starts only when the previous run
+            // has finished.
             this.diagnoseWorker = new BackgroundWorker();
             this.diagnoseWorker.DoWork += this.DoWork;
             this.diagnoseWorker.ProgressChanged += this.ProgressChanged;
@@ -334,8 +334,8 @@ namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
         /// <param name="e">The <see cref="RunWorkerCompletedEventArgs"/> instance containing the event data.</param>
         private void RunDiagnoseWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // DoWork catches and logs its own exceptions, so e.Error stays null after a failed
-            // write, and this branch still runs and publishes ZipFullName.
+            // DoWork logs and rethrows its exceptions, so e.Error is set after a failed write and
+            // ZipFullName is published only after a successful run.
             if (e.Error == null)
             {
                 this.OpenDiagnoseFilePathEnabled = true;
@@ -361,6 +361,11 @@ namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
         /// <param name="obj">The obj.</param>
         private void CreateDiagnoseFile(object obj)
         {
+            if (this.diagnoseWorker.IsBusy)
+            {
+                return;
+            }
+
             // Clears the previous run's lines; this runs on the UI thread before the background
             // work starts.
             this.progressText.Clear();
@@ -418,6 +423,7 @@ namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
             catch (Exception exception)
             {
                 LogBook.Add(LogType.Default, exception);                
+                throw;
             }
         }
 
