@@ -211,7 +211,7 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.DataProvider
 				{
 					// Quotes are doubled so the value stays one string literal. For example,
 					// LogModule, "=", it's gives "LogModule = 'it''s'".
-					dv.RowFilter = string.Format("{0} {1} '{2}'", colName, op, filterValue.ToString().Replace("'", "''"));
+					dv.RowFilter = string.Format(op == "IN" ? "{0} {1} ('{2}')" : "{0} {1} '{2}'", colName, op, filterValue.ToString().Replace("'", "''"));
 				}
 			}
 		}
