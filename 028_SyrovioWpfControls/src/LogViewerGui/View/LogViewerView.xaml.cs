@@ -72,6 +72,11 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.View
 		/// clicked headers list
 		/// </summary>
 		private List<GridViewColumnHeader> clickedHeaders = new List<GridViewColumnHeader>();
+
+		/// <summary>
+		/// a rebuild was requested while the worker was busy
+		/// </summary>
+		private bool reloadPending;
 		#endregion fields
 
 		#region properties
@@ -85,11 +90,15 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.View
 				  new PropertyMetadata(null,
 						(o, e) =>
 						{
-							// Assumes the DataContext is already a LogViewerVM when the provider
-							// is set; the provider is forwarded to it, and anything not an
-							// IDataProvider is passed as null.
+							// The provider is forwarded to the DataContext when it is a LogViewerVM,
+							// and anything not an IDataProvider is passed as null.
 							LogViewerView me = o as LogViewerView;
-							(me.DataContext as LogViewerVM).DataProvider = 
+							LogViewerVM vm = me.DataContext as LogViewerVM;
+							if (vm == null)
+							{
+								return;
+							}
+							vm.DataProvider = 
 								e.NewValue is IDataProvider ? 
 												e.NewValue as IDataProvider : 
 												null;
@@ -328,8 +337,13 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.View
 			}
 
 			// RunWorkerAsync throws if the worker is still busy, so a rebuild triggered by
-			// InitializeData or ShowLogs while a previous load is running fails rather than
-			// queuing.
+			// InitializeData or ShowLogs while a previous load is running is queued and
+			// started again when that load completes.
+			if (retrieveLogEntriesWorker.IsBusy)
+			{
+				reloadPending = true;
+				return;
+			}
 			retrieveLogEntriesWorker.RunWorkerAsync();
 		}
 
@@ -340,6 +354,12 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.View
 		/// <param name="e">args</param>
 		private void GetDataWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (reloadPending)
+			{
+				reloadPending = false;
+				retrieveLogEntriesWorker.RunWorkerAsync();
+				return;
+			}
 			if (e.Error != null)
 			{
 				return;
