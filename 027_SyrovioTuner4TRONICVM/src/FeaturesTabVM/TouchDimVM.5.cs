@@ -65,8 +65,8 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (featureTDCF != null)
                 {
                     // This reads the time of the last point, so it relies on the Enter points
-                    // above having been added. If either level is infinite, the list is empty at
-                    // this point.
+                    // above having been added. If either level is infinite, IsOperativeInfinity or
+                    // IsStandBYInfinity has added three points in their place.
                     yAxisTime = CFFadeTime(selectedFadeTimeOne);
                     yAxisTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + yAxisTime;
                     // From here on, oldyAxisTime holds an output level, not a time. It is the
