@@ -289,16 +289,14 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     if (sender is int)
                     {
-                        // A new DALI maximum caps both the standby level and its upper bound. The
-                        // level is clamped first so it never exceeds the new max. The max is the
-                        // lower of the feature's own maximum and the new DALI maximum, so it can grow
-                        // as well as shrink.
+                        // A new DALI maximum caps the standby level. Its upper bound,
+                        // StandByDaliLevelMax, is the lower of the feature's own maximum and the new
+                        // DALI maximum, so it can grow as well as shrink.
                         int maximumlevel = StandByDaliLevelMax;
                         if (standByDaliLevel > maximumlevel)//50%
                         {
                             standByDaliLevel = maximumlevel;
                         }
-                        standByDaliLevelMax = maximumlevel;//50%
                         this.RaisePropertyChanged(() => this.StandByDaliLevel);
                         this.RaisePropertyChanged(() => this.StandByDaliLevelMax);
                         this.RaisePropertyChanged(() => this.PhysicalMinLevel);
