@@ -578,7 +578,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
             // In WPF, handling PreviewLostKeyboardFocus cancels the focus change. Empty or
             // unparseable text therefore keeps focus in the box, marked red.
             decimal enteredValue;
-            if (string.IsNullOrEmpty(txtBox.Text) || !decimal.TryParse(txtBox.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out enteredValue))
+            if (!decimal.TryParse(txtBox.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out enteredValue))
             {
                 DisplayRedBorder(txtBox);
                 e.Handled = true;
