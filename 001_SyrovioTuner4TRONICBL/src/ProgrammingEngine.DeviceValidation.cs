@@ -32,7 +32,7 @@ namespace Syrovio.Tuner4TRONIC.BL
             switch (validationStatus)
             {
                 case DeviceStatus.FoundLuminaire:
-                    //The below condition check is made to overcome DefectId:0003503 which explains that when same device 
+                    //The below condition check is made for the case that when same device 
                     //is connected to same programmer multiple time in succession and programming is not started by user
                     //and device detection has not been stopped then is event is raised on BCM resulting into automatic 
                     //programming and a non programming failure. This scenario is checked by comparison on what was last
@@ -84,7 +84,6 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // removal and is not counted as a failure.
                         FiniteStateMachine.CurrentState.Run(StateMachineAction.LuminaireRemoved);
                     }
-                    //defect fix 4366
                     //subsequent added luminaire found or luminaire remove event received
                     else
                     {
@@ -428,7 +427,6 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// </summary>
         private void IncrementNonProgrammingFailuresCount()
         {
-            //defect fix:4366
             //NonProgrammingFailure cunter need not to be incremented if states like start programming process is aborted.
             if (currentProgrammingDeviceInfo == null &&
                 !(FiniteStateMachine.CurrentState is WaitForLuminaireToBeRemoved) &&

@@ -146,8 +146,6 @@ namespace Syrovio.Tuner4TRONIC.BL
             // LuminaireProgrammingFinished keeps this state waiting for the next luminaire.
             WaitForLumminaireToBeConnected.Instance().AddTransition(StateMachineAction.LuminaireProgrammingFinished, null, WaitForLumminaireToBeConnected.Instance());
 
-            #region Issue #937
-
             // Both mode-guarded entries and the unconditioned entry lead to the same power status
             // query, so HWProgrammerFound reaches it whatever the mode.
             SearchHWProgrammer.Instance().AddTransition(StateMachineAction.HWProgrammerFound,()=>IsAutoProgramming(), QueryProgrammingInterfacePowerStatusState.Instance());
@@ -158,7 +156,6 @@ namespace Syrovio.Tuner4TRONIC.BL
             // for a luminaire.
             QueryProgrammingInterfacePowerStatusState.Instance().AddTransition(StateMachineAction.IsPowerOff, null, PoweronProgrammingInterfaceState.Instance());
             QueryProgrammingInterfacePowerStatusState.Instance().AddTransition(StateMachineAction.IsPowerOn, null, WaitForLumminaireToBeConnected.Instance());
-            #endregion
 
             SearchHWProgrammer.Instance().AddTransition(StateMachineAction.HWProgrammerVersionNotSupported, null, HWProgrammerVersionNotSupported.Instance());
             SearchHWProgrammer.Instance().AddTransition(StateMachineAction.ECGNotMatching, null, ECGNotMatching.Instance());
