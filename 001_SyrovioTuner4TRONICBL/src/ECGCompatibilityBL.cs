@@ -68,7 +68,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                 if (!string.IsNullOrWhiteSpace(devicesXmlFilePath))
                 {
-                    (DataModelHelper.Instance as DataModelHelper).DeviceCompatibilityInformation = Open(devicesXmlFilePath);
+                    DataModelHelper.Instance.DeviceCompatibilityInformation = Open(devicesXmlFilePath);
                 }
             }
             catch (Exception)

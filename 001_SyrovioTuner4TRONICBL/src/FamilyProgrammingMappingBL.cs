@@ -292,8 +292,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // This lookup and the password mapping below run before
                 // mapOTConfig0SubdeviceMappingStatus is checked, so the password is mapped even if
                 // that step then aborts.
-                SubDevice targetPassword1SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "Pwd1-1") as SubDevice;
-                SubDevice sourceOTConfigSubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-0") as SubDevice;
+                SubDevice targetPassword1SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "Pwd1-1");
+                SubDevice sourceOTConfigSubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-0");
 
                 // Map Password1 from OTConfig-0 only if OTConfig-0 is present in the source
                 IOTConfig otconfig3DIM = new MPCOTConfig3DIM();
@@ -301,7 +301,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // when present. If neither exists, it is dropped without changing the status.
                 if (sourceOTConfigSubDevice != null)
                 {
-                    MPCProperty otconfigPasswordMPCProperty = sourceOTConfigSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == otconfig3DIM.Password) as MPCProperty;
+                    MPCProperty otconfigPasswordMPCProperty = sourceOTConfigSubDevice.PropertyList.FirstOrDefault(x => x.PgmName == otconfig3DIM.Password);
                     // Only do the mapping in following two cases- 
                     // 1. Destination doesnot contain OTConfig-0 subdevice but contains PWD1 subdevice (i.e. passes if block) 
                     // 2.Destination doesnot contain OTConfig-0 subdevice and PWD1 subdevice but contains MSK-0 subdevice (i.e. passes if block)
@@ -312,7 +312,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
                     else if (targetPassword1SubDevice == null)
                     {
-                        SubDevice targetMSKSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "MSK-0") as SubDevice;
+                        SubDevice targetMSKSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "MSK-0");
                         if (targetMSKSubDevice != null)
                         {
                             MapOTConfig0ToMSKSubDeviceMPCProperty(sourceOTConfigSubDevice, targetMSKSubDevice, otconfigPasswordMPCProperty);
@@ -474,8 +474,8 @@ namespace Syrovio.Tuner4TRONIC.BL
             otConfig3SubdeviceMappingStatus = MappingConfigurationStatus.None;
 
 
-            SubDevice sourceOtConfig2SubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-2") as SubDevice;
-            SubDevice destnOtConfig3SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-3") as SubDevice;
+            SubDevice sourceOtConfig2SubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-2");
+            SubDevice destnOtConfig3SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "OTConfig-3");
 
             // A programmed OTConfig-3 in the source cannot go to a target that has only
             // OTConfig-2. The first time this happens it returns null. If the key was already
@@ -569,8 +569,8 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <returns></returns>
         private bool CheckIfSourcenAndTargetLeDsetversionMatchesForPwmSubdevice(ECGDescription sourceECGDescription, ECGDescription targetECGDescription, out MappingConfigurationStatus pwmConfigSubdeviceMappingStatus)
         {
-            SubDevice targetPwmConfig0SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "PwmConfig-0") as SubDevice;
-            SubDevice sourcePwmConfig0SubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "PwmConfig-0") as SubDevice;
+            SubDevice targetPwmConfig0SubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "PwmConfig-0");
+            SubDevice sourcePwmConfig0SubDevice = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == "PwmConfig-0");
             // The LED set versions are compared only when PwmConfig-0 exists and is programmed on
             // both sides. In every other case the check passes with None.
             if (targetPwmConfig0SubDevice != null && sourcePwmConfig0SubDevice != null)

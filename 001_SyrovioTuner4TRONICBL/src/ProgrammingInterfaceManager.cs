@@ -745,7 +745,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             if (onActiveProgrammerConnected != null)
             {
-                onActiveProgrammerConnected(programmer as IProgrammer);
+                onActiveProgrammerConnected(programmer);
             }
         }
 
@@ -769,7 +769,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             if (OnActiveProgrammerReconnected != null)
             {
-                OnActiveProgrammerReconnected(programmer as IProgrammer);
+                OnActiveProgrammerReconnected(programmer);
             }
         }
 
@@ -1127,7 +1127,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         {
             if (onConnectionFailed != null)
             {
-                onConnectionFailed(programmer as IProgrammer);
+                onConnectionFailed(programmer);
             }
         }
 
@@ -1307,7 +1307,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                     }
                     else
                     {
-                        (newPI as IProgrammer).IsPreferredDeviceCallBack(IsPreferredDevice);
+                        newPI.IsPreferredDeviceCallBack(IsPreferredDevice);
                         programmingInterfaces.Add(newPI);
                     }
                 }
@@ -1325,7 +1325,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 // NFC entries are only removed.
                 foreach (var pitodelete in pisTobeRemoved)
                 {
-                    (pitodelete as IProgrammer).Dispose();
+                    pitodelete.Dispose();
                     programmingInterfaces.Remove(pitodelete);
                 }
 

@@ -94,11 +94,11 @@ namespace Syrovio.Tuner4TRONIC.BL
                     if (twledModuleBaseType.RatedCurrentLEDCH1 != null)
                     {
                         // The cast to int truncates rather than rounds, so 350.9 becomes 350.
-                        featureTunableWhiteAdvanced.RatedCurrentLEDCH1.Value = (int)twledModuleBaseType.RatedCurrentLEDCH1.Value;
+                        featureTunableWhiteAdvanced.RatedCurrentLEDCH1.Value = twledModuleBaseType.RatedCurrentLEDCH1.Value;
                     }
                     if (twledModuleBaseType.RatedCurrentLEDCH2 != null)
                     {
-                        featureTunableWhiteAdvanced.RatedCurrentLEDCH2.Value = (int)twledModuleBaseType.RatedCurrentLEDCH2.Value;
+                        featureTunableWhiteAdvanced.RatedCurrentLEDCH2.Value = twledModuleBaseType.RatedCurrentLEDCH2.Value;
                     }
                 }
                 if (twledModuleBaseType.LuminousFluxCH1 != null)
@@ -130,15 +130,15 @@ namespace Syrovio.Tuner4TRONIC.BL
                 if (twledModuleBaseType.ModuleTempNominalFluxCH1 != null)
                 {
                     // Temperatures are truncated to int, like the rated currents.
-                    featureTunableWhiteAdvanced.ModuleTempNominalFluxCH1.Value = (int)twledModuleBaseType.ModuleTempNominalFluxCH1.Value;
+                    featureTunableWhiteAdvanced.ModuleTempNominalFluxCH1.Value = twledModuleBaseType.ModuleTempNominalFluxCH1.Value;
                 }
                 if (twledModuleBaseType.ModuleTempNominalFluxCH2 != null)
                 {
-                    featureTunableWhiteAdvanced.ModuleTempNominalFluxCH2.Value = (int)twledModuleBaseType.ModuleTempNominalFluxCH2.Value;
+                    featureTunableWhiteAdvanced.ModuleTempNominalFluxCH2.Value = twledModuleBaseType.ModuleTempNominalFluxCH2.Value;
                 }
                 if (twledModuleBaseType.ModuleTempMinFlux != null)
                 {
-                    featureTunableWhiteAdvanced.ModuleTempMinFlux.Value = (int)twledModuleBaseType.ModuleTempMinFlux.Value;
+                    featureTunableWhiteAdvanced.ModuleTempMinFlux.Value = twledModuleBaseType.ModuleTempMinFlux.Value;
                 }
             }
         }
@@ -209,8 +209,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     featureTunableWhiteAdvanced.TWAdvancedCalculationHelper.CalculatePhysicalCoolestAndPhysicalWarmestBasedonLEDModuleParameters(featureTunableWhiteAdvanced.ColourCoordinateXCH1.Value, featureTunableWhiteAdvanced.ColourCoordinateXCH2.Value, featureTunableWhiteAdvanced.ColourCoordinateYCH1.Value, featureTunableWhiteAdvanced.ColourCoordinateYCH2.Value);
                     // The cast truncates the helper's results toward zero.
-                    calculatedPhysicalWarmestValue = (int)featureTunableWhiteAdvanced.TWAdvancedCalculationHelper.PhysicalWarmestValue;
-                    calculatedPhysicalCoolestValue = (int)featureTunableWhiteAdvanced.TWAdvancedCalculationHelper.PhysicalCoolestValue;
+                    calculatedPhysicalWarmestValue = featureTunableWhiteAdvanced.TWAdvancedCalculationHelper.PhysicalWarmestValue;
+                    calculatedPhysicalCoolestValue = featureTunableWhiteAdvanced.TWAdvancedCalculationHelper.PhysicalCoolestValue;
                 }
             }
         }

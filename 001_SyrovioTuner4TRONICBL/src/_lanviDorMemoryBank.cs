@@ -101,7 +101,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
             if (astroFade != null && astroFeature.DimFadeTime != null)
             {
-                var temp = Convert.ToDecimal((int)astroFeature.DimFadeTime.Value);
+                var temp = Convert.ToDecimal(astroFeature.DimFadeTime.Value);
                 astroFade.Format.ExpValues.SetValue = Convert.ToByte(temp);
             }
 
