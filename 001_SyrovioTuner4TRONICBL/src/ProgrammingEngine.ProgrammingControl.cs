@@ -642,10 +642,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     GetReportData(luminaireConfiguration);
                 }
-                StringBuilder htmlreport = ReportService.Instance.CreateHtmlReport(luminaireConfiguration, currentFilePath, forView, automaticReportfileName, listofecgcollectiontobedisplayed, reportTitle, applicationversion, applicationmode);
-
-
-                return htmlreport;
+                return ReportService.Instance.CreateHtmlReport(luminaireConfiguration, currentFilePath, forView, automaticReportfileName, listofecgcollectiontobedisplayed, reportTitle, applicationversion, applicationmode);
             }
             catch (Exception ex)
             {

@@ -660,11 +660,7 @@ namespace Syrovio.Tuner4TRONIC.BL
         
         private string GetLEModuleTypeForFileName(TWLEDModuleType ledModuleTypeofSelectedModule)
         {
-            string ledModuleType = string.Empty;
-
-            ledModuleType = ledModuleTypeofSelectedModule.XmlEnumToString().ToString();
-
-            return ledModuleType;
+            return ledModuleTypeofSelectedModule.XmlEnumToString().ToString();
         }
                 
         private string InvalidLEDModuleWarningToBeDisplayed(InvalidLEDModuleFileType inValidLEDModuleFileType)

@@ -410,12 +410,11 @@ namespace Syrovio.Tuner4TRONIC.BL
             RatedDimmingRange rateddimingrange = ecgInstance.MetaData.RatedDimmingRange;
             if (rateddimingrange != null)
             {
-                RatedDimmingRange dac = rateddimingrange;
                 FeatureAstroDim3Dim feature3dim = (FeatureAstroDim3Dim)ecgInstance.Features.GetFeature(typeof(FeatureAstroDim3Dim));
                 if (feature3dim != null)
                 {
-                    feature3dim.MaxDimmingRange = dac.Max;
-                    feature3dim.MinDimmingRange = dac.Min;
+                    feature3dim.MaxDimmingRange = rateddimingrange.Max;
+                    feature3dim.MinDimmingRange = rateddimingrange.Min;
 
                 }
             }
