@@ -24,36 +24,36 @@ namespace Syrovio.Tuner4TRONIC.BL
             // Each target is looked up once by its full name. When a name is absent,
             // FirstOrDefault yields null and the matching copy below is skipped rather than
             // failing. If a name appears more than once, only the first entry is updated.
-            MPCProperty tempProperty = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-TDCFEnable").FirstOrDefault();
-            MPCProperty tempProperty2 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDControl-TDOperate").FirstOrDefault();
-            MPCProperty tempProperty3 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDControl-CFOperate").FirstOrDefault();
+            MPCProperty newTDCFEnable = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-TDCFEnable").FirstOrDefault();
+            MPCProperty newTDOperate = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDControl-TDOperate").FirstOrDefault();
+            MPCProperty newCFOperate = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDControl-CFOperate").FirstOrDefault();
             // The mains frequency target lives on the same sub device as the TD0 settings.
-            MPCProperty tempMainFrequencyOld = item.PropertyList.Where(x => x.PgmName == "MainsFrequency").FirstOrDefault();
-            MPCProperty tempODevice = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-ShortPushEnable").FirstOrDefault(); //TDConfigShortPush
-            MPCProperty tempODevice_2 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-DoublPushEnable").FirstOrDefault();//TDConfigDoublePush
-            MPCProperty tempODevice_3 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-LongPushEnable").FirstOrDefault();//TDConfigLongPush
-            MPCProperty tempODevice_4 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDPowerOnLevel").FirstOrDefault();//TDPowerOnLevel
-            MPCProperty tempODevice_5 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:FadeUpTime").FirstOrDefault();//FadeUpTime
-            MPCProperty tempODevice_6 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDSwitchOnLevel").FirstOrDefault();//TDSwitchOnLevel
-            MPCProperty tempODevice_7 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:PSTimeout").FirstOrDefault();//PSTimeout
-            MPCProperty tempODevice_8 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:FadeDownTime").FirstOrDefault();//FadeDownTime
+            MPCProperty newMainsFrequency = item.PropertyList.Where(x => x.PgmName == "MainsFrequency").FirstOrDefault();
+            MPCProperty newTDConfigShortPush = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-ShortPushEnable").FirstOrDefault(); //TDConfigShortPush
+            MPCProperty newTDConfigDoublePush = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-DoublPushEnable").FirstOrDefault();//TDConfigDoublePush
+            MPCProperty newTDConfigLongPush = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-LongPushEnable").FirstOrDefault();//TDConfigLongPush
+            MPCProperty newTDPowerOnLevel = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDPowerOnLevel").FirstOrDefault();//TDPowerOnLevel
+            MPCProperty newFadeUpTime = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:FadeUpTime").FirstOrDefault();//FadeUpTime
+            MPCProperty newTDSwitchOnLevel = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDSwitchOnLevel").FirstOrDefault();//TDSwitchOnLevel
+            MPCProperty newPSTimeout = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:PSTimeout").FirstOrDefault();//PSTimeout
+            MPCProperty newFadeDownTime = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:FadeDownTime").FirstOrDefault();//FadeDownTime
             // This target comes from the upgraded description's DALI property list rather than
             // from the sub device being filled, so it is shared by the whole upgraded description.
-            MPCProperty tempOTimeCh = toBeUpgradeEcgSubdevices.DaliProperties.PropertyList.Where(x => x.PgmName == "MinLevel").FirstOrDefault();  //  MinLevel
-            MPCProperty tempODevice_9 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDStandByTime").FirstOrDefault();//TDStandByTime
-            MPCProperty tempODevice_10 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-PSEnable").FirstOrDefault();//TDConfigPSEnabled
-            MPCProperty tempODevice_11 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-LSEnable").FirstOrDefault();//TDConfigLSEnabled
-            MPCProperty tempODevice_12 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-AutoDisPSEnable").FirstOrDefault();//TDConfigAutoDisPSEnabled
-            MPCProperty tempODevice_13 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-HolidayEnable").FirstOrDefault();//TDConfigHolidayEnabled
-            MPCProperty tempODevice_15 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:LSRegulationTimeConst").FirstOrDefault();//LSRegulationTimeConst
-            MPCProperty tempODevice_16 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:PDReEnableThreshold").FirstOrDefault();//PDReEnableThreshold
-            MPCProperty tempODevice_17 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel0").FirstOrDefault();//CFLevel0
-            MPCProperty tempODevice_18 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel1").FirstOrDefault();//CFLevel1
-            MPCProperty tempODevice_19 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel2").FirstOrDefault();//CFLevel2
-            MPCProperty tempODevice_20 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime0").FirstOrDefault();//CFHoldTime0
-            MPCProperty tempODevice_21 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime1").FirstOrDefault();//CFHoldTime1
-            MPCProperty tempODevice_22 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime2").FirstOrDefault();//CFHoldTime2
-            MPCProperty tempODevice_23 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFFadeTime2").FirstOrDefault();//CFFadeTime2
+            MPCProperty newDaliMinLevel = toBeUpgradeEcgSubdevices.DaliProperties.PropertyList.Where(x => x.PgmName == "MinLevel").FirstOrDefault();  //  MinLevel
+            MPCProperty newTDStandByTime = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDStandByTime").FirstOrDefault();//TDStandByTime
+            MPCProperty newTDConfigPSEnabled = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-PSEnable").FirstOrDefault();//TDConfigPSEnabled
+            MPCProperty newTDConfigLSEnabled = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-LSEnable").FirstOrDefault();//TDConfigLSEnabled
+            MPCProperty newTDConfigAutoDisPSEnabled = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-AutoDisPSEnable").FirstOrDefault();//TDConfigAutoDisPSEnabled
+            MPCProperty newTDConfigHolidayEnabled = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:TDConfig-HolidayEnable").FirstOrDefault();//TDConfigHolidayEnabled
+            MPCProperty newLSRegulationTimeConst = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:LSRegulationTimeConst").FirstOrDefault();//LSRegulationTimeConst
+            MPCProperty newPDReEnableThreshold = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:PDReEnableThreshold").FirstOrDefault();//PDReEnableThreshold
+            MPCProperty newCFLevel0 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel0").FirstOrDefault();//CFLevel0
+            MPCProperty newCFLevel1 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel1").FirstOrDefault();//CFLevel1
+            MPCProperty newCFLevel2 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFLevel2").FirstOrDefault();//CFLevel2
+            MPCProperty newCFHoldTime0 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime0").FirstOrDefault();//CFHoldTime0
+            MPCProperty newCFHoldTime1 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime1").FirstOrDefault();//CFHoldTime1
+            MPCProperty newCFHoldTime2 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFHoldTime2").FirstOrDefault();//CFHoldTime2
+            MPCProperty newCFFadeTime2 = item.PropertyList.Where(x => x.PgmName == "TDiCorridor-0:CFFadeTime2").FirstOrDefault();//CFFadeTime2
             //The TouchDim settings of the old description are assigned to the upgraded TD0 sub device
             foreach (SubDevice item1 in oldEcgDescriptions.SubDevices)
             {
@@ -98,14 +98,14 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                     // Each copy happens only when both the old and the new property exist.
                     // Otherwise the new default stays.
-                    if ((tempTouchDim != null) && (tempProperty != null))
+                    if ((tempTouchDim != null) && (newTDCFEnable != null))
                     {
-                        tempProperty.Format.Scale.SetValue = tempTouchDim.Format.Scale.SetValue;
+                        newTDCFEnable.Format.Scale.SetValue = tempTouchDim.Format.Scale.SetValue;
                     }
 
                         // This needs both new operate flags, because every mapping below writes
                         // them as a pair.
-                        if ((tempTDControlCFOperativetouchDim != null) && (tempTDControlTDOperativeTouchDim != null) && ((tempProperty2 != null) && (tempProperty3 != null)))
+                        if ((tempTDControlCFOperativetouchDim != null) && (tempTDControlTDOperativeTouchDim != null) && ((newTDOperate != null) && (newCFOperate != null)))
                     {
                         // The old pair (CFOperative, TDOperative) maps onto the new pair
                         // (TDOperate, CFOperate) as follows: ("0","0") becomes ("0","0"),
@@ -113,48 +113,48 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // combination, including both "1", leaves the new values untouched.
                         if ((tempTDControlCFOperativetouchDim.Format.Scale.SetValue == "0") && (tempTDControlTDOperativeTouchDim.Format.Scale.SetValue == "0"))
                         {
-                            tempProperty2.Format.Scale.SetValue = "0";
-                            tempProperty3.Format.Scale.SetValue = "0";
+                            newTDOperate.Format.Scale.SetValue = "0";
+                            newCFOperate.Format.Scale.SetValue = "0";
                         }
                         else if ((tempTDControlCFOperativetouchDim.Format.Scale.SetValue == "0") && (tempTDControlTDOperativeTouchDim.Format.Scale.SetValue == "1"))
                         {
-                            tempProperty2.Format.Scale.SetValue = "1";
-                            tempProperty3.Format.Scale.SetValue = "0";
+                            newTDOperate.Format.Scale.SetValue = "1";
+                            newCFOperate.Format.Scale.SetValue = "0";
                         }
                         else if ((tempTDControlCFOperativetouchDim.Format.Scale.SetValue == "1") && (tempTDControlTDOperativeTouchDim.Format.Scale.SetValue == "0"))
                         {
-                            tempProperty2.Format.Scale.SetValue = "1";
-                            tempProperty3.Format.Scale.SetValue = "1";
+                            newTDOperate.Format.Scale.SetValue = "1";
+                            newCFOperate.Format.Scale.SetValue = "1";
                         }
                     }
                     // The old frequency text may carry a unit, while the new property takes only
                     // the number.
-                    if ((tempTouchDimFrequency != null) && (tempMainFrequencyOld != null))
+                    if ((tempTouchDimFrequency != null) && (newMainsFrequency != null))
                     {
                         // Only the first run of digits is kept, so "50Hz" becomes "50" and "50/60"
                         // becomes "50". If the source has no digit, an empty string is written.
                         string frequencyValue = Regex.Match(tempTouchDimFrequency.Format.Scale.SetValue, @"\d+").Value;
-                        tempMainFrequencyOld.Format.Scale.SetValue = frequencyValue;
+                        newMainsFrequency.Format.Scale.SetValue = frequencyValue;
                     }
-                    if ((tempTouchDim_TDConfigShortPush != null) && (tempODevice != null))
+                    if ((tempTouchDim_TDConfigShortPush != null) && (newTDConfigShortPush != null))
                     {
-                        tempODevice.Format.Scale.SetValue = tempTouchDim_TDConfigShortPush.Format.Scale.SetValue;
+                        newTDConfigShortPush.Format.Scale.SetValue = tempTouchDim_TDConfigShortPush.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigDoublePush != null) && (tempODevice_2 != null))
+                    if ((tempTouchDim_TDConfigDoublePush != null) && (newTDConfigDoublePush != null))
                     {
-                        tempODevice_2.Format.Scale.SetValue = tempTouchDim_TDConfigDoublePush.Format.Scale.SetValue;
+                        newTDConfigDoublePush.Format.Scale.SetValue = tempTouchDim_TDConfigDoublePush.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigLongPush != null) && (tempODevice_3 != null))
+                    if ((tempTouchDim_TDConfigLongPush != null) && (newTDConfigLongPush != null))
                     {
-                        tempODevice_3.Format.Scale.SetValue = tempTouchDim_TDConfigLongPush.Format.Scale.SetValue;
+                        newTDConfigLongPush.Format.Scale.SetValue = tempTouchDim_TDConfigLongPush.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDPowerOnLevel != null) && (tempODevice_4 != null))
+                    if ((tempTouchDim_TDPowerOnLevel != null) && (newTDPowerOnLevel != null))
                     {
                         // The power-on level is copied as the raw string, with no range check.
-                        tempODevice_4.Format.Scale.SetValue = tempTouchDim_TDPowerOnLevel.Format.Scale.SetValue;
+                        newTDPowerOnLevel.Format.Scale.SetValue = tempTouchDim_TDPowerOnLevel.Format.Scale.SetValue;
                     }
 
-                    if ((tempTouchDim_FadeUpTime != null) && (tempODevice_5 != null))
+                    if ((tempTouchDim_FadeUpTime != null) && (newFadeUpTime != null))
                     {
                         // The old value is clamped into the new Min..Max range. The comparison is
                         // on integers, but the stored result is the source string or the limit
@@ -162,125 +162,125 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // "100". A value that is not an integer, or that exceeds Int32, throws
                         // here and ends the whole upgrade step.
                         if (Convert.ToInt32(tempTouchDim_FadeUpTime.Format.Scale.SetValue)
-                            > Convert.ToInt32(tempODevice_5.Format.Scale.Max))
+                            > Convert.ToInt32(newFadeUpTime.Format.Scale.Max))
                         {
-                            tempODevice_5.Format.Scale.SetValue = tempODevice_5.Format.Scale.Max;
+                            newFadeUpTime.Format.Scale.SetValue = newFadeUpTime.Format.Scale.Max;
                         }
                         else if (Convert.ToInt32(tempTouchDim_FadeUpTime.Format.Scale.SetValue)
-                            < Convert.ToInt32(tempODevice_5.Format.Scale.Min))
+                            < Convert.ToInt32(newFadeUpTime.Format.Scale.Min))
                         {
-                            tempODevice_5.Format.Scale.SetValue = tempODevice_5.Format.Scale.Min;
+                            newFadeUpTime.Format.Scale.SetValue = newFadeUpTime.Format.Scale.Min;
                         }
                         else
                         {
-                            tempODevice_5.Format.Scale.SetValue = tempTouchDim_FadeUpTime.Format.Scale.SetValue;
+                            newFadeUpTime.Format.Scale.SetValue = tempTouchDim_FadeUpTime.Format.Scale.SetValue;
                         }
                     }
-                    if ((tempTouchDim_TDSwitchOnLevel != null) && (tempODevice_6 != null))
+                    if ((tempTouchDim_TDSwitchOnLevel != null) && (newTDSwitchOnLevel != null))
                     {
                         // The switch-on level is copied as the raw string, with no range check.
-                        tempODevice_6.Format.Scale.SetValue = tempTouchDim_TDSwitchOnLevel.Format.Scale.SetValue;
+                        newTDSwitchOnLevel.Format.Scale.SetValue = tempTouchDim_TDSwitchOnLevel.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_PSTimeout != null) && (tempODevice_7 != null))
+                    if ((tempTouchDim_PSTimeout != null) && (newPSTimeout != null))
                     {
                         // This is copied unchanged. Unlike the fade times, the timeout is not held
                         // within the new limits.
-                        tempODevice_7.Format.Scale.SetValue = tempTouchDim_PSTimeout.Format.Scale.SetValue;
+                        newPSTimeout.Format.Scale.SetValue = tempTouchDim_PSTimeout.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_FadeDownTime != null) && (tempODevice_8 != null))
+                    if ((tempTouchDim_FadeDownTime != null) && (newFadeDownTime != null))
                     {
                         // This uses the same clamping as the fade-up time. Values within Min..Max
                         // are copied as they stand, and values outside are replaced by the nearer
                         // limit string.
-                        if (Convert.ToInt32(tempTouchDim_FadeDownTime.Format.Scale.SetValue) > Convert.ToInt32(tempODevice_8.Format.Scale.Max))
+                        if (Convert.ToInt32(tempTouchDim_FadeDownTime.Format.Scale.SetValue) > Convert.ToInt32(newFadeDownTime.Format.Scale.Max))
                         {
-                            tempODevice_8.Format.Scale.SetValue = tempODevice_8.Format.Scale.Max;
+                            newFadeDownTime.Format.Scale.SetValue = newFadeDownTime.Format.Scale.Max;
                         }
-                        else if (Convert.ToInt32(tempTouchDim_FadeDownTime.Format.Scale.SetValue) < Convert.ToInt32(tempODevice_8.Format.Scale.Min))
+                        else if (Convert.ToInt32(tempTouchDim_FadeDownTime.Format.Scale.SetValue) < Convert.ToInt32(newFadeDownTime.Format.Scale.Min))
                         {
-                            tempODevice_8.Format.Scale.SetValue = tempODevice_8.Format.Scale.Min;
+                            newFadeDownTime.Format.Scale.SetValue = newFadeDownTime.Format.Scale.Min;
                         }
                         else
                         {
-                            tempODevice_8.Format.Scale.SetValue = tempTouchDim_FadeDownTime.Format.Scale.SetValue;
+                            newFadeDownTime.Format.Scale.SetValue = tempTouchDim_FadeDownTime.Format.Scale.SetValue;
                         }
                     }
                     // This is copied without checking it against the new Min/Max.
-                    if ((tempTDDaliMinLevelISO != null) && (tempOTimeCh != null))
+                    if ((tempTDDaliMinLevelISO != null) && (newDaliMinLevel != null))
                     {
-                        tempOTimeCh.Format.Scale.SetValue = tempTDDaliMinLevelISO.Format.Scale.SetValue;
+                        newDaliMinLevel.Format.Scale.SetValue = tempTDDaliMinLevelISO.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDStandByTime != null) && (tempODevice_9 != null))
+                    if ((tempTouchDim_TDStandByTime != null) && (newTDStandByTime != null))
                     {
                         // The standby time is copied unchanged, with no range check.
-                        tempODevice_9.Format.Scale.SetValue = tempTouchDim_TDStandByTime.Format.Scale.SetValue;
+                        newTDStandByTime.Format.Scale.SetValue = tempTouchDim_TDStandByTime.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigPSEnabled != null) && (tempODevice_10 != null))
+                    if ((tempTouchDim_TDConfigPSEnabled != null) && (newTDConfigPSEnabled != null))
                     {
-                        tempODevice_10.Format.Scale.SetValue = tempTouchDim_TDConfigPSEnabled.Format.Scale.SetValue;
+                        newTDConfigPSEnabled.Format.Scale.SetValue = tempTouchDim_TDConfigPSEnabled.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigLSEnabled != null) && (tempODevice_11 != null))
+                    if ((tempTouchDim_TDConfigLSEnabled != null) && (newTDConfigLSEnabled != null))
                     {
-                        tempODevice_11.Format.Scale.SetValue = tempTouchDim_TDConfigLSEnabled.Format.Scale.SetValue;
+                        newTDConfigLSEnabled.Format.Scale.SetValue = tempTouchDim_TDConfigLSEnabled.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigAutoDisPSEnabled != null) && (tempODevice_12 != null))
+                    if ((tempTouchDim_TDConfigAutoDisPSEnabled != null) && (newTDConfigAutoDisPSEnabled != null))
                     {
-                        tempODevice_12.Format.Scale.SetValue = tempTouchDim_TDConfigAutoDisPSEnabled.Format.Scale.SetValue;
+                        newTDConfigAutoDisPSEnabled.Format.Scale.SetValue = tempTouchDim_TDConfigAutoDisPSEnabled.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_TDConfigHolidayEnabled != null) && (tempODevice_13 != null))
+                    if ((tempTouchDim_TDConfigHolidayEnabled != null) && (newTDConfigHolidayEnabled != null))
                     {
-                        tempODevice_13.Format.Scale.SetValue = tempTouchDim_TDConfigHolidayEnabled.Format.Scale.SetValue;
+                        newTDConfigHolidayEnabled.Format.Scale.SetValue = tempTouchDim_TDConfigHolidayEnabled.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_LSRegulationTimeConst != null) && (tempODevice_15 != null))
+                    if ((tempTouchDim_LSRegulationTimeConst != null) && (newLSRegulationTimeConst != null))
                     {
-                        tempODevice_15.Format.Scale.SetValue = tempTouchDim_LSRegulationTimeConst.Format.Scale.SetValue;
+                        newLSRegulationTimeConst.Format.Scale.SetValue = tempTouchDim_LSRegulationTimeConst.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_PDReEnableThreshold != null) && (tempODevice_16 != null))
+                    if ((tempTouchDim_PDReEnableThreshold != null) && (newPDReEnableThreshold != null))
                     {
-                        tempODevice_16.Format.Scale.SetValue = tempTouchDim_PDReEnableThreshold.Format.Scale.SetValue;
+                        newPDReEnableThreshold.Format.Scale.SetValue = tempTouchDim_PDReEnableThreshold.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFLevel0 != null) && (tempODevice_17 != null))
+                    if ((tempTouchDim_CFLevel0 != null) && (newCFLevel0 != null))
                     {
-                        tempODevice_17.Format.Scale.SetValue = tempTouchDim_CFLevel0.Format.Scale.SetValue;
+                        newCFLevel0.Format.Scale.SetValue = tempTouchDim_CFLevel0.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFLevel1 != null) && (tempODevice_18 != null))
+                    if ((tempTouchDim_CFLevel1 != null) && (newCFLevel1 != null))
                     {
-                        tempODevice_18.Format.Scale.SetValue = tempTouchDim_CFLevel1.Format.Scale.SetValue;
+                        newCFLevel1.Format.Scale.SetValue = tempTouchDim_CFLevel1.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFLevel2 != null) && (tempODevice_19 != null))
+                    if ((tempTouchDim_CFLevel2 != null) && (newCFLevel2 != null))
                     {
-                        tempODevice_19.Format.Scale.SetValue = tempTouchDim_CFLevel2.Format.Scale.SetValue;
+                        newCFLevel2.Format.Scale.SetValue = tempTouchDim_CFLevel2.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFHoldTime0 != null) && (tempODevice_20 != null))
+                    if ((tempTouchDim_CFHoldTime0 != null) && (newCFHoldTime0 != null))
                     {
-                        tempODevice_20.Format.Scale.SetValue = tempTouchDim_CFHoldTime0.Format.Scale.SetValue;
+                        newCFHoldTime0.Format.Scale.SetValue = tempTouchDim_CFHoldTime0.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFHoldTime1 != null) && (tempODevice_21 != null))
+                    if ((tempTouchDim_CFHoldTime1 != null) && (newCFHoldTime1 != null))
                     {
-                        tempODevice_21.Format.Scale.SetValue = tempTouchDim_CFHoldTime1.Format.Scale.SetValue;
+                        newCFHoldTime1.Format.Scale.SetValue = tempTouchDim_CFHoldTime1.Format.Scale.SetValue;
                     }
-                    if ((tempTouchDim_CFHoldTime2 != null) && (tempODevice_22 != null))
+                    if ((tempTouchDim_CFHoldTime2 != null) && (newCFHoldTime2 != null))
                     {
-                        tempODevice_22.Format.Scale.SetValue = tempTouchDim_CFHoldTime2.Format.Scale.SetValue;
+                        newCFHoldTime2.Format.Scale.SetValue = tempTouchDim_CFHoldTime2.Format.Scale.SetValue;
                     }
 
-                    if ((tempTouchDim_CFFadeTime2 != null) && (tempODevice_23 != null))
+                    if ((tempTouchDim_CFFadeTime2 != null) && (newCFFadeTime2 != null))
                     {
                         // Of the corridor settings, only this fade time is clamped. The levels and
                         // hold times above are copied without a range check.
                         if (Convert.ToInt32(tempTouchDim_CFFadeTime2.Format.Scale.SetValue)
-                            > Convert.ToInt32(tempODevice_23.Format.Scale.Max))
+                            > Convert.ToInt32(newCFFadeTime2.Format.Scale.Max))
                         {
-                            tempODevice_23.Format.Scale.SetValue = tempODevice_23.Format.Scale.Max;
+                            newCFFadeTime2.Format.Scale.SetValue = newCFFadeTime2.Format.Scale.Max;
                         }
                         else if (Convert.ToInt32(tempTouchDim_CFFadeTime2.Format.Scale.SetValue)
-                            < Convert.ToInt32(tempODevice_23.Format.Scale.Min))
+                            < Convert.ToInt32(newCFFadeTime2.Format.Scale.Min))
                         {
-                            tempODevice_23.Format.Scale.SetValue = tempODevice_23.Format.Scale.Min;
+                            newCFFadeTime2.Format.Scale.SetValue = newCFFadeTime2.Format.Scale.Min;
                         }
                         else
                         {
-                            tempODevice_23.Format.Scale.SetValue = tempTouchDim_CFFadeTime2.Format.Scale.SetValue;
+                            newCFFadeTime2.Format.Scale.SetValue = tempTouchDim_CFFadeTime2.Format.Scale.SetValue;
                         }
                     }
                 }
