@@ -163,7 +163,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                     // repeats. Those sub-devices are upgraded in their own cases
                                     // of this loop, so whether that has happened yet depends on
                                     // their position in SubDevices.
-                                    MPCProperty mPCProperty1 = null, mPCProperty2 = null, mPCProperty3 = null;
+                                    MPCProperty sdEnableProperty = null, pdEnableProperty = null, mdEnableProperty = null;
                                     foreach (SubDevice item in dbitem.SubDevices)
                                     {
                                         if (item.PgmName == "SD-0")
@@ -171,7 +171,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                             var sdi = item.PropertyList.Where(x => x.PgmName == "SD-0:Control-SDEnable").ToList();
                                             foreach (MPCProperty i in sdi)
                                             {
-                                                mPCProperty1 = i;
+                                                sdEnableProperty = i;
                                             }
                                         }
 
@@ -181,7 +181,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                             foreach (MPCProperty i in sdi)
                                             {
-                                                mPCProperty2 = i;
+                                                pdEnableProperty = i;
                                             }
                                         }
 
@@ -191,12 +191,12 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                             foreach (MPCProperty i in sdi)
                                             {
-                                                mPCProperty3 = i;
+                                                mdEnableProperty = i;
                                             }
                                         }
                                     }
 
-                                    this.UpgradeAstro1SubDevice(oldEcgDescriptions, dbsubitem, mPCProperty1, mPCProperty2, mPCProperty3);
+                                    this.UpgradeAstro1SubDevice(oldEcgDescriptions, dbsubitem, sdEnableProperty, pdEnableProperty, mdEnableProperty);
                                     break;
                                 
                                 case "Astro-0":
@@ -365,7 +365,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                         this.UpgradeQti0SubDevice(oldEcgDescriptions, subitem);
                                         break;
                                     case "Astro-1":
-                                        MPCProperty mPCProperty1 = null, mPCProperty2 = null, mPCProperty3 = null;
+                                        MPCProperty sdEnableProperty = null, pdEnableProperty = null, mdEnableProperty = null;
                                         foreach (SubDevice item1 in item.SubDevices)
                                         {
                                             if (item1.PgmName == "SD-0")
@@ -373,7 +373,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                                 var sdi = item1.PropertyList.Where(x => x.PgmName == "SD-0:Control-SDEnable").ToList();
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty1 = i;
+                                                    sdEnableProperty = i;
                                                 }
                                             }
 
@@ -383,7 +383,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty2 = i;
+                                                    pdEnableProperty = i;
                                                 }
                                             }
 
@@ -393,12 +393,12 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty3 = i;
+                                                    mdEnableProperty = i;
                                                 }
                                             }
                                         }
 
-                                        this.UpgradeAstro1SubDevice(oldEcgDescriptions, subitem, mPCProperty1, mPCProperty2, mPCProperty3);
+                                        this.UpgradeAstro1SubDevice(oldEcgDescriptions, subitem, sdEnableProperty, pdEnableProperty, mdEnableProperty);
                                         break;
                                  
                                     case "Astro-0":
@@ -544,7 +544,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                         this.UpgradeQti0SubDevice(oldEcgDescriptions, subitem);
                                         break;
                                     case "Astro-1":
-                                        MPCProperty mPCProperty1 = null, mPCProperty2 = null, mPCProperty3 = null;
+                                        MPCProperty sdEnableProperty = null, pdEnableProperty = null, mdEnableProperty = null;
                                         foreach (SubDevice item1 in item.SubDevices)
                                         {
                                             if (item1.PgmName == "SD-0")
@@ -552,7 +552,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                                 var sdi = item1.PropertyList.Where(x => x.PgmName == "SD-0:Control-SDEnable").ToList();
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty1 = i;
+                                                    sdEnableProperty = i;
                                                 }
                                             }
 
@@ -562,7 +562,7 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty2 = i;
+                                                    pdEnableProperty = i;
                                                 }
                                             }
 
@@ -572,12 +572,12 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                                                 foreach (MPCProperty i in sdi)
                                                 {
-                                                    mPCProperty3 = i;
+                                                    mdEnableProperty = i;
                                                 }
                                             }
                                         }
 
-                                        this.UpgradeAstro1SubDevice(oldEcgDescriptions, subitem, mPCProperty1, mPCProperty2, mPCProperty3);
+                                        this.UpgradeAstro1SubDevice(oldEcgDescriptions, subitem, sdEnableProperty, pdEnableProperty, mdEnableProperty);
                                         break;
                                     
                                     case "Astro-0":
