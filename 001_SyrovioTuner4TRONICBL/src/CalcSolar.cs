@@ -58,8 +58,8 @@ namespace Syrovio.Tuner4TRONIC.BL
         private static int DayOfYear(int year, int month, int day)
         {
             // Throws ArgumentOutOfRangeException for a date that does not exist.
-            var yearStart = new DateTime(year, month, day);
-            return yearStart.DayOfYear;
+            var date = new DateTime(year, month, day);
+            return date.DayOfYear;
         }
 
         /// <summary>
