@@ -242,10 +242,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         // Only the bytes before the first 0xFF or 0x00 byte are kept. For example,
                         // "414243ff..." keeps 0x41 0x42 0x43.
-                        byte[] vendorSpecificContentBytes = Binary.ConvertHexStringToBytes(configIdProperty.Format.Scale.SetValue, 13).TakeWhile(x => x != 0xff && x != 0x00).ToArray();
+                        byte[] configIdBytes = Binary.ConvertHexStringToBytes(configIdProperty.Format.Scale.SetValue, 13).TakeWhile(x => x != 0xff && x != 0x00).ToArray();
                         // The bytes are read as UTF-8, and any NUL characters left over from the
                         // fixed buffer are removed. For example, "414243" gives "ABC".
-                        string configIdConverted = new string(Encoding.UTF8.GetChars(vendorSpecificContentBytes)).Replace("\0", string.Empty);
+                        string configIdConverted = new string(Encoding.UTF8.GetChars(configIdBytes)).Replace("\0", string.Empty);
                         configuration.MetaData.ConfigID.ID = configIdConverted;
                         configuration.MetaData.ConfigID.IsProgramming = sdevice.Programming;
                     }
