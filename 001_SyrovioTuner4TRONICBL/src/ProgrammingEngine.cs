@@ -741,7 +741,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // Looser match that ignores the hardware major; it supplies only the device
                     // type name.
-                    var whilenotSpecGTIN = (
+                    var hwVariantIgnoringHWMajor = (
                     from e in
                          from family in DataModelHelper.Instance.DeviceCompatibilityInformation.Families.ListofFamily
                          from generation in family.ListofGeneration
@@ -752,9 +752,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                                     select dev)
                     select hwvariant).FirstOrDefault();
 
-                    if (whilenotSpecGTIN != null)
+                    if (hwVariantIgnoringHWMajor != null)
                     {
-                        programmedECGDeviceTypeName = whilenotSpecGTIN.HWVariantsType;
+                        programmedECGDeviceTypeName = hwVariantIgnoringHWMajor.HWVariantsType;
                     }
 
                     // The basic code is set to "Unknown" whenever the exact match fails, even if
