@@ -151,29 +151,29 @@ namespace Syrovio.Tuner4TRONIC.BL
                         // Key, divided by the new property's Multiplier, gives the new setting.
                         // For example, a Key of 600 with a Multiplier of 10 is saved as "60". The
                         // old string must equal a table Value exactly.
-                        var v = ConstantValues.Instance.StartFadeTimes.Where(x => x.Value == oldOpenedPropertySDStartFadeTime.Format.Scale.SetValue).FirstOrDefault();
-                        var vl = openedPropertySDStartFadeTime.Format.Scale.Multiplier;
-                        var k = v.Key / vl;
+                        var timeEntry = ConstantValues.Instance.StartFadeTimes.Where(x => x.Value == oldOpenedPropertySDStartFadeTime.Format.Scale.SetValue).FirstOrDefault();
+                        var multiplier = openedPropertySDStartFadeTime.Format.Scale.Multiplier;
+                        var newSetValue = timeEntry.Key / multiplier;
 
-                        openedPropertySDStartFadeTime.Format.Scale.SetValue = k.ToString();
+                        openedPropertySDStartFadeTime.Format.Scale.SetValue = newSetValue.ToString();
                     }
 
                     if (openedPropertySDEndFadeTime != null && oldOpenedPropertySDEndFadeTime != null)
                     {
-                        var v = ConstantValues.Instance.EndFadeTimes.Where(x => x.Value == oldOpenedPropertySDEndFadeTime.Format.Scale.SetValue).FirstOrDefault();
-                        var vl = openedPropertySDEndFadeTime.Format.Scale.Multiplier;
-                        var k = v.Key / vl;
+                        var timeEntry = ConstantValues.Instance.EndFadeTimes.Where(x => x.Value == oldOpenedPropertySDEndFadeTime.Format.Scale.SetValue).FirstOrDefault();
+                        var multiplier = openedPropertySDEndFadeTime.Format.Scale.Multiplier;
+                        var newSetValue = timeEntry.Key / multiplier;
 
-                        openedPropertySDEndFadeTime.Format.Scale.SetValue = k.ToString();
+                        openedPropertySDEndFadeTime.Format.Scale.SetValue = newSetValue.ToString();
                     }
 
                     if (openedPropertySDHoldTime != null && oldOpenedPropertySDHoldTime != null)
                     {
-                        var v = ConstantValues.Instance.HoldTimes.Where(x => x.Value == oldOpenedPropertySDHoldTime.Format.Scale.SetValue).FirstOrDefault();
-                        var vl = openedPropertySDHoldTime.Format.Scale.Multiplier;
-                        var k = v.Key / vl;
+                        var timeEntry = ConstantValues.Instance.HoldTimes.Where(x => x.Value == oldOpenedPropertySDHoldTime.Format.Scale.SetValue).FirstOrDefault();
+                        var multiplier = openedPropertySDHoldTime.Format.Scale.Multiplier;
+                        var newSetValue = timeEntry.Key / multiplier;
 
-                        openedPropertySDHoldTime.Format.Scale.SetValue = k.ToString();
+                        openedPropertySDHoldTime.Format.Scale.SetValue = newSetValue.ToString();
                     }
 
                     if (oldOpenedPropertySDNominallevel != null && openedPropertySDNominallevel != null)
@@ -183,15 +183,15 @@ namespace Syrovio.Tuner4TRONIC.BL
 
                     if (openedPropertySDStartupFadeTime != null && oldOpenedPropertySDStartupFadeTime != null)
                     {
-                        var v = ConstantValues.Instance.SwitchOnFadeTimes.Where(x => x.Value == oldOpenedPropertySDStartupFadeTime.Format.Scale.SetValue).FirstOrDefault();
-                        var vl = openedPropertySDStartupFadeTime.Format.Scale.Multiplier;
+                        var timeEntry = ConstantValues.Instance.SwitchOnFadeTimes.Where(x => x.Value == oldOpenedPropertySDStartupFadeTime.Format.Scale.SetValue).FirstOrDefault();
+                        var multiplier = openedPropertySDStartupFadeTime.Format.Scale.Multiplier;
                         // Only the startup fade time goes through Convert.ToInt32 before it is
                         // saved. If the quotient is fractional, it is rounded to the nearest whole
                         // number with halves going to even, so 2.5 becomes "2". The other times
                         // are saved using the quotient's own ToString.
-                        var k = Convert.ToInt32(v.Key / vl);
+                        var newSetValue = Convert.ToInt32(timeEntry.Key / multiplier);
 
-                        openedPropertySDStartupFadeTime.Format.Scale.SetValue = k.ToString();
+                        openedPropertySDStartupFadeTime.Format.Scale.SetValue = newSetValue.ToString();
                     }
                 }
             }
