@@ -128,32 +128,32 @@ namespace Syrovio.Tuner4TRONIC.BL
                     {
                         // Both tuning-factor properties must exist. If either is missing, the TF
                         // step is skipped silently and the status is left unchanged.
-                        MPCProperty mpcProperty1 = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:TuningFactor");
-                        MPCProperty mpcProperty2 = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR).PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:TuningFactor");
-                        if (mpcProperty1 != null && mpcProperty2 != null)
+                        MPCProperty sourceTuningFactorProperty = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:TuningFactor");
+                        MPCProperty targetTuningFactorProperty = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR).PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:TuningFactor");
+                        if (sourceTuningFactorProperty != null && targetTuningFactorProperty != null)
                         {
                             var targetSubDevice = targetECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.TUNINGFACTOR);
                             bool isSetValueEqual;
                             // The return value is ignored. Only isSetValueEqual decides whether
                             // the tuning factor may be copied or is reported as out of range.
-                            ValidateSetValueToBeCopied(targetSubDevice, mpcProperty2, mpcProperty1, Constants.TUNINGFACTOR, out isSetValueEqual);
+                            ValidateSetValueToBeCopied(targetSubDevice, targetTuningFactorProperty, sourceTuningFactorProperty, Constants.TUNINGFACTOR, out isSetValueEqual);
                             if (isSetValueEqual)
                             {
-                                MPCProperty tempPropertyForSource = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:ModeSetting-EnableLEDset2Interface");
+                                MPCProperty sourceLEDset2InterfaceProperty = sourceECGDescription.SubDevices.FirstOrDefault(x => x.PgmName == Constants.OTCONFIG1).PropertyList.FirstOrDefault(y => y.PgmName == "OTConfig-1:ModeSetting-EnableLEDset2Interface");
                                 // The tuning factor is copied, and TF-0 enabled, only when the
                                 // source has LEDset2 interface mode set to "1". If the mode is
                                 // missing or holds any other value, nothing is copied and the
                                 // status keeps its value from the OTConfig-3 step or from
                                 // initialisation.
-                                if (tempPropertyForSource != null && tempPropertyForSource.Format != null && tempPropertyForSource.Format.Scale != null && tempPropertyForSource.Format.Scale.SetValue == "1")
+                                if (sourceLEDset2InterfaceProperty != null && sourceLEDset2InterfaceProperty.Format != null && sourceLEDset2InterfaceProperty.Format.Scale != null && sourceLEDset2InterfaceProperty.Format.Scale.SetValue == "1")
                                 {
-                                    MPCProperty tempProperty = targetSubDevice.PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:Enable");
-                                    if (tempProperty != null && tempProperty.Format != null && tempProperty.Format.Scale != null)
-                                        tempProperty.Format.Scale.SetValue = "1";
+                                    MPCProperty targetTFEnableProperty = targetSubDevice.PropertyList.FirstOrDefault(y => y.PgmName == "TF-0:Enable");
+                                    if (targetTFEnableProperty != null && targetTFEnableProperty.Format != null && targetTFEnableProperty.Format.Scale != null)
+                                        targetTFEnableProperty.Format.Scale.SetValue = "1";
                                     // TF-0:Enable is set before the set values are copied. If the
                                     // target has no Enable property or it has no scale, the copy
                                     // still runs.
-                                    CopyRequiredSetValues(mpcProperty2, mpcProperty1, Constants.TUNINGFACTOR, targetECGDescription, sourceECGDescription, true);
+                                    CopyRequiredSetValues(targetTuningFactorProperty, sourceTuningFactorProperty, Constants.TUNINGFACTOR, targetECGDescription, sourceECGDescription, true);
                                     mapConfigurationStatus = MappingConfigurationStatus.Success;
                                 }
                             }
