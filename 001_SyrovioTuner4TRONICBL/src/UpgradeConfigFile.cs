@@ -257,8 +257,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 {
                     // Matching uses GTIN and major firmware only, and the first match wins. A
                     // description with no match aborts the whole upgrade with "Upgrade failed".
-                    ECGDescription upgrdtedecgdescrptn = availabledevicecollection.FirstOrDefault(x => x.MetaData.GTIN == oldEcgDescriptions.MetaData.GTIN && x.MetaData.FW_Major == oldEcgDescriptions.MetaData.FW_Major);
-                    if (upgrdtedecgdescrptn != null)
+                    ECGDescription upgradedEcgDescription = availabledevicecollection.FirstOrDefault(x => x.MetaData.GTIN == oldEcgDescriptions.MetaData.GTIN && x.MetaData.FW_Major == oldEcgDescriptions.MetaData.FW_Major);
+                    if (upgradedEcgDescription != null)
                     {
                         if (luminaireConfigDataModel.Version == 1)
                         {
@@ -271,7 +271,7 @@ namespace Syrovio.Tuner4TRONIC.BL
                                 luminconfigcreated = true;
                             }
 
-                            this.luminconfig.ECGDescriptions.Add(upgrdtedecgdescrptn);
+                            this.luminconfig.ECGDescriptions.Add(upgradedEcgDescription);
                         }
                         else
                         {
@@ -279,12 +279,12 @@ namespace Syrovio.Tuner4TRONIC.BL
                             // Only the operating modes are applied to the matched description, and
                             // the sub-device pass below is skipped.
                             this.luminconfig = luminaireConfigDataModel;
-                            this.UpgradeConfigurationFileWithOperatingModes(oldEcgDescriptions, upgrdtedecgdescrptn);
+                            this.UpgradeConfigurationFileWithOperatingModes(oldEcgDescriptions, upgradedEcgDescription);
                             continue;
                         }
                       
                         // Only the description matched for this old description is upgraded here.
-                        foreach (ECGDescription item in new[] { upgrdtedecgdescrptn })
+                        foreach (ECGDescription item in new[] { upgradedEcgDescription })
                         {
                             foreach (SubDevice subitem in item.SubDevices)
                             {
@@ -458,10 +458,10 @@ namespace Syrovio.Tuner4TRONIC.BL
                 bool lumindesccreated = false;
                 foreach (ECGDescription oldEcgDescriptions in oldLuminaireDescription.ECGDescriptions)
                 {
-                    var upgrdtedecgdescrptn = availabledevicecollection.Where(x => x.MetaData.GTIN == oldEcgDescriptions.MetaData.GTIN && x.MetaData.FW_Major == oldEcgDescriptions.MetaData.FW_Major);
+                    var upgradedEcgDescriptions = availabledevicecollection.Where(x => x.MetaData.GTIN == oldEcgDescriptions.MetaData.GTIN && x.MetaData.FW_Major == oldEcgDescriptions.MetaData.FW_Major);
                     // Where never returns null, so Count decides. A description with no match
                     // throws and stops the remaining ones.
-                    if (upgrdtedecgdescrptn != null && upgrdtedecgdescrptn.Count() > 0)
+                    if (upgradedEcgDescriptions != null && upgradedEcgDescriptions.Count() > 0)
                     {
                         // This is built once and holds the matched descriptions. MetaData is
                         // shared with the input, so OEM writes also change oldLuminaireDescription.
@@ -471,9 +471,9 @@ namespace Syrovio.Tuner4TRONIC.BL
                             lumindesccreated = true;
                         }
 
-                        this.lumindesc.ECGDescriptions.Add(upgrdtedecgdescrptn.First());
+                        this.lumindesc.ECGDescriptions.Add(upgradedEcgDescriptions.First());
 
-                        foreach (ECGDescription item in new[] { upgrdtedecgdescrptn.First() })
+                        foreach (ECGDescription item in new[] { upgradedEcgDescriptions.First() })
                         {
                             foreach (SubDevice subitem in item.SubDevices)
                             {
