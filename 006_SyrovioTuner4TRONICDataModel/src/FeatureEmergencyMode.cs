@@ -5,8 +5,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Xml.Serialization;
-using OURS = Syrovio.Tuner4TRONIC.Resources.Properties.Resources;
-using LNGL = Syrovio.Tuner4TRONIC.Resources.LanguageHandler;
+using ResourceProperty = Syrovio.Tuner4TRONIC.Resources.Properties.Resources;
+using ResourceLanguage = Syrovio.Tuner4TRONIC.Resources.LanguageHandler;
 using System.Windows.Media;
 
 namespace Syrovio.Tuner4TRONIC.DataModel
@@ -467,9 +467,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// </summary>
         public override FeatureSummary ToSummary()
         {
-            FeatureSummary tempFeatureSummary = new FeatureSummary(LNGL.GetValue("IDS_Emergency"), this.DisplayInSummary, this.Programming, this.IsFeatureDisplayedInUI);
-            FeatureSummaryGroup groupDetectionEnabled = new FeatureSummaryGroup(LNGL.GetValue("IDS_DetectionEnabled"));
-            FeatureSummaryGroup groupOtherSettings = new FeatureSummaryGroup(LNGL.GetValue("IDS_OtherSettings"));
+            FeatureSummary tempFeatureSummary = new FeatureSummary(ResourceLanguage.GetValue("IDS_Emergency"), this.DisplayInSummary, this.Programming, this.IsFeatureDisplayedInUI);
+            FeatureSummaryGroup groupDetectionEnabled = new FeatureSummaryGroup(ResourceLanguage.GetValue("IDS_DetectionEnabled"));
+            FeatureSummaryGroup groupOtherSettings = new FeatureSummaryGroup(ResourceLanguage.GetValue("IDS_OtherSettings"));
             tempFeatureSummary.Groups = new List<FeatureSummaryGroup>();
             tempFeatureSummary.Groups.Add(groupDetectionEnabled);
             tempFeatureSummary.Groups.Add(groupOtherSettings);
@@ -483,8 +483,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 // The group prefix is applied only when a name exists and multiple-channel mode is
                 // on, giving "Group.Label"; otherwise the bare localized label is used.
-                string activeToBeDisplayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_Active") : LNGL.GetValue("IDS_Active");
-                string DALILeveltoBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_DALILevelValue") : LNGL.GetValue("IDS_DALILevelValue");
+                string activeToBeDisplayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_Active") : ResourceLanguage.GetValue("IDS_Active");
+                string DALILeveltoBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_DALILevelValue") : ResourceLanguage.GetValue("IDS_DALILevelValue");
                 if (this.Dalilevel.Value == 255)
                 {
                     groupDetectionEnabled.Properties.Add(new FeatureSummaryProperty(PgmName, Brushes.Black, this.DisplayInSummary, activeToBeDisplayed, "No", "No", "No", "No", Dalilevel.PropertyPgmName));
@@ -497,8 +497,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             }
             else if (Dalilevel != null)
             {
-                string activeToBeDisplayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_Active") : LNGL.GetValue("IDS_Active");
-                string DALILeveltoBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_DALILevelValue") : LNGL.GetValue("IDS_DALILevelValue");
+                string activeToBeDisplayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_Active") : ResourceLanguage.GetValue("IDS_Active");
+                string DALILeveltoBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_DALILevelValue") : ResourceLanguage.GetValue("IDS_DALILevelValue");
                 if (this.Dalilevel.Value == 255)
                 {
                     groupDetectionEnabled.Properties.Add(new FeatureSummaryProperty(PgmName, Brushes.Black, this.DisplayInSummary, activeToBeDisplayed, "No", "Yes", "No", "Yes", Dalilevel.PropertyPgmName));
@@ -513,7 +513,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // Lock flags are shown as "Yes" only for exactly 1; any other value reads "No".
             if (LockLight != null)
             {
-                string lockDalilightToBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_LockDCLightLevel") : LNGL.GetValue("IDS_LockDCLightLevel");
+                string lockDalilightToBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_LockDCLightLevel") : ResourceLanguage.GetValue("IDS_LockDCLightLevel");
                 string defaultlockLight = LockLight.DefaultValue == 1 ? "Yes" : "No";
                 string actualValueLockLight = LockLight.Value == 1 ? "Yes" : "No";
                 groupOtherSettings.Properties.Add(new FeatureSummaryProperty(PgmName, Brushes.Black, this.DisplayInSummary, lockDalilightToBeDispliayed, LockLight.Value, LockLight.DefaultValue, actualValueLockLight, defaultlockLight, LockLight.PropertyPgmName));
@@ -521,7 +521,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             if (LockDali != null)
             {
-                string lockDalitToBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + LNGL.GetValue("IDS_LockDALIParameter") : LNGL.GetValue("IDS_LockDALIParameter");
+                string lockDalitToBeDispliayed = ((this.GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(this.GroupNameToBeDisplayedForEachInstance)) && this.IsMultipleChannelModeEnabledForSelectedOperatingMode) ? this.GroupNameToBeDisplayedForEachInstance + "." + ResourceLanguage.GetValue("IDS_LockDALIParameter") : ResourceLanguage.GetValue("IDS_LockDALIParameter");
                 string defaultlockDali = LockDali.DefaultValue == 1 ? "Yes" : "No";
                 string actualValueLockDali = LockDali.Value == 1 ? "Yes" : "No";
                 groupOtherSettings.Properties.Add(new FeatureSummaryProperty(PgmName, Brushes.Black, this.DisplayInSummary, lockDalitToBeDispliayed, LockDali.Value, LockDali.DefaultValue, actualValueLockDali, defaultlockDali, LockDali.PropertyPgmName));
@@ -642,7 +642,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             if (dalivalue.Value < dalivalue.MinValue || dalivalue.Value > dalivalue.MaxValue)
             {
                 custDM.AlertStatus = AlertStatus.Error;
-                custDM.Tooltip = string.Format(OURS.IDS_ValueOutOfRange, dalivalue.Value);
+                custDM.Tooltip = string.Format(ResourceProperty.IDS_ValueOutOfRange, dalivalue.Value);
             }
             else if (dalivalue.Value == 0)
             {
@@ -658,7 +658,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 custDM.AlertStatus = AlertStatus.Warning;
                 // The tooltip shows the physical minimum level, not the value that was entered.
-                custDM.Tooltip = string.Format(OURS.IDS_OutOfRange, phyminvalue); 
+                custDM.Tooltip = string.Format(ResourceProperty.IDS_OutOfRange, phyminvalue); 
             }
             else
             {
@@ -680,7 +680,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             if (lockdali == 1)
             {
                 customGrpOtherSettings.AlertStatus = AlertStatus.Warning;
-                customGrpOtherSettings.Tooltip = OURS.IDS_LockedDaliParametersWarning;
+                customGrpOtherSettings.Tooltip = ResourceProperty.IDS_LockedDaliParametersWarning;
             }
             else
             {
