@@ -34,7 +34,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             l1 = (ulong)(clo1 & 0xF);
             // The low nibble counts steps of 8192 units, reported in thousands and rounded half
             // away from zero: nibble 3 gives 24576/1000, which is 25.
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime1] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l1 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime1] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l1 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             // Nibble 0xF marks the first unused step; ctrl keeps the index of the first such step
             // so that later times can be blanked below.
             if (ctrl == 0 && l1 == (ulong)0xF)
@@ -55,7 +55,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel1] = level1 + 1;
 
             l2 = (ulong)(clo2 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime2] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l2 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime2] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l2 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l2 == (ulong)0xF)
             {
                 ctrl = 2;
@@ -69,7 +69,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel2] = level2 + 1;
 
             l3 = (ulong)(clo3 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime3] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l3 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime3] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l3 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l3 == (ulong)0xF)
             {
                 ctrl = 3;
@@ -82,7 +82,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel3] = level3 + 1;
 
             l4 = (ulong)(clo4 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime4] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l4 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime4] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l4 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l4 == (ulong)0xF)
             {
                 ctrl = 4;
@@ -96,7 +96,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel4] = level4 + 1;
 
             l5 = (ulong)(clo5 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime5] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l5 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime5] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l5 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l5 == (ulong)0xF)
             {
                 ctrl = 5;
@@ -110,7 +110,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel5] = level5 + 1;
 
             l6 = (ulong)(clo6 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime6] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l6 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime6] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l6 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l6 == (ulong)0xF)
             {
                 ctrl = 6;
@@ -124,7 +124,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             convertedLevelValues[MPCConstantLumenMemoryBank.PropClmAdjustmentLevel6] = level6 + 1;
 
             l7 = (ulong)(clo7 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime7] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l7 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime7] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l7 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
             if (ctrl == 0 && l7 == (ulong)0xF)
             {
                 ctrl = 7;
@@ -139,7 +139,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             // Step 8 does not update ctrl, so only steps 1-7 can end the schedule.
             l8 = (ulong)(clo8 & 0xF);
-            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime8] = (ulong)Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l8 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
+            OperatingTimeValues[MPCConstantLumenMemoryBank.PropClmTime8] = Convert.ToUInt64(Math.Round(Convert.ToDouble((double)(l8 * 8192) / 1000), 0, MidpointRounding.AwayFromZero));
 
             level8 = ((clo8 & 0xF0) >> 4);
             extraBit = (cloAdjust & 0xC000);
@@ -277,14 +277,14 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // Bits 4-5 of each step's code go to bits 2n-2 and 2n-1 of cloAdjust, which is the
             // layout ConvertCLOTagToT4T reads back.
             cloAdjust = 0;
-            cloAdjust = cloAdjust | (int)((cloAdjust1 & 0x30) >> 4);
-            cloAdjust = cloAdjust | (int)((cloAdjust2 & 0x30) >> 2);
+            cloAdjust = cloAdjust | ((cloAdjust1 & 0x30) >> 4);
+            cloAdjust = cloAdjust | ((cloAdjust2 & 0x30) >> 2);
             cloAdjust = cloAdjust | (cloAdjust3 & 0x30);
-            cloAdjust = cloAdjust | (int)((cloAdjust4 & 0x30) << 2);
-            cloAdjust = cloAdjust | (int)((cloAdjust5 & 0x30) << 4);
-            cloAdjust = cloAdjust | (int)((cloAdjust6 & 0x30) << 6);
-            cloAdjust = cloAdjust | (int)((cloAdjust7 & 0x30) << 8);
-            cloAdjust = cloAdjust | (int)((cloAdjust8 & 0x30) << 10);
+            cloAdjust = cloAdjust | ((cloAdjust4 & 0x30) << 2);
+            cloAdjust = cloAdjust | ((cloAdjust5 & 0x30) << 4);
+            cloAdjust = cloAdjust | ((cloAdjust6 & 0x30) << 6);
+            cloAdjust = cloAdjust | ((cloAdjust7 & 0x30) << 8);
+            cloAdjust = cloAdjust | ((cloAdjust8 & 0x30) << 10);
         }
 
         //IPSO object to string dictionary
