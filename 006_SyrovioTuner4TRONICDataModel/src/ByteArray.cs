@@ -235,8 +235,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
         public override string ToString()
         {
-            var s = BitConverter.ToString(byteData.ToArray()).Replace("-", " ");
-            return s;
+            return BitConverter.ToString(byteData.ToArray()).Replace("-", " ");
         }
 
         public string FormatToString(int bytesPerLine, bool includeAddress, int startAddress)

@@ -624,8 +624,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <returns>OutputValue</returns>
         public static double GetOutputValueFromDali(double dalivalue)
         {
-            var output = Math.Round((Math.Pow(10, (((dalivalue - 1) * 3) / 253) - 1) * 1000) / 1000, 3);
-            return output;
+            return Math.Round((Math.Pow(10, (((dalivalue - 1) * 3) / 253) - 1) * 1000) / 1000, 3);
         }
 
         ///// <summary>

@@ -1117,8 +1117,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             int minutes = Math.Abs(time) % 60;
             strHrs = hours.ToString();
             strMns = string.Format("{0:00}", minutes);
-            var timestring = strHrs + ":" + strMns;
-            return timestring;
+            return strHrs + ":" + strMns;
         }
 
         /// <summary>

@@ -124,8 +124,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 // On a duplicate, the existing instance is returned unchanged: the program name
                 // and dependencies passed in are not applied to it.
-                FeatureBase feature = this.list.Where(x => x.GetType() == featureType).FirstOrDefault();
-                return feature;
+                return this.list.Where(x => x.GetType() == featureType).FirstOrDefault();
             }
         }
 
@@ -169,8 +168,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             {
                 // This lookup uses the same type and program name match as the check above, so it
                 // returns the feature of the requested sub-device.
-                FeatureBase feature = this.list.Where(x => x.GetType() == featureType && x.PgmName == subDeviceProgramName).FirstOrDefault();
-                return feature;
+                return this.list.Where(x => x.GetType() == featureType && x.PgmName == subDeviceProgramName).FirstOrDefault();
             }
         }
 

@@ -102,8 +102,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                             // A generic UsbDevice entry exists, but only the one for this Instance
                             // is returned, which may be null even though a UsbDevice allocation
                             // was found.
-                            var instanceAllocation = Allocations.FirstOrDefault(x => x.Instance == Instance && x.Interface == ApplicationConstants.ProgInterfaceType.UsbDevice);
-                            return instanceAllocation;
+                            return Allocations.FirstOrDefault(x => x.Instance == Instance && x.Interface == ApplicationConstants.ProgInterfaceType.UsbDevice);
                         }
 
                         return genericallocation;
@@ -338,8 +337,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             XmlSerializer serializer = new XmlSerializer(typeof(MPCProperty));
             TextReader textreader = new StringReader(output.ToString());
-            var property = (MPCProperty)serializer.Deserialize(textreader);
-            return property;
+            return (MPCProperty)serializer.Deserialize(textreader);
         }
         #endregion
     }

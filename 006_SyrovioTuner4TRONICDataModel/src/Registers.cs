@@ -115,8 +115,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         /// <returns>CRC as byte array</returns>
         private byte[] GetCRC(ByteArray byteArray)
         {
-            byte[] crc = new byte[4];
-            return crc;
+            return new byte[4];
         }    
     }
 }

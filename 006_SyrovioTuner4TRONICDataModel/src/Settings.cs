@@ -84,8 +84,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 }
 
                 // convert value to double
-                var TimeZoneOffsetValue = Convert.ToDouble(double.Parse(string.Format("{0}.{1}", intHours, intMinutes.PadRight(2, '0')), CultureInfo.InvariantCulture));
-                return TimeZoneOffsetValue;
+                return Convert.ToDouble(double.Parse(string.Format("{0}.{1}", intHours, intMinutes.PadRight(2, '0')), CultureInfo.InvariantCulture));
             }
             catch (Exception ex) 
             {
