@@ -395,9 +395,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             }
             if (ConstantListValues.Instance.TDCFFadeTime != null)
             {
-                var fadeTime =
-                    ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == fadetime).Value;
-                return fadeTime;
+                return ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == fadetime).Value;
             }
             return string.Empty;
         }
@@ -722,9 +720,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             if (ConstantListValues.Instance.TDCFFadeTime != null)
             {
-                var fadeTime =
-                    ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == value).Value;
-                return fadeTime;
+                return ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == value).Value;
             }
 
             return string.Empty;
@@ -746,9 +742,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             if (ConstantListValues.Instance.TDCFFadeTime != null)
             {
-                var fadeTime =
-                    ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == fadetime).Value;
-                return fadeTime;
+                return ConstantListValues.Instance.TDCFFadeTime.Find(x => x.Key == fadetime).Value;
             }
 
             return string.Empty;
