@@ -433,8 +433,7 @@ namespace Syrovio.Tuner4TRONIC.Common
             {
                 // One digit makes zero pairs, so a lone "0" would otherwise give an empty array;
                 // this keeps a single zero byte.
-                byte[] result = { 0 };
-                return result;
+                return new byte[] { 0 };
             }
 
             // arguments valid, continue with conversion.
