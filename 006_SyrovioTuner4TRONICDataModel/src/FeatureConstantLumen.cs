@@ -137,12 +137,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
 		public override PropertyStates GetPropertyState<T>(Expression<Func<T>> action)
 		{
-			string text = string.Empty;
+			string propertyName = string.Empty;
 			if (action.Body is MemberExpression)
 			{
-				text = ((MemberExpression)action.Body).Member.Name;
+				propertyName = ((MemberExpression)action.Body).Member.Name;
 			}
-			switch (text)
+			switch (propertyName)
 			{
 			case "OperatingLevelOne":
 				// Each name maps to a fixed index, so OutputLevel needs eight entries for the last
@@ -169,12 +169,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
 		public override CustomGroupBoxDM GetGroupState<T>(Expression<Func<T>> action)
 		{
-			string text = string.Empty;
+			string propertyName = string.Empty;
 			if (action.Body is MemberExpression)
 			{
-				text = ((MemberExpression)action.Body).Member.Name;
+				propertyName = ((MemberExpression)action.Body).Member.Name;
 			}
-			return (CustomGroupBoxDM)GetGroupState(text);
+			return (CustomGroupBoxDM)GetGroupState(propertyName);
 		}
 
 		public object GetGroupState(string propertyName)
@@ -231,46 +231,46 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		/// </summary>
 		public double SavingCalculation(ref bool isInvalid)
 		{
-			double num = 0.0;
+			double saving = 0.0;
 			if (OperatingTime != null)
 			{
 				// Entries of 255 are dropped from times and levels separately before the curve is
 				// built.
-				List<int> list = (from t in OperatingTime
+				List<int> times = (from t in OperatingTime
 					where t.Value < 255
 					select t into x
 					select x.Value).ToList();
-				List<int> list2 = (from t in OutputLevel
+				List<int> levels = (from t in OutputLevel
 					where t.Value < 255
 					select t into x
 					select x.Value).ToList();
-				if (list.Count == 0 || list2.Count == 0)
+				if (times.Count == 0 || levels.Count == 0)
 				{
 					return 0.0;
 				}
-				double[] array = new double[list.Count];
-				for (int i = 0; i < array.Length - 1; i++)
+				double[] trapezoidAreas = new double[times.Count];
+				for (int i = 0; i < trapezoidAreas.Length - 1; i++)
 				{
 					// The products and the division by 2 are integer arithmetic, so an odd sum
 					// loses its half before it becomes a double.
-					array[i] = Math.Abs((list[i + 1] - list[i]) * (list2[i + 1] + list2[i]) / 2);
+					trapezoidAreas[i] = Math.Abs((times[i + 1] - times[i]) * (levels[i + 1] + levels[i]) / 2);
 				}
-				double num2 = list[list.Count - 1] * list2[list2.Count - 1];
+				double rectangleArea = times[times.Count - 1] * levels[levels.Count - 1];
 				// isInvalid is only ever cleared here, never set. A zero rectangle leaves the
 				// caller's flag as passed in and the result at 0.
-				if (num2 != 0.0)
+				if (rectangleArea != 0.0)
 				{
-					num = (num2 - array.Sum()) / num2;
+					saving = (rectangleArea - trapezoidAreas.Sum()) / rectangleArea;
 					isInvalid = false;
 				}
 				// When the first and last kept times are equal, this overrides any computed
 				// saving. Multiplying MaxValue by 100 then yields positive infinity.
-				if (list[0] == list[list.Count - 1])
+				if (times[0] == times[times.Count - 1])
 				{
-					num = double.MaxValue;
+					saving = double.MaxValue;
 				}
 			}
-			return Math.Round(num * 100.0);
+			return Math.Round(saving * 100.0);
 		}
 
 		/// <summary>
@@ -282,12 +282,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 			bool result = false;
 			if (OperatingTime.Count > 0)
 			{
-				List<int> list = (from ot in OperatingTime
+				List<int> sortedTimes = (from ot in OperatingTime
 					orderby ot.Value
 					select ot.Value).ToList();
 				for (int i = 0; i < OperatingTime.Count; i++)
 				{
-					OperatingTime[i].Value = list[i];
+					OperatingTime[i].Value = sortedTimes[i];
 				}
 				result = true;
 			}
@@ -303,12 +303,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 			bool result = false;
 			if (OperatingTime.Count > 0)
 			{
-				List<int> list = (from ot in OutputLevel
+				List<int> sortedLevels = (from ot in OutputLevel
 					orderby ot.Value
 					select ot.Value).ToList();
 				for (int i = 0; i < OperatingTime.Count; i++)
 				{
-					OutputLevel[i].Value = list[i];
+					OutputLevel[i].Value = sortedLevels[i];
 				}
 				result = true;
 			}
@@ -319,7 +319,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		{
 			FeatureSummary featureSummary = new FeatureSummary(DataModelHelper.Instance.GetFeatureTitle(Syrovio.Tuner4TRONIC.Resources.Properties.Resources.IDS_ConstantLumen), DisplayInSummary, Programming, IsFeatureDisplayedInUI);
 			FeatureSummaryGroup featureSummaryGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_ConstantLumen"));
-			FeatureSummaryGroup featureSummaryGroup2 = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_Schedule"));
+			FeatureSummaryGroup scheduleGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_Schedule"));
 			featureSummary.Groups = new List<FeatureSummaryGroup>();
 			featureSummary.Groups.Add(featureSummaryGroup);
 			featureSummaryGroup.Properties = new List<FeatureSummaryProperty>();
@@ -330,18 +330,18 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 			{
 				if (ConstLumenEnabled.Value == 1)
 				{
-					ConstLumenScheduleGroups(featureSummary, featureSummaryGroup2);
+					ConstLumenScheduleGroups(featureSummary, scheduleGroup);
 				}
 			}
 			else
 			{
-				ConstLumenScheduleGroups(featureSummary, featureSummaryGroup2);
+				ConstLumenScheduleGroups(featureSummary, scheduleGroup);
 			}
 			// Yes/No text for the default and current values, placed alongside the raw values in
 			// the summary row.
-			string changedValue = (ConstLumenEnabled.DefaultValue == 1) ? "Yes" : "No";
-			string text = (ConstLumenEnabled.Value == 1) ? "Yes" : "No";
-			featureSummaryGroup.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(GetPropertyState(() => ConstLumenEnabled)), DisplayInSummary, groupDisplayText, ConstLumenEnabled.Value, ConstLumenEnabled.DefaultValue, text, changedValue, ConstLumenEnabled.PropertyPgmName));
+			string defaultValue = (ConstLumenEnabled.DefaultValue == 1) ? "Yes" : "No";
+			string currentValue = (ConstLumenEnabled.Value == 1) ? "Yes" : "No";
+			featureSummaryGroup.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(GetPropertyState(() => ConstLumenEnabled)), DisplayInSummary, groupDisplayText, ConstLumenEnabled.Value, ConstLumenEnabled.DefaultValue, currentValue, defaultValue, ConstLumenEnabled.PropertyPgmName));
 			return featureSummary;
 		}
 
@@ -352,50 +352,50 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		/// </summary>
 		public bool ValidateOperatingLevel(int index, int value, int maxValidValues)
 		{
-			int num = 0;
-			int num2 = 0;
+			int lowerLimit = 0;
+			int upperLimit = 0;
 			try
 			{
 				// A single valid step is bounded only by its own MinValue and MaxValue.
 				if (index == 0 && maxValidValues == 1)
 				{
-					num = OutputLevel[0].MinValue;
-					num2 = OutputLevel[0].MaxValue;
+					lowerLimit = OutputLevel[0].MinValue;
+					upperLimit = OutputLevel[0].MaxValue;
 				}
 				else if (index > 0 && index == maxValidValues - 1)
 				{
-					num = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
-					num2 = OutputLevel[index].MaxValue;
+					lowerLimit = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
+					upperLimit = OutputLevel[index].MaxValue;
 				}
 				// The first of several steps is capped by the next step's level.
 				if (index == 0 && index < maxValidValues - 1)
 				{
-					num = OutputLevel[index].MinValue;
-					num2 = Math.Min(OutputLevel[index].MaxValue, OutputLevel[index + 1].Value);
+					lowerLimit = OutputLevel[index].MinValue;
+					upperLimit = Math.Min(OutputLevel[index].MaxValue, OutputLevel[index + 1].Value);
 				}
 				else if (index == 0 && maxValidValues > 1)
 				{
-					num = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
-					num2 = OutputLevel[index].MaxValue;
+					lowerLimit = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
+					upperLimit = OutputLevel[index].MaxValue;
 				}
 				else if (index > 0 && index < maxValidValues - 1)
 				{
-					num = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
-					num2 = Math.Min(OutputLevel[index].MaxValue, OutputLevel[index + 1].Value);
+					lowerLimit = Math.Max(OutputLevel[index].MinValue, OutputLevel[index - 1].Value);
+					upperLimit = Math.Min(OutputLevel[index].MaxValue, OutputLevel[index + 1].Value);
 				}
-				if (value <= num2 && value >= num)
+				if (value <= upperLimit && value >= lowerLimit)
 				{
 					OutputLevel[index].Value = value;
 					return true;
 				}
-				if (value > num2)
+				if (value > upperLimit)
 				{
-					OutputLevel[index].Value = num2;
+					OutputLevel[index].Value = upperLimit;
 					return true;
 				}
-				if (value < num)
+				if (value < lowerLimit)
 				{
-					OutputLevel[index].Value = num;
+					OutputLevel[index].Value = lowerLimit;
 					return true;
 				}
 				return false;
@@ -414,8 +414,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		public bool ValidateOperatingTime(int index, int value)
 		{
 			bool result = false;
-			int num = OperatingTime.Count - 1;
-			for (int i = 0; i <= num; i++)
+			int lastIndex = OperatingTime.Count - 1;
+			for (int i = 0; i <= lastIndex; i++)
 			{
 				if (index != i && OperatingTime[i].Value == value)
 				{
@@ -425,12 +425,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 			OperatingTime[index].Value = value;
 			if (OperatingTime.Count > 0)
 			{
-				List<int> list = (from ot in OperatingTime
+				List<int> sortedTimes = (from ot in OperatingTime
 					orderby ot.Value
 					select ot.Value).ToList();
 				for (int i = 0; i < OperatingTime.Count; i++)
 				{
-					OperatingTime[i].Value = list[i];
+					OperatingTime[i].Value = sortedTimes[i];
 				}
 				result = true;
 			}
@@ -443,7 +443,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		/// </summary>
 		private CustomGroupBoxDM OutputLevelGroupValidation()
 		{
-			List<CustomGroupBoxDM> list = new List<CustomGroupBoxDM>();
+			List<CustomGroupBoxDM> stepGroupBoxes = new List<CustomGroupBoxDM>();
 			if (OutputLevel != null)
 			{
 				for (int i = 0; i < OutputLevel.Count; i++)
@@ -460,15 +460,15 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 					{
 						OutputLevelGroupValidation(OutputLevel[i], OperatingTime[i], ref customgrpCLM, true, OutputLevel[i - 1].Value, OperatingTime[i - 1].Value);
 					}
-					list.Add(customgrpCLM);
+					stepGroupBoxes.Add(customgrpCLM);
 				}
 				// An Error on any step outranks a Warning on any step.
-				if (list.Any((CustomGroupBoxDM x) => x.AlertStatus == AlertStatus.Error))
+				if (stepGroupBoxes.Any((CustomGroupBoxDM x) => x.AlertStatus == AlertStatus.Error))
 				{
 					customgrpCLM.AlertStatus = AlertStatus.Error;
 					customgrpCLM.Tooltip = Syrovio.Tuner4TRONIC.Resources.Properties.Resources.IDS_InvalidValueFromFile;
 				}
-				else if (list.Any((CustomGroupBoxDM x) => x.AlertStatus == AlertStatus.Warning))
+				else if (stepGroupBoxes.Any((CustomGroupBoxDM x) => x.AlertStatus == AlertStatus.Warning))
 				{
 					customgrpCLM.AlertStatus = AlertStatus.Warning;
 					customgrpCLM.Tooltip = string.Format(Syrovio.Tuner4TRONIC.Resources.Properties.Resources.IDS_WarningLedset2Tuning, 100);
@@ -486,7 +486,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 		{
 			featureSummary.Groups.Add(constantLumenScheduleGroupMode);
 			constantLumenScheduleGroupMode.Properties = new List<FeatureSummaryProperty>();
-			int num = 1;
+			int stepNumber = 1;
 			for (int i = 0; i < OutputLevel.Count; i++)
 			{
 				// Steps of 255 are left out, and the displayed step numbers count only the steps
@@ -495,9 +495,9 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 				{
 					string newValue = $"{OperatingTime[i].Value}kh {OutputLevel[i].Value}%";
 					string defaultValue = $"{OperatingTime[i].DefaultValue}kh {OutputLevel[i].DefaultValue}%";
-					string groupDisplayText = ((GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(GroupNameToBeDisplayedForEachInstance)) && IsMultipleChannelModeEnabledForSelectedOperatingMode) ? (GroupNameToBeDisplayedForEachInstance + ".Step " + num.ToString()) : ("Step " + num.ToString());
+					string groupDisplayText = ((GroupNameToBeDisplayedForEachInstance != null) && (!string.IsNullOrEmpty(GroupNameToBeDisplayedForEachInstance)) && IsMultipleChannelModeEnabledForSelectedOperatingMode) ? (GroupNameToBeDisplayedForEachInstance + ".Step " + stepNumber.ToString()) : ("Step " + stepNumber.ToString());
 					constantLumenScheduleGroupMode.Properties.Add(new FeatureSummaryProperty(PgmName, GetColorBasedonOutputLevelvalue(OutputLevel[i].Value), DisplayInSummary, groupDisplayText, newValue, defaultValue, newValue, defaultValue, OutputLevel[i].PropertyPgmName));
-					num++;
+					stepNumber++;
 				}
 			}
 		}
