@@ -1007,8 +1007,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         public DateTime ValidateTimeStepIncrement(TimeSpan requiredTimeStamp, DateTime currentTime, DateTime prevStamp, DateTime nextStamp, DateTime oldValue)
         {
             // Declare variable
-            TimeSpan v1 = new TimeSpan(0, 0, 0, 0, 0);
-            TimeSpan v2 = new TimeSpan(0, 0, 0, 0, 0);
+            TimeSpan adjustedDiffBetweenMainNPrev = new TimeSpan(0, 0, 0, 0, 0);
+            TimeSpan adjustedDiffBetweenNextNMain = new TimeSpan(0, 0, 0, 0, 0);
 
             // Fetch the Current timestamp
             string MainTimeStamp = currentTime.ToString("hh:mm tt", CultureInfo.InvariantCulture);
@@ -1055,19 +1055,19 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 // if the current timestamp and next timestamp are not in the same noon session.
                 if (MainPrevTimeStamp.Contains("PM") && MainTimeStamp.Contains("PM") && MainNextTimeStamp.Contains("AM"))
                 {
-                    v1 = new TimeSpan(0, diffBetweenMainNPrev.Hours, diffBetweenMainNPrev.Minutes, 0, 0);
-                    v2 = new TimeSpan(0, 23 + diffBetweenNextNMain.Hours, (60 + diffBetweenNextNMain.Minutes), 0, 0);
+                    adjustedDiffBetweenMainNPrev = new TimeSpan(0, diffBetweenMainNPrev.Hours, diffBetweenMainNPrev.Minutes, 0, 0);
+                    adjustedDiffBetweenNextNMain = new TimeSpan(0, 23 + diffBetweenNextNMain.Hours, (60 + diffBetweenNextNMain.Minutes), 0, 0);
                 }
 
                 if (MainPrevTimeStamp.Contains("PM") && MainTimeStamp.Contains("AM") && MainNextTimeStamp.Contains("AM"))
                 {
-                    v1 = new TimeSpan(0, 23 + diffBetweenMainNPrev.Hours, (60 + diffBetweenMainNPrev.Minutes), 0, 0);
-                    v2 = new TimeSpan(0, diffBetweenNextNMain.Hours, diffBetweenNextNMain.Minutes, 0, 0);
+                    adjustedDiffBetweenMainNPrev = new TimeSpan(0, 23 + diffBetweenMainNPrev.Hours, (60 + diffBetweenMainNPrev.Minutes), 0, 0);
+                    adjustedDiffBetweenNextNMain = new TimeSpan(0, diffBetweenNextNMain.Hours, diffBetweenNextNMain.Minutes, 0, 0);
                 }
 
-                if (v1 > requiredTimeStamp)
+                if (adjustedDiffBetweenMainNPrev > requiredTimeStamp)
                 {
-                    if (v2 > requiredTimeStamp)
+                    if (adjustedDiffBetweenNextNMain > requiredTimeStamp)
                     {
                         return currentTime;
                     }

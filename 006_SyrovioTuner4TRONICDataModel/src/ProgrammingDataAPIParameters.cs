@@ -516,7 +516,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         private static List<FeatureCollectionWithValues<string, string, string>> SummaryDataInCSV(
             List<FeatureSummary> summaryData)
         {
-            List<FeatureCollectionWithValues<string, string, string>> str =
+            List<FeatureCollectionWithValues<string, string, string>> summaryValues =
                 new List<FeatureCollectionWithValues<string, string, string>>();
 
             for (int i = 0; i < summaryData.Count; i++)
@@ -529,7 +529,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                         // uploaded data.
                         if (!string.IsNullOrWhiteSpace(summaryData[i].Groups[j].Properties[p].CurrentLuminairePropInfo.Title))
                         {
-                            str.Add(
+                            summaryValues.Add(
                                 new FeatureCollectionWithValues<string, string, string>(
                                     summaryData[i].Name,
                                     summaryData[i].Groups[j].Properties[p].CurrentLuminairePropInfo.Title,
@@ -539,7 +539,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                 }
             }
 
-            return str;
+            return summaryValues;
         }
     }
 }

@@ -69,22 +69,22 @@ namespace Syrovio.Tuner4TRONIC.DataModel
         {
             try
             {
-                string intMinutes = "0";
+                string hourFractionText = "0";
                 // The offset is parsed from TimeZoneDisplayName, for example "UTC+05:30", which
                 // splits into "UTC+05" and "30".
                 string[] TimeZoneNameSplit = TimeZoneDisplayName.Split(':'); // split UTC+XX:XX-> [UTC+XX],[XX] -> to get double value
                 int hours = Convert.ToInt32(TimeZoneNameSplit[0].Replace("UTC", string.Empty));// read hours here
-                string intHours = hours.ToString();
+                string hoursText = hours.ToString();
                 if (TimeZoneNameSplit.Count() == 2)
                 {
                     // Converts minutes to hundredths of an hour, so the result can be written
                     // after a decimal point. Example: 30 / 0.6 = 50 and 45 / 0.6 = 75.
                     double minutes = Convert.ToInt32(TimeZoneNameSplit[1].PadRight(2, '0')) / 0.6;
-                    intMinutes = minutes.ToString();
+                    hourFractionText = minutes.ToString();
                 }
 
                 // convert value to double
-                return Convert.ToDouble(double.Parse(string.Format("{0}.{1}", intHours, intMinutes.PadRight(2, '0')), CultureInfo.InvariantCulture));
+                return Convert.ToDouble(double.Parse(string.Format("{0}.{1}", hoursText, hourFractionText.PadRight(2, '0')), CultureInfo.InvariantCulture));
             }
             catch (Exception ex) 
             {

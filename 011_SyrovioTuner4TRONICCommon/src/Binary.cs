@@ -29,16 +29,16 @@ namespace Syrovio.Tuner4TRONIC.Common
             // Returns false for an unset bit and for any bit index of 32 or more. Without the
             // guard, 1 << 32 would test bit 0, because C# keeps only the low five bits of a shift
             // count.
-            bool flag = false;
+            bool isSet = false;
 
             // For bit 31 the int mask is negative. Mixing it with a uint widens both to long, and
             // the sign-extended mask still selects only bit 31 of data.
             if (bit < 32 && ((data & (1 << bit)) != 0))
             {
-                flag = true;
+                isSet = true;
             }
 
-            return flag;
+            return isSet;
         }   // end "bool CheckBit(uint data, byte bit)"
 
         /// <summary>

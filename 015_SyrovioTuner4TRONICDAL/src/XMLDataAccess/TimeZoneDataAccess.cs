@@ -246,25 +246,25 @@ namespace Syrovio.Tuner4TRONIC.DAL.XMLDataAccess
             string utc = "UTC+00:00";
             try
             {
-                string str2 = "0";
+                string minutesText = "0";
                 string[] SplitList = offset.ToString(CultureInfo.InvariantCulture).Split('.');
-                string str = Convert.ToInt32(SplitList[0]).ToString();
+                string hoursText = Convert.ToInt32(SplitList[0]).ToString();
                 if (Convert.ToDouble(SplitList[0]) < 0)
-                    str = (-Convert.ToInt32(SplitList[0])).ToString();
+                    hoursText = (-Convert.ToInt32(SplitList[0])).ToString();
                 if (SplitList.Count() == 2)
-                    str2 = (Convert.ToInt32(SplitList[1].PadRight(2, '0')) * 60 / 100).ToString();
+                    minutesText = (Convert.ToInt32(SplitList[1].PadRight(2, '0')) * 60 / 100).ToString();
 
-                string str3 = string.Format("{0}:{1}", str.PadLeft(2, '0'), str2.PadRight(2, '0'));
+                string hoursAndMinutes = string.Format("{0}:{1}", hoursText.PadLeft(2, '0'), minutesText.PadRight(2, '0'));
 
                 // The sign comes from offset itself, so -0.5 gives "UTC-00:30" even though its
                 // whole part "-0" converts to 0.
                 if (offset >= 0)
                 {
-                    utc = "UTC+" + str3;
+                    utc = "UTC+" + hoursAndMinutes;
                 }
                 else if (offset < 0)
                 {
-                    utc = "UTC-" + str3;
+                    utc = "UTC-" + hoursAndMinutes;
                 }
             }
             catch (Exception ex) { LogBook.Add(LogType.Error, ex); }
