@@ -1075,8 +1075,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             if (this.IsPMLFixed)
             {
-                var daliValue1 = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
-                this.physicalMinValue = Convert.ToDouble(daliValue1.LogOutput);
+                var fixedPmlLevel = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
+                this.physicalMinValue = Convert.ToDouble(fixedPmlLevel.LogOutput);
             }
             else
             {
@@ -1118,8 +1118,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             double pml;
             if (this.IsPMLFixed)
             {
-                var daliValue1 = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
-                pml = Convert.ToDouble(daliValue1 == null ? "-1" : daliValue1.LogOutput);
+                var fixedPmlLevel = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
+                pml = Convert.ToDouble(fixedPmlLevel == null ? "-1" : fixedPmlLevel.LogOutput);
             }
             else
             {
@@ -1158,8 +1158,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             double pml;
             if (this.IsPMLFixed)
             {
-                var daliValue1 = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
-                pml = Convert.ToDouble(daliValue1 == null ? "-1" : daliValue1.LogOutput);
+                var fixedPmlLevel = DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == this.PMLFixedValue).FirstOrDefault();
+                pml = Convert.ToDouble(fixedPmlLevel == null ? "-1" : fixedPmlLevel.LogOutput);
             }
             else
             {

@@ -75,17 +75,17 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // values; SelectedAuxOutput must be set or this throws.
             FeatureSummary featureSummary = new FeatureSummary(LanguageHandler.GetValue("IDS_AuxOutput"), DisplayInSummary, Programming, IsFeatureDisplayedInUI);
 
-            FeatureSummaryGroup featureSummaryGroup1 = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_Settings"));
+            FeatureSummaryGroup settingsGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_Settings"));
             featureSummary.Groups = new List<FeatureSummaryGroup>();
-            featureSummary.Groups.Add(featureSummaryGroup1);
+            featureSummary.Groups.Add(settingsGroup);
 
-            featureSummaryGroup1.Properties = new List<FeatureSummaryProperty>();
+            settingsGroup.Properties = new List<FeatureSummaryProperty>();
             
             // These two locals repeat the lookups passed inline below and are not otherwise used.
             string defaultValue = GetSelectedAuxOutputValue(SelectedAuxOutput.DefaultValue);
             string currentValue = GetSelectedAuxOutputValue(SelectedAuxOutput.Value);
 
-            featureSummaryGroup1.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(GetPropertyState(() => SelectedAuxOutput)),DisplayInSummary, LanguageHandler.GetValue("IDS_Output"), SelectedAuxOutput.Value, SelectedAuxOutput.DefaultValue, GetSelectedAuxOutputValue(SelectedAuxOutput.Value), GetSelectedAuxOutputValue(SelectedAuxOutput.DefaultValue), string.Empty));
+            settingsGroup.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(GetPropertyState(() => SelectedAuxOutput)),DisplayInSummary, LanguageHandler.GetValue("IDS_Output"), SelectedAuxOutput.Value, SelectedAuxOutput.DefaultValue, GetSelectedAuxOutputValue(SelectedAuxOutput.Value), GetSelectedAuxOutputValue(SelectedAuxOutput.DefaultValue), string.Empty));
             
             return featureSummary;
         }

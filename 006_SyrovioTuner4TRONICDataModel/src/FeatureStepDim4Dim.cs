@@ -333,18 +333,18 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             // Groups are added in a fixed order: output levels, step-dim timing, then start-up
             // time.
             FeatureSummary summary = new FeatureSummary(DataModelHelper.Instance.GetFeatureTitle(Resources.Properties.Resources.IDS_StepDIM), this.DisplayInSummary, this.Programming, this.IsFeatureDisplayedInUI);
-            FeatureSummaryGroup group1 = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_OutputLevels"));
-            FeatureSummaryGroup group2 = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_SDTiming"));
-            FeatureSummaryGroup group3 = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_StartUPTime"));
+            FeatureSummaryGroup outputLevelsGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_OutputLevels"));
+            FeatureSummaryGroup timingGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_SDTiming"));
+            FeatureSummaryGroup startUpTimeGroup = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_StartUPTime"));
 
             summary.Groups = new List<FeatureSummaryGroup>();
-            summary.Groups.Add(group1);
-            summary.Groups.Add(group2);
-            summary.Groups.Add(group3);
+            summary.Groups.Add(outputLevelsGroup);
+            summary.Groups.Add(timingGroup);
+            summary.Groups.Add(startUpTimeGroup);
 
-            group1.Properties = new List<FeatureSummaryProperty>();
-            group2.Properties = new List<FeatureSummaryProperty>();
-            group3.Properties = new List<FeatureSummaryProperty>();
+            outputLevelsGroup.Properties = new List<FeatureSummaryProperty>();
+            timingGroup.Properties = new List<FeatureSummaryProperty>();
+            startUpTimeGroup.Properties = new List<FeatureSummaryProperty>();
             // Level rows carry both the raw value and a percent-formatted text, such as 50
             // becoming "50 %".
             var SDNomLevelDefaultValue = SDNominalLevelCurrent.DefaultValue + " %";
@@ -352,21 +352,21 @@ namespace Syrovio.Tuner4TRONIC.DataModel
 
             // Uses the property name, so the state is computed with isSummary true and never turns
             // gray.
-            group1.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.SDNominalLevelCurrent)), this.DisplayInSummary, LanguageHandler.GetValue("IDS_NominalLevel"), SDNominalLevelCurrent.Value, SDNominalLevelCurrent.DefaultValue, SDNomLevelValue, SDNomLevelDefaultValue, ""));
+            outputLevelsGroup.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.SDNominalLevelCurrent)), this.DisplayInSummary, LanguageHandler.GetValue("IDS_NominalLevel"), SDNominalLevelCurrent.Value, SDNominalLevelCurrent.DefaultValue, SDNomLevelValue, SDNomLevelDefaultValue, ""));
 
             var SDLevelDefaultValue = SDLevelCurrent.DefaultValue + " %";
             var SDLevelValue = SDLevelCurrent.Value + " %";
 
-            group1.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.SDLevelCurrent)), this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDLevel"), SDLevelCurrent.Value, SDLevelCurrent.DefaultValue, SDLevelValue, SDLevelDefaultValue, ""));
+            outputLevelsGroup.Properties.Add(new FeatureSummaryProperty(PgmName, DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => this.SDLevelCurrent)), this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDLevel"), SDLevelCurrent.Value, SDLevelCurrent.DefaultValue, SDLevelValue, SDLevelDefaultValue, ""));
 
             // Timing rows are always black; only the two level rows are coloured by state.
-            group2.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDStartFadeTime"), StartFadeTime.Value, StartFadeTime.DefaultValue, this.GetStartFadeTime(StartFadeTime.Value), this.GetStartFadeTime(StartFadeTime.DefaultValue), ""));
+            timingGroup.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDStartFadeTime"), StartFadeTime.Value, StartFadeTime.DefaultValue, this.GetStartFadeTime(StartFadeTime.Value), this.GetStartFadeTime(StartFadeTime.DefaultValue), ""));
 
-            group2.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDHoldTime"), HoldTime.Value, HoldTime.DefaultValue, this.GetHoldTime(HoldTime.Value), this.GetHoldTime(HoldTime.DefaultValue), ""));
+            timingGroup.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDHoldTime"), HoldTime.Value, HoldTime.DefaultValue, this.GetHoldTime(HoldTime.Value), this.GetHoldTime(HoldTime.DefaultValue), ""));
 
-            group2.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDEndFadeTime"), EndFadeTime.Value, EndFadeTime.DefaultValue, this.GetEndFadeTime(EndFadeTime.Value), this.GetEndFadeTime(EndFadeTime.DefaultValue), ""));
+            timingGroup.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_SDEndFadeTime"), EndFadeTime.Value, EndFadeTime.DefaultValue, this.GetEndFadeTime(EndFadeTime.Value), this.GetEndFadeTime(EndFadeTime.DefaultValue), ""));
 
-            group3.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_StartUpFadeTime"), SwitchOnFadeTime.Value, SwitchOnFadeTime.DefaultValue, this.GetSwitchOnFadeTime(SwitchOnFadeTime.Value), this.GetSwitchOnFadeTime(SwitchOnFadeTime.DefaultValue), ""));
+            startUpTimeGroup.Properties.Add(new FeatureSummaryProperty(PgmName, System.Windows.Media.Brushes.Black, this.DisplayInSummary, LanguageHandler.GetValue("IDS_StartUpFadeTime"), SwitchOnFadeTime.Value, SwitchOnFadeTime.DefaultValue, this.GetSwitchOnFadeTime(SwitchOnFadeTime.Value), this.GetSwitchOnFadeTime(SwitchOnFadeTime.DefaultValue), ""));
 
             return summary;
         }

@@ -529,7 +529,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.DefaultValue)) +
@@ -542,7 +542,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeUpTime.Value,
                     FadeUpTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
             else
             {
@@ -551,7 +551,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.DefaultValue)) +
@@ -563,7 +563,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeUpTime.Value,
                     FadeUpTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
             // With DALI the Ed2 table is used; otherwise the plain table. Both are keyed on the
             // frequency number without "Hz". A missing key appends the suffix to a null value,
@@ -598,7 +598,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.DefaultValue)) +
@@ -611,7 +611,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeDownTime.Value,
                     FadeDownTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
             else
             {
@@ -620,7 +620,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.DefaultValue)) +
@@ -632,7 +632,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeDownTime.Value,
                     FadeDownTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
 
             summaryGroupStandBy1.Properties.Add(new FeatureSummaryProperty(PgmName,
@@ -944,7 +944,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeUpTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeUpTime.DefaultValue)) +
@@ -957,7 +957,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeUpTime.Value,
                     FadeUpTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
 
             if (TDSwitchOnLevel != null)
@@ -1022,7 +1022,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(CFFadeTime2.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(CFFadeTime2.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(CFFadeTime2.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(CFFadeTime2.DefaultValue)) +
@@ -1034,7 +1034,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     CFFadeTime2.Value,
                     CFFadeTime2.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
 
             FeatureSummaryGroup summaryGroupStandBy = new FeatureSummaryGroup(LanguageHandler.GetValue("IDS_StandBy"));
@@ -1047,7 +1047,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.DefaultValue)) +
@@ -1060,7 +1060,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeDownTime.Value,
                     FadeDownTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
             else
             {
@@ -1069,7 +1069,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.Value)) +
                       " mm:ss";
-                string display1 = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
+                string defaultDisplay = CFStandByFadeTime(FadeDownTime.DefaultValue) == "????"
                     ? "????"
                     : ConstantListValues.Instance.ConvertSecondsToDisplayToFormat(
                           CFStandByFadeTime(FadeDownTime.DefaultValue)) +
@@ -1081,7 +1081,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel
                     FadeDownTime.Value,
                     FadeDownTime.DefaultValue,
                     display,
-                    display1));
+                    defaultDisplay));
             }
             summaryGroupStandBy.Properties.Add(new FeatureSummaryProperty(PgmName,
                 DataModelHelper.Instance.GetColorBasedonPropertyState(this.GetPropertyState(() => TDDaliMinLevel)),
