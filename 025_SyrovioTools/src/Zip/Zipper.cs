@@ -196,9 +196,9 @@ namespace Syrovio.Tools.Zip
         {
             string current = Directory.GetCurrentDirectory();
             string base1 = targetDirectory;            
-            Uri uri1 = new Uri(packagePart.Uri.ToString().TrimStart('/'), UriKind.Relative);            
-            Uri uri2 = new Uri(new Uri(Path.GetFullPath(base1), UriKind.Absolute), uri1);
-            string path = uri2.LocalPath;
+            Uri partUri = new Uri(packagePart.Uri.ToString().TrimStart('/'), UriKind.Relative);            
+            Uri targetUri = new Uri(new Uri(Path.GetFullPath(base1), UriKind.Absolute), partUri);
+            string path = targetUri.LocalPath;
             string fullBase = Path.GetFullPath(targetDirectory);
             if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
@@ -219,7 +219,7 @@ namespace Syrovio.Tools.Zip
             {
                 Stream inputStream = packagePart.GetStream();
 
-                if(uri2.LocalPath.EndsWith(EncryptExtension))
+                if(targetUri.LocalPath.EndsWith(EncryptExtension))
                 {
                     byte[] temp = ReadEncryptedAndCompressedStream(inputStream);
                     outStream.Write(temp, 0, temp.Length);
