@@ -195,9 +195,8 @@ namespace Syrovio.Tools.Zip
         private void ExtractPart(PackagePart packagePart, string targetDirectory)
         {
             string current = Directory.GetCurrentDirectory();
-            string base1 = targetDirectory;            
             Uri partUri = new Uri(packagePart.Uri.ToString().TrimStart('/'), UriKind.Relative);            
-            Uri targetUri = new Uri(new Uri(Path.GetFullPath(base1), UriKind.Absolute), partUri);
+            Uri targetUri = new Uri(new Uri(Path.GetFullPath(targetDirectory), UriKind.Absolute), partUri);
             string path = targetUri.LocalPath;
             string fullBase = Path.GetFullPath(targetDirectory);
             if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
