@@ -1164,11 +1164,11 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             var temp = multipliers.FirstOrDefault(x => x.Key == index);
 
             // Splitting on runs of non-digits turns "multiplier = 100 ms" into ["", "100", ""], so
-            // scd[1] is the first run of digits. For "multiplier = 1.5 s" this gives only 1. The
+            // digitRuns[1] is the first run of digits. For "multiplier = 1.5 s" this gives only 1. The
             // multiplier key must exist, or temp.Value is null and Regex.Split throws.
-            var scd = Regex.Split(temp.Value, @"\D+");
+            var digitRuns = Regex.Split(temp.Value, @"\D+");
 
-            return Convert.ToInt32(scd[1]);
+            return Convert.ToInt32(digitRuns[1]);
         }
 
         /// <summary>
