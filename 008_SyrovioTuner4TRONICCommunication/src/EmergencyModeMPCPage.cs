@@ -219,7 +219,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
         }
 
-        ////As per OSTUN4T-3665:Empage:Issue 3:Memory bank lock configuration unlocking issues in slow program process.
+        ////Memory bank lock configuration unlocking issues in slow program process.
         private void CreateUnlockConfigDaliSequence(byte configLockByte)
         {
             this.Reset();

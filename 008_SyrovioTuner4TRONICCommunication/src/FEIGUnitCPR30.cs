@@ -143,7 +143,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 #endregion
 
                 #region TestScanDelay
-                //--Handling for Test Scan Delay Firmware CR11189 Support
+                //--Handling for Test Scan Delay Firmware Support
                 byte majorFirmwareVersion = 0x00;
                 byte minorFirmwareVersion = 0x00;
 
