@@ -299,7 +299,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             const UInt32 masklow = 0xFF;
             const UInt32 maskLowMid = 0xFF00;
-            const UInt32 maskiHgROW = 0xFF0000;
+            const UInt32 maskHighMid = 0xFF0000;
             const UInt64 maskHIGH = 0xFF000000;
 
             // The record needs 12 bytes from offset on; a null or too short buffer returns false
@@ -320,7 +320,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // 12.
                 data[8 + offset] = (byte)((masklow & Time) >> 0);
                 data[9 + offset] = (byte)((maskLowMid & Time) >> 8);
-                data[10 + offset] = (byte)((maskiHgROW & Time) >> 16);
+                data[10 + offset] = (byte)((maskHighMid & Time) >> 16);
                 data[11 + offset] = (byte)((maskHIGH & Time) >> 24);
                 return true;
             }

@@ -240,32 +240,32 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                     if (mpcDaliProperty.Key == "FadeTime" || mpcDaliProperty.Key == "FadeRate")
                                     {
                                         // these binary splits are based on DALI specification
-                                        byte fadertaesplit = (byte)Binary.ConvertBitsToByte(resultValue, 0, 4);
-                                        byte fadersetsplit = (byte)Binary.ConvertBitsToByte(resultValue, 4, 4);
+                                        byte lowNibble = (byte)Binary.ConvertBitsToByte(resultValue, 0, 4);
+                                        byte highNibble = (byte)Binary.ConvertBitsToByte(resultValue, 4, 4);
 
                                         if (this.currentAction == PageAction.Query)
                                         {
-                                            this.daliParameters["FadeTime"] = fadersetsplit;
-                                            this.daliParameters["FadeRate"] = fadertaesplit;
+                                            this.daliParameters["FadeTime"] = highNibble;
+                                            this.daliParameters["FadeRate"] = lowNibble;
                                         }
                                         else if (this.currentAction == PageAction.QueryUpdateConfiguration)
                                         {
                                             if (this.programmableDaliProperties.ContainsKey("FadeTime"))
                                             {
-                                                this.programmableDaliProperties["FadeTime"].Format.Scale.SetValue = fadersetsplit.ToString();
+                                                this.programmableDaliProperties["FadeTime"].Format.Scale.SetValue = highNibble.ToString();
                                             }
 
                                             if (this.programmableDaliProperties.ContainsKey("FadeRate"))
                                             {
-                                                this.programmableDaliProperties["FadeRate"].Format.Scale.SetValue = fadertaesplit.ToString();
+                                                this.programmableDaliProperties["FadeRate"].Format.Scale.SetValue = lowNibble.ToString();
                                             }
                                         }
                                     }
                                     else if (mpcDaliProperty.Key == "ExtendedFadeTimeBase" || mpcDaliProperty.Key == "ExtendedFadeTimeMultiplier")
                                     {
                                         // these binary splits are based on DALI specification
-                                        byte fadertaesplit = (byte)Binary.ConvertBitsToByte(resultValue, 0, 4);
-                                        byte fadersetsplit = (byte)Binary.ConvertBitsToByte(resultValue, 4, 4);
+                                        byte lowNibble = (byte)Binary.ConvertBitsToByte(resultValue, 0, 4);
+                                        byte highNibble = (byte)Binary.ConvertBitsToByte(resultValue, 4, 4);
 
                                         if (this.currentAction == PageAction.Query)
                                         {
@@ -273,14 +273,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                             // reported under "ExtendedFadeTime", in addition to
                                             // the two split fields.
                                             this.daliParameters["ExtendedFadeTime"] = resultValue;
-                                            this.daliParameters["ExtendedFadeTimeBase"] = fadertaesplit;
-                                            this.daliParameters["ExtendedFadeTimeMultiplier"] = fadersetsplit;
+                                            this.daliParameters["ExtendedFadeTimeBase"] = lowNibble;
+                                            this.daliParameters["ExtendedFadeTimeMultiplier"] = highNibble;
                                         }
                                         else if (this.currentAction == PageAction.QueryUpdateConfiguration)
                                         {
                                             if (this.programmableDaliProperties.ContainsKey("ExtendedFadeTimeBase"))
                                             {
-                                                this.programmableDaliProperties["ExtendedFadeTimeBase"].Format.Scale.SetValue = fadertaesplit.ToString();
+                                                this.programmableDaliProperties["ExtendedFadeTimeBase"].Format.Scale.SetValue = lowNibble.ToString();
                                             }
 
                                             if (this.programmableDaliProperties.ContainsKey("ExtendedFadeTimeMultiplier"))
@@ -288,7 +288,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                                 var multiplierFormat = GetMPCPropertyFormat(this.programmableDaliProperties["ExtendedFadeTimeMultiplier"]);
                                                 if (multiplierFormat != null)
                                                 {
-                                                    multiplierFormat.SetValue = fadersetsplit;
+                                                    multiplierFormat.SetValue = highNibble;
                                                 }
                                             }
                                         }

@@ -130,13 +130,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     return null;
                 }
 
-                int totalalpha = 40;
+                int unitStepsProgress = 40;
 
                 if (scannedDaliUnits != null && scannedDaliUnits.Any())
                 {
                     // Integer division. For example, 3 units give 13 each, so the total reaches 60
                     // + 39 = 99, not 100.
-                    int progressVal = (totalalpha) / (scannedDaliUnits.Count());
+                    int progressVal = (unitStepsProgress) / (scannedDaliUnits.Count());
 
                     foreach (IDaliUnit scandaliUnit in scannedDaliUnits)
                     {
@@ -163,7 +163,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 }
                 else
                 {
-                    RaisePIScanningProgress(totalalpha);
+                    RaisePIScanningProgress(unitStepsProgress);
                 }
             }
             catch (Exception ex)

@@ -1208,27 +1208,27 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             // Create Byte Array to Serial the DALI Serial Command
             byte[] buffer = new byte[64];
-            int efi = 0;
+            int offset = 0;
 
             // write Dali Name
             // Byte 0x050 = 0x06
-            buffer[0 + efi] = 6;
+            buffer[0 + offset] = 6;
 
             // Byte 0x051 = 0x02
-            buffer[1 + efi] = 2;
+            buffer[1 + offset] = 2;
 
             // Byte 0x052 = 0x00
-            buffer[2 + efi] = 0;
+            buffer[2 + offset] = 0;
 
             // Byte 0x053 = 0x00
-            buffer[3 + efi] = 0;
+            buffer[3 + offset] = 0;
 
             // Byte 0x054 = DALI-Name (50 Zeichen) im Format UTF-8
             byte[] daliMagicNameByteArray = Encoding.UTF8.GetBytes(this.daliMagicName);
             // The name is cut to fit the 64-byte report after the 4 header bytes, so at most 60
             // bytes of UTF-8 are sent. The cut can fall inside a multi-byte character.
-            int nameLength = Math.Min(daliMagicNameByteArray.Length, buffer.Length - (4 + efi));
-            Buffer.BlockCopy(daliMagicNameByteArray, 0, buffer, 4 + efi, nameLength);
+            int nameLength = Math.Min(daliMagicNameByteArray.Length, buffer.Length - (4 + offset));
+            Buffer.BlockCopy(daliMagicNameByteArray, 0, buffer, 4 + offset, nameLength);
             this.SendData(buffer);
         }
 
@@ -1837,15 +1837,15 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private void SendDaliMagicNameQuery()
         {
             byte[] buffer = new byte[64];
-            int efi = 0;
+            int offset = 0;
 
-            buffer[0 + efi] = 6;
+            buffer[0 + offset] = 6;
 
             // Byte 0x051 = 0x01
-            buffer[1 + efi] = 1;
+            buffer[1 + offset] = 1;
 
             // Byte 0x052 = 0x00
-            buffer[2 + efi] = 0;
+            buffer[2 + offset] = 0;
 
             this.SendData(buffer);
         }

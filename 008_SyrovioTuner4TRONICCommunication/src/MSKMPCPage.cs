@@ -912,12 +912,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             }
                         }
 
-                        var totalbin = new StringBuilder(value1Binary);
+                        var permissionBits = new StringBuilder(value1Binary);
 
                         foreach (var item in prop)
                         {
                             var bit = Convert.ToInt32(item.PermissionWrite);
-                            if (totalbin[totalbin.Length - (bit + 1)] == '0')
+                            if (permissionBits[permissionBits.Length - (bit + 1)] == '0')
                             {
                                 programUsPermissionvalue.Add(item.PermissionWrite);
                             }

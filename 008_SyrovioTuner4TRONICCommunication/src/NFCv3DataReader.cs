@@ -517,10 +517,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             {
                                 // The value is raised only when parsing found every byte of the
                                 // property inside the bank.
-                                var phsvalue = (nfcTag as NFCv2Tag).GetValue(mpcProperty);
-                                if (phsvalue != null)
+                                var propertyValue = (nfcTag as NFCv2Tag).GetValue(mpcProperty);
+                                if (propertyValue != null)
                                 {
-                                    RaiseResponseReceived(Convert.ToInt32(phsvalue));
+                                    RaiseResponseReceived(Convert.ToInt32(propertyValue));
                                     return true;
                                 }
                             }

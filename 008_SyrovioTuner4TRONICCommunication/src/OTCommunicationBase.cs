@@ -425,15 +425,15 @@ namespace Syrovio.Tuner4TRONIC.Communication
             serialNumber = 0;
             // This throws if ecgDescriptionToBeProgrammed or a sub device's PgmName is null,
             // because the lookup runs outside the try block.
-            SubDevice svc = ecgDescriptionToBeProgrammed.SubDevices.FirstOrDefault(x => x.PgmName.ToUpper() == "MODELINFO-0");
-            if (svc == null)
+            SubDevice modelInfoSubDevice = ecgDescriptionToBeProgrammed.SubDevices.FirstOrDefault(x => x.PgmName.ToUpper() == "MODELINFO-0");
+            if (modelInfoSubDevice == null)
             {
                 return false;
             }
 
             try
             {
-                MPCProperty property = svc.PropertyList.FirstOrDefault(
+                MPCProperty property = modelInfoSubDevice.PropertyList.FirstOrDefault(
                     x => x.Allocation != null
                         && x.PgmName.ToUpper() == "MODELINFO-0:SERIALNUMBER");
                 Dictionary<byte, byte> dicEEPROM = new Dictionary<byte, byte>();
@@ -865,17 +865,17 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             try
             {
-                SubDevice svc = null;
+                SubDevice modelInfoSubDevice = null;
                 if (ecgDescriptionToBeProgrammed != null)
                 {
-                    svc = ecgDescriptionToBeProgrammed.SubDevices.FirstOrDefault(x => x.PgmName.Equals("ModelInfo-0", StringComparison.InvariantCultureIgnoreCase));
+                    modelInfoSubDevice = ecgDescriptionToBeProgrammed.SubDevices.FirstOrDefault(x => x.PgmName.Equals("ModelInfo-0", StringComparison.InvariantCultureIgnoreCase));
                 }
 
-                if (svc != null && svc.PropertyList != null)
+                if (modelInfoSubDevice != null && modelInfoSubDevice.PropertyList != null)
                 {
                     // Returns null when the property is missing or has no scale format.
                     string valueInString = null;
-                    MPCProperty property = svc.PropertyList.FirstOrDefault(x => x.Allocation != null && string.Equals(x.PgmName, mpcPropertyProgramName, StringComparison.InvariantCultureIgnoreCase));
+                    MPCProperty property = modelInfoSubDevice.PropertyList.FirstOrDefault(x => x.Allocation != null && string.Equals(x.PgmName, mpcPropertyProgramName, StringComparison.InvariantCultureIgnoreCase));
                     if (property != null)
                     {
                         Dictionary<byte, byte> dicEEPROM = new Dictionary<byte, byte>();

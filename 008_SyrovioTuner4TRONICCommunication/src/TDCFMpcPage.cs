@@ -174,12 +174,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
             if (subDevice != null)
             {
                 // get the TDControl properties, which have an allocation, from the subdevice
-                var pgs = subDevice.PropertyList.Where(x => x.Allocation != null &&
+                var tdControlProperties = subDevice.PropertyList.Where(x => x.Allocation != null &&
                     (x.PgmName.ToUpper().Contains("TDControl".ToUpper())));
 
                 // First throws when no TDControl property has an allocation; the bank and start
                 // offset are taken from the first matching property only.
-                MPCProperty[] mpcProperty = pgs as MPCProperty[] ?? pgs.ToArray();
+                MPCProperty[] mpcProperty = tdControlProperties as MPCProperty[] ?? tdControlProperties.ToArray();
                 var firstMpcProperty = mpcProperty.First();
                 byte bank = firstMpcProperty.Allocation.MemAddress.Bank;
                 byte startOffset = (byte)firstMpcProperty.Allocation.MemAddress.ByteField;
