@@ -313,18 +313,18 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // All dependent bound changes go into one MultiAction so that a single undo
                     // restores the maximum and every linked limit together. Disabling merge keeps
                     // this step from being folded into the previous history entry.
-                    var stuff = new MultiAction
+                    var historyAction = new MultiAction
                     {
                         AllowMergeWithPrevious = false
                     };
-                    stuff.Add(histMaxLevelCh1);
-                    stuff.Add(histMinLevelCh1);
-                    stuff.Add(histOnLevelCh1);
-                    stuff.Add(histStandBy1LevelCh1);
-                    stuff.Add(histStandBy2LevelCh1);
-                    stuff.Add(histOffsetCh2);
-                    stuff.Add(histRegulationStartLevel);
-                    historyManager.RecordAction(stuff);
+                    historyAction.Add(histMaxLevelCh1);
+                    historyAction.Add(histMinLevelCh1);
+                    historyAction.Add(histOnLevelCh1);
+                    historyAction.Add(histStandBy1LevelCh1);
+                    historyAction.Add(histStandBy2LevelCh1);
+                    historyAction.Add(histOffsetCh2);
+                    historyAction.Add(histRegulationStartLevel);
+                    historyManager.RecordAction(historyAction);
 
                     // Each changed value is raised after its Minimum and Maximum, so bound
                     // controls receive the new range before the value.
@@ -437,18 +437,18 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                     // This MultiAction groups the linked changes into one undo step and is never
                     // merged with the previous entry.
-                    var stuff = new MultiAction
+                    var historyAction = new MultiAction
                     {
                         AllowMergeWithPrevious = false
                     };
-                    stuff.Add(histMinLevelCh1);
-                    stuff.Add(histMaxLevelCh1);
-                    stuff.Add(histOnLevelCh1);
-                    stuff.Add(histStandBy1LevelCh1);
-                    stuff.Add(histStandBy2LevelCh1);
-                    stuff.Add(histOffsetCh2);
-                    stuff.Add(histRegulationStartLevel);
-                    historyManager.RecordAction(stuff);
+                    historyAction.Add(histMinLevelCh1);
+                    historyAction.Add(histMaxLevelCh1);
+                    historyAction.Add(histOnLevelCh1);
+                    historyAction.Add(histStandBy1LevelCh1);
+                    historyAction.Add(histStandBy2LevelCh1);
+                    historyAction.Add(histOffsetCh2);
+                    historyAction.Add(histRegulationStartLevel);
+                    historyManager.RecordAction(historyAction);
 
                     RaisePropertyChanged("MinLevelCh1");
 
@@ -545,16 +545,16 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     var histStandBy2LevelCh2 = new SetPropertyAction(this, "HStandBy2LevelCh2", eStandBy2LevelCh2);
 
                     // This bundles the channel 2 bound updates into one separately undoable step.
-                    var stuff = new MultiAction
+                    var historyAction = new MultiAction
                     {
                         AllowMergeWithPrevious = false
                     };
-                    stuff.Add(histMaxLevelCh2);
-                    stuff.Add(histMinLevelCh2);
-                    stuff.Add(histOnLevelCh2);
-                    stuff.Add(histStandBy1LevelCh2);
-                    stuff.Add(histStandBy2LevelCh2);
-                    historyManager.RecordAction(stuff);
+                    historyAction.Add(histMaxLevelCh2);
+                    historyAction.Add(histMinLevelCh2);
+                    historyAction.Add(histOnLevelCh2);
+                    historyAction.Add(histStandBy1LevelCh2);
+                    historyAction.Add(histStandBy2LevelCh2);
+                    historyManager.RecordAction(historyAction);
 
                     RaisePropertyChanged("MaxLevelCh2");
 
@@ -630,16 +630,16 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
                     // The linked changes are recorded as a single undo step that is never merged
                     // with the previous one.
-                    var stuff = new MultiAction
+                    var historyAction = new MultiAction
                     {
                         AllowMergeWithPrevious = false
                     };
-                    stuff.Add(histMinLevelCh2);
-                    stuff.Add(histMaxLevelCh2);
-                    stuff.Add(histOnLevelCh2);
-                    stuff.Add(histStandBy1LevelCh2);
-                    stuff.Add(histStandBy2LevelCh2);
-                    historyManager.RecordAction(stuff);
+                    historyAction.Add(histMinLevelCh2);
+                    historyAction.Add(histMaxLevelCh2);
+                    historyAction.Add(histOnLevelCh2);
+                    historyAction.Add(histStandBy1LevelCh2);
+                    historyAction.Add(histStandBy2LevelCh2);
+                    historyManager.RecordAction(historyAction);
 
                     RaisePropertyChanged("MinLevelCh2");
 

@@ -209,9 +209,9 @@ namespace Syrovio.Dalieco.Backend.ViewModel
 
         // The serializer is built for the runtime type of the object returned by GetValue, not for
         // a fixed type.
-        var inp = new XmlSerializer(obj.GetType());
+        var serializer = new XmlSerializer(obj.GetType());
 
-        inp.Serialize(ms, obj);
+        serializer.Serialize(ms, obj);
 
         oemModeData.KeyLocks = ms;
 
@@ -614,11 +614,11 @@ namespace Syrovio.Dalieco.Backend.ViewModel
       {
         var mm = new MemoryStream();
 
-        MasterRemoteControlConfigurationV1 asd = model.MrcParameters;
+        MasterRemoteControlConfigurationV1 remoteControlConfiguration = model.MrcParameters;
 
-        var inp = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
+        var serializer = new XmlSerializer(typeof(MasterRemoteControlConfigurationV1));
 
-        inp.Serialize(mm, asd);
+        serializer.Serialize(mm, remoteControlConfiguration);
 
         return mm;
       }
