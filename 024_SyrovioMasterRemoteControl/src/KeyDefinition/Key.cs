@@ -148,9 +148,9 @@ namespace Syrovio.MasterRemoteControl.KeyDefinition {
         /// <param name="mode1">aktueller Modus</param>
         /// <param name="mode2">alternativer Modus</param>
         public void Switch(KeyModes mode1, KeyModes mode2) {
-            KeyFlags mme1 = this.Actual[(int)mode1];
+            KeyFlags mode1Flags = this.Actual[(int)mode1];
             this.Actual[(int)mode1] = this.Actual[(int)mode2];
-            this.Actual[(int)mode2] = mme1;
+            this.Actual[(int)mode2] = mode1Flags;
         }
 
         /// <summary>
