@@ -71,9 +71,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 					{
 						// Tuples are immutable, so the entry is replaced rather than updated; the
 						// replacement goes to the end of the list, changing its order.
-						var item2 = new Tuple<string, bool>(page.Item1, true);
+						var markedPage = new Tuple<string, bool>(page.Item1, true);
 						readableSubDevices.Remove(page);
-						readableSubDevices.Add(item2);
+						readableSubDevices.Add(markedPage);
 					}
 				}
 			}
@@ -82,9 +82,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 				var page = programmableSubDevices.FirstOrDefault(x => x.Item1 == DaliProperties && x.Item2 == false);
 				if (page != null)
 				{
-					var item2 = new Tuple<string, bool>(page.Item1, true);
+					var markedPage = new Tuple<string, bool>(page.Item1, true);
 					programmableSubDevices.Remove(page);
-					programmableSubDevices.Add(item2);
+					programmableSubDevices.Add(markedPage);
 				}
 			}
 		}
@@ -363,9 +363,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
 					var page = programmableSubDevices.FirstOrDefault(x => x.Item1 == subdevice && x.Item2 == false);
 					if (page != null)
 					{
-						var item2 = new Tuple<string, bool>(page.Item1, true);
+						var markedPage = new Tuple<string, bool>(page.Item1, true);
 						programmableSubDevices.Remove(page);
-						programmableSubDevices.Add(item2);
+						programmableSubDevices.Add(markedPage);
 					}
 				}
 			}
@@ -494,20 +494,20 @@ namespace Syrovio.Tuner4TRONIC.Communication
 						{
 							// Inverted reading
 							// swich DimLevel1 - PowerOn Value
-							MPCProperty prop4 = astro0.PropertyList.FirstOrDefault(pg => pg.PgmName == "Astro-0:DimLevel_1");
-							if (prop4 == null)
+							MPCProperty dimLevel1Property = astro0.PropertyList.FirstOrDefault(pg => pg.PgmName == "Astro-0:DimLevel_1");
+							if (dimLevel1Property == null)
 							{
 								return;
 							}
 
-							MPCProperty prop5 = EcgDescriptionToProgram.DaliProperties.PropertyList.FirstOrDefault(x => x.PgmName == "PowerOnLevel");
-							if (prop5 != null)
+							MPCProperty powerOnLevelProperty = EcgDescriptionToProgram.DaliProperties.PropertyList.FirstOrDefault(x => x.PgmName == "PowerOnLevel");
+							if (powerOnLevelProperty != null)
 							{
 								// Swapping changes the shared description in place, so calling
 								// this twice restores the original values.
-								string tmp = prop4.Format.Scale.SetValue;
-								prop4.Format.Scale.SetValue = prop5.Format.Scale.SetValue;
-								prop5.Format.Scale.SetValue = tmp;
+								string tmp = dimLevel1Property.Format.Scale.SetValue;
+								dimLevel1Property.Format.Scale.SetValue = powerOnLevelProperty.Format.Scale.SetValue;
+								powerOnLevelProperty.Format.Scale.SetValue = tmp;
 							}
 						}
 					}
@@ -526,18 +526,18 @@ namespace Syrovio.Tuner4TRONIC.Communication
 					// swap.
 					if (op.Format.Scale.SetValue == "1")
 					{
-						MPCProperty prop4 = astro0.PropertyList.FirstOrDefault(pg => pg.PgmName == "LANVIDOR:DimLevel_1");
-						if (prop4 == null)
+						MPCProperty dimLevel1Property = astro0.PropertyList.FirstOrDefault(pg => pg.PgmName == "LANVIDOR:DimLevel_1");
+						if (dimLevel1Property == null)
 						{
 							return;
 						}
 
-						MPCProperty prop5 = EcgDescriptionToProgram.DaliProperties.PropertyList.FirstOrDefault(x => x.PgmName == "PowerOnLevel");
-						if (prop5 != null)
+						MPCProperty powerOnLevelProperty = EcgDescriptionToProgram.DaliProperties.PropertyList.FirstOrDefault(x => x.PgmName == "PowerOnLevel");
+						if (powerOnLevelProperty != null)
 						{
-							string tmp = prop4.Format.Scale.SetValue;
-							prop4.Format.Scale.SetValue = prop5.Format.Scale.SetValue;
-							prop5.Format.Scale.SetValue = tmp;
+							string tmp = dimLevel1Property.Format.Scale.SetValue;
+							dimLevel1Property.Format.Scale.SetValue = powerOnLevelProperty.Format.Scale.SetValue;
+							powerOnLevelProperty.Format.Scale.SetValue = tmp;
 						}
 					}
 				}

@@ -522,17 +522,17 @@ namespace Syrovio.Tuner4TRONIC.Communication
             // the master password property has a scale. Without a scale, neither is written.
             if (!toUnlock && prop != null && prop.Format != null && prop.Format.Scale != null)
             {
-                MPCProperty prop1 = subdevice.PropertyList.FirstOrDefault(x => x.Allocation != null && x.PgmName.Equals("MSK-0:NewMasterPwd", StringComparison.OrdinalIgnoreCase));
+                MPCProperty newMasterPasswordProperty = subdevice.PropertyList.FirstOrDefault(x => x.Allocation != null && x.PgmName.Equals("MSK-0:NewMasterPwd", StringComparison.OrdinalIgnoreCase));
 
                 byte[] dataBytesForNewPassWord = null;
-                if (prop1 != null)
+                if (newMasterPasswordProperty != null)
                 {
                     byte propBank;
                     byte propAdress;
                     byte propByteCount;
-                    propBank = prop1.Allocation.MemAddress.Bank;
-                    propAdress = (byte)prop1.Allocation.MemAddress.ByteField;
-                    propByteCount = (byte)(Math.Max((int)prop1.Allocation.Size.ByteCount, prop1.Allocation.Size.BitCount > 0 ? 1 : 0));
+                    propBank = newMasterPasswordProperty.Allocation.MemAddress.Bank;
+                    propAdress = (byte)newMasterPasswordProperty.Allocation.MemAddress.ByteField;
+                    propByteCount = (byte)(Math.Max((int)newMasterPasswordProperty.Allocation.Size.ByteCount, newMasterPasswordProperty.Allocation.Size.BitCount > 0 ? 1 : 0));
 
                     // ByteHandler fills the bytes from the master password property (prop), not
                     // from NewMasterPwd. It may also change the byte count used by the loop below.
@@ -542,41 +542,41 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     {
                         for (byte tempbyteCount = 0; tempbyteCount < propByteCount; tempbyteCount++)
                         {
-                            this.AddWriteDaliCommandToDaliSequence(propBank, propAdress, dataBytesForNewPassWord[tempbyteCount], this.GetComment(prop1), this.controlGearBase.ShortAddress, false, 0xFF);
+                            this.AddWriteDaliCommandToDaliSequence(propBank, propAdress, dataBytesForNewPassWord[tempbyteCount], this.GetComment(newMasterPasswordProperty), this.controlGearBase.ShortAddress, false, 0xFF);
                             propAdress++;
                         }
                     }
                 }
 
-                MPCProperty prop2 = subdevice.PropertyList.FirstOrDefault(x => x.Allocation != null && x.PgmName.Equals("MSK-0:MasterPwdConfirm", StringComparison.OrdinalIgnoreCase));
+                MPCProperty masterPasswordConfirmProperty = subdevice.PropertyList.FirstOrDefault(x => x.Allocation != null && x.PgmName.Equals("MSK-0:MasterPwdConfirm", StringComparison.OrdinalIgnoreCase));
 
-                if (prop2 != null)
+                if (masterPasswordConfirmProperty != null)
                 {
                     byte propBank;
                     byte propAdress;
                     byte propByteCount;
-                    propBank = prop2.Allocation.MemAddress.Bank;
-                    propAdress = (byte)prop2.Allocation.MemAddress.ByteField;
-                    propByteCount = (byte)(Math.Max((int)prop2.Allocation.Size.ByteCount, prop2.Allocation.Size.BitCount > 0 ? 1 : 0));
+                    propBank = masterPasswordConfirmProperty.Allocation.MemAddress.Bank;
+                    propAdress = (byte)masterPasswordConfirmProperty.Allocation.MemAddress.ByteField;
+                    propByteCount = (byte)(Math.Max((int)masterPasswordConfirmProperty.Allocation.Size.ByteCount, masterPasswordConfirmProperty.Allocation.Size.BitCount > 0 ? 1 : 0));
 
-                    byte[] serviceconfirmbytes = null;
+                    byte[] masterConfirmBytes = null;
                     if (dataBytesForNewPassWord != null)
                     {
                         // The confirmation is half the low byte of the sum of the first four
                         // password bytes. For example bytes 10, 20, 30, 40 sum to 100, and 100 / 2
                         // gives 50. Bytes 200, 100, 0, 0 sum to 300, the low byte is 44, and 44 /
                         // 2 gives 22. The array must hold at least four bytes.
-                        byte serviceConfirmPasswordByte = (byte)(((dataBytesForNewPassWord[0] + dataBytesForNewPassWord[1] + dataBytesForNewPassWord[2] + dataBytesForNewPassWord[3]) & 255) / 2);
-                        serviceconfirmbytes = new[] { serviceConfirmPasswordByte };
+                        byte masterConfirmPasswordByte = (byte)(((dataBytesForNewPassWord[0] + dataBytesForNewPassWord[1] + dataBytesForNewPassWord[2] + dataBytesForNewPassWord[3]) & 255) / 2);
+                        masterConfirmBytes = new[] { masterConfirmPasswordByte };
                     }
 
-                    if (serviceconfirmbytes != null)
+                    if (masterConfirmBytes != null)
                     {
                         // Only one confirmation byte exists. If the allocation is larger than one
                         // byte, the index runs past the array.
                         for (byte tempbyteCount = 0; tempbyteCount < propByteCount; tempbyteCount++)
                         {
-                            this.AddWriteDaliCommandToDaliSequence(propBank, propAdress, serviceconfirmbytes[tempbyteCount], this.GetComment(prop2), this.controlGearBase.ShortAddress, false, 0xFF);
+                            this.AddWriteDaliCommandToDaliSequence(propBank, propAdress, masterConfirmBytes[tempbyteCount], this.GetComment(masterPasswordConfirmProperty), this.controlGearBase.ShortAddress, false, 0xFF);
                             propAdress++;
                         }
                     }
