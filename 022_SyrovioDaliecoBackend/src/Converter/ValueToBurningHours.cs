@@ -26,8 +26,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                     {
                         // The decimal is truncated to a whole uint before scaling, so 2.7 becomes
                         // 2 and shows as 20000. Negative or oversized values overflow.
-                        decimal cvv = System.Convert.ToDecimal(System.Convert.ToUInt32(value) * factor);
-                        retVal = cvv.ToString();
+                        retVal = System.Convert.ToDecimal(System.Convert.ToUInt32(value) * factor).ToString();
                     }
                     catch (OverflowException)
                     {

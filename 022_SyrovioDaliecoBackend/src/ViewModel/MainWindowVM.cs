@@ -327,8 +327,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // cast returns null, a failure leaves the old model in place, while a null
                     // result replaces it with null.
                     XmlSerializer serializer = new XmlSerializer(typeof( DaliEcoPCSoftwareModel ));
-                    var tmp = serializer.Deserialize(value) as DaliEcoPCSoftwareModel;
-                    this.model = tmp;
+                    this.model = serializer.Deserialize(value) as DaliEcoPCSoftwareModel;
                 }
                 catch (Exception ex)
                 {
@@ -368,8 +367,7 @@ namespace Syrovio.Dalieco.Backend.ViewModel
                     // The serializer is built from the current ModeDependent runtime type. A null
                     // result from the "as" cast is still assigned.
                     XmlSerializer serializer = new XmlSerializer(model.DeParameters.ModeDependent.GetType());
-                    DaliecoModeDependentV1 tmp = serializer.Deserialize(value) as DaliecoModeDependentV1;
-                    model.DeParameters.ModeDependent = tmp;
+                    model.DeParameters.ModeDependent = serializer.Deserialize(value) as DaliecoModeDependentV1;
                 }
                 catch (Exception ex)
                 {
