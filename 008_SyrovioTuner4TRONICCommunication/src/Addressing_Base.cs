@@ -216,14 +216,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                         }
                                         else
                                         {
-                                            previousDevice.RandomMid = (byte)sequence.GetReplyValue(0);
+                                            previousDevice.RandomMid = sequence.GetReplyValue(0);
                                             if (sequence.GetReplyType(1) != TypeReply.Value)
                                             {
                                                 previousDevice.Multi = true;
                                             }
                                             else
                                             {
-                                                previousDevice.RandomLow = (byte)sequence.GetReplyValue(1);
+                                                previousDevice.RandomLow = sequence.GetReplyValue(1);
                                                 if (!previousDevice.MustByAnalysed())
                                                 {
                                                     if (this.resultEventHandler != null)
@@ -260,7 +260,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                         var device = new AddressingDeviceTitel(this.scanAddress);
                                         if (sequence.GetReplyType(replyPos) == TypeReply.Value)
                                         {
-                                            device.RandomHigh = (byte)sequence.GetReplyValue(replyPos);
+                                            device.RandomHigh = sequence.GetReplyValue(replyPos);
                                             queryMore = true;
                                         }
                                         else
@@ -366,9 +366,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             AddressingDeviceTitel titel2 = this.GetDeviceTitelByShortAddress(this.scanAddress);
                             if (titel2 != null)
                             {
-                                titel2.RandomHigh = (byte)sequence.GetReplyValue(2);
-                                titel2.RandomMid = (byte)sequence.GetReplyValue(3);
-                                titel2.RandomLow = (byte)sequence.GetReplyValue(4);
+                                titel2.RandomHigh = sequence.GetReplyValue(2);
+                                titel2.RandomMid = sequence.GetReplyValue(3);
+                                titel2.RandomLow = sequence.GetReplyValue(4);
                                 if (this.resultEventHandler != null)
                                 {
                                     this.resultEventHandler(0, TypeAddressingResult.FoundAddress, false, this.scanAddress, titel2.RandomAddress);
@@ -499,7 +499,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                                     if ((deviceTitelByShortAddress.DeviceCount >= 1) || (this.repeatCount > 0))
                                                     {
                                                         deviceTitelByShortAddress.Multi = true;
-                                                        if (this.noAddressChange || !this.SetNewShortAddress((byte)num3))
+                                                        if (this.noAddressChange || !this.SetNewShortAddress(num3))
                                                         {
                                                             deviceTitelByShortAddress.DeviceCount++;
                                                             this.SendWithdrawSequence();

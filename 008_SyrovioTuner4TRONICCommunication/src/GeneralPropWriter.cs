@@ -557,7 +557,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 if (luminaireInfoMpc.Format != null && luminaireInfoMpc.Format.HexBytes != null && luminaireInfoMpc.Allocation != null && luminaireInfoMpc.Allocation.Size != null)
                 {
                     // Size.ByteCount is narrowed to a byte for this call.
-                    value = Binary.GetParameterValueBasedOnTheByteCount(value, (byte)luminaireInfoMpc.Allocation.Size.ByteCount);
+                    value = Binary.GetParameterValueBasedOnTheByteCount(value, luminaireInfoMpc.Allocation.Size.ByteCount);
                     valueInBytes = FormatScaleHandler((string)value, luminaireInfoMpc);
                 }
                 else

@@ -1502,7 +1502,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
                 // Non-DALI interfaces have no bus addressing, so the first device is scanned in
                 // broadcast instead.
-                this.currentProgrammingECGDevice = (IECGDevice)this.controlGearContainer.FirstOrDefault();
+                this.currentProgrammingECGDevice = this.controlGearContainer.FirstOrDefault();
                 if (this.currentProgrammingECGDevice != null)
                 {
                     this.currentProgrammingECGDevice.StateChanged -= this.ECGDevice_StateChanged;
@@ -2477,11 +2477,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
             if (this.programmer != null && this.programmer.IsPowerOn)
             {
-                IECGDevice ecgDevice = (IECGDevice)this.controlGearContainer.FirstOrDefault();
+                IECGDevice ecgDevice = this.controlGearContainer.FirstOrDefault();
 
                 if (this.luminaireState == LumianireActionType.IdentifyECGConnectdBasedOnProgrammingOption)
                 {
-                    ecgDevice = (IECGDevice)this.controlGearContainer.FirstOrDefault(x => x.ShortAddressAllocated == this.shortAddressofECGToBeIdentified);
+                    ecgDevice = this.controlGearContainer.FirstOrDefault(x => x.ShortAddressAllocated == this.shortAddressofECGToBeIdentified);
                 }
 
                 this.ScanDevice(ecgDevice, this.broadcastOnIdentifyDrivers, false);

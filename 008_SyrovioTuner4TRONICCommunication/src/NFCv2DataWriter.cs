@@ -1234,7 +1234,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // together give 0x9. The shift is done on an int and the count is masked to its
                 // low five bits, so bank 32 maps back onto bit 0 and bank 31 sets the sign bit
                 // before the cast to uint.
-                updateBit |= (uint)(1 << (int)index);
+                updateBit |= (uint)(1 << index);
             }
 
             return updateBit;

@@ -548,13 +548,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
                     for (byte btemp2 = 0; btemp2 < property.Allocation.Size.BitCount; btemp2++)
                     {
                         byte bitNo = (byte)(property.Allocation.MemAddress.BitField + btemp2);
-                        if (Binary.CheckBit(btempSetValue, (byte)btemp2))
+                        if (Binary.CheckBit(btempSetValue, btemp2))
                         {
-                            Binary.SetBit(ref btemp, (byte)bitNo);
+                            Binary.SetBit(ref btemp, bitNo);
                         }
                         else
                         {
-                            Binary.ClearBit(ref btemp, (byte)bitNo);
+                            Binary.ClearBit(ref btemp, bitNo);
                         }
                     }
                 }
