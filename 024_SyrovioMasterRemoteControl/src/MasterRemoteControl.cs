@@ -559,7 +559,7 @@ namespace Syrovio.MasterRemoteControl
       /// <param name="data">Received byte array to convert to the structur</param>
       public static implicit operator byte[](WriteRequestUserData data)
       {
-        return new[] { data.MemoryType }.Concat(BitConverter.GetBytes(data.StartAddress)).Concat(new[] { (byte)data.Length }).Concat(data.Data).ToArray();
+        return new[] { data.MemoryType }.Concat(BitConverter.GetBytes(data.StartAddress)).Concat(new[] { data.Length }).Concat(data.Data).ToArray();
       }
     }
 
@@ -848,7 +848,7 @@ namespace Syrovio.MasterRemoteControl
         result.StartAddress = BitConverter.ToUInt32(data, 1);
         // The user data carries its own byte count at offset 5, and the data bytes start at offset
         // 6. Array.Copy throws if fewer bytes follow.
-        result.Length = (byte)data[5];
+        result.Length = data[5];
         result.Data = new byte[result.Length];
 
         Array.Copy(data, 6, result.Data, 0, result.Length);
@@ -861,7 +861,7 @@ namespace Syrovio.MasterRemoteControl
       /// <param name="rhs">Received byte array to convert to the structur</param>
       public static implicit operator byte[](ReadReplyUserData rhs)
       {
-        return new[] { rhs.MemoryType }.Concat(BitConverter.GetBytes(rhs.StartAddress)).Concat(new[] { (byte)rhs.Length }).Concat(rhs.Data).ToArray();
+        return new[] { rhs.MemoryType }.Concat(BitConverter.GetBytes(rhs.StartAddress)).Concat(new[] { rhs.Length }).Concat(rhs.Data).ToArray();
       }
     }
 
@@ -2542,7 +2542,7 @@ namespace Syrovio.MasterRemoteControl
         int currentCount = Math.Min(dataLengthRemaining, maxSendSize);
 
         // Write to port -> call Write function
-        byte[] writeBytes = new WriteRequest((byte)addressType, (uint)currentAddress, data.Skip(currentPos).Take(currentCount).ToArray());
+        byte[] writeBytes = new WriteRequest((byte)addressType, currentAddress, data.Skip(currentPos).Take(currentCount).ToArray());
         result = this.Write(writeBytes, writeBytes.Length, out receiveBuffer, out receiveSize);
         if (receiveSize != 0 && result == IOResult.Ack)
         {
@@ -2597,7 +2597,7 @@ namespace Syrovio.MasterRemoteControl
         int curCount = Math.Min(dataLengthRemaining, maxSendSize);
 
         // Write to port -> call Write function
-        byte[] readBuffer = new ReadRequest((byte)addressType, (uint)startAddress, curCount);
+        byte[] readBuffer = new ReadRequest((byte)addressType, startAddress, curCount);
         result = this.Write(readBuffer, readBuffer.Length, out receiveBuffer, out receiveSize);
         if (result == IOResult.Ack && receiveSize != 0)
         {
