@@ -63,7 +63,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                                 // G3 keeps three significant digits; the padding then gives a
                                 // fixed width, so "5" becomes "5.00", "12.5" stays "12.5" and
                                 // "0.1" becomes "0.100".
-                                string szWattage = System.Convert.ToDecimal((double)(DaliLevel)daliLevel).ToString("G3", culture);
+                                string szWattage = System.Convert.ToDecimal((double)daliLevel).ToString("G3", culture);
                                 result = szWattage.Contains(culture.NumberFormat.NumberDecimalSeparator) ?
                                     szWattage.StartsWith("0") ? szWattage.PadRight(5, '0') : szWattage.PadRight(4, '0')
                                     : szWattage.Length > 2 ? szWattage : (szWattage + culture.NumberFormat.NumberDecimalSeparator).PadRight(4, '0');

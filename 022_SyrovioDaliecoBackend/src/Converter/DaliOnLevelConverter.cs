@@ -30,7 +30,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                         DaliLevel daliLevel = new DaliLevel(System.Convert.ToByte(value));
                         NumericUpDown numericUpDown = parameter as NumericUpDown;
 
-                        decimal dLevel = System.Convert.ToDecimal((double)(DaliLevel)daliLevel);
+                        decimal dLevel = System.Convert.ToDecimal((double)daliLevel);
                         string szWattage = dLevel.ToString("G3", culture);
                         // Same padding as DaliLevelConverter: "5" becomes "5.00", "0.1" becomes
                         // "0.100".

@@ -48,7 +48,7 @@ namespace Syrovio.Dalieco.Backend.Converter
                             }
                             else
                             {
-                                string szWattage = System.Convert.ToDecimal((double)(DaliLevel)daliLevel).ToString("G3", culture);
+                                string szWattage = System.Convert.ToDecimal((double)daliLevel).ToString("G3", culture);
                                 // Example: "5" becomes "5.00", "0.1" becomes "0.100".
                                 result = szWattage.Contains(culture.NumberFormat.NumberDecimalSeparator) ?
                                     szWattage.StartsWith("0") ? szWattage.PadRight(5, '0') : szWattage.PadRight(4, '0')
