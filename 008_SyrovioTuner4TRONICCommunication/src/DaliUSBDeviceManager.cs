@@ -119,7 +119,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 currentProgress = 0;
                 // The scan updates the shared list through ref, and may replace it or leave it
                 // null.
-                HIDDevice.ScanDevices("0681", "0049", typeof(DaliUnit), ref scannedDaliUnits, refresh, activeProgrammer as DaliUnit);
+                HIDDevice.ScanDevices(DaliConstants.VID, DaliConstants.PID, typeof(DaliUnit), ref scannedDaliUnits, refresh, activeProgrammer as DaliUnit);
                 RaisePIScanningProgress(60);
                 // Closes and drops units the scan reported as missing before progress is split
                 // among the rest.

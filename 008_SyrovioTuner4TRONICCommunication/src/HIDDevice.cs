@@ -172,7 +172,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             List<string> deviceInfos = new List<string>();
             string strDevicePath = string.Empty;
             //construct the devID string
-            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", "0681", "0049");
+            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", DaliConstants.VID, DaliConstants.PID);
             Guid oGuid = HIDGuid;
 
             bool bDeviceFound = false;
@@ -268,7 +268,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
             string strDevicePath = string.Empty;
             //construct the devID string
-            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", "0681", "0049");
+            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", DaliConstants.VID, DaliConstants.PID);
             Guid oGuid = HIDGuid;
 
             IntPtr hInfoSet = SetupDiGetClassDevs(ref oGuid, null, IntPtr.Zero, C_DIGCF_PRESENT | C_DIGCF_DEVICEINTERFACE);
@@ -403,7 +403,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             }
             string strDevicePath = string.Empty;
             //construct the devID string
-            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", "0681", "0049");
+            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", DaliConstants.VID, DaliConstants.PID);
             Guid oGuid = HIDGuid;
 
             IntPtr hInfoSet = SetupDiGetClassDevs(ref oGuid, null, IntPtr.Zero, C_DIGCF_PRESENT | C_DIGCF_DEVICEINTERFACE);
@@ -785,7 +785,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             bool isOpenResult = false;
             string strDevicePath = string.Empty;
             //construct the devID string
-            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", "0681", "0049");
+            string strDevID = string.Format("vid_{0:x4}&pid_{1:x4}", DaliConstants.VID, DaliConstants.PID);
             Guid oGuid = HIDGuid;
 
             IntPtr hInfoSet = SetupDiGetClassDevs(ref oGuid, null, IntPtr.Zero, C_DIGCF_PRESENT | C_DIGCF_DEVICEINTERFACE);
