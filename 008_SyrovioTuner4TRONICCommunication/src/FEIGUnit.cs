@@ -1164,7 +1164,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 			try
 			{
 				int retVal = 0;
-                uint set = 0;
+                uint operatingMode = 0;
 
 				// Reset Reader Configuration
 				retVal = FEIGReader.ResetCompleteConfiguration(true);
@@ -1177,7 +1177,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 				retVal = FEIGReader.ReadCompleteConfiguration(true);
 
 				// Get Operationg Mode
-				retVal = FEIGReader.GetConfigPara("OperatingMode.Mode", out set, true);
+				retVal = FEIGReader.GetConfigPara("OperatingMode.Mode", out operatingMode, true);
 
 				// Set Operationg Mode
 				retVal = FEIGReader.SetConfigPara("OperatingMode.Mode", 0u, true);

@@ -1634,8 +1634,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             // all. For example, counts 4 and 2 with multiplicities 2 and 1 give 2
                             // each and match, while counts 4 and 3 do not. A MultiplicityCount of
                             // 0 throws, and the catch reports a failure.
-                            int m = keyValuePair.Value / keyValuePair.Key.MetaData.MultiplicityCount;
-                            if (currentMultiple != -1 && m != currentMultiple)
+                            int multiple = keyValuePair.Value / keyValuePair.Key.MetaData.MultiplicityCount;
+                            if (currentMultiple != -1 && multiple != currentMultiple)
                             {
                                 this.RaiseLuminaireConfigurationLuminaireConnectionNotMatching();
                                 return;
@@ -1647,7 +1647,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                 return;
                             }
 
-                            currentMultiple = m;
+                            currentMultiple = multiple;
                             isECGAvailableInLuminaireConfiguration = true;
                         }
 
@@ -1786,8 +1786,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         int currentMultiple = -1;
                         foreach (var keyValuePair in ecgsPerDescription)
                         {
-                            int m = keyValuePair.Value / keyValuePair.Key.MetaData.MultiplicityCount;
-                            if (currentMultiple != -1 && m != currentMultiple)
+                            int multiple = keyValuePair.Value / keyValuePair.Key.MetaData.MultiplicityCount;
+                            if (currentMultiple != -1 && multiple != currentMultiple)
                             {
                                 this.RaiseLuminaireConfigurationLuminaireConnectionNotMatching();
                                 return;
@@ -1799,7 +1799,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                 return;
                             }
 
-                            currentMultiple = m;
+                            currentMultiple = multiple;
                             isECGAvailableInLuminaireConfiguration = true;
                         }
 

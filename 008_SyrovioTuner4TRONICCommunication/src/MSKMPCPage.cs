@@ -852,25 +852,25 @@ namespace Syrovio.Tuner4TRONIC.Communication
             {
 
                 // Only writable properties count, meaning those whose access type contains W.
-                var se = listPropert.Where(x => x.AccessType != null && x.AccessType.Contains("W")).ToList();
+                var writableProperties = listPropert.Where(x => x.AccessType != null && x.AccessType.Contains("W")).ToList();
 
                 if (programmingMode == ApplicationConstants.ProgrammingModes.MasterMode)
                 {
-                    if (se != null && se.Count() > 0)
+                    if (writableProperties != null && writableProperties.Count() > 0)
                     {
                         // In master mode, levels 0 to 5 are always reported. A non-numeric
                         // PermissionWrite makes Convert.ToInt64 throw.
-                        permessionuserprop = se.Where(x => !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) >= 0 && Convert.ToInt64(x.PermissionWrite) < 6);
+                        permessionuserprop = writableProperties.Where(x => !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) >= 0 && Convert.ToInt64(x.PermissionWrite) < 6);
                     }
                 }
                 else if (programmingMode == ApplicationConstants.ProgrammingModes.UserMode || programmingMode == ApplicationConstants.ProgrammingModes.ServiceMode)
                 {
 
-                    if (se != null && se.Count() > 0)
+                    if (writableProperties != null && writableProperties.Count() > 0)
                     {
                         // In user and service mode, levels 0 to 6 are always reported, one entry
                         // per distinct level.
-                        permessionuserprop = se.Where(x => x.PermissionWrite != null && !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) >= 0 && Convert.ToInt64(x.PermissionWrite) < 7);
+                        permessionuserprop = writableProperties.Where(x => x.PermissionWrite != null && !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) >= 0 && Convert.ToInt64(x.PermissionWrite) < 7);
                     }
                 }
                 if (permessionuserprop != null && permessionuserprop.Count() > 0)
@@ -886,12 +886,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // 7 falls in neither range.
                 if (programmingMode == ApplicationConstants.ProgrammingModes.UserMode || programmingMode == ApplicationConstants.ProgrammingModes.ServiceMode)
                 {
-                    if (se != null)
+                    if (writableProperties != null)
                     {
-                        // If se is null, permessionuserprop still holds the 0 to 6 selection, and
+                        // If writableProperties is null, permessionuserprop still holds the 0 to 6 selection, and
                         // those levels would be checked as bits. The same thing happens after the
                         // null checks fail below.
-                        permessionuserprop = se.Where(x => x.PermissionWrite != null && !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) > 7 && Convert.ToInt64(x.PermissionWrite) < 32);
+                        permessionuserprop = writableProperties.Where(x => x.PermissionWrite != null && !string.IsNullOrWhiteSpace(x.PermissionWrite) && Convert.ToInt64(x.PermissionWrite) > 7 && Convert.ToInt64(x.PermissionWrite) < 32);
                     }
 
                     if (permessionuserprop != null && permessionuserprop.Count() > 0)
