@@ -160,7 +160,7 @@ namespace LORNEBEX
           else
              if (m_ucCid != ucCid || m_bUseCid != bUseCid)
                 {
-                   Module1.FETCL_DeleteTransponder((int)iTclHnd);
+                   Module1.FETCL_DeleteTransponder(iTclHnd);
                    // The handle is cleared before the new one is created, so if creation fails the
                    // next call starts from the zero branch and does not delete a stale handle
                    // twice.
@@ -206,7 +206,7 @@ namespace LORNEBEX
           else
            if (m_ucCid != ucCid || m_bUseCid != bUseCid)
            {
-              Module1.FETCL_DeleteTransponder((int)iTclHnd);
+              Module1.FETCL_DeleteTransponder(iTclHnd);
               m_iApduHnd = 0;
               retVal = Module1.FETCL_NewTransponder(Module1.sf((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
               if (retVal < 0)
@@ -247,7 +247,7 @@ namespace LORNEBEX
                 }
                 // The callback field is static and is not checked for null here, so it must be
                 // assigned before replies can arrive.
-                m_cbFedmSAMResponseDelegate((int)iError, arrRedirArray1);
+                m_cbFedmSAMResponseDelegate(iError, arrRedirArray1);
             break;
 
             case 5:
@@ -259,7 +259,7 @@ namespace LORNEBEX
                     i = i + 1;
                   } while (i < iRspLen);
                 }
-                m_cbFedmQueueResponseDelegate((int)iError, arrRedirArray2);
+                m_cbFedmQueueResponseDelegate(iError, arrRedirArray2);
             break;
           }
         }
@@ -280,7 +280,7 @@ namespace LORNEBEX
           else
            if (iError != 0)
            {
-            m_cbFedmTclApduResponseDelegate((int)iError, null);
+            m_cbFedmTclApduResponseDelegate(iError, null);
            }
            else
             if (iRspApduLen == 0)
@@ -907,7 +907,7 @@ namespace LORNEBEX
                         if (tableID == 2)
                         {
                           FEDM_ISOTabItem* item2;
-                          item2 = (FEDM_ISOTabItem*)Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
+                          item2 = Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
                           if (item2 == null)
                           {
                               Module1.ReleaseMutex(m_hMutex);
@@ -1066,7 +1066,7 @@ namespace LORNEBEX
                             if (tableID == 2)
                             {
                               FEDM_ISOTabItem* item2;
-                              item2 = (FEDM_ISOTabItem*)Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
+                              item2 = Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
                               if (item2 == null)
                               {
                                     Module1.ReleaseMutex(m_hMutex);

@@ -60,7 +60,7 @@ namespace NFCBaseLib.Nfc2
             ushort wCrc = 0xffff;
             ushort i;
             ushort j = 0;
-            var tmp = (ushort)wCrc;
+            var tmp = wCrc;
             for (i = 0; i < len; i++)
             {
                 var v = (ushort)(0xff & data[j]);
