@@ -21,8 +21,7 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
                     FileStream fs = File.Create(logFilePath);
                     fs.Close();
                 }
-                string msg = DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss.fff tt") + "  " + logMessage + Environment.NewLine;
-                File.AppendAllText(logFilePath, msg);
+                File.AppendAllText(logFilePath, DateTime.Now.ToString("MM/dd/yyyy hh:mm:ss.fff tt") + "  " + logMessage + Environment.NewLine);
             }
             catch (Exception ex)
             {

@@ -83,8 +83,7 @@ namespace ConfigurationAPI
 
             // The keys are sorted by ordinal string order of the composed key, so "X_Name_10"
             // sorts before "X_Name_2".
-            var dictionary = ecgProperties.OrderBy(key => key.Key).ToDictionary(key => key.Key, value => value.Value);
-            return dictionary;
+            return ecgProperties.OrderBy(key => key.Key).ToDictionary(key => key.Key, value => value.Value);
         }
 
         /// <summary>

@@ -2511,9 +2511,8 @@ namespace ProgrammingAPI
                             // The stored path points into the per-project image folder created by
                             // CopyImageToAppFolder, not into the extraction folder that is deleted
                             // below.
-                            string productImagePath = ApplicationConstants.GetImagePathFromApplicationName("T4T Production",
-                                    ecgImageName, Path.GetFileNameWithoutExtension(luminaireFileName));
-                            listOfImagesTobeStored.Add(productImagePath);
+                            listOfImagesTobeStored.Add(ApplicationConstants.GetImagePathFromApplicationName("T4T Production",
+                                    ecgImageName, Path.GetFileNameWithoutExtension(luminaireFileName)));
                         }
                     }
                     if (File.Exists(luminaireFullFilepath))

@@ -6,8 +6,7 @@ namespace LORNEBEX
     {
         public string GetLibVersion()
         {
-          string szTemp = "04.06.10";
-          return szTemp;
+          return "04.06.10";
         }
 
         public int GetReaderHandle()
@@ -100,20 +99,17 @@ namespace LORNEBEX
 
         public string GetFamilyCode()
         {
-          string szTemp = new string(Module1.si((FEDM_DataBase*)m_pReader));
-          return szTemp;
+          return new string(Module1.si((FEDM_DataBase*)m_pReader));
         }
 
         public string GetReaderName()
         {
-          string szTemp = new string(Module1.sm((FEDM_ISCReader*)m_pReader));
-          return szTemp;
+          return new string(Module1.sm((FEDM_ISCReader*)m_pReader));
         }
 
         public string GetTransponderName(byte type)
         {
-          string szTemp = new string(Module1.sn((FEDM_ISCReader*)m_pReader, type));
-          return szTemp;
+          return new string(Module1.sn((FEDM_ISCReader*)m_pReader, type));
         }
 
         public byte GetReaderType()

@@ -425,8 +425,7 @@ namespace NFCBaseLib.NfcReader {
           if (_feigReader != null && _feigReader.Connected) {
             byte setBuzzer;
             err = _feigReader.GetConfigPara("DigitalIO.Signaler.Buzzer.ActiveState", out setBuzzer, true);
-            int buzzerOption = 2;
-            err = _feigReader.SetConfigPara("DigitalIO.Signaler.Buzzer.ActiveState", buzzerOption, true);
+            err = _feigReader.SetConfigPara("DigitalIO.Signaler.Buzzer.ActiveState", 2, true);
             err = _feigReader.ApplyConfiguration(true);
           }
         } catch (Exception) {
