@@ -203,7 +203,7 @@ namespace Syrovio.Tuner4TRONICConsole
               else
               {
                 Console.Out.WriteLine(CMDErrorCodes.GeneralApplicationError);
-                errorLevel = -1;
+                errorLevel = (int)CMDErrorCodes.GeneralApplicationError;
               }
             }
             else
@@ -219,9 +219,7 @@ namespace Syrovio.Tuner4TRONICConsole
               if (string.IsNullOrEmpty(filename))
               {
                 Console.Out.WriteLine(CMDErrorCodes.No_Invalid_ParameterPassed);
-                // 101 equals No_Invalid_ParameterPassed (0x65), keeping the printed name and the
-                // returned level in step.
-                errorLevel = 101;
+                errorLevel = (int)CMDErrorCodes.No_Invalid_ParameterPassed;
               }
               else
               {                
@@ -236,14 +234,14 @@ namespace Syrovio.Tuner4TRONICConsole
           else
           {
             Console.Out.WriteLine(CMDErrorCodes.GeneralApplicationError);
-            errorLevel = -1;
+            errorLevel = (int)CMDErrorCodes.GeneralApplicationError;
           }
         }
         else
         {
           // Proper application argument not passed
           Console.Out.WriteLine(CMDErrorCodes.GeneralApplicationError);
-          errorLevel = -1;
+          errorLevel = (int)CMDErrorCodes.GeneralApplicationError;
         }
       }
       catch
@@ -251,7 +249,7 @@ namespace Syrovio.Tuner4TRONICConsole
         // Any exception, including a parse or I/O failure, ends with exit code -1 after printing
         // the code name.
         Console.Out.WriteLine(CMDErrorCodes.GeneralApplicationError);
-        errorLevel = -1;
+        errorLevel = (int)CMDErrorCodes.GeneralApplicationError;
       }
 
       return errorLevel;
