@@ -800,15 +800,15 @@ namespace ConfigurationAPI
                         // DefaultValue is compared with 0, 2 and 3 to pick the info type; any
                         // other value leaves it null, and then the feature exposes no properties
                         // at all.
-                        if (luminaireProps.DefaultValue == 0)
+                        if (luminaireProps.DefaultValue == (int)ApplicationConstants.LuminaireInfoContentFormatIDTypes.Type00)
                         {
                             defaultLuminaireInfoType = (extractedfeature as FeatureLuminaireInfo).FeatureLuminaireInfoType00;
                         }
-                        else if (luminaireProps.DefaultValue == 2)
+                        else if (luminaireProps.DefaultValue == (int)ApplicationConstants.LuminaireInfoContentFormatIDTypes.Type02)
                         {
                             defaultLuminaireInfoType = (extractedfeature as FeatureLuminaireInfo).FeatureLuminaireInfoType02;
                         }
-                        else if (luminaireProps.DefaultValue == 3)
+                        else if (luminaireProps.DefaultValue == (int)ApplicationConstants.LuminaireInfoContentFormatIDTypes.Type03)
                         {
                             defaultLuminaireInfoType = (extractedfeature as FeatureLuminaireInfo).FeatureLuminaireInfoType03;
                         }
