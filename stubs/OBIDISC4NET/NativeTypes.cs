@@ -64,7 +64,7 @@ namespace LORNEBEX
         public byte DateFormat;
 
         public static void Dispose(FedmIscMyAxxessReader* reader) { }
-        public static void delete(void* p) => Module1.po(p);
+        public static void delete(void* p) => Module1.Free(p);
         public static byte GetIDDLength(FedmIscMyAxxessReader* reader) => reader->IDDLength;
         public static byte GetIDDFormat(FedmIscMyAxxessReader* reader) => reader->IDDFormat;
         public static byte GetDateFormatA(FedmIscMyAxxessReader* reader) => reader->DateFormat;
@@ -103,8 +103,8 @@ namespace LORNEBEX
             }
         }
 
-        public static void* qu(uint size) => (void*)Marshal.AllocHGlobal((int)size);
-        public static void po(void* p) => Marshal.FreeHGlobal((IntPtr)p);
+        public static void* Allocate(uint size) => (void*)Marshal.AllocHGlobal((int)size);
+        public static void Free(void* p) => Marshal.FreeHGlobal((IntPtr)p);
 
         /// <summary>
         /// Handles are GCHandles of a Mutex; a null handle fails as an invalid one does (WAIT_FAILED).
@@ -124,29 +124,29 @@ namespace LORNEBEX
             return 1;
         }
 
-        public static int sf(FEDM_DataBase* db) => db->Handle;
+        public static int GetReaderHandle(FEDM_DataBase* db) => db->Handle;
         public static void SetLastError(FEDM_DataBase* db, int error) => db->LastError = error;
-        public static void sg(FEDM_DataBase* db, byte busAddress) => db->BusAddress = busAddress;
-        public static byte sh(FEDM_DataBase* db) => db->BusAddress;
-        public static sbyte* si(FEDM_DataBase* db) => Ansi("ISC");
-        public static int sj(FEDM_DataBase* db) => db->ReaderType;
-        public static sbyte* sm(FEDM_ISCReader* r) => Ansi(FeUsb.Devices.FirstOrDefault(d => d.Id == r->DeviceID)?.Name ?? string.Empty);
-        public static sbyte* sn(FEDM_ISCReader* r, byte type) => Ansi(type == 0x03 ? "ISO 15693" : "Unknown");
+        public static void SetBusAddress(FEDM_DataBase* db, byte busAddress) => db->BusAddress = busAddress;
+        public static byte GetBusAddress(FEDM_DataBase* db) => db->BusAddress;
+        public static sbyte* GetFamilyCode(FEDM_DataBase* db) => Ansi("ISC");
+        public static int GetReaderType(FEDM_DataBase* db) => db->ReaderType;
+        public static sbyte* GetReaderName(FEDM_ISCReader* r) => Ansi(FeUsb.Devices.FirstOrDefault(d => d.Id == r->DeviceID)?.Name ?? string.Empty);
+        public static sbyte* GetTransponderName(FEDM_ISCReader* r, byte type) => Ansi(type == 0x03 ? "ISO 15693" : "Unknown");
 
         /// <summary>
         /// The native tables stay empty: the native reader object sends no inventory.
         /// </summary>
-        public static int sr(FEDM_ISCReader* r, uint tableID, uint length) => 0;
-        public static FEDM_ISOTabItem* ss(FEDM_ISCReader* r, uint idx) => null;
-        public static FEDM_BRMTabItem* st(FEDM_ISCReader* r, uint idx) => null;
+        public static int SetTableLength(FEDM_ISCReader* r, uint tableID, uint length) => 0;
+        public static FEDM_ISOTabItem* GetIsoTableItem(FEDM_ISCReader* r, uint idx) => null;
+        public static FEDM_BRMTabItem* GetBrmTableItem(FEDM_ISCReader* r, uint idx) => null;
 
-        public static int sy(FEDM_ISCReaderModule* r, int port) => r->LastError = FedmIscReader.ErrorNoDevice;
-        public static int sz(FEDM_ISCReaderModule* r, sbyte* host, int port) => r->LastError = FedmIscReader.ErrorNoDevice;
+        public static int ConnectCOMM(FEDM_ISCReaderModule* r, int port) => r->LastError = FedmIscReader.ErrorNoDevice;
+        public static int ConnectTCP(FEDM_ISCReaderModule* r, sbyte* host, int port) => r->LastError = FedmIscReader.ErrorNoDevice;
 
         /// <summary>
         /// Device ID 0 opens the first reader on the USB bus.
         /// </summary>
-        public static int ta(FEDM_ISCReaderModule* r, uint deviceID)
+        public static int ConnectUSB(FEDM_ISCReaderModule* r, uint deviceID)
         {
             FeUsb.Device device = FeUsb.Devices.FirstOrDefault(d => deviceID == 0 || d.Id == deviceID);
             if (device == null)
@@ -158,26 +158,26 @@ namespace LORNEBEX
             return 0;
         }
 
-        public static int tb(FEDM_ISCReaderModule* r)
+        public static int Disconnect(FEDM_ISCReaderModule* r)
         {
-            bool wasConnected = tc(r);
+            bool wasConnected = IsConnected(r);
             r->DeviceID = 0;
             return wasConnected ? 0 : FedmIscReader.ErrorNotConnected;
         }
 
-        public static bool tc(FEDM_ISCReaderModule* r) => r->DeviceID != 0;
-        public static int td(FEDM_ISCReaderModule* r) => FedmIscReader.ErrorNotConnected;
-        public static int tg(FEDM_ISCReaderModule* r) => 0;
-        public static void th(FEDM_ISCReaderModule* r) { }
-        public static int ti(FEDM_ISCReaderModule* r, sbyte* para, sbyte* value) => Connected(r);
-        public static int tk(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
-        public static int tl(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
-        public static int tm(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
-        public static int tn(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
-        public static int to(FEDM_ISCReaderModule* r, sbyte* fileName) => Connected(r);
-        public static int tp(FEDM_ISCReaderModule* r, sbyte* fileName) => Connected(r);
+        public static bool IsConnected(FEDM_ISCReaderModule* r) => r->DeviceID != 0;
+        public static int GetTcpConnectionState(FEDM_ISCReaderModule* r) => FedmIscReader.ErrorNotConnected;
+        public static int CancelAsyncTask(FEDM_ISCReaderModule* r) => 0;
+        public static void TriggerAsyncTask(FEDM_ISCReaderModule* r) { }
+        public static int SetPortPara(FEDM_ISCReaderModule* r, sbyte* para, sbyte* value) => Connected(r);
+        public static int ReadCompleteConfiguration(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
+        public static int WriteCompleteConfiguration(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
+        public static int ResetCompleteConfiguration(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
+        public static int ApplyConfiguration(FEDM_ISCReaderModule* r, bool eeprom) => Connected(r);
+        public static int TransferXmlFileToReaderCfg(FEDM_ISCReaderModule* r, sbyte* fileName) => Connected(r);
+        public static int TransferReaderCfgToXmlFile(FEDM_ISCReaderModule* r, sbyte* fileName) => Connected(r);
 
-        private static int Connected(FEDM_ISCReaderModule* r) => tc(r) ? 0 : r->LastError = FedmIscReader.ErrorNotConnected;
+        private static int Connected(FEDM_ISCReaderModule* r) => IsConnected(r) ? 0 : r->LastError = FedmIscReader.ErrorNotConnected;
 
         public static int FEISC_SetReaderPara(int readerHnd, sbyte* para, sbyte* value) => FedmIscReader.ErrorUnknownParameter;
         public static int FETCL_NewTransponder(int readerHnd, byte busAddress, byte cid, byte nad, bool useCid, bool useNad) => FedmIscReader.ErrorNoDevice;
@@ -195,9 +195,9 @@ namespace OBIDISC4NET
     /// </summary>
     public static unsafe class Module1
     {
-        public static void* operator_new(uint size) => LORNEBEX.Module1.qu(size);
-        public static void operator_delete(void* p) => LORNEBEX.Module1.po(p);
-        public static void delete(void* p) => LORNEBEX.Module1.po(p);
+        public static void* operator_new(uint size) => LORNEBEX.Module1.Allocate(size);
+        public static void operator_delete(void* p) => LORNEBEX.Module1.Free(p);
+        public static void delete(void* p) => LORNEBEX.Module1.Free(p);
 
         /// <summary>
         /// std::string assign(source, pos, count) on the 28-byte string layout the wrapper reads: text

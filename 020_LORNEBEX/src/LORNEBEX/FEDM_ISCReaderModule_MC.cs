@@ -11,12 +11,12 @@ namespace LORNEBEX
 
         public int GetReaderHandle()
         {
-          return Module1.sf((FEDM_DataBase*)m_pReader);
+          return Module1.GetReaderHandle((FEDM_DataBase*)m_pReader);
         }
 
         public int ConnectCOMM(int portNumber)
         {
-          return Module1.sy(m_pReader, portNumber);
+          return Module1.ConnectCOMM(m_pReader, portNumber);
         }
 
         public int ConnectTCP(string host, int portNumber)
@@ -27,30 +27,30 @@ namespace LORNEBEX
           szHost = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(host);
           // The native result is held in retVal so the buffer can be freed before returning;
           // freeing after a return would leak one allocation per connect attempt.
-          int retVal = Module1.sz(m_pReader, szHost, portNumber);
+          int retVal = Module1.ConnectTCP(m_pReader, szHost, portNumber);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szHost);
           return retVal;
         }
 
         public int ConnectUSB(int deviceID)
         {
-          return Module1.ta(m_pReader, (uint)deviceID);
+          return Module1.ConnectUSB(m_pReader, (uint)deviceID);
         }
 
         public int DisConnect()
         {
-          return Module1.tb(m_pReader);
+          return Module1.Disconnect(m_pReader);
         }
 
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool IsConnected()
         {
-          return Module1.tc(m_pReader);
+          return Module1.IsConnected(m_pReader);
         }
 
         public int GetTcpConnectionState()
         {
-          return Module1.td(m_pReader);
+          return Module1.GetTcpConnectionState(m_pReader);
         }
 
         public int SetPortPara(string para, string value)
@@ -64,7 +64,7 @@ namespace LORNEBEX
           // is still held.
           szPara = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(para);
           szValue = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(value);
-          int iError = Module1.ti(m_pReader, szPara, szValue);
+          int iError = Module1.SetPortPara(m_pReader, szPara, szValue);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szPara);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szValue);
           Module1.ReleaseMutex(m_hMutex);
@@ -72,7 +72,7 @@ namespace LORNEBEX
         }
 
         /// <summary>
-        /// Unlike SetPortPara, this takes no mutex and passes the raw handle from sf to
+        /// Unlike SetPortPara, this takes no mutex and passes the raw handle from GetReaderHandle to
         /// FEISC_SetReaderPara rather than going through m_pReader.
         /// </summary>
         public int SetLogPara(string para, string value)
@@ -81,7 +81,7 @@ namespace LORNEBEX
           sbyte* szValue;
           szPara = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(para);
           szValue = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(value);
-          int iError = Module1.FEISC_SetReaderPara(Module1.sf((FEDM_DataBase*)m_pReader), szPara, szValue);
+          int iError = Module1.FEISC_SetReaderPara(Module1.GetReaderHandle((FEDM_DataBase*)m_pReader), szPara, szValue);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szPara);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szValue);
           return iError;
@@ -89,37 +89,37 @@ namespace LORNEBEX
 
         public void SetBusAddress(byte busAddress)
         {
-          Module1.sg((FEDM_DataBase*)m_pReader, busAddress);
+          Module1.SetBusAddress((FEDM_DataBase*)m_pReader, busAddress);
         }
 
         public byte GetBusAddress()
         {
-          return Module1.sh((FEDM_DataBase*)m_pReader);
+          return Module1.GetBusAddress((FEDM_DataBase*)m_pReader);
         }
 
         public string GetFamilyCode()
         {
-          return new string(Module1.si((FEDM_DataBase*)m_pReader));
+          return new string(Module1.GetFamilyCode((FEDM_DataBase*)m_pReader));
         }
 
         public string GetReaderName()
         {
-          return new string(Module1.sm((FEDM_ISCReader*)m_pReader));
+          return new string(Module1.GetReaderName((FEDM_ISCReader*)m_pReader));
         }
 
         public string GetTransponderName(byte type)
         {
-          return new string(Module1.sn((FEDM_ISCReader*)m_pReader, type));
+          return new string(Module1.GetTransponderName((FEDM_ISCReader*)m_pReader, type));
         }
 
         public byte GetReaderType()
         {
-          return (byte)Module1.sj((FEDM_DataBase*)m_pReader);
+          return (byte)Module1.GetReaderType((FEDM_DataBase*)m_pReader);
         }
 
         public int GetReaderHnd()
         {
-          return Module1.sf((FEDM_DataBase*)m_pReader);
+          return Module1.GetReaderHandle((FEDM_DataBase*)m_pReader);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace LORNEBEX
             {
                 // 255 is passed as a fixed argument; the NAD settings come from the stored m_ucNad
                 // and m_bUseNad, not from the caller.
-                retVal = Module1.FETCL_NewTransponder(Module1.sf((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
+                retVal = Module1.FETCL_NewTransponder(Module1.GetReaderHandle((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
                 // A negative value is an error code, not a handle. The cached fields are left
                 // unchanged, and the mutex is released before the early return.
                 if (retVal < 0)
@@ -161,7 +161,7 @@ namespace LORNEBEX
                    // next call starts from the zero branch and does not delete a stale handle
                    // twice.
                    m_iApduHnd = 0;
-                   retVal = Module1.FETCL_NewTransponder(Module1.sf((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
+                   retVal = Module1.FETCL_NewTransponder(Module1.GetReaderHandle((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
                    if (retVal < 0)
                    {
                       SetLastError(retVal);
@@ -188,7 +188,7 @@ namespace LORNEBEX
           int iTclHnd = m_iApduHnd;
           if (iTclHnd == 0)
            {
-              retVal = Module1.FETCL_NewTransponder(Module1.sf((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
+              retVal = Module1.FETCL_NewTransponder(Module1.GetReaderHandle((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
               if (retVal < 0)
               {
                  SetLastError(retVal);
@@ -204,7 +204,7 @@ namespace LORNEBEX
            {
               Module1.FETCL_DeleteTransponder(iTclHnd);
               m_iApduHnd = 0;
-              retVal = Module1.FETCL_NewTransponder(Module1.sf((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
+              retVal = Module1.FETCL_NewTransponder(Module1.GetReaderHandle((FEDM_DataBase*)m_pReader), 255, ucCid, m_ucNad, bUseCid, m_bUseNad);
               if (retVal < 0)
               {
                  SetLastError(retVal);
@@ -289,7 +289,7 @@ namespace LORNEBEX
               {
                 // Native scratch buffer sized to the announced length; an allocation failure is
                 // reported as -119.
-                byte* pRspApdu = (byte*)Module1.qu((uint)iRspApduLen);
+                byte* pRspApdu = (byte*)Module1.Allocate((uint)iRspApduLen);
                 if (pRspApdu == null)
                 {
                     m_cbFedmTclApduResponseDelegate(-119, null);
@@ -321,19 +321,19 @@ namespace LORNEBEX
                    }
                   // The scratch buffer is released on every path that allocated it, after the
                   // callback has returned, so the callback must not hold a pointer into it.
-                  Module1.po((void*)pRspApdu);
+                  Module1.Free((void*)pRspApdu);
                 }
               }
         }
 
         public int CancelAsyncTask()
         {
-          return Module1.tg(m_pReader);
+          return Module1.CancelAsyncTask(m_pReader);
         }
 
         public void TriggerAsyncTask()
         {
-          Module1.th(m_pReader);
+          Module1.TriggerAsyncTask(m_pReader);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace LORNEBEX
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
           sbyte* szFileName;
           szFileName = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(fileName);
-          int retVal = Module1.to(m_pReader, szFileName);
+          int retVal = Module1.TransferXmlFileToReaderCfg(m_pReader, szFileName);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szFileName);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
@@ -356,7 +356,7 @@ namespace LORNEBEX
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
           sbyte* szFileName;
           szFileName = (sbyte*)System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(fileName);
-          int retVal = Module1.tp(m_pReader, szFileName);
+          int retVal = Module1.TransferReaderCfgToXmlFile(m_pReader, szFileName);
           System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)szFileName);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
@@ -844,7 +844,7 @@ namespace LORNEBEX
         public int ReadCompleteConfiguration([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool EEPROM)
         {
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
-          int retVal = Module1.tk(m_pReader, EEPROM);
+          int retVal = Module1.ReadCompleteConfiguration(m_pReader, EEPROM);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
         }
@@ -852,7 +852,7 @@ namespace LORNEBEX
         public int WriteCompleteConfiguration([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool EEPROM)
         {
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
-          int retVal = Module1.tl(m_pReader, EEPROM);
+          int retVal = Module1.WriteCompleteConfiguration(m_pReader, EEPROM);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
         }
@@ -860,7 +860,7 @@ namespace LORNEBEX
         public int ResetCompleteConfiguration([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool EEPROM)
         {
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
-          int retVal = Module1.tm(m_pReader, EEPROM);
+          int retVal = Module1.ResetCompleteConfiguration(m_pReader, EEPROM);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
         }
@@ -868,7 +868,7 @@ namespace LORNEBEX
         public int ApplyConfiguration([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool EEPROM)
         {
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
-          int retVal = Module1.tn(m_pReader, EEPROM);
+          int retVal = Module1.ApplyConfiguration(m_pReader, EEPROM);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
         }
@@ -884,7 +884,7 @@ namespace LORNEBEX
                       if (tableID == 1)
                       {
                         FEDM_BRMTabItem* item;
-                        item = Module1.st((FEDM_ISCReader*)m_pReader, (uint)idx);
+                        item = Module1.GetBrmTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
                         if (item == null)
                         {
                             Module1.ReleaseMutex(m_hMutex);
@@ -903,7 +903,7 @@ namespace LORNEBEX
                         if (tableID == 2)
                         {
                           FEDM_ISOTabItem* item2;
-                          item2 = Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
+                          item2 = Module1.GetIsoTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
                           if (item2 == null)
                           {
                               Module1.ReleaseMutex(m_hMutex);
@@ -954,7 +954,7 @@ namespace LORNEBEX
           if (tableID == 1)
           {
              FEDM_BRMTabItem* item;
-             item = Module1.st((FEDM_ISCReader*)m_pReader, (uint)idx);
+             item = Module1.GetBrmTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
              if (item == null)
              {
                 Module1.ReleaseMutex(m_hMutex);
@@ -981,7 +981,7 @@ namespace LORNEBEX
              if (tableID == 2)
              {
                 FEDM_ISOTabItem* item;
-                item = Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
+                item = Module1.GetIsoTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
                 if (item == null)
                 {
                    Module1.ReleaseMutex(m_hMutex);
@@ -1046,7 +1046,7 @@ namespace LORNEBEX
                       if (tableID == 1)
                       {
                         FEDM_BRMTabItem* item;
-                        item = Module1.st((FEDM_ISCReader*)m_pReader, (uint)idx);
+                        item = Module1.GetBrmTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
                         if (item == null)
                         {
                             Module1.ReleaseMutex(m_hMutex);
@@ -1062,7 +1062,7 @@ namespace LORNEBEX
                             if (tableID == 2)
                             {
                               FEDM_ISOTabItem* item2;
-                              item2 = Module1.ss((FEDM_ISCReader*)m_pReader, (uint)idx);
+                              item2 = Module1.GetIsoTableItem((FEDM_ISCReader*)m_pReader, (uint)idx);
                               if (item2 == null)
                               {
                                     Module1.ReleaseMutex(m_hMutex);
@@ -1082,7 +1082,7 @@ namespace LORNEBEX
         public int SetTableLength(int tableID, int length)
         {
           Module1.WaitForSingleObject(m_hMutex, uint.MaxValue);
-          int retVal = Module1.sr((FEDM_ISCReader*)m_pReader, (uint)tableID, (uint)length);
+          int retVal = Module1.SetTableLength((FEDM_ISCReader*)m_pReader, (uint)tableID, (uint)length);
           Module1.ReleaseMutex(m_hMutex);
           return retVal;
         }
@@ -1125,9 +1125,9 @@ namespace LORNEBEX
         /// Teardown on Dispose: the native memory goes as on finalization, and the callbacks handed
         /// to native code are dropped.
         /// </summary>
-        private void tz()
+        private void destructor()
         {
-          ua();
+          finalizer();
           feiscRspDelegate = null;
           fetclRspDelegate = null;
         }
@@ -1135,18 +1135,18 @@ namespace LORNEBEX
         /// <summary>
         /// Teardown on finalization: frees the native reader and the protocol buffers once.
         /// </summary>
-        private void ua()
+        private void finalizer()
         {
-          Module1.po(m_pReader);
-          Module1.po(m_ucSndPrt);
-          Module1.po(m_ucRecPrt);
-          Module1.po(m_ucRspData);
+          Module1.Free(m_pReader);
+          Module1.Free(m_ucSndPrt);
+          Module1.Free(m_ucRecPrt);
+          Module1.Free(m_ucRspData);
           m_pReader = null;
           m_ucSndPrt = m_ucRecPrt = m_ucRspData = null;
         }
 
         /// <summary>
-        /// Managed disposal and finalization take separate teardown paths (tz and ua); exactly one
+        /// Managed disposal and finalization take separate teardown paths (destructor and finalizer); exactly one
         /// of them runs per call.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
@@ -1154,10 +1154,10 @@ namespace LORNEBEX
         {
           if (disposing)
           {
-            tz();
+            destructor();
             return;
           }
-          ua();
+          finalizer();
         }
 
         public void Dispose()
