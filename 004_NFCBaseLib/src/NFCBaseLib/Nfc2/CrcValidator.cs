@@ -60,11 +60,11 @@ namespace NFCBaseLib.Nfc2
             ushort wCrc = 0xffff;
             ushort i;
             ushort j = 0;
-            var tmp = wCrc;
+            var crc = wCrc;
             for (i = 0; i < len; i++)
             {
                 var v = (ushort)(0xff & data[j]);
-                var dv = (ushort)((ushort)(((tmp >> 8) ^ v)) << 8);
+                var dv = (ushort)((ushort)(((crc >> 8) ^ v)) << 8);
                 for (var b = 0; b < 8; b++)
                 {
                     if ((dv & 0x8000) != 0)
@@ -76,10 +76,10 @@ namespace NFCBaseLib.Nfc2
                         dv <<= 1;
                     }
                 }
-                tmp = (ushort)(((tmp << 8) ^ dv));
+                crc = (ushort)(((crc << 8) ^ dv));
                 j++;
             }
-            return tmp;
+            return crc;
         }
     }
 }

@@ -209,14 +209,14 @@ namespace NFCBaseLib.NfcDataTypes
         }
 
         /// <summary>
-        /// Writes destArray into this array starting at sourceStartIndex; this array must already
+        /// Writes data into this array starting at startIndex; this array must already
         /// hold that range.
         /// </summary>
-        public void Copy(int sourceStartIndex, ByteArray destArray)
+        public void Copy(int startIndex, ByteArray data)
         {
-            for (var i = 0; i < destArray.Count; i++)
+            for (var i = 0; i < data.Count; i++)
             {
-                _data[sourceStartIndex + i] = destArray._data[i];
+                _data[startIndex + i] = data._data[i];
             }
         }
 

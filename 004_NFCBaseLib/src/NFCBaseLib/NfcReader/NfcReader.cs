@@ -392,12 +392,12 @@ namespace NFCBaseLib.NfcReader {
     private void SetFeigReaderConfiguration() {
       try {
         int err = 0;
-        UInt32 setActivateActive;
+        UInt32 operatingMode;
         // Each step overwrites err without checking it, and any exception aborts only the current
         // group of steps. Configuration is best effort.
         err = _feigReader.ResetCompleteConfiguration(true);
         err = _feigReader.ReadCompleteConfiguration(true);
-        err = _feigReader.GetConfigPara("OperatingMode.Mode", out setActivateActive, true);
+        err = _feigReader.GetConfigPara("OperatingMode.Mode", out operatingMode, true);
         err = _feigReader.SetConfigPara("OperatingMode.Mode", 0u, true);
         err = _feigReader.ApplyConfiguration(true);
 
@@ -406,16 +406,16 @@ namespace NFCBaseLib.NfcReader {
         err = -150;
         try { err = _feigReader.TestConfigPara("Transponder.PersistenceReset.Antenna.No1.PersistenceResetTime"); } catch (Exception) { }
         if (err == StatusOk) {
-          UInt32 setDefaultsSet;
-          err = _feigReader.GetConfigPara("Transponder.PersistenceReset.Antenna.No1.PersistenceResetTime", out setDefaultsSet, true);
+          UInt32 persistenceResetTime;
+          err = _feigReader.GetConfigPara("Transponder.PersistenceReset.Antenna.No1.PersistenceResetTime", out persistenceResetTime, true);
           err = _feigReader.SetConfigPara("Transponder.PersistenceReset.Antenna.No1.PersistenceResetTime", 0u, true);
           err = _feigReader.ApplyConfiguration(true);
         }
 
         try { 
-          err = _feigReader.GetConfigPara("Transponder.HF.ISO_15693.Anticollision.NoOfTimeslots", out UInt32 setHwInvOption, true); 
+          err = _feigReader.GetConfigPara("Transponder.HF.ISO_15693.Anticollision.NoOfTimeslots", out UInt32 noOfTimeslots, true); 
           err = _feigReader.SetConfigPara("Transponder.HF.ISO_15693.Anticollision.NoOfTimeslots", (byte)1, true);  //1slot
-          err = _feigReader.GetConfigPara("Transponder.HF.ISO_15693.Anticollision.NoOfTimeslots", out setHwInvOption, true);
+          err = _feigReader.GetConfigPara("Transponder.HF.ISO_15693.Anticollision.NoOfTimeslots", out noOfTimeslots, true);
           err = _feigReader.ApplyConfiguration(true);
 
         } catch (Exception ) {
