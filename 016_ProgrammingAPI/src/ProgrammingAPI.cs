@@ -1214,23 +1214,23 @@ namespace ProgrammingAPI
         public static void SetLumGTIN(long value)
         {
             FeatureBase featureLUMINFO = luminaireProductionDM.ECGDescriptions[0].Features.FirstOrDefault(x => x is FeatureLuminaireInfo);
-            FeatureLuminaireInfo featureLampPPulse = featureLUMINFO as FeatureLuminaireInfo;
+            FeatureLuminaireInfo featureLuminaireInfo = featureLUMINFO as FeatureLuminaireInfo;
 
-            if (featureLampPPulse != null)
+            if (featureLuminaireInfo != null)
             {
                 // Writing any luminaire info field marks the whole feature for programming, so
                 // later Program calls include it as well.
-                featureLampPPulse.Programming = true;
+                featureLuminaireInfo.Programming = true;
                 programParameterClipped = false;
-                if (value > featureLampPPulse.OemGTIN.MaxValue)
+                if (value > featureLuminaireInfo.OemGTIN.MaxValue)
                 {
                     programParameterClipped = true;
-                    value = featureLampPPulse.OemGTIN.MaxValue;
+                    value = featureLuminaireInfo.OemGTIN.MaxValue;
                 }
-                else if (value < featureLampPPulse.OemGTIN.MinValue)
+                else if (value < featureLuminaireInfo.OemGTIN.MinValue)
                 {
                     programParameterClipped = true;
-                    value = featureLampPPulse.OemGTIN.MinValue;
+                    value = featureLuminaireInfo.OemGTIN.MinValue;
                 }
                 if (IsDirectProgrammingEnabled)
                 {
@@ -1239,7 +1239,7 @@ namespace ProgrammingAPI
                 }
                 else
                 {
-                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLampPPulse.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLampPPulse.OemGTIN.PropertyPgmName).Format.Scale.SetValue = value.ToString();
+                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLuminaireInfo.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLuminaireInfo.OemGTIN.PropertyPgmName).Format.Scale.SetValue = value.ToString();
                 }
             }
             else
@@ -1251,21 +1251,21 @@ namespace ProgrammingAPI
         public static void SetLumIdentificationNumber(ulong value)
         {
             FeatureBase featureLUMINFO = luminaireProductionDM.ECGDescriptions[0].Features.FirstOrDefault(x => x is FeatureLuminaireInfo);
-            FeatureLuminaireInfo featureLampPPulse = featureLUMINFO as FeatureLuminaireInfo;
+            FeatureLuminaireInfo featureLuminaireInfo = featureLUMINFO as FeatureLuminaireInfo;
 
-            if (featureLampPPulse != null)
+            if (featureLuminaireInfo != null)
             {
-                featureLampPPulse.Programming = true;
+                featureLuminaireInfo.Programming = true;
                 programParameterClipped = false;
-                if (value > featureLampPPulse.OemIdentification.MaxValue)
+                if (value > featureLuminaireInfo.OemIdentification.MaxValue)
                 {
                     programParameterClipped = true;
-                    value = featureLampPPulse.OemIdentification.MaxValue;
+                    value = featureLuminaireInfo.OemIdentification.MaxValue;
                 }
-                else if (value < featureLampPPulse.OemIdentification.MinValue)
+                else if (value < featureLuminaireInfo.OemIdentification.MinValue)
                 {
                     programParameterClipped = true;
-                    value = featureLampPPulse.OemIdentification.MinValue;
+                    value = featureLuminaireInfo.OemIdentification.MinValue;
                 }
                 if (IsDirectProgrammingEnabled)
                 {
@@ -1274,7 +1274,7 @@ namespace ProgrammingAPI
                 }
                 else
                 {
-                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLampPPulse.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLampPPulse.OemIdentification.PropertyPgmName).Format.Scale.SetValue = value.ToString();
+                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLuminaireInfo.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLuminaireInfo.OemIdentification.PropertyPgmName).Format.Scale.SetValue = value.ToString();
                 }
             }
             else
@@ -1286,11 +1286,11 @@ namespace ProgrammingAPI
         public static void SetLumContentFormatVersion(int value)
         {
             FeatureBase featureLUMINFO = luminaireProductionDM.ECGDescriptions[0].Features.FirstOrDefault(x => x is FeatureLuminaireInfo);
-            FeatureLuminaireInfo featureLampPPulse = featureLUMINFO as FeatureLuminaireInfo;
+            FeatureLuminaireInfo featureLuminaireInfo = featureLUMINFO as FeatureLuminaireInfo;
 
-            if (featureLampPPulse != null)
+            if (featureLuminaireInfo != null)
             {
-                featureLampPPulse.Programming = true;
+                featureLuminaireInfo.Programming = true;
                 programParameterClipped = false;
 
                 // The content format version is written as given, without a range check.
@@ -1301,7 +1301,7 @@ namespace ProgrammingAPI
                 }
                 else
                 {
-                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLampPPulse.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLampPPulse.ContentFormatVersion.PropertyPgmName).Format.Scale.SetValue = value.ToString();
+                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLuminaireInfo.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLuminaireInfo.ContentFormatVersion.PropertyPgmName).Format.Scale.SetValue = value.ToString();
                 }
 
             }
@@ -1314,11 +1314,11 @@ namespace ProgrammingAPI
         public static void SetLumVendorSpecificContent(string value)
         {
             FeatureBase featureLUMINFO = luminaireProductionDM.ECGDescriptions[0].Features.FirstOrDefault(x => x is FeatureLuminaireInfo);
-            FeatureLuminaireInfo featureLampPPulse = featureLUMINFO as FeatureLuminaireInfo;
+            FeatureLuminaireInfo featureLuminaireInfo = featureLUMINFO as FeatureLuminaireInfo;
 
-            if (featureLampPPulse != null)
+            if (featureLuminaireInfo != null)
             {
-                featureLampPPulse.Programming = true;
+                featureLuminaireInfo.Programming = true;
                 programParameterClipped = false;
 
                 if (IsDirectProgrammingEnabled)
@@ -1330,7 +1330,7 @@ namespace ProgrammingAPI
                 {
                     // Vendor content is stored as hex bytes, not as a scaled number, which is why
                     // the hex check comes first in WriteParameter.
-                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLampPPulse.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLampPPulse.VendorSpecificContent.PropertyPgmName).Format.HexBytes.SetValue = value.ToString();
+                    luminaireProductionDM.ECGDescriptions[0].SubDevices.FirstOrDefault<SubDevice>(x => x.PgmName == featureLuminaireInfo.PgmName).PropertyList.FirstOrDefault<MPCProperty>(x => x.PgmName == featureLuminaireInfo.VendorSpecificContent.PropertyPgmName).Format.HexBytes.SetValue = value.ToString();
                 }
             }
             else
