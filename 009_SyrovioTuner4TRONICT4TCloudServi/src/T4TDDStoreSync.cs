@@ -348,9 +348,9 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
                 string webServiceURL = url + @"/ddstore/api/v1/ddfile/";
                 string appDDFilesPath = ApplicationConstants.ApplicationDDFilesPath;                
 
-                foreach (string ddFileRef1 in fileRefsToDownload)
+                foreach (string ddFileRef in fileRefsToDownload)
                 {
-                    string fileName = ddFileRef1.Substring(ddFileRef1.LastIndexOf('\\') + 1);
+                    string fileName = ddFileRef.Substring(ddFileRef.LastIndexOf('\\') + 1);
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         string ddFilePath = Path.Combine(appDDFilesPath, fileName);
@@ -392,17 +392,17 @@ namespace Syrovio.Tuner4TRONIC.T4TCloudServices
             {
                 string webServiceURL = url + @"/ddstore/api/v1/pictures/";
                 string appImagePath = ApplicationConstants.ApplicationDeviceImagePath;                
-                foreach (string picRef1 in picRefsToDownload)
+                foreach (string picRef in picRefsToDownload)
                 {
-                    if (!string.IsNullOrEmpty(picRef1))
+                    if (!string.IsNullOrEmpty(picRef))
                     {
-                        string path = Path.Combine(appImagePath, picRef1);
+                        string path = Path.Combine(appImagePath, picRef);
                         if (!IsPathInsideFolder(appImagePath, path))
                         {
                             continue;
                         }
 
-                        string webRef = webServiceURL + picRef1;
+                        string webRef = webServiceURL + picRef;
                         using (WebClient client = new WebClient())
                         {
                             Stream stream = client.OpenRead(webRef);
