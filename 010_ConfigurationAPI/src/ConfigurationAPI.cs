@@ -195,12 +195,10 @@ namespace ConfigurationAPI
                     ecgdeviceDetails.DLLECGMetadata.GTIN = matchedECG.MetaData.GTIN;
                     ecgdeviceDetails.DLLECGMetadata.HW_Major = matchedECG.MetaData.HW_Major;
                     ecgdeviceDetails.DLLECGMetadata.FW_Major = matchedECG.MetaData.FW_Major;
-                    /*Task Id 62162: Client  Provide GTIN AS DATA INPUT DD:CR_OpenQ_v2.3.2
-                    Added GTIN Description field for populating GTIN,FW,HW Field*/
+                    /*Added GTIN Description field for populating GTIN,FW,HW Field*/
                     ecgdeviceDetails.DLLECGMetadata.DeviceDescription = matchedECG.MetaData.DeviceDescription;
                     ecgdeviceDetails.DLLECGMetadata.DeviceTypeName = matchedECG.MetaData.DeviceTypeName;
                 }
-                /*Task 81128:	DLL API - Checking for Configuration to Multi-level-lock and Multi-level sets (Software Changes needed for API)*/
                 if (ecgDescription.SubDevices.Any(x => x.PgmName == "TWA-0"))
                 {
                     // The LED module types must be loaded before any LED module ID is resolved
@@ -208,7 +206,6 @@ namespace ConfigurationAPI
                     TWLEDModuleBL.Instance.LoadLEDModuleTypesFromXMLFile();
                 }
 
-                //Task 78844: 	Client - Checking for Configuration to Multi-level-lock and Multi-level sets
                 string luminaireInfoFileName = Path.Combine(ApplicationConstants.ApplicationExecutablePath, "Luminaire Info", "LuminaireInfo.xml");
                 if (!string.IsNullOrWhiteSpace(luminaireInfoFileName) && File.Exists(luminaireInfoFileName))
                 {
@@ -254,14 +251,12 @@ namespace ConfigurationAPI
                     // Enum.Parse throws when the first key part is not a FeatureOrder name; the
                     // catch below then turns that into Failed.
                     ApplicationConstants.FeatureOrder featureOrder = (ApplicationConstants.FeatureOrder)Enum.Parse(typeof(ApplicationConstants.FeatureOrder), propName[0]);
-                    /*Task 84428 API - Support for Multiple instance control Gears (Soft Group,Sunrise and Sunset Controls)*/
                     FeatureBase feature = ecgDescription.Features.FirstOrDefault(x => x.FeatureOrder == (int)featureOrder);
 
                     Type featureType = feature.GetType();
 
                     Dictionary<string, PropertyValues> ecgProperties = new Dictionary<string, PropertyValues>();
 
-                    //Task 82196: Luminaire Product Data not getting loaded
                     PropertyInfo[] featurePropInfos = featureType.GetProperties(BindingFlags.Public | BindingFlags.Instance);
 
                     if (feature is FeatureLuminaireInfo)
@@ -309,7 +304,6 @@ namespace ConfigurationAPI
                     }
                     else if (feature is FeatureTunableWhiteAdvanced)
                     {
-                        //Task 81128:	DLL API - Checking for Configuration to Multi-level-lock and Multi-level sets (Software Changes needed for API)
                         featureTunableWhiteAdvanced = (FeatureTunableWhiteAdvanced)ecgDescription.Features.FirstOrDefault(x => x.FeatureOrder == (int)featureOrder);
                         PropertyInfo ledModuleIDProperty = GetProgrammableDLLProperties(featurePropInfos, feature);
 
@@ -365,7 +359,6 @@ namespace ConfigurationAPI
                         {
                             foreach (Type interfaceType in propInfo.PropertyType.GetInterfaces())
                             {
-                                /*Task 84428	API - Support for Multiple instance control Gears (Soft Group,Sunrise and Sunset Controls)*/
                                 if (interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>))
                                 {
                                     var value = propInfo.GetValue(feature, null);
@@ -395,7 +388,6 @@ namespace ConfigurationAPI
                 // selection.
                 UpdatedTheLEDModuleValuesBasedOnSelectedLEDModuleID(featureTunableWhiteAdvanced, isCurrentLEDModuleIsChanged);
 
-                //Task 78527: Parameter View for features in the MP Client
                 //To update the guard rail based on changed configurations for features
                 MPCFeatureMapper.UpdateSubdevice(luminaire);
                 return ApplicationConstants.ReturnCode.Success;
@@ -415,8 +407,6 @@ namespace ConfigurationAPI
         /// <returns>generated DALI command stream in CSV format</returns>
         public static string GenerateDaliCommandStreamAsCSV()
         {
-            //Task 81124:	OCA - Generation of MSK and PSD, if MSK subdevice is not available in ECG description:
-            //Task 83262:	OCA - DALI message generation not working
             StringBuilder daliCmdStream = new StringBuilder();
             try
             {
@@ -493,8 +483,6 @@ namespace ConfigurationAPI
         /// <returns>generated DALI query command stream in CSV format</returns>
         public static string GenerateDaliCommandStreamForRead()
         {
-            //Task 81124:	OCA - Generation of MSK and PSD, if MSK subdevice is not available in ECG description:
-            //Task 83262:	OCA - DALI message generation not working
             StringBuilder daliCmdStream = new StringBuilder();
             try
             {
@@ -736,11 +724,9 @@ namespace ConfigurationAPI
         /// <returns>get list of instance based on the sub device name</returns>
         private static List<KeyValuePair<int, FeatureBase>> GetInstanceValue(FeatureBase feature, ECGDescription ecgDescription)
         {
-            //Task 90902:	INFO-0, EMERGENCY-0, ConstLum-0 can also have the instances in the UI
+            //INFO-0, EMERGENCY-0, ConstLum-0 can also have the instances in the UI
             List<KeyValuePair<int, FeatureBase>> ResultSet = new List<KeyValuePair<int, FeatureBase>>();
             var subDevice = ecgDescription.SubDevices.FirstOrDefault(x => x.PgmName == feature.SubDevicePgmName);
-            /*Task 84428	API - Support for Multiple instance control Gears (Soft Group,Sunrise and Sunset Controls)*/
-            //Added DALI to Fix Task ID 84794
             if ((subDevice != null && subDevice.IsMultipleInstanceSupported)||MultipleInstanceSupportedFeatures.Any(x=> x.Equals(feature.SubDevicePgmName)))
             {
                 foreach (KeyValuePair<int, FeatureBase> pair in GetListOfMultipleInstancesofFeature(feature))
@@ -783,10 +769,8 @@ namespace ConfigurationAPI
             Type featureType = extractedfeature.GetType();
             Dictionary<string, PropertyValues> ecgProperties = new Dictionary<string, PropertyValues>();
 
-            //Task 82196: Luminaire Product Data not getting loaded
             PropertyInfo[] featurePropInfos = featureType.GetProperties(BindingFlags.Public | BindingFlags.Instance);
             
-            // Task Id:84429 API - Checking for Configuration to Multi-level-lock and Multi-level(Software Changes needed for API)
             if (extractedfeature is FeatureLuminaireInfo)
             {
                 PropertyInfo luminaireInfoTypeToBeExtracted = GetProgrammableDLLProperties(featurePropInfos, extractedfeature);
@@ -857,14 +841,13 @@ namespace ConfigurationAPI
 
                         if (featurePropertyInfo.GetCustomAttributes(false).Any(x => x.GetType() == typeof(ProgrammableDLLParameterAttribute)))
                         {
-                            /* CR#80171: MP Client shall provide option to check the setting 
+                            /* MP Client shall provide option to check the setting 
                             support available in the device. */
 
                             if (featurePropertyInfo != null)
                             {
                                 dynamic value = null;
 
-                                //Task 84429	API - Checking for Configuration to Multi-level-lock and Multi-level 
                                 //To get the LuminaireInfo attributes, at the first time from featurePropertyInfo and later from luminaireInfoObjectType.
                                 if (extractedfeature is FeatureLuminaireInfo && typeToBeExtractedToGetPropertiesToBeDisplayed != null)
                                 {
@@ -978,7 +961,6 @@ namespace ConfigurationAPI
         /// </summary>
         /// <param name="extractedfeature">extracted feature object</param>
         /// <returns>list of feature values key pair representing the instance of features</returns>
-        /// Task 84428	Multiple instance of features
         private static List<KeyValuePair<int, FeatureBase>> GetListOfMultipleInstancesofFeature(FeatureBase extractedfeature)
         {
             int index = 0;
@@ -1093,7 +1075,6 @@ namespace ConfigurationAPI
                         {
                             foreach (Type interfaceType in propInfo.PropertyType.GetInterfaces())
                             {
-                                /*Task 84428	API - Support for Multiple instance control Gears (Soft Group,Sunrise and Sunset Controls)*/
                                 if (interfaceType.IsGenericType && interfaceType.GetGenericTypeDefinition() == typeof(IList<>))
                                 {
                                     var luminaireInfo = propInfo.GetValue(feature, null);
@@ -1108,7 +1089,6 @@ namespace ConfigurationAPI
                                             //Parse the specific luminaire info to get the value.
                                             int luminaireInfoParsedValue = Convert.ToInt16(tempString[1]);
                                             dynamic property = ((IList)luminaireInfo)[luminaireInfoParsedValue - 1];
-                                            /*Task 84429	API - Checking for Configuration to Multi-level-lock and Multi-level*/
                                             property.Value = programmableproperty.Value.SetValue;
                                         }
                                     }
@@ -1119,7 +1099,7 @@ namespace ConfigurationAPI
                 }
                 else
                 {
-                    /* CR#80171: MP Client shall provide option to check the
+                    /* MP Client shall provide option to check the
                     setting support available in the device. */
                     if (featurePropertyInfo.GetCustomAttributes(false).Count() > 0)
                     {
@@ -1129,7 +1109,6 @@ namespace ConfigurationAPI
                             {
                                 dynamic propertyObject = null;
 
-                                //Task 84429	API - Checking for Configuration to Multi-level-lock and Multi-level
                                 //To get the LuminaireInfo attributes, at the first time from featurePropertyInfo and later from luminaireInfoObjectType.
                                 if (feature is FeatureLuminaireInfo && luminaireInfoTypeToBeUpdate != null)
                                 {
@@ -1144,7 +1123,6 @@ namespace ConfigurationAPI
                                 //Updates the TunableWhiteAdvanced LEDModuleID to the current TWLEDModule update framework
                                 if (propertyObject.PropertyPgmName == "TWA-0:LEDModuleID")
                                 {
-                                    //Task 81128:	DLL API - Checking for Configuration to Multi-level-lock and Multi-level sets (Software Changes needed for API)
                                     if (programmableproperty.Value.SetValue.ToString().ToUpperInvariant().Contains("O-"))
                                     {
                                         // A value containing "O-" carries the module ID after its
@@ -1219,7 +1197,6 @@ namespace ConfigurationAPI
         /// </summary>
         /// <param name="featureTunableWhiteAdvanced">The sortable observable collection.</param>
         /// <param name="isNewLEDModuleSelected">The sortable observable collection.</param>
-        /// Task 81128:	DLL API - Checking for Configuration to Multi-level-lock and Multi-level sets (Software Changes needed for API)
         private static void UpdatedTheLEDModuleValuesBasedOnSelectedLEDModuleID(FeatureTunableWhiteAdvanced featureTunableWhiteAdvanced, bool isNewLEDModuleSelected)
         {
             if (featureTunableWhiteAdvanced != null && featureTunableWhiteAdvanced.SelectedLEDModule != null)
@@ -1231,9 +1208,7 @@ namespace ConfigurationAPI
                 }
                 else if (!isNewLEDModuleSelected)
                 {
-                    /*Task 81128:	DLL API - Checking for Configuration to Multi-level-lock and Multi-level sets (Software Changes needed for API)
-                     on selection of LED module the guard rail validation doesnot handelled
-                     / Task 85302:	OCA - Tunable White Advanced - Led protection issue and MP Client halting issue during entry of Mod current threshold low and high*/
+                    /* on selection of LED module the guard rail validation doesnot handelled */
                     TunableWhiteAdvanced.GetModuleOperatingParamsCalculatedValueBasedOnLedModuleParameters(featureTunableWhiteAdvanced, featureTunableWhiteAdvanced.TWAdvancedCalculationHelper);
                 }
             }
