@@ -1106,7 +1106,7 @@ namespace LORNEBEX
         {
           if (nWaitTime == 0u)
             {
-              nWaitTime = 4294967295u;
+              nWaitTime = uint.MaxValue;
             }
           return ((Module1.WaitForSingleObject(m_hMutex, nWaitTime) == 0u) ? (byte)1 : (byte)0) == 1;
         }
