@@ -301,7 +301,7 @@ namespace NFCBaseLib.NfcReader {
     private void ReportError(int errorCode, int blockAddress = -1) {      
         _lastErrorCode = errorCode;
 
-      if (errorCode == 0) {
+      if (errorCode == StatusOk) {
         return;
       }
 
