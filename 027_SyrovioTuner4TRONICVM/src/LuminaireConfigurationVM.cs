@@ -1966,7 +1966,6 @@ namespace Syrovio.Tuner4TRONIC.VM
 
                 foreach (ECGDescription ecgDescriptionCurrentObject in luminaireConfiguration.ECGDescriptions)
                 {
-                    // Bug 1714
                     // Checking whether DeviceType is always 0 for DDF Files
                     if (ecgDescriptionCurrentObject.DaliProperties != null && ecgDescriptionCurrentObject.DaliProperties.PropertyList != null)
                     {
@@ -2403,7 +2402,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                             ECGConfigurationVM ecgConfigVM = this.ecgVMCollections.FirstOrDefault(x => x.ECGDescription.Equals(ecgDescription));
                             this.ecgVMCollections.Remove(ecgConfigVM);
                             isECGModified = true;
-                            //// BUG #2041: While Adding a new ECG from LuminaireInfo dialog all the ecg are not preserving original properties
+                            //// While Adding a new ECG from LuminaireInfo dialog all the ecg are not preserving original properties
                             this.luminaireConfigurationDM.ECGDescriptions.Add(ecgDescriptionVM.ECGDescription);
                         }
                         else

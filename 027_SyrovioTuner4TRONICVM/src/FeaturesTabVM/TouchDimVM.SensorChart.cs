@@ -334,7 +334,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 temp = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
                         .Select(dl => dl.LinearOutput)
                         .FirstOrDefault();
-                //#5293: if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
+                // if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
                 double tempDisplay;
                 // Numeric values below 1 keep one decimal and others are rounded to whole numbers.
                 // For example, "0.46" becomes "0.5" and "12.6" becomes "13". Non-numeric text such
@@ -358,7 +358,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 temp = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
                     .Select(dl => dl.LogOutput)
                     .FirstOrDefault();
-                //#5293: if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
+                // if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
                 double tempDisplay;
                 if (double.TryParse(temp, out tempDisplay))
                 {
@@ -428,7 +428,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 temp = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
                         .Select(dl => dl.LinearOutput)
                         .FirstOrDefault();
-                //#5293: if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
+                // if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
                 double tempDisplay;
                 if (double.TryParse(temp, out tempDisplay))
                 {
@@ -449,7 +449,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 temp = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
                     .Select(dl => dl.LogOutput)
                     .FirstOrDefault();
-                //#5293: if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
+                // if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
                 double tempDisplay;
                 if (double.TryParse(temp, out tempDisplay))
                 {
