@@ -93,7 +93,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
             {
                 PrintDialog dlg = new PrintDialog();
                 // ShowDialog returns a nullable bool, and a null result is treated as a cancel.
-                if ((bool)dlg.ShowDialog().GetValueOrDefault())
+                if (dlg.ShowDialog().GetValueOrDefault())
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
                     PrintCapabilities capabilities = dlg.PrintQueue.GetPrintCapabilities(dlg.PrintTicket);

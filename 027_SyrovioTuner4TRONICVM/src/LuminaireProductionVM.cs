@@ -2469,7 +2469,7 @@ namespace Syrovio.Tuner4TRONIC.VM
                 // Requires a loaded model with at least one ECG. The first ECG and the first
                 // image, if any, feed the summary header.
                 this.summaryVM = new SummaryVM(this.luminaireProductionDM,
-                                this.luminaireproductionFilepath as string,
+                                this.luminaireproductionFilepath,
                                 this.luminaireProductionDM.ECGDescriptions[0],
                                 this.luminaireProductionDM.ECGDescriptions[0],
                                 this.EcgImage[0],
@@ -2480,7 +2480,7 @@ namespace Syrovio.Tuner4TRONIC.VM
             else
             {
                 this.summaryVM = new SummaryVM(this.luminaireProductionDM,
-                                this.luminaireproductionFilepath as string,
+                                this.luminaireproductionFilepath,
                                 this.luminaireProductionDM.ECGDescriptions[0],
                                 this.luminaireProductionDM.ECGDescriptions[0],
                                 string.Empty,

@@ -79,7 +79,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR2,
-                        OutputLevel = Convert.ToDouble(SOutputLevel1),
+                        OutputLevel = SOutputLevel1,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
                         IsTodaysValue = selSchedulesValue.DTScheduleTimeSR2.Hour >= 12
@@ -91,7 +91,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR2,
-                        OutputLevel = Convert.ToDouble(SOutputLevel1),
+                        OutputLevel = SOutputLevel1,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
                         ScaleValueOfTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR2),
                         IsTodaysValue = true
@@ -103,7 +103,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR2,
-                        OutputLevel = Convert.ToDouble(SOutputLevel1),
+                        OutputLevel = SOutputLevel1,
                         OperatingTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR2),
                         ScaleValueOfTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR2),
                         IsTodaysValue = true
@@ -115,7 +115,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR3,
-                        OutputLevel = Convert.ToDouble(SOutputLevel2),
+                        OutputLevel = SOutputLevel2,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
                         IsTodaysValue = selSchedulesValue.DTScheduleTimeSR3.Hour >= 12
@@ -127,7 +127,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR3,
-                        OutputLevel = Convert.ToDouble(SOutputLevel2),
+                        OutputLevel = SOutputLevel2,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
                         ScaleValueOfTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR3),
                         IsTodaysValue = true
@@ -139,7 +139,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR3,
-                        OutputLevel = Convert.ToDouble(SOutputLevel2),
+                        OutputLevel = SOutputLevel2,
                         OperatingTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR3),
                         ScaleValueOfTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR3),
                         IsTodaysValue = true
@@ -151,7 +151,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR4,
-                        OutputLevel = Convert.ToDouble(SOutputLevel3),
+                        OutputLevel = SOutputLevel3,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
                         IsTodaysValue = selSchedulesValue.DTScheduleTimeSR4.Hour >= 12
@@ -163,7 +163,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR4,
-                        OutputLevel = Convert.ToDouble(SOutputLevel3),
+                        OutputLevel = SOutputLevel3,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
                         ScaleValueOfTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR4),
                         IsTodaysValue = true
@@ -175,7 +175,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR4,
-                        OutputLevel = Convert.ToDouble(SOutputLevel3),
+                        OutputLevel = SOutputLevel3,
                         OperatingTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR4),
                         ScaleValueOfTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR4),
                         IsTodaysValue = true
@@ -188,7 +188,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR5,
-                        OutputLevel = Convert.ToDouble(SOutputLevel4),
+                        OutputLevel = SOutputLevel4,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
                         IsTodaysValue = selSchedulesValue.DTScheduleTimeSR5.Hour >= 12
@@ -200,7 +200,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR5,
-                        OutputLevel = Convert.ToDouble(SOutputLevel4),
+                        OutputLevel = SOutputLevel4,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
                         ScaleValueOfTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleTimeSR5),
                         IsTodaysValue = true
@@ -212,7 +212,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleTimeSR5,
-                        OutputLevel = Convert.ToDouble(SOutputLevel4),
+                        OutputLevel = SOutputLevel4,
                         OperatingTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR5),
                         ScaleValueOfTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleTimeSR5),
                         IsTodaysValue = true
@@ -224,7 +224,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleSunRise,
-                        OutputLevel = Convert.ToDouble(SOutputLevel5),
+                        OutputLevel = SOutputLevel5,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleSunRise),
                         ScaleValueOfTime = Common.Extension.ADTimeToDouble(selSchedulesValue.DTScheduleSunRise),
                         IsTodaysValue = selSchedulesValue.DTScheduleSunRise.Hour >= 12
@@ -236,7 +236,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleSunRise,
-                        OutputLevel = Convert.ToDouble(SOutputLevel5),
+                        OutputLevel = SOutputLevel5,
                         OperatingTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleSunRise),
                         ScaleValueOfTime = Common.Extension.TimeToDouble(selSchedulesValue.DTScheduleSunRise),
                         IsTodaysValue = true
@@ -248,7 +248,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     {
                         ErrorId = 0,
                         Value = selSchedulesValue.DTScheduleSunRise,
-                        OutputLevel = Convert.ToDouble(SOutputLevel5),
+                        OutputLevel = SOutputLevel5,
                         OperatingTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleSunRise),
                         ScaleValueOfTime = Common.Extension.CalculateScaleValueinSDTriggeredMode(selSchedulesValue.DTScheduleSunRise),
                         IsTodaysValue = true

@@ -644,10 +644,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     }
 
                     // Group states are read back from the feature after every set. This lets a
-                    // declined or repeated selection still refresh the alerts. The cast assumes
+                    // declined or repeated selection still refresh the alerts. The calls assume
                     // objfeatureAstroDim4Dim is set whenever Is4DIMType is true.
-                    this.grpBoxSchedule = ((FeatureAstroDim4Dim)this.objfeatureAstroDim4Dim).GetGroupState(() => this.SelectedAstroDimSubMode);
-                    this.grpBoxReferenceSchedule = ((FeatureAstroDim4Dim)this.objfeatureAstroDim4Dim).GetGroupState(() => this.RSOutputLevel1);
+                    this.grpBoxSchedule = this.objfeatureAstroDim4Dim.GetGroupState(() => this.SelectedAstroDimSubMode);
+                    this.grpBoxReferenceSchedule = this.objfeatureAstroDim4Dim.GetGroupState(() => this.RSOutputLevel1);
                     RaisePropertyChanged(() => this.ScheduleGroupStatus);
                     RaisePropertyChanged(() => this.ReferenceScheduleGroupStatus);
                     // This is raised after the group states are replaced, so bindings re-read the
@@ -663,7 +663,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     RaisePropertyChanged(() => this.SelectedAstroDimSubMode);
                     // Only the reference-schedule state is refreshed here. ScheduleGroupStatus is
                     // raised but keeps its previous grpBoxSchedule object.
-                    this.grpBoxReferenceSchedule = ((FeatureAstroDim3Dim)this.objfeatureAstroDim3Dim).GetGroupState(() => this.RSOutputLevel1);
+                    this.grpBoxReferenceSchedule = this.objfeatureAstroDim3Dim.GetGroupState(() => this.RSOutputLevel1);
                     RaisePropertyChanged(() => this.ScheduleGroupStatus);
                     RaisePropertyChanged(() => this.ReferenceScheduleGroupStatus);
                     GetFeatureState(this.objfeatureAstroDim3Dim);

@@ -149,7 +149,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         // The current level is first turned into a DALI value using the new curve.
                         // The displayed level is then rounded back from the table's log column, so
                         // it snaps to the nearest level the table can give.
-                        featureDimming.DimmingLevel.Value = (int)DataModelHelper.Instance.GetDALIValueFromLevel(minimumDimmingLevel);
+                        featureDimming.DimmingLevel.Value = DataModelHelper.Instance.GetDALIValueFromLevel(minimumDimmingLevel);
                         minimumDimmingLevel = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == featureDimming.DimmingLevel.Value).FirstOrDefault()?.LogOutput));
                         // The allowed list depends on the curve, so it has to be rebuilt after
                         // every curve change.
@@ -157,7 +157,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     }
                     else
                     {
-                        featureDimming.DimmingLevel.Value = (int)DataModelHelper.Instance.GetDALIValueFromLevelForLinearDimmingCurve(minimumDimmingLevel);
+                        featureDimming.DimmingLevel.Value = DataModelHelper.Instance.GetDALIValueFromLevelForLinearDimmingCurve(minimumDimmingLevel);
                         minimumDimmingLevel = Math.Round(Convert.ToDouble(DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == featureDimming.DimmingLevel.Value).FirstOrDefault()?.LinearOutput));
                         MinimumDimmingLevelValues = GetMinimumDimmingLevelList(featureDimming.DimmingLevel.IsOffSupported, featureDimming.DimmingLevel.Off, featureDimming.DimmingLevel.MinValue, featureDimming.DimmingLevel.MaxValue, featureDimming.DimmingCurve.Value);
                     }
@@ -188,11 +188,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     if (featureDimming.DimmingCurve.Value == 0)
                     {
-                        featureDimming.DimmingLevel.Value = (int)DataModelHelper.Instance.GetDALIValueFromLevel(minimumDimmingLevel);
+                        featureDimming.DimmingLevel.Value = DataModelHelper.Instance.GetDALIValueFromLevel(minimumDimmingLevel);
                     }
                     else
                     {
-                        featureDimming.DimmingLevel.Value = (int)DataModelHelper.Instance.GetDALIValueFromLevelForLinearDimmingCurve(minimumDimmingLevel);
+                        featureDimming.DimmingLevel.Value = DataModelHelper.Instance.GetDALIValueFromLevelForLinearDimmingCurve(minimumDimmingLevel);
                     }
                 }
                 RaisePropertyChanged(() => this.MinimumDimmingLevel);

@@ -289,7 +289,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 selectedLongitudeMax = selectedLocation.LongitudeMaxValue;
                 // The time zone offset is cast to double, so the stored offset type must convert
                 // to double.
-                selectedOffset = (double)selectedLocation.Timezone.Offset;
+                selectedOffset = selectedLocation.Timezone.Offset;
                 selectedTimeZone = selectedLocation.Timezone.DisplayUTC;
                 RaisePropertyChanged(() => SelectedLatitude);
                 RaisePropertyChanged(() => SelectedLongitude);
@@ -323,7 +323,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 selectedLongitude = selectedLocation.Longitude.DisplayValue;
                 selectedLongitudeMin = selectedLocation.LongitudeMinValue;
                 selectedLongitudeMax = selectedLocation.LongitudeMaxValue;
-                selectedOffset = (double)selectedLocation.Timezone.Offset;
+                selectedOffset = selectedLocation.Timezone.Offset;
                 selectedTimeZone = selectedLocation.Timezone.DisplayUTC;
                 RaisePropertyChanged(() => SelectedLatitude);
                 RaisePropertyChanged(() => SelectedLongitude);

@@ -267,7 +267,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     // The field is refreshed from the data model on every read, so a change made
                     // directly on the model shows up without going through the setter.
-                    this.lampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh((int)this.featureLampOperatingTime.LampOperatingTime.Value);
+                    this.lampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh(this.featureLampOperatingTime.LampOperatingTime.Value);
                 }
 
                 return this.lampOperatingTime;
@@ -286,7 +286,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // The field is read back from the stored minutes rather than set from the
                     // input, so the shown value always matches what the conversion round trip
                     // produces.
-                    this.lampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh((int)this.featureLampOperatingTime.LampOperatingTime.Value);
+                    this.lampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh(this.featureLampOperatingTime.LampOperatingTime.Value);
                 }
 
                 // The change notification is raised even when the input was rejected, so the
@@ -360,7 +360,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             // This goes through the setter, so loading also logs a user action and recomputes the
             // group and feature state. The minutes are converted to the UI unit here and converted
             // back inside the setter.
-            this.LampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh((int)this.featureLampOperatingTime.LampOperatingTime.Value);
+            this.LampOperatingTime = DataModelHelper.Instance.ConvertLOTMinToKh(this.featureLampOperatingTime.LampOperatingTime.Value);
 
             if (this.featureLampOperatingTime.LampOperatingTime != null)
             {

@@ -164,7 +164,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 StandByDaliLevel = featureTDCF.TDDaliMinLevel.Value;
                 // The standby ceiling is the lower of the feature's own maximum and the driver's
                 // max level. For example, a maximum of 254 with MaxLevel 200 gives 200.
-                StandByDaliLevelMax = Math.Min(featureTDCF.TDDaliMinLevel.MaxValue, (int)featureDS.MaxLevel.Value);
+                StandByDaliLevelMax = Math.Min(featureTDCF.TDDaliMinLevel.MaxValue, featureDS.MaxLevel.Value);
                 // The state is evaluated only after the value and both bounds are set.
                 StandByDaliLevelForeground = featureTDCF.GetPropertyState(() => StandByDaliLevel);
             }

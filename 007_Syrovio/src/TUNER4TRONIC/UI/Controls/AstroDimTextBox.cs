@@ -109,7 +109,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         /// </summary>
         public object DataList
         {
-            get { return (object)GetValue(DataListProperty); }
+            get { return GetValue(DataListProperty); }
             set { SetValue(DataListProperty, value); }
         }
 
@@ -145,7 +145,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
         /// </summary>
         public object Value
         {
-            get { return (object)GetValue(ValueProperty); }
+            get { return GetValue(ValueProperty); }
             set
             {
                 // A DateTime keeps only its time of day and is moved onto the date of

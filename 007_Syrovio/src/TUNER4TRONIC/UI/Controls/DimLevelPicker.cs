@@ -59,7 +59,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                 {
                     DimLevelPicker nicCntrl = (obj as DimLevelPicker);
                     RoutedPropertyChangedEventArgs<decimal> newArgs = new RoutedPropertyChangedEventArgs<decimal>(
-                        (decimal)(Convert.ToDecimal(args.OldValue)), (decimal)(Convert.ToDecimal(args.NewValue)), ValueChangedEvent);
+                        Convert.ToDecimal(args.OldValue), Convert.ToDecimal(args.NewValue), ValueChangedEvent);
                     nicCntrl.RaiseEvent(newArgs);
                     // DisplayValue follows every Value change through Converter. A converter that
                     // returns a non-string gives null here, and DisplayValue's coercion replaces
@@ -151,7 +151,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 DimLevelPicker nicCntrl = (obj as DimLevelPicker);
                 RoutedPropertyChangedEventArgs<decimal> newArgs = new RoutedPropertyChangedEventArgs<decimal>(
-                    (decimal)(Convert.ToDecimal(args.OldValue)), (decimal)(Convert.ToDecimal(args.NewValue)), SmallIncrementChangedEvent);
+                    Convert.ToDecimal(args.OldValue), Convert.ToDecimal(args.NewValue), SmallIncrementChangedEvent);
                 nicCntrl.RaiseEvent(newArgs);
             },
             (element, value) =>
@@ -172,7 +172,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 DimLevelPicker nicCntrl = (obj as DimLevelPicker);
                 RoutedPropertyChangedEventArgs<decimal> newArgs = new RoutedPropertyChangedEventArgs<decimal>(
-                    (decimal)(Convert.ToDecimal(args.OldValue)), (decimal)(Convert.ToDecimal(args.NewValue)), LargeIncrementChangedEvent);
+                    Convert.ToDecimal(args.OldValue), Convert.ToDecimal(args.NewValue), LargeIncrementChangedEvent);
                 nicCntrl.RaiseEvent(newArgs);
             },
             (element, value) =>
@@ -191,7 +191,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 DimLevelPicker nicCntrl = (DimLevelPicker)obj;
                 RoutedPropertyChangedEventArgs<decimal> newArgs = new RoutedPropertyChangedEventArgs<decimal>(
-                    (decimal)(Convert.ToDecimal(args.OldValue)), (decimal)(Convert.ToDecimal(args.NewValue)), MinimalValueChangedEvent);
+                    Convert.ToDecimal(args.OldValue), Convert.ToDecimal(args.NewValue), MinimalValueChangedEvent);
                 nicCntrl.RaiseEvent(newArgs);
                 // Changing either bound revalidates at once. A Value outside the new range turns
                 // the border red, and equal bounds disable the control.
@@ -216,7 +216,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             {
                 DimLevelPicker nicCntrl = (DimLevelPicker)obj;
                 RoutedPropertyChangedEventArgs<decimal> newArgs = new RoutedPropertyChangedEventArgs<decimal>(
-                    (decimal)(Convert.ToDecimal(args.OldValue)), (decimal)(Convert.ToDecimal(args.NewValue)), MaximalValueChangedEvent);
+                    Convert.ToDecimal(args.OldValue), Convert.ToDecimal(args.NewValue), MaximalValueChangedEvent);
                 nicCntrl.RaiseEvent(newArgs);
                 nicCntrl.ValidateRangeIfControlIsEnabled();
             },
