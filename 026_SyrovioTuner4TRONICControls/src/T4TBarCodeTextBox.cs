@@ -121,8 +121,7 @@ namespace Syrovio.Tuner4TRONIC.Controls
                 {
                     // GetLineText includes the line's trailing line break, so CR and LF are
                     // trimmed off.
-                    var temp = this.GetLineText(0).Trim('\r', '\n');
-                    this.Text = temp;
+                    this.Text = this.GetLineText(0).Trim('\r', '\n');
                     this.Select(this.Text.Length, 0);
                 }
             }

@@ -271,12 +271,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         private int GetDimStartTimeInMinutes(DateTime time2)
         {
             TimeSpan baseValue = new TimeSpan(0, 0, 0);
-            DateTime myTime = time2;
 
             // The result is virtual midnight (shifted by Midnightshift) minus time2. It is
             // positive when time2 falls before virtual midnight, e.g. 22:30 against 00:00 gives
             // 90.
-            baseValue = DataModelHelper.Instance.GetVirtualMidnight(this.ECGLocation.Midnightshift) - myTime;
+            baseValue = DataModelHelper.Instance.GetVirtualMidnight(this.ECGLocation.Midnightshift) - time2;
             return Convert.ToInt32(baseValue.TotalMinutes);
         }
 

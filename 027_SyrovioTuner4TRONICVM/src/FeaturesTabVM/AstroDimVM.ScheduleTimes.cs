@@ -111,11 +111,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // lower bound. Time2 must stay below Time3.
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.realMidnightTime, this.RSTimeBasedTime3))
                 {
-                    DateTime SchedulerTimeBasedTime2RS2 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, DateTime.Parse("00:00"), this.RSTimeBasedTime3, this.rstimeBasedTime2);
-
                     // When the entry is rejected, nothing is raised, so a bound control keeps
                     // showing the rejected text until it refreshes.
-                    this.rstimeBasedTime2 = SchedulerTimeBasedTime2RS2;
+                    this.rstimeBasedTime2 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, DateTime.Parse("00:00"), this.RSTimeBasedTime3, this.rstimeBasedTime2);
                     this.RaisePropertyChanged(() => this.RSTimeBasedTime2);
                     this.UpdateTimeBasedDimDurationToDataModel();
                 }
@@ -141,8 +139,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.RSTimeBasedTime2, this.RSTimeBasedTime4))
                 {
                     // Time Based Time3 Time
-                    DateTime SchedulerTimeBasedTime3RS3 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime2, this.RSTimeBasedTime4, this.rstimeBasedTime3);
-                    this.rstimeBasedTime3 = SchedulerTimeBasedTime3RS3;
+                    this.rstimeBasedTime3 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime2, this.RSTimeBasedTime4, this.rstimeBasedTime3);
                     this.RaisePropertyChanged(() => this.RSTimeBasedTime3);
                     this.UpdateTimeBasedDimDurationToDataModel();
                 }
@@ -167,8 +164,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.RSTimeBasedTime3, this.RSTimeBasedTime5))
                 {
                     // Time Based Time4 Time
-                    DateTime SchedulerTimeBasedTime4RS4 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime3, this.RSTimeBasedTime5, this.rstimeBasedTime4);
-                    this.rstimeBasedTime4 = SchedulerTimeBasedTime4RS4;
+                    this.rstimeBasedTime4 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime3, this.RSTimeBasedTime5, this.rstimeBasedTime4);
                     this.RaisePropertyChanged(() => this.RSTimeBasedTime4);
                     this.UpdateTimeBasedDimDurationToDataModel();
                 }
@@ -194,8 +190,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTB5TimeEntryIncreasing(value, this.RSTimeBasedTime4, DateTime.Parse("23:59")))
                 {
                     // Time Based Time5 Time
-                    DateTime SchedulerTimeBasedTime5RS5 = DataModelHelper.Instance.ValidateTBTimeStepIncrementTime5(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime4);
-                    this.rstimeBasedTime5 = SchedulerTimeBasedTime5RS5;
+                    this.rstimeBasedTime5 = DataModelHelper.Instance.ValidateTBTimeStepIncrementTime5(this.MinimumDiffrencesInTime, value, this.RSTimeBasedTime4);
                     this.RaisePropertyChanged(() => this.RSTimeBasedTime5);
                     this.UpdateTimeBasedDimDurationToDataModel();
                 }
@@ -223,8 +218,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.realMidnightTime, this.RSSDTriggeredTime4))
                 {
                     // Time Based Triggered Time3 Time
-                    DateTime SchedulerTimeBasedTriggeredTime3RS3 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, DateTime.Parse("00:00"), this.RSSDTriggeredTime4, this.rssdTriggeredTime3);
-                    this.rssdTriggeredTime3 = SchedulerTimeBasedTriggeredTime3RS3;
+                    this.rssdTriggeredTime3 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, DateTime.Parse("00:00"), this.RSSDTriggeredTime4, this.rssdTriggeredTime3);
                     this.RaisePropertyChanged(() => this.RSSDTriggeredTime3);
                     this.UpdateSDTriggeredBasedDimDurationToDataModel();
                 }
@@ -252,10 +246,9 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.RSSDTriggeredTime3, this.RSSDTriggeredTime5))
                 {
                     // Time Based Time4 Time
-                    DateTime SchedulerTimeBasedTriggeredTime4RS4 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSSDTriggeredTime3, this.RSSDTriggeredTime5, this.rssdTriggeredTime4);
                     // PropertyChanged is not raised inside the block. The unconditional raise
                     // after it covers both the accepted and the rejected case.
-                    this.rssdTriggeredTime4 = SchedulerTimeBasedTriggeredTime4RS4;
+                    this.rssdTriggeredTime4 = DataModelHelper.Instance.ValidateTBTimeStepIncrement(this.MinimumDiffrencesInTime, value, this.RSSDTriggeredTime3, this.RSSDTriggeredTime5, this.rssdTriggeredTime4);
                     this.UpdateSDTriggeredBasedDimDurationToDataModel();
                 }
 
@@ -282,8 +275,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (DataModelHelper.Instance.ValidateTBTimeEntryIncreasing(value, this.RSSDTriggeredTime4, DateTime.Parse("23:59")))
                 {
                     // Time Based Time5 Time
-                    DateTime SchedulerTimeBasedTriggeredTime5RS5 = DataModelHelper.Instance.ValidateTBTimeStepIncrementTime5(this.MinimumDiffrencesInTime, value, this.RSSDTriggeredTime4);
-                    this.rssdTriggeredTime5 = SchedulerTimeBasedTriggeredTime5RS5;
+                    this.rssdTriggeredTime5 = DataModelHelper.Instance.ValidateTBTimeStepIncrementTime5(this.MinimumDiffrencesInTime, value, this.RSSDTriggeredTime4);
                     this.UpdateSDTriggeredBasedDimDurationToDataModel();
                 }
 

@@ -216,18 +216,16 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 var location = new LocationParameters();
                 location.Latitude = (Latitude)latitude;
                 location.Longitude = (Longitude)longitude;
-                double temp_offset = offset;
                 // The UTC label is derived from the same offset that is stored in the time zone,
                 // so the label and the offset always agree.
-                location.Timezone = new UTCTimeZone(location.GetUTCFromOffset(temp_offset), temp_offset);
+                location.Timezone = new UTCTimeZone(location.GetUTCFromOffset(offset), offset);
                 if (is4DimType)
                 {
                     // For 4-dim devices a known place is taken only on exact coordinate equality;
                     // otherwise the shared "Customized" entry is used.
                     if (LocationList.Any(x => x.CoordinatesEquals(location)))
                     {
-                        var item = LocationList.Where(x => x.CoordinatesEquals(location)).FirstOrDefault();
-                        return item;
+                        return LocationList.Where(x => x.CoordinatesEquals(location)).FirstOrDefault();
                     }
                     else
                     {
@@ -239,7 +237,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         item.Latitude = location.Latitude;
                         item.Longitude = location.Longitude;
                         item.Timezone = location.Timezone;
-                        item.LocationImage = location.GetImageNameFromOffset(temp_offset);
+                        item.LocationImage = location.GetImageNameFromOffset(offset);
                         return item;
                     }
                 }
@@ -249,8 +247,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // snap to the first place in list order that counts as near.
                     if (LocationList.Any(x => x.AnyNearestCoordinates(location)))
                     {
-                        var item = LocationList.Where(x => x.AnyNearestCoordinates(location)).FirstOrDefault();
-                        return item;
+                        return LocationList.Where(x => x.AnyNearestCoordinates(location)).FirstOrDefault();
                     }
                     else
                     {
@@ -261,7 +258,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         item.Latitude = location.Latitude;
                         item.Longitude = location.Longitude;
                         item.Timezone = location.Timezone;
-                        item.LocationImage = location.GetImageNameFromOffset(temp_offset);
+                        item.LocationImage = location.GetImageNameFromOffset(offset);
                         return item;
                     }
                 }

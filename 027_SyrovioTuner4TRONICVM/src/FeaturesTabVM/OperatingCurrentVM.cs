@@ -1247,8 +1247,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             // The sender carries the busy/enable flag as a boxed bool. Any other sender type
             // throws an InvalidCastException.
-            var sen = (bool)sender;
-            this.IsEnabled = sen;
+            this.IsEnabled = (bool)sender;
             this.RaisePropertyChanged(() => this.Enabled);
         }
 
