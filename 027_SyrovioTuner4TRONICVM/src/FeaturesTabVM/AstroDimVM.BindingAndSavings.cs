@@ -370,7 +370,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             for (int day = 0; day < this.SchedulerList.Count; day++)
             {
                 DateTime dtTime2 = this.SchedulerList[day].DTScheduleTimeSR2, dtTime3 = this.SchedulerList[day].DTScheduleTimeSR3, dtTime4 = this.SchedulerList[day].DTScheduleTimeSR4, dtTime5 = this.SchedulerList[day].DTScheduleTimeSR5;
-                DateTime sunownTime = this.SchedulerList[day].DTScheduleSunSet, sunOnTime = this.SchedulerList[day].DTScheduleSunRise;
+                DateTime sunSetTime = this.SchedulerList[day].DTScheduleSunSet, sunRiseTime = this.SchedulerList[day].DTScheduleSunRise;
 
                 // Any switch point that falls before sunset is moved to sunset, so that no segment
                 // starts before the night does and the first segment never has a negative length.
@@ -419,14 +419,14 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
                 // The five segments span sunset, SR2, SR3, SR4, SR5 and sunrise in that order.
                 // Once clamped, they add up to the night length held in totalDurationOfDay.
-                double durationInSR1 = this.GetTimeInDoubleValue(dtTime2.Subtract(sunownTime));
+                double durationInSR1 = this.GetTimeInDoubleValue(dtTime2.Subtract(sunSetTime));
                 double durationInSR2 = this.GetTimeInDoubleValue(dtTime3.Subtract(dtTime2));
                 double durationInSR3 = this.GetTimeInDoubleValue(dtTime4.Subtract(dtTime3));
                 double durationInSR4 = this.GetTimeInDoubleValue(dtTime5.Subtract(dtTime4));
-                double durationInSR5 = this.GetTimeInDoubleValue(sunOnTime.Subtract(dtTime5));
+                double durationInSR5 = this.GetTimeInDoubleValue(sunRiseTime.Subtract(dtTime5));
                 // A zero night length here makes the division below yield infinity or NaN for that
                 // day.
-                double totalDurationOfDay = this.GetTimeInDoubleValue(sunOnTime.Subtract(sunownTime));
+                double totalDurationOfDay = this.GetTimeInDoubleValue(sunRiseTime.Subtract(sunSetTime));
 
                 // Each segment is weighted by how far its level sits below 100, and the sum is
                 // divided by night length times 100. The day's result is therefore a fraction from
@@ -453,24 +453,24 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 var dayLightSavingStartDate = new DateTime(DateTime.Now.Year, 3, 31, 0, 0, 0);
                 var dayLightSavingEndDate = new DateTime(DateTime.Now.Year, 10, 26, 0, 0, 0);
 
-                DateTime sunonTime = new DateTime(), sunownTime = new DateTime(), scheduleTimeSR2, scheduleTimeSR3, scheduleTimeSR4, scheduleTimeSR5; 
+                DateTime sunSetTime = new DateTime(), sunRiseTime = new DateTime(), scheduleTimeSR2, scheduleTimeSR3, scheduleTimeSR4, scheduleTimeSR5; 
 
                 TimeSpan timeFrame1 = new TimeSpan(), timeFrame2 = new TimeSpan(), timeFrame3 = new TimeSpan();
                 timeFrame1 = this.rstime3.Subtract(this.rstime2);
                 timeFrame2 = this.rstime4.Subtract(this.rstime3);
                 timeFrame3 = this.rstime5.Subtract(this.rstime4);
 
-                TimeSpan minute1 = new TimeSpan(), minute2 = new TimeSpan(), shiftFrame1 = new TimeSpan(), shiftFrame2 = new TimeSpan();
+                TimeSpan dimShift1 = new TimeSpan(), dimShift2 = new TimeSpan(), dimLength1 = new TimeSpan(), dimLength2 = new TimeSpan();
 
                 if (!this.Is4DIMType)
                 {
                     // A missing shift value counts as 0 minutes.
                     int shift1Value = this.objfeatureAstroDim3Dim.DimShift1 != null ? this.objfeatureAstroDim3Dim.DimShift1.Value : 0;
                     int shift2Value = this.objfeatureAstroDim3Dim.DimShift2 != null ? this.objfeatureAstroDim3Dim.DimShift2.Value : 0;
-                    minute1 = new TimeSpan(0, 0, shift1Value, 0, 0);
-                    minute2 = new TimeSpan(0, 0, shift2Value, 0, 0);
-                    shiftFrame1 = this.rstime5.Subtract(this.rstime2);
-                    shiftFrame2 = this.rstime4.Subtract(this.rstime3);
+                    dimShift1 = new TimeSpan(0, 0, shift1Value, 0, 0);
+                    dimShift2 = new TimeSpan(0, 0, shift2Value, 0, 0);
+                    dimLength1 = this.rstime5.Subtract(this.rstime2);
+                    dimLength2 = this.rstime4.Subtract(this.rstime3);
                 }
 
                 // Manual mode with sub mode 0 computes one chosen day from the manually entered
@@ -479,10 +479,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 if (this.IsManual && this.SelectedAstroDimSubMode == 0)
                 {
                     DateTime sunDate = new DateTime(DateTime.Now.Year, this.selectedMonth, this.SelectedDate);
-                    var sunday = this.mlscheduleTimeSR6.Subtract(this.mlscheduleTimeSR1);
+                    var nightLength = this.mlscheduleTimeSR6.Subtract(this.mlscheduleTimeSR1);
                     // The midpoint between the two manual times is passed on as the reference
-                    // point for the schedule, in the same way as timeInterval below.
-                    DateTime minuteSunday = this.mlscheduleTimeSR1.Add(new TimeSpan(sunday.Ticks / 2));
+                    // point for the schedule, in the same way as nightMidpoint below.
+                    DateTime nightMidpoint = this.mlscheduleTimeSR1.Add(new TimeSpan(nightLength.Ticks / 2));
                     TimeSpan dimStartTime = new TimeSpan();
                     if (this.Is4DIMType)
                     {
@@ -491,7 +491,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         dimStartTime = new TimeSpan(0, this.objfeatureAstroDim4Dim.DimStartTime.Value, 0);
                     }
                     
-                    DataModelHelper.Instance.CalculateScheduleValues(sunDate, this.Is4DIMType, this.mlscheduleTimeSR1, this.mlscheduleTimeSR6, shiftFrame1, shiftFrame2, minute1, minute2, minuteSunday, timeFrame1, timeFrame2, timeFrame3, dimStartTime, out scheduleTimeSR2, out scheduleTimeSR3, out scheduleTimeSR4, out scheduleTimeSR5);
+                    DataModelHelper.Instance.CalculateScheduleValues(sunDate, this.Is4DIMType, this.mlscheduleTimeSR1, this.mlscheduleTimeSR6, dimLength1, dimLength2, dimShift1, dimShift2, nightMidpoint, timeFrame1, timeFrame2, timeFrame3, dimStartTime, out scheduleTimeSR2, out scheduleTimeSR3, out scheduleTimeSR4, out scheduleTimeSR5);
 
                     this.MLScheduleTimeSR2 = scheduleTimeSR2;
                     this.MLScheduleTimeSR3 = scheduleTimeSR3;
@@ -507,10 +507,10 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     this.schedulerList = new List<AstroSchedules>();
                     foreach (DateTime dateItem in ConstantListValues.Instance.GetDateListOfYear(DateTime.Now.Year))
                     {                   
-                        this.SetSunLocation(dateItem, out sunonTime, out sunownTime);
+                        this.SetSunLocation(dateItem, out sunSetTime, out sunRiseTime);
                         
-                        TimeSpan sunDayLength = sunownTime.Subtract(sunonTime);
-                        DateTime timeInterval = sunonTime.Add(new TimeSpan(sunDayLength.Ticks / 2));
+                        TimeSpan nightLength = sunRiseTime.Subtract(sunSetTime);
+                        DateTime nightMidpoint = sunSetTime.Add(new TimeSpan(nightLength.Ticks / 2));
                         
                         TimeSpan dimStartTime = new TimeSpan();
                         if (this.Is4DIMType)
@@ -518,7 +518,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                             dimStartTime = new TimeSpan(0, this.objfeatureAstroDim4Dim.DimStartTime.Value, 0);
                         }
                         
-                        DataModelHelper.Instance.CalculateScheduleValues(dateItem, this.Is4DIMType, sunonTime, sunownTime, shiftFrame1, shiftFrame2, minute1, minute2, timeInterval, timeFrame1, timeFrame2, timeFrame3, dimStartTime, out scheduleTimeSR2, out scheduleTimeSR3, out scheduleTimeSR4, out scheduleTimeSR5);
+                        DataModelHelper.Instance.CalculateScheduleValues(dateItem, this.Is4DIMType, sunSetTime, sunRiseTime, dimLength1, dimLength2, dimShift1, dimShift2, nightMidpoint, timeFrame1, timeFrame2, timeFrame3, dimStartTime, out scheduleTimeSR2, out scheduleTimeSR3, out scheduleTimeSR4, out scheduleTimeSR5);
 
                         // In the northern hemisphere (latitude >= 0), days strictly between the
                         // two dates get one extra hour. In the southern hemisphere, days strictly
@@ -530,21 +530,21 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         {
                             // All six times move together so that segment lengths, and so savings,
                             // are left unchanged by the shift.
-                            sunonTime = sunonTime.AddHours(1);
+                            sunSetTime = sunSetTime.AddHours(1);
                             scheduleTimeSR2 = scheduleTimeSR2.AddHours(1);
                             scheduleTimeSR3 = scheduleTimeSR3.AddHours(1);
                             scheduleTimeSR4 = scheduleTimeSR4.AddHours(1);
                             scheduleTimeSR5 = scheduleTimeSR5.AddHours(1);
-                            sunownTime = sunownTime.AddHours(1);
+                            sunRiseTime = sunRiseTime.AddHours(1);
                         }
 
                         // The sunrise and sunset times are averaged after the daylight saving
                         // shift, so the chart position includes the extra hour.
-                        double averageTimeInterval = (sunonTime.ADTimeToDouble() + sunownTime.ADTimeToDouble()) / 2;
+                        double averageTimeInterval = (sunSetTime.ADTimeToDouble() + sunRiseTime.ADTimeToDouble()) / 2;
                         
                         this.schedulerList.Add(new AstroSchedules(dateItem, dateItem.DayToDouble(), averageTimeInterval,
-                            sunonTime,
-                            sunownTime,
+                            sunSetTime,
+                            sunRiseTime,
                             scheduleTimeSR2,
                             scheduleTimeSR3,
                             scheduleTimeSR4,

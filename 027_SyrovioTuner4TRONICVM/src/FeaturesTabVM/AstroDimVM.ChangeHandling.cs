@@ -341,7 +341,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 MessageBoxImage.Question, MessageBoxResult.Yes);
                 // The current location is kept so that a "No" answer leaves it unchanged.
                 // RaisePropertyChanged then pushes it back so the view reverts its selection.
-                LocationParameters temp = this.selectedLocation;
+                LocationParameters previousLocation = this.selectedLocation;
                 if (response == MessageBoxResult.Yes)
                 {
                     // The location must be assigned before the times are reset, because the
@@ -352,7 +352,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 }
                 else
                 {
-                    this.selectedLocation = temp;
+                    this.selectedLocation = previousLocation;
                     this.RaisePropertyChanged(() => this.SelectedLocation);
                 }
             }

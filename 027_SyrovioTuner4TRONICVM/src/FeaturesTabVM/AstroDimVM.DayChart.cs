@@ -39,7 +39,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 dayByChartNodes = new List<AstroDIMChartData>();
                 SwitchOnTimeSeparator = new ObservableCollection<AstroDIMChartData>();
 
-                double X4 = 0, X5 = 0, X6 = 0, X7 = 0, X8 = 0;
+                double pointTime = 0, pointLevel = 0, switchOnFadeDuration = 0, switchOffFadeDuration = 0, astroFadeDuration = 0;
                 int onSwitchOnIndex = 0, onSwitchoffIndex = 0;
 
                 // Sub-mode 0 uses the astro scale (ADTimeToDouble) and marks PM times as today.
@@ -259,13 +259,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // FirstOrDefault yields null if no entry matches the selected key. In that case
                 // AstroFadeTimeToDouble is given null.
                 var switchOnFadeTime = SwitchOnFadeTime.Where(x => x.Key == SwitchOnFadeTimeValue).Select(v => v.Value).FirstOrDefault();
-                X6 = AstroFadeTimeToDouble(switchOnFadeTime);
+                switchOnFadeDuration = AstroFadeTimeToDouble(switchOnFadeTime);
 
                 var switchOffFadeTimeval = SwitchOffFadeTime.Where(x => x.Key == SwitchOffFadeTimeValue).Select(v => v.Value).FirstOrDefault();
-                X7 = AstroFadeTimeToDouble(switchOffFadeTimeval);
+                switchOffFadeDuration = AstroFadeTimeToDouble(switchOffFadeTimeval);
 
                 var astroFadeTime = AstroFadeTime.Where(x => x.Key == AstroFadeTimeValue).Select(v => v.Value).FirstOrDefault();
-                X8 = AstroFadeTimeToDouble(astroFadeTime);
+                astroFadeDuration = AstroFadeTimeToDouble(astroFadeTime);
                 double reducedTime = 0;
                 if (dayByChart.Count > 0)
                 {
@@ -280,7 +280,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // ignored so that it does not take up the whole short night.
                 if (reducedTime < 2)
                 {
-                    X7 = 0;
+                    switchOffFadeDuration = 0;
                 }
 
                 // Only the astro sub-mode 0 checks the four schedule times (indices 1 to 4)
@@ -318,11 +318,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         {
                             dayByChart[i].ErrorId = 6;
                         }
-                        else if (dayByChart[i - 1].IsTodaysValue == dayByChart[i].IsTodaysValue && dayByChart[0].ScaleValueOfTime + X6 >= dayByChart[i].ScaleValueOfTime)
+                        else if (dayByChart[i - 1].IsTodaysValue == dayByChart[i].IsTodaysValue && dayByChart[0].ScaleValueOfTime + switchOnFadeDuration >= dayByChart[i].ScaleValueOfTime)
                         {
                             dayByChart[i].ErrorId = 7;
                         }
-                        else if (dayByChart[i].IsTodaysValue == dayByChart[i + 1].IsTodaysValue && dayByChart[i].ScaleValueOfTime >= dayByChart[5].ScaleValueOfTime - X7)
+                        else if (dayByChart[i].IsTodaysValue == dayByChart[i + 1].IsTodaysValue && dayByChart[i].ScaleValueOfTime >= dayByChart[5].ScaleValueOfTime - switchOffFadeDuration)
                         {
                             dayByChart[i].ErrorId = 8;
                         }
@@ -345,11 +345,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // the fade window are moved onto sunset, and onSwitchOnIndex becomes the first
                 // node still past the fade. Otherwise the whole span is treated as fade, and
                 // reducedTime is set negative to flag this for the node loop below.
-                if (reducedTime > X6)
+                if (reducedTime > switchOnFadeDuration)
                 {
                     // Example: sunset at scale 18.0 with a 0.5 h switch-on fade gives 18.5, so any
                     // of nodes 1 to 5 at or before 18.5 collapses onto 18.0.
-                    var comarableVal1 = arrayChart[0].ScaleValueOfTime + X6;
+                    var comarableVal1 = arrayChart[0].ScaleValueOfTime + switchOnFadeDuration;
 
                     for (int i = 1; i <= 5; i++)
                     {
@@ -360,7 +360,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                         else
                         {
                             onSwitchOnIndex = i;
-                            reducedTime = reducedTime - X6;
+                            reducedTime = reducedTime - switchOnFadeDuration;
                             break;
                         }
                     }
@@ -370,7 +370,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // The fade cannot be longer than the span itself, so it is clipped to the
                     // span. A negative reducedTime steers the node loop into its short-profile
                     // branches.
-                    X6 = reducedTime;
+                    switchOnFadeDuration = reducedTime;
                     reducedTime = -1;
 
                 }
@@ -378,7 +378,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // Walks back from sunrise: every node whose time falls within the switch-off fade
                 // plus the astro fade before sunrise is pulled onto the sunrise time, and
                 // onSwitchoffIndex becomes the first node after the last one kept.
-                var comarableVal2 = arrayChart[5].ScaleValueOfTime - X7 - X8;
+                var comarableVal2 = arrayChart[5].ScaleValueOfTime - switchOffFadeDuration - astroFadeDuration;
                 for (int i = 5; i >= 1; i--)
                 {
                     if (arrayChart[i - 1].ScaleValueOfTime >= comarableVal2)
@@ -388,17 +388,17 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     else
                     {
                         onSwitchoffIndex = i;
-                        reducedTime = reducedTime - X7;
+                        reducedTime = reducedTime - switchOffFadeDuration;
                         break;
                     }
                 }
 
-                X4 = arrayChart[0].ScaleValueOfTime;
-                X5 = 0;
+                pointTime = arrayChart[0].ScaleValueOfTime;
+                pointLevel = 0;
                 dayByChartNodes.Add(new AstroDIMChartData()
                 {
-                    OperatingTime = X4,
-                    OutputLevel = X5
+                    OperatingTime = pointTime,
+                    OutputLevel = pointLevel
                 });
 
                 // The non-astro sub-modes 1 and 2 have no switch-off step before sunrise, so the
@@ -418,27 +418,27 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // at the sunset level.
                     if (i < onSwitchOnIndex)
                     {
-                        X4 = arrayChart[0].ScaleValueOfTime;
-                        X5 = arrayChart[0].OutputLevel;
+                        pointTime = arrayChart[0].ScaleValueOfTime;
+                        pointLevel = arrayChart[0].OutputLevel;
                     }
-                    else if (reducedTime < 0 && X6 > 0)
+                    else if (reducedTime < 0 && switchOnFadeDuration > 0)
                     {
-                        X4 = dayByChartNodes[0].OperatingTime + X6;
-                        X5 = arrayChart[5].OutputLevel;
+                        pointTime = dayByChartNodes[0].OperatingTime + switchOnFadeDuration;
+                        pointLevel = arrayChart[5].OutputLevel;
                     }
-                    else if (reducedTime < 0 && X7 > 0)
+                    else if (reducedTime < 0 && switchOffFadeDuration > 0)
                     {
-                        X4 = dayByChartNodes[0].OperatingTime;
-                        X5 = arrayChart[onSwitchOnIndex].OutputLevel;
+                        pointTime = dayByChartNodes[0].OperatingTime;
+                        pointLevel = arrayChart[onSwitchOnIndex].OutputLevel;
                     }
                     else if (reducedTime > 0 && onSwitchoffIndex < i)
                     {
                         // Nodes after the switch-off index repeat the last point, so the line
                         // stays flat until sunrise.
-                        X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
-                        X5 = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
+                        pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
+                        pointLevel = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
                     }
-                    else if (reducedTime > 0 || X6 > 0)
+                    else if (reducedTime > 0 || switchOnFadeDuration > 0)
                     {
                         if (arrayChart[i].ScaleValueOfTime > arrayChart[0].ScaleValueOfTime && arrayChart[i].ScaleValueOfTime <= arrayChart[5].ScaleValueOfTime)
                         {
@@ -450,80 +450,80 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                                     // ends. Its level is worked out from the fade length and this
                                     // node's distance from sunset. The two SwitchOnTimeSeparator
                                     // points draw a vertical marker from 0 up to that level.
-                                    X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + X6;
+                                    pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + switchOnFadeDuration;
 
                                     if (onSwitchOnIndex < 5)
                                     {
-                                        X5 = CalculateLevel(1, arrayChart[onSwitchOnIndex].OutputLevel, arrayChart[onSwitchOnIndex + 1].OutputLevel, X6,
+                                        pointLevel = CalculateLevel(1, arrayChart[onSwitchOnIndex].OutputLevel, arrayChart[onSwitchOnIndex + 1].OutputLevel, switchOnFadeDuration,
                                             arrayChart[i].ScaleValueOfTime - arrayChart[0].ScaleValueOfTime);
                                     }
                                     else
                                     {
-                                        X5 = CalculateLevel(2, arrayChart[onSwitchOnIndex - 1].OutputLevel, arrayChart[onSwitchOnIndex].OutputLevel, (X8 + X6),
+                                        pointLevel = CalculateLevel(2, arrayChart[onSwitchOnIndex - 1].OutputLevel, arrayChart[onSwitchOnIndex].OutputLevel, (astroFadeDuration + switchOnFadeDuration),
                                             arrayChart[i].ScaleValueOfTime - arrayChart[0].ScaleValueOfTime);
                                     }
 
                                     SwitchOnTimeSeparator.Add(new AstroDIMChartData()
                                     {
-                                        OperatingTime = X4,
+                                        OperatingTime = pointTime,
                                         OutputLevel = 0
                                     });
                                     SwitchOnTimeSeparator.Add(new AstroDIMChartData()
                                     {
-                                        OperatingTime = X4,
-                                        OutputLevel = X5
+                                        OperatingTime = pointTime,
+                                        OutputLevel = pointLevel
                                     });
                                 }
                                 else
                                 {
                                     // Later nodes each start one astro fade after the previous
                                     // point, then step to their own level.
-                                    X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + X8;
-                                    X5 = arrayChart[i].OutputLevel;
+                                    pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + astroFadeDuration;
+                                    pointLevel = arrayChart[i].OutputLevel;
                                 }
                             }
                             else
                             {
-                                X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + X8;
-                                X5 = arrayChart[i].OutputLevel;
+                                pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime + astroFadeDuration;
+                                pointLevel = arrayChart[i].OutputLevel;
                             }
 
                         }
                         else
                         {
-                            X4 = arrayChart[0].ScaleValueOfTime;
-                            X5 = arrayChart[0].OutputLevel;
+                            pointTime = arrayChart[0].ScaleValueOfTime;
+                            pointLevel = arrayChart[0].OutputLevel;
                         }
                     }
                     else if (arrayChart[i].ScaleValueOfTime == arrayChart[0].ScaleValueOfTime)
                     {
-                        X4 = arrayChart[0].ScaleValueOfTime;
-                        X5 = arrayChart[0].OutputLevel;
+                        pointTime = arrayChart[0].ScaleValueOfTime;
+                        pointLevel = arrayChart[0].OutputLevel;
                     }
                     else
                     {
-                        X4 = arrayChart[5].ScaleValueOfTime;
-                        X5 = arrayChart[5].OutputLevel;
+                        pointTime = arrayChart[5].ScaleValueOfTime;
+                        pointLevel = arrayChart[5].OutputLevel;
                     }
 
                     dayByChartNodes.Add(new AstroDIMChartData()
                     {
-                        OperatingTime = X4,
-                        OutputLevel = X5
+                        OperatingTime = pointTime,
+                        OutputLevel = pointLevel
                     });
                     //second part
 
                     if (reducedTime > 0 && i > onSwitchoffIndex)
                     {
-                        X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
-                        X5 = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
+                        pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
+                        pointLevel = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
                     }
-                    else if (reducedTime < 0 && X7 > 0)
+                    else if (reducedTime < 0 && switchOffFadeDuration > 0)
                     {
-                        X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
-                        X5 = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
+                        pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
+                        pointLevel = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
                     }
-                    else if (reducedTime > 0 || X7 > 0)
+                    else if (reducedTime > 0 || switchOffFadeDuration > 0)
                     {
                         if (arrayChart[i].ScaleValueOfTime > arrayChart[0].ScaleValueOfTime && arrayChart[i].ScaleValueOfTime <= arrayChart[5].ScaleValueOfTime)
                         {
@@ -533,84 +533,84 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                                 // The point is moved forward by the switch-off fade only when the
                                 // whole span is longer than four hours. Shorter spans keep the
                                 // original time.
-                                if (reducedTime + X6 + X7 > 4)
+                                if (reducedTime + switchOnFadeDuration + switchOffFadeDuration > 4)
                                 {
-                                    X4 = arrayChart[i].ScaleValueOfTime - X7;
+                                    pointTime = arrayChart[i].ScaleValueOfTime - switchOffFadeDuration;
                                 }
                                 else
                                 {
-                                    X4 = arrayChart[i].ScaleValueOfTime;
+                                    pointTime = arrayChart[i].ScaleValueOfTime;
                                 }
 
-                                // X7 is set to zero before CalculateLevel, so only the astro fade
-                                // X8 reaches it here. Both this call and the one below read X7 as
+                                // switchOffFadeDuration is set to zero before CalculateLevel, so only the astro fade
+                                // astroFadeDuration reaches it here. Both this call and the one below read switchOffFadeDuration as
                                 // zero.
-                                X7 = 0;
-                                X5 = CalculateLevel(2, arrayChart[onSwitchoffIndex - 1].OutputLevel, arrayChart[onSwitchoffIndex].OutputLevel, (X8 + X7), (arrayChart[5].ScaleValueOfTime - (X8 + X7)) - dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime);
+                                switchOffFadeDuration = 0;
+                                pointLevel = CalculateLevel(2, arrayChart[onSwitchoffIndex - 1].OutputLevel, arrayChart[onSwitchoffIndex].OutputLevel, (astroFadeDuration + switchOffFadeDuration), (arrayChart[5].ScaleValueOfTime - (astroFadeDuration + switchOffFadeDuration)) - dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime);
 
                             }
                             else
                             {
                                 if (dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime > arrayChart[i].ScaleValueOfTime)
                                 {
-                                    X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
+                                    pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
                                 }
                                 else
                                 {
-                                    X4 = arrayChart[i].ScaleValueOfTime;
+                                    pointTime = arrayChart[i].ScaleValueOfTime;
                                 }
 
-                                X5 = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
+                                pointLevel = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
                             }
                         }
                         else if (arrayChart[i].ScaleValueOfTime == arrayChart[0].ScaleValueOfTime)
                         {
-                            X4 = arrayChart[0].ScaleValueOfTime;
-                            X5 = arrayChart[0].OutputLevel;
+                            pointTime = arrayChart[0].ScaleValueOfTime;
+                            pointLevel = arrayChart[0].OutputLevel;
                         }
                         else
                         {
-                            X4 = arrayChart[5].ScaleValueOfTime;
-                            X5 = arrayChart[5].OutputLevel;
+                            pointTime = arrayChart[5].ScaleValueOfTime;
+                            pointLevel = arrayChart[5].OutputLevel;
                         }
                     }
                     else
                     {
-                        X4 = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
-                        X5 = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
+                        pointTime = dayByChartNodes[dayByChartNodes.Count - 1].OperatingTime;
+                        pointLevel = dayByChartNodes[dayByChartNodes.Count - 1].OutputLevel;
                     }
 
                     dayByChartNodes.Add(new AstroDIMChartData()
                     {
-                        OperatingTime = X4,
-                        OutputLevel = X5
+                        OperatingTime = pointTime,
+                        OutputLevel = pointLevel
                     });
                 }
 
                 if (SelectedAstroDimSubMode == 0)
                 {
-                    X4 = arrayChart[5].ScaleValueOfTime;
-                    X5 = 0;
+                    pointTime = arrayChart[5].ScaleValueOfTime;
+                    pointLevel = 0;
                     dayByChartNodes.Add(new AstroDIMChartData()
                     {
-                        OperatingTime = X4,
-                        OutputLevel = X5
+                        OperatingTime = pointTime,
+                        OutputLevel = pointLevel
                     });
                 }
                 else if (SelectedAstroDimSubMode == 1 || SelectedAstroDimSubMode == 2)
                 {
                     // In sub-modes 1 and 2 the curve ends at 25 on the time axis at the sunrise
-                    // level. If the switch-on index is 5, X4 and X5 still hold the values from the
+                    // level. If the switch-on index is 5, pointTime and pointLevel still hold the values from the
                     // loop's last point.
                     if (onSwitchOnIndex != 5)
                     {
-                        X4 = 25;
-                        X5 = arrayChart[5].OutputLevel;
+                        pointTime = 25;
+                        pointLevel = arrayChart[5].OutputLevel;
                     }
                     dayByChartNodes.Add(new AstroDIMChartData()
                     {
-                        OperatingTime = X4,
-                        OutputLevel = X5
+                        OperatingTime = pointTime,
+                        OutputLevel = pointLevel
                     });
                 }
 

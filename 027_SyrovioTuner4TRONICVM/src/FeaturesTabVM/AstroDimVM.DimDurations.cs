@@ -254,13 +254,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// <summary>
         /// Get Time In DoubleValue
         /// </summary>
-        /// <param name="durationNP">Duration.</param>
+        /// <param name="duration">Duration.</param>
         /// <returns>Time.</returns>
-        private double GetTimeInDoubleValue(TimeSpan durationNP)
+        private double GetTimeInDoubleValue(TimeSpan duration)
         {
             // Minutes become hundredths of an hour through integer division before scaling, so
             // 1:30 gives 1.5 and 1:20 gives 1.33 (2000/60 = 33). Seconds and days are ignored.
-            return (durationNP.Hours) + (((durationNP.Minutes * 100) / 60) * 0.01);
+            return (duration.Hours) + (((duration.Minutes * 100) / 60) * 0.01);
         }
 
         /// <summary>
@@ -528,35 +528,35 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// <summary>
         /// Validate RangeOutputLevel
         /// </summary>
-        /// <param name="myDouble">Double value in VM</param>
+        /// <param name="outputLevel">Double value in VM</param>
         /// <param name="is4DIMDevice">If 4 Dim device</param>
         /// <param name="offSupported">off supported or not</param>
         /// <param name="offValue">Off value </param>
         /// <param name="minLevel">Min level</param>
         /// <param name="outputLevelMaxValue">Max value of output level</param>
         /// <returns>Double Value</returns>
-        private double ValidateRangeOutputLevel(double myDouble, bool is4DIMDevice, bool offSupported, int offValue, double minLevel, double outputLevelMaxValue)
+        private double ValidateRangeOutputLevel(double outputLevel, bool is4DIMDevice, bool offSupported, int offValue, double minLevel, double outputLevelMaxValue)
         {
             List<double> dimList = new List<double>();
             if (is4DIMDevice)
             {
                 // Math.Round defaults to banker's rounding, so 2.5 gives 2 and 3.5 gives 4.
-                myDouble = Math.Round(myDouble);
+                outputLevel = Math.Round(outputLevel);
                 dimList = Get4DimList(offSupported, offValue, minLevel, outputLevelMaxValue);
             }
             else
             {
                 // Truncates rather than rounds to one decimal, so 45.67 gives 45.6 and -1.27 gives
                 // -1.2.
-                myDouble = Math.Truncate(myDouble * 10) / 10;
+                outputLevel = Math.Truncate(outputLevel * 10) / 10;
                 dimList = Get3DimList(offSupported, offValue, minLevel, outputLevelMaxValue);
             }
 
             // Snaps the value to the nearest allowed level. OrderBy is stable, so on a tie the
             // entry that comes first in the list wins. First() throws if the list is empty.
-            myDouble = dimList.OrderBy(item => Math.Abs(myDouble - item)).First();
+            outputLevel = dimList.OrderBy(item => Math.Abs(outputLevel - item)).First();
 
-            return myDouble;
+            return outputLevel;
         }
 
         /// <summary>

@@ -18,27 +18,27 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             // Steps are anchored at today's midnight, so only the time of day is meaningful; for
             // example, a 30 minute start default gives 00:30.
-            DateTime rsTimeEndStartTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
+            DateTime todayMidnight = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
 
             // A missing start time means the dimming starts at the anchor itself instead of
             // failing.
-            TimeSpan rsTime2 = (objfeatureAstroDim4Dim.DimStartTime != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimStartTime.DefaultValue, 0, 0) : new TimeSpan(0, 0, 0, 0, 0);
+            TimeSpan dimStartTime = (objfeatureAstroDim4Dim.DimStartTime != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimStartTime.DefaultValue, 0, 0) : new TimeSpan(0, 0, 0, 0, 0);
 
             // A missing duration falls back to MinimumDiffrencesInTime, so the steps stay apart
             // and keep their order instead of collapsing onto the same time.
-            TimeSpan rsTime3 = (objfeatureAstroDim4Dim.DimDuration1 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration1.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration1 = (objfeatureAstroDim4Dim.DimDuration1 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration1.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
-            TimeSpan rsTime4 = (objfeatureAstroDim4Dim.DimDuration2 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration2.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration2 = (objfeatureAstroDim4Dim.DimDuration2 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration2.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
-            TimeSpan rsTime5 = (objfeatureAstroDim4Dim.DimDuration3 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration3.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration3 = (objfeatureAstroDim4Dim.DimDuration3 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration3.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
             // Each step adds its duration to the previous step, so this order must be kept; for
             // example, start 30 and durations of 60, 60 and 60 minutes give 00:30, 01:30, 02:30
             // and 03:30.
-            rstimeBasedTime2 = rsTimeEndStartTime.Add(rsTime2);
-            rstimeBasedTime3 = rstimeBasedTime2.Add(rsTime3);
-            rstimeBasedTime4 = rstimeBasedTime3.Add(rsTime4);
-            rstimeBasedTime5 = rstimeBasedTime4.Add(rsTime5);
+            rstimeBasedTime2 = todayMidnight.Add(dimStartTime);
+            rstimeBasedTime3 = rstimeBasedTime2.Add(dimDuration1);
+            rstimeBasedTime4 = rstimeBasedTime3.Add(dimDuration2);
+            rstimeBasedTime5 = rstimeBasedTime4.Add(dimDuration3);
 
             // The backing fields were set directly, so the bindings learn of the change only
             // through these notifications.
@@ -54,19 +54,19 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// <param name="objfeatureAstroDim4Dim">data model for featureAstroDim4Dim</param>
         private void SetSDTriggeredBasedRSTimeToDefault(FeatureAstroDim4Dim objfeatureAstroDim4Dim)
         {
-            DateTime rsTimeEndStartTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
+            DateTime todayMidnight = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0, 0);
 
-            TimeSpan rsTime3 = (objfeatureAstroDim4Dim.DimDuration1 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration1.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration1 = (objfeatureAstroDim4Dim.DimDuration1 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration1.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
-            TimeSpan rsTime4 = (objfeatureAstroDim4Dim.DimDuration2 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration2.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration2 = (objfeatureAstroDim4Dim.DimDuration2 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration2.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
-            TimeSpan rsTime5 = (objfeatureAstroDim4Dim.DimDuration3 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration3.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
+            TimeSpan dimDuration3 = (objfeatureAstroDim4Dim.DimDuration3 != null) ? new TimeSpan(0, 0, objfeatureAstroDim4Dim.DimDuration3.DefaultValue, 0, 0) : this.MinimumDiffrencesInTime;
 
             // In sensor-triggered mode there is no separate start step, so the first duration
             // counts from the anchor, and each later step builds on the one before it.
-            rssdTriggeredTime3 = rsTimeEndStartTime.Add(rsTime3);
-            rssdTriggeredTime4 = rssdTriggeredTime3.Add(rsTime4);
-            rssdTriggeredTime5 = rssdTriggeredTime4.Add(rsTime5);
+            rssdTriggeredTime3 = todayMidnight.Add(dimDuration1);
+            rssdTriggeredTime4 = rssdTriggeredTime3.Add(dimDuration2);
+            rssdTriggeredTime5 = rssdTriggeredTime4.Add(dimDuration3);
 
             this.RaisePropertyChanged(() => RSSDTriggeredTime3);
             this.RaisePropertyChanged(() => RSSDTriggeredTime4);
