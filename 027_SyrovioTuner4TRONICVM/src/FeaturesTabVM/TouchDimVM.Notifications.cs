@@ -136,13 +136,13 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         /// <returns>Integer value</returns>
         private double CFFadeTime(int input)
         {
-            int inputvlaue = TDCFFadeTime.IndexOf(TDCFFadeTime.Find(x => x.Key == input));
+            int fadeTimeIndex = TDCFFadeTime.IndexOf(TDCFFadeTime.Find(x => x.Key == input));
             int totalcount = TDCFFadeTime.Count;
 
             // Integer division: 90 / totalcount truncates before the multiply, so with 7 entries
             // the step is 12 and index 3 gives 36. With more than 90 entries every fade time maps
             // to 0. An input not found in the list gives index -1, and so a negative time.
-            return (90 / totalcount) * inputvlaue;
+            return (90 / totalcount) * fadeTimeIndex;
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 return 0;
             }
 
-            var mstrim = input.Split(':');
+            var timeParts = input.Split(':');
             decimal mm, ss, ms;
             if (input.ToUpper().Equals("OFF"))
             {
@@ -173,11 +173,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
             else
             {
                 // Failed parses leave the field at 0. Input that is not "OFF" or "OO" and has
-                // fewer than three colon-separated parts makes mstrim[1] or mstrim[2] throw
+                // fewer than three colon-separated parts makes timeParts[1] or timeParts[2] throw
                 // IndexOutOfRangeException.
-                decimal.TryParse(mstrim[0], out mm);
-                decimal.TryParse(mstrim[1], out ss);
-                decimal.TryParse(mstrim[2], out ms);
+                decimal.TryParse(timeParts[0], out mm);
+                decimal.TryParse(timeParts[1], out ss);
+                decimal.TryParse(timeParts[2], out ms);
                 // The three fields are scaled by 3600, 60 and 1, summed, then multiplied by
                 // 16/256. For example "01:02:16" gives (3600 + 120 + 16) / 16 = 233.5 chart units.
                 holdtime = ((Convert.ToDouble(mm * 60 * 60) + Convert.ToDouble(ss * 60) + Convert.ToDouble(ms)) / 256) * 16;

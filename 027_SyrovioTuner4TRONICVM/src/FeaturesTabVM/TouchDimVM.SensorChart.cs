@@ -32,34 +32,34 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
            grpIsTouchDIMControlEnabled.AlertStatus != AlertStatus.Error &&
            grpMainsFrequency.AlertStatus != AlertStatus.Error)
             {
-                bool isTandISOrInfinity = false;
+                bool isHoldInfinite = false;
 
 
-                double yAxisTime = 0;
-                double oldyAxisTime = 0;
+                double operatingTime = 0;
+                double outputLevel = 0;
                 XAxislabels.Clear();
                 TouchDimSensorDataList.Clear();
                 DALIMaxLevel.Clear();
                 DALIMinLevel.Clear();
 
-                oldyAxisTime = 0;
+                outputLevel = 0;
                 //Enter
-                isTandISOrInfinity = IsOperativeInfinity();
-                if (!isTandISOrInfinity)
-                    isTandISOrInfinity = IsStandBYInfinity();
-                if (!isTandISOrInfinity)
+                isHoldInfinite = IsOperativeInfinity();
+                if (!isHoldInfinite)
+                    isHoldInfinite = IsStandBYInfinity();
+                if (!isHoldInfinite)
                 {
                     // Points 0 to 2 form the Enter segment at time 60. The label code below
                     // indexes points 1 to 7, so it depends on this path giving eight points: 0-2
                     // Enter, 3-4 fade one, 5 operative hold end, 6 fade to standby, 7 standby hold
                     // end.
-                    TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, 60, false, Visibility.Collapsed));
+                    TouchDimSensorDataList.Add(new T4TChartData(outputLevel, 60, false, Visibility.Collapsed));
 
-                    oldyAxisTime = 0;
+                    outputLevel = 0;
                     TouchDimSensorDataList.Add(new T4TChartData(StandByDaliLevel, 60, false, Visibility.Collapsed));
-                    // oldyAxisTime was just set to 0, so this point always repeats the standby
+                    // outputLevel was just set to 0, so this point always repeats the standby
                     // level at time 60.
-                    TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime == 0 ? StandByDaliLevel : oldyAxisTime, 60, false, Visibility.Collapsed));
+                    TouchDimSensorDataList.Add(new T4TChartData(outputLevel == 0 ? StandByDaliLevel : outputLevel, 60, false, Visibility.Collapsed));
                 }
                 //Dim 1
                 if (featureTDCF != null)
@@ -67,67 +67,66 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                     // This reads the time of the last point, so it relies on the Enter points
                     // above having been added. If either level is infinite, IsOperativeInfinity or
                     // IsStandBYInfinity has added three points in their place.
-                    yAxisTime = CFFadeTime(selectedFadeTimeOne);
-                    yAxisTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + yAxisTime;
-                    // From here on, oldyAxisTime holds an output level, not a time. It is the
-                    // level kept by the following points.
-                    oldyAxisTime = OperativeDaliLevel;
-                    TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, yAxisTime, false, Visibility.Collapsed));
-                    TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, yAxisTime + 60, false, Visibility.Collapsed));
+                    operatingTime = CFFadeTime(selectedFadeTimeOne);
+                    operatingTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + operatingTime;
+                    // From here on, outputLevel is the level kept by the following points.
+                    outputLevel = OperativeDaliLevel;
+                    TouchDimSensorDataList.Add(new T4TChartData(outputLevel, operatingTime, false, Visibility.Collapsed));
+                    TouchDimSensorDataList.Add(new T4TChartData(outputLevel, operatingTime + 60, false, Visibility.Collapsed));
 
                     // The hold time is looked up by the selected key. Find returns a default pair
                     // when the key is absent.
-                    yAxisTime = CFHoldTime(TDCFOpHoldeTime.Find(x => x.Key == SelectedOptHoldTime).Value);
+                    operatingTime = CFHoldTime(TDCFOpHoldeTime.Find(x => x.Key == SelectedOptHoldTime).Value);
                 }
-                yAxisTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + yAxisTime;
-                TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, yAxisTime, false, Visibility.Collapsed));
+                operatingTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + operatingTime;
+                TouchDimSensorDataList.Add(new T4TChartData(outputLevel, operatingTime, false, Visibility.Collapsed));
                 //Dim From Operative to StandBy level
                 if (featureTDCF != null)
                 {
-                    yAxisTime = CFFadeTime(selectedFadeTimeThree);
-                    yAxisTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + yAxisTime;
-                    oldyAxisTime = StandByDaliLevel;
-                    TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, yAxisTime, false, Visibility.Collapsed));
-                    yAxisTime = CFHoldTime(TDCFStandByHoldeTime.Find(x => x.Key == SelectedStandByHoldTime).Value);
+                    operatingTime = CFFadeTime(selectedFadeTimeThree);
+                    operatingTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + operatingTime;
+                    outputLevel = StandByDaliLevel;
+                    TouchDimSensorDataList.Add(new T4TChartData(outputLevel, operatingTime, false, Visibility.Collapsed));
+                    operatingTime = CFHoldTime(TDCFStandByHoldeTime.Find(x => x.Key == SelectedStandByHoldTime).Value);
                 }
                 // When the standby hold is 255, the hold value is used as the time itself instead
                 // of being added to the previous point's time.
                 if (SelectedStandByHoldTime != 255)
                 {
-                    yAxisTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + yAxisTime;
+                    operatingTime = TouchDimSensorDataList[TouchDimSensorDataList.Count - 1].OperatingTime + operatingTime;
                 }
-                TouchDimSensorDataList.Add(new T4TChartData(oldyAxisTime, yAxisTime, false, Visibility.Collapsed));
+                TouchDimSensorDataList.Add(new T4TChartData(outputLevel, operatingTime, false, Visibility.Collapsed));
 
                 TickLinelabels.Clear();
                 XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[1].OperatingTime), Value = "Enter" });
 
-                int widthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[1].OperatingTime);
-                int halfWidthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[3].OperatingTime);
+                int labelKey = Convert.ToInt32(TouchDimSensorDataList[1].OperatingTime);
+                int segmentEnd = Convert.ToInt32(TouchDimSensorDataList[3].OperatingTime);
                 // This places the section label halfway between two points using integer division.
                 // For example, times 60 and 125 give 60 + 65/2 = 92.
-                widthAboveOperationLevel = widthAboveOperationLevel + (halfWidthAboveOperationLevel - widthAboveOperationLevel) / 2;
-                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[3].OperatingTime), Value = "N/L", LabelKey = widthAboveOperationLevel, LabelValue = SelectedFadeTimeOne == 0 ? "N/L" : "1" });
+                labelKey = labelKey + (segmentEnd - labelKey) / 2;
+                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[3].OperatingTime), Value = "N/L", LabelKey = labelKey, LabelValue = SelectedFadeTimeOne == 0 ? "N/L" : "1" });
 
-                widthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[4].OperatingTime);
-                XAxislabels.Add(new { Key = widthAboveOperationLevel, Value = "Exit" });
+                labelKey = Convert.ToInt32(TouchDimSensorDataList[4].OperatingTime);
+                XAxislabels.Add(new { Key = labelKey, Value = "Exit" });
 
                 // A time beyond 600 is drawn at 620, just past the 0 to 600 span of the min and
                 // max lines below, so an open-ended standby hold stays on the axis.
-                halfWidthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime) > 600 ? 620 : Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime);
-                widthAboveOperationLevel = widthAboveOperationLevel + (halfWidthAboveOperationLevel - widthAboveOperationLevel) / 2;
+                segmentEnd = Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime) > 600 ? 620 : Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime);
+                labelKey = labelKey + (segmentEnd - labelKey) / 2;
                 // The label depends on SelectedFadeTimeOne being -1, while label 1 above checks
                 // for 0.
-                XAxislabels.Add(new { Key = Convert.ToInt32(halfWidthAboveOperationLevel), Value = "N/L", LabelKey = widthAboveOperationLevel, LabelValue = SelectedFadeTimeOne == -1 ? "N/L" : "2" });
+                XAxislabels.Add(new { Key = Convert.ToInt32(segmentEnd), Value = "N/L", LabelKey = labelKey, LabelValue = SelectedFadeTimeOne == -1 ? "N/L" : "2" });
 
-                widthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime);
-                halfWidthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime);
-                widthAboveOperationLevel = widthAboveOperationLevel + (halfWidthAboveOperationLevel - widthAboveOperationLevel) / 2;
-                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime), Value = "N/L", LabelKey = widthAboveOperationLevel, LabelValue = SelectedFadeTimeThree == 0 ? "N/L" : "4" });
+                labelKey = Convert.ToInt32(TouchDimSensorDataList[5].OperatingTime);
+                segmentEnd = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime);
+                labelKey = labelKey + (segmentEnd - labelKey) / 2;
+                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime), Value = "N/L", LabelKey = labelKey, LabelValue = SelectedFadeTimeThree == 0 ? "N/L" : "4" });
 
-                widthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime);
-                halfWidthAboveOperationLevel = Convert.ToInt32(TouchDimSensorDataList[7].OperatingTime);
-                widthAboveOperationLevel = widthAboveOperationLevel + (halfWidthAboveOperationLevel - widthAboveOperationLevel) / 2;
-                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[7].OperatingTime), Value = "N/L", LabelKey = widthAboveOperationLevel, LabelValue = SelectedFadeTimeThree == -1 ? "N/L" : "5" });
+                labelKey = Convert.ToInt32(TouchDimSensorDataList[6].OperatingTime);
+                segmentEnd = Convert.ToInt32(TouchDimSensorDataList[7].OperatingTime);
+                labelKey = labelKey + (segmentEnd - labelKey) / 2;
+                XAxislabels.Add(new { Key = Convert.ToInt32(TouchDimSensorDataList[7].OperatingTime), Value = "N/L", LabelKey = labelKey, LabelValue = SelectedFadeTimeThree == -1 ? "N/L" : "5" });
                 YAxislabels.Clear();
                 int oldyAxisLevel = 0;
                 double yAxisLevel = 0;
@@ -326,66 +325,66 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         #endregion
         private string GetOutputLevelToBeDisplayedBasedonOperativeSettingsValue(int operativeDaliLevel)
         {
-            String temp = "";
+            String displayText = "";
             if (dimmingCurve)
             {
                 // The linear or the logarithmic output column is chosen by the dimming curve. With
-                // no row for the DALI level, temp is null and is shown as "OFF".
-                temp = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
+                // no row for the DALI level, displayText is null and is shown as "OFF".
+                displayText = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
                         .Select(dl => dl.LinearOutput)
                         .FirstOrDefault();
                 // if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
-                double tempDisplay;
+                double numericValue;
                 // Numeric values below 1 keep one decimal and others are rounded to whole numbers.
                 // For example, "0.46" becomes "0.5" and "12.6" becomes "13". Non-numeric text such
                 // as "Mem" passes through unchanged.
-                if (double.TryParse(temp, out tempDisplay))
+                if (double.TryParse(displayText, out numericValue))
                 {
-                    if (Convert.ToDouble(temp) < 1)
+                    if (Convert.ToDouble(displayText) < 1)
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp), 1);
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText), 1);
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp));
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText));
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                 }
             }
             else
             {
-                temp = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
+                displayText = OperativeLevelValues.Where(dl => dl.Dali == operativeDaliLevel)
                     .Select(dl => dl.LogOutput)
                     .FirstOrDefault();
                 // if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
-                double tempDisplay;
-                if (double.TryParse(temp, out tempDisplay))
+                double numericValue;
+                if (double.TryParse(displayText, out numericValue))
                 {
-                    if (Convert.ToDouble(temp) < 1)
+                    if (Convert.ToDouble(displayText) < 1)
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp), 1);
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText), 1);
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp));
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText));
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                 }
             }
 
             // "OFF", null and "Mem" are shown without a percent sign. Every other value gets " %".
-            if (temp == "OFF" || temp == null)
-                temp = "OFF";
+            if (displayText == "OFF" || displayText == null)
+                displayText = "OFF";
             else
-                temp = String.Equals(temp, "Mem") ? temp : temp + " %";
+                displayText = String.Equals(displayText, "Mem") ? displayText : displayText + " %";
             // The standby warnings and level are re-notified, so they refresh whenever the
             // operative output text is read.
             RaisePropertyChanged(() => MinWarningStandbyDaliLevel);
             RaisePropertyChanged(() => MaxWarningStandbyDaliLevel);
             RaisePropertyChanged(() => StandByDaliLevel);
-            return temp;
+            return displayText;
         }
 
         private int GetValueToBeUpdatedInDataModelWhenlastStoredOptionIsChecked(int propertyValueWhichIsDisplayedInUI, bool uselastStoreOptionIsChecked, DataModel.PropertyBase<int> propertyToBeChecked)
@@ -419,60 +418,60 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
 
         private string GetOutputLevelToBeDisplayedBasedonPowerONSettingsValue(int selectedMainsPowerONLevel)
         {
-            String temp = "";
+            String displayText = "";
 
             // This uses the DimmingCurve property, while the operative variant reads the
             // dimmingCurve field directly.
             if (DimmingCurve)
             {
-                temp = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
+                displayText = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
                         .Select(dl => dl.LinearOutput)
                         .FirstOrDefault();
                 // if the data in DataModel.xml in DimmingCurve as 0.01 then it should be displayed as 0.1
-                double tempDisplay;
-                if (double.TryParse(temp, out tempDisplay))
+                double numericValue;
+                if (double.TryParse(displayText, out numericValue))
                 {
-                    if (Convert.ToDouble(temp) < 1)
+                    if (Convert.ToDouble(displayText) < 1)
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp), 1);
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText), 1);
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp));
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText));
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                 }
             }
             else
             {
-                temp = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
+                displayText = MainsOnOutputLevel.Where(dl => dl.Dali == selectedMainsPowerONLevel)
                     .Select(dl => dl.LogOutput)
                     .FirstOrDefault();
                 // if the data in DataModel.xml in not DimmingCurve as 0.01 then it should be displayed as 0.1
-                double tempDisplay;
-                if (double.TryParse(temp, out tempDisplay))
+                double numericValue;
+                if (double.TryParse(displayText, out numericValue))
                 {
-                    if (Convert.ToDouble(temp) < 1)
+                    if (Convert.ToDouble(displayText) < 1)
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp), 1);
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText), 1);
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
-                        tempDisplay = Math.Round(Convert.ToDouble(temp));
-                        temp = tempDisplay.ToString(CultureInfo.InvariantCulture);
+                        numericValue = Math.Round(Convert.ToDouble(displayText));
+                        displayText = numericValue.ToString(CultureInfo.InvariantCulture);
                     }
                 }
             }
 
             // This follows the same display rules as the operative output level.
-            if (temp == "OFF" || temp == null)
-                temp = "OFF";
+            if (displayText == "OFF" || displayText == null)
+                displayText = "OFF";
             else
-                temp = String.Equals(temp, "Mem") ? temp : temp + " %";
+                displayText = String.Equals(displayText, "Mem") ? displayText : displayText + " %";
             RaisePropertyChanged(() => StandByDaliLevel);
-            return temp;
+            return displayText;
         }
 
         private bool GetUseLastStoredOptionValueBasedOnPropertyValue(PropertyBase<int> propertyToBeChecked)

@@ -79,7 +79,7 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         private string operativeSettingsColourDisplayValue;
         private string selectedMainsPowerOnDaliLevelDisplayValueOfCH2;
         private string selectedOperativeDaliLevelDisplayValueOfCH2;
-        private string xisXLabel;
+        private string axisXLabel;
         private string axisXPostfix;
         private string axisYLabel;
         private string axisYPostfix;

@@ -677,11 +677,11 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
         {
             get
             {
-                return xisXLabel;
+                return axisXLabel;
             }
             set
             {
-                xisXLabel = value;
+                axisXLabel = value;
                 RaisePropertyChanged(() => XAxisLabel);
             }
         }
