@@ -295,11 +295,11 @@ namespace Syrovio.Tuner4TRONIC.Controls
         /// </summary>
         private bool IsRowGoodBreakingPoint(Bitmap bmp, int row)
         {
-            double rp = 16275 * 100;
+            double maxRowDeviation = 16275 * 100;
 
             bool IsThereGoodBreakingPoint = false;
 
-            if (RowPixelDeviation(bmp, row) < rp)
+            if (RowPixelDeviation(bmp, row) < maxRowDeviation)
             {
                 IsThereGoodBreakingPoint = true;
             }

@@ -281,7 +281,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
 					this.IsEnabledChanged += this.AstroDimRSTimeTextBox_IsEnabledChanged;					
 					DataObject.AddCopyingHandler(TxtBox, NoDragCopy);
-					DataObject.AddPastingHandler(TxtBox, this.OnPasteTime1);				
+					DataObject.AddPastingHandler(TxtBox, this.OnPasteTime);				
 				}
 			}
 		}		
@@ -451,7 +451,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="DataObjectPastingEventArgs" /> instance containing the event data.</param>
-		private void OnPasteTime1(object sender, DataObjectPastingEventArgs e)
+		private void OnPasteTime(object sender, DataObjectPastingEventArgs e)
 		{
 			// Dropping text is always refused. Only the clipboard paste path is checked for a
 			// valid time.
@@ -538,10 +538,10 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 
 			if (e.Key == Key.Return)
 			{
-				DateTime isEnter = this.ValidateTextValue(TxtBox.Text);
+				DateTime enteredTime = this.ValidateTextValue(TxtBox.Text);
 				// Assigning an equal DateValue does not run its changed callback, so that case
 				// reformats the text here instead. For example, "7" is rewritten as "07:00".
-				if ((DateTime)DateValue != isEnter)
+				if ((DateTime)DateValue != enteredTime)
 				{
 					DateValue = ValidateTextValue(TxtBox.Text);
 				}
@@ -564,8 +564,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 			// text.
 			if (e.Key == System.Windows.Input.Key.Return)
 			{
-				DateTime isEnter = this.ValidateTextValue(TxtBox.Text);
-				if ((DateTime)DateValue != isEnter)
+				DateTime enteredTime = this.ValidateTextValue(TxtBox.Text);
+				if ((DateTime)DateValue != enteredTime)
 				{
 					DateValue = ValidateTextValue(TxtBox.Text);
 				}
@@ -583,8 +583,8 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
 		/// <param name="e">The <see cref="RoutedEventArgs" /> instance containing the event data.</param>
 		private void TxtBox_LostFocus(object sender, RoutedEventArgs e)
 		{
-			DateTime isEnter = this.ValidateTextValue(TxtBox.Text);
-			if ((DateTime)DateValue != isEnter)
+			DateTime enteredTime = this.ValidateTextValue(TxtBox.Text);
+			if ((DateTime)DateValue != enteredTime)
 			{
 				DateValue = this.ValidateTextValue(TxtBox.Text);
 			}

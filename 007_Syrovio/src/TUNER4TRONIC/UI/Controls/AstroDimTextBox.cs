@@ -379,7 +379,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
                         this.TxtBox.HorizontalContentAlignment = HorizontalAlignment.Center;
                         this.TxtBox.VerticalContentAlignment = VerticalAlignment.Center;
                         DataObject.AddCopyingHandler(this.TxtBox, this.NoDragCopy);
-                        DataObject.AddPastingHandler(this.TxtBox, this.OnPasteTime1);
+                        DataObject.AddPastingHandler(this.TxtBox, this.OnPasteTime);
                 }
 
             }
@@ -447,7 +447,7 @@ namespace Syrovio.TUNER4TRONIC.UI.Controls
             }
         }
 
-        private void OnPasteTime1(object sender, DataObjectPastingEventArgs e)
+        private void OnPasteTime(object sender, DataObjectPastingEventArgs e)
         {
             if (e.IsDragDrop)
             {
