@@ -102,7 +102,7 @@ namespace Syrovio.Wpf.Controls.GenericAboutControl.ViewModel
             // Without this flag ReportProgress throws, and WriteZipFileStep relies on it for every
             // step.
             this.diagnoseWorker.WorkerReportsProgress = true;
-            this.diagnoseProgress = 0;
+            this.diagnoseProgress = ProgressMin;
             // The bar starts with 7 steps; once reports arrive, the maximum follows the step count
             // the zip model sends.
             this.diagnoseProgressMaximum = ProgressMax;
