@@ -1,4 +1,4 @@
-// Stand-in for the native layer of the reader SDK that the wrapper classes in LORNEBEX (020) sit on:
+// Stand-in for the native layer of the reader SDK that the wrapper classes in LORNEBEX sit on:
 // the native objects they point at, the callback delegates they hand over, and the native entry
 // points (Module1). A native reader object reaches the simulated USB bus of FeUsb; the simulation has
 // no serial/TCP reader, no ISO 14443 (T=CL) transponder, no function unit and no access-control
