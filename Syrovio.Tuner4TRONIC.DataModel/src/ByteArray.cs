@@ -218,13 +218,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel
             byteData[index + 1] = (byte)(data & 0xff);
         }
 
-        public void Copy(int sourceStartIndex, ByteArray destArray)
+        public void Copy(int startIndex, ByteArray data)
         {
-            // Despite the name, this writes destArray into this buffer starting at
-            // sourceStartIndex; it throws if it does not fit.
-            for (int i = 0; i < destArray.Count; i++)
+            // Writes data into this buffer starting at startIndex; it throws if it does not fit.
+            for (int i = 0; i < data.Count; i++)
             {
-                byteData[sourceStartIndex + i] = destArray.byteData[i];
+                byteData[startIndex + i] = data.byteData[i];
             }
         }
 
