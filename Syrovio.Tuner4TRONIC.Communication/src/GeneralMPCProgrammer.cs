@@ -23,7 +23,6 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private int daliSequenceFramedCount;
         private readonly List<DaliSequence> sequenceReceivedCollection = new List<DaliSequence>();
         private List<string> subdeviceProgrammed;
-        private bool framingFailed;
         #endregion
 
         #region Constructor
@@ -246,8 +245,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                              && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                              && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
-            CreateDaliSequenceOfSpecifiedDevices(subDevices);
-            if (this.framingFailed)
+            if (!CreateDaliSequenceOfSpecifiedDevices(subDevices))
             {
                 return;
             }
@@ -276,8 +274,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             IEnumerable<SubDevice> subDevices = this.ecgDescription.SubDevices.Where(sd => IsProgrammable(sd)
                                              && PgmNameLiterals.Emergency.EmergencySubdevicePgmName.Contains(sd.PgmName, StringComparer.OrdinalIgnoreCase));
 
-            CreateDaliSequenceOfSpecifiedDevices(subDevices);
-            if (this.framingFailed)
+            if (!CreateDaliSequenceOfSpecifiedDevices(subDevices))
             {
                 return;
             }
@@ -333,8 +330,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                                                   && !sd.PgmName.Equals(@"MSK-0", StringComparison.OrdinalIgnoreCase));
             }
 
-            CreateDaliSequenceOfSpecifiedDevices(subDevices);
-            if (this.framingFailed)
+            if (!CreateDaliSequenceOfSpecifiedDevices(subDevices))
             {
                 return;
             }
@@ -367,8 +363,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                             && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
-            CreateDaliSequenceOfSpecifiedDevices(subDevices);
-            if (this.framingFailed)
+            if (!CreateDaliSequenceOfSpecifiedDevices(subDevices))
             {
                 return;
             }
@@ -397,8 +392,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                                && !sd.PgmName.Equals(@"Pwd1-1", StringComparison.OrdinalIgnoreCase)
                                && !sd.PgmName.Equals(@"Pwd2-1", StringComparison.OrdinalIgnoreCase));
 
-            CreateDaliSequenceOfSpecifiedDevices(subDevices);
-            if (this.framingFailed)
+            if (!CreateDaliSequenceOfSpecifiedDevices(subDevices))
             {
                 return;
             }
@@ -580,10 +574,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// Creates the dali sequence using the specified devices.
         /// </summary>
         /// <param name="subDevices">The sub devices.</param>
-        private void CreateDaliSequenceOfSpecifiedDevices(
+        /// <returns>false when framing failed and ProgrammingFailed was raised.</returns>
+        private bool CreateDaliSequenceOfSpecifiedDevices(
             IEnumerable<SubDevice> subDevices)
         {
-            this.framingFailed = false;
             try
             {
                 // Reset clears the previously framed sequence. Without it, commands from an
@@ -605,12 +599,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // subdevices are being programmed.
                 this.subdeviceProgrammed = programmableSubDevices.Select(x => x.PgmName).ToList();
                 this.FrameSubdevice(programmableSubDevices);
+                return true;
             }
             catch (Exception exception)
             {
                 LogBook.Add(LogType.Error, exception);
-                this.framingFailed = true;
                 this.RaiseProgrammingFailed();
+                return false;
             }
         }
 
