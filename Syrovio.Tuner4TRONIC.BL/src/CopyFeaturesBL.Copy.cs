@@ -359,19 +359,19 @@ namespace Syrovio.Tuner4TRONIC.BL
                         CopyRequiredSetValues(SsoTimeProperty, ssoEnableProperty, gfmMPCProperties.PropSubDevicePgmName, targetECGDescription, sourceECGDescription, true);
                         mapConfigurationStatus = MappingConfigurationStatus.Success;
                     }
-                }
-                else
-                {
-                    // A subdevice name is recorded only once per property name, so repeated
-                    // mappings do not add duplicate keys.
-                    if (!AutocorrectedProperties.ContainsKey(otconfigSubDeviceProperties.CsmSoftSwitchOff))
+                    else
                     {
-                        AutocorrectedProperties.Add(otconfigSubDeviceProperties.CsmSoftSwitchOff, otconfigSubDeviceProperties.Subdevicename);
-                    }
+                        // A subdevice name is recorded only once per property name, so repeated
+                        // mappings do not add duplicate keys.
+                        if (!AutocorrectedProperties.ContainsKey(otconfigSubDeviceProperties.CsmSoftSwitchOff))
+                        {
+                            AutocorrectedProperties.Add(otconfigSubDeviceProperties.CsmSoftSwitchOff, otconfigSubDeviceProperties.Subdevicename);
+                        }
 
-                    // This branch runs only when the GFM subdevice lookup fails. A value outside
-                    // the range leaves the status as it was passed in.
-                    mapConfigurationStatus = MappingConfigurationStatus.OutOfSupportedRange;
+                        // A value outside the target range is recorded as autocorrected and ends
+                        // the mapping as OutOfSupportedRange.
+                        mapConfigurationStatus = MappingConfigurationStatus.OutOfSupportedRange;
+                    }
                 }
             }
 
