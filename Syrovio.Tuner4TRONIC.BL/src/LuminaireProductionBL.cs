@@ -659,6 +659,8 @@ namespace Syrovio.Tuner4TRONIC.BL
                 isLockPartial = !luminaireConfiguration.MetaData.OEM.LockPartial;
             }
 
+            this.programmingCompleteEvent.Reset();
+
             //Checking for Dali Configuration Write; All gives the write sequence.
             if (daliCommandType == ApplicationConstants.GenerateDaliCommandType.DALIConfigurationWrite || daliCommandType == ApplicationConstants.GenerateDaliCommandType.All)
             {
@@ -692,8 +694,6 @@ namespace Syrovio.Tuner4TRONIC.BL
             }
 
             // Wait till until th programming is completed.
-            this.programmingCompleteEvent.Reset();
-            
             // The wait starts only after the ECG call has returned, so a completion raised during
             // that call stays latched in the auto-reset event and is consumed here; a failure
             // state resets it, so the wait runs the full 5000 ms and returns false.
