@@ -2,6 +2,7 @@ using Syrovio.Tools.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 
@@ -176,10 +177,11 @@ namespace Syrovio.Tuner4TRONIC.BL
         /// <param name="propertyListItemValue">parsed value for data group property</param>
         private static void AddItemsToMonitoringDataCluster(ClusteredData monitoringDG, MDProperty propertyListItem, KeyValuePair<string, dynamic> propertyListItemValue)
         {
-            // The property object from the definition file is resolved and added directly, so the
-            // loaded definition itself carries the resolved value.
-            propertyListItem.ResolveMonitoringData(propertyListItem, propertyListItemValue.Value);
-            monitoringDG.PropertyList.Add(propertyListItem);
+            // A copy of the property from the definition file is resolved and added, so each ECG
+            // carries its own values and the cached definition stays unchanged.
+            MDProperty monitoringDataProperty = (MDProperty)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(propertyListItem, null);
+            monitoringDataProperty.ResolveMonitoringData(propertyListItem, propertyListItemValue.Value);
+            monitoringDG.PropertyList.Add(monitoringDataProperty);
         }
 
         /// <summary>
