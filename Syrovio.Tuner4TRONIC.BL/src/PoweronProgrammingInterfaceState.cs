@@ -5,8 +5,9 @@ using Syrovio.Tuner4TRONIC.Resources.Properties;
 namespace Syrovio.Tuner4TRONIC.BL
 {
     /// <summary>
-    /// First attempt to power the programming interface. Its condition and transitions are the same
-    /// as in RetryPoweronProgrammingInterfaceState.
+    /// First attempt to power the programming interface. Its condition is the same as in
+    /// RetryPoweronProgrammingInterfaceState; a missing or disconnected programmer goes on here
+    /// but fails there.
     /// </summary>
     internal class PoweronProgrammingInterfaceState : State
     {

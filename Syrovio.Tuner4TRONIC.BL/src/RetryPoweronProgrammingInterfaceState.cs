@@ -30,9 +30,10 @@ namespace Syrovio.Tuner4TRONIC.BL
             }
             else
             {
-                // If there is no programmer, it is disconnected, or it is already powered, the
-                // state reports IsPowerOn at once. It does not reach the failure state from here.
-                FiniteStateMachine.CurrentState.Run(StateMachineAction.IsPowerOn);
+                // A programmer that is already powered reports IsPowerOn at once. With no
+                // programmer, or a disconnected one, the retry reports IsPowerOff and so reaches
+                // the failure state.
+                FiniteStateMachine.CurrentState.Run(ProgrammingInterfaceManager.ActiveProgrammer != null && ProgrammingInterfaceManager.ActiveProgrammer.IsConnected ? StateMachineAction.IsPowerOn : StateMachineAction.IsPowerOff);
             }
         }
     }
