@@ -79,36 +79,31 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 // change, so reading this property has side effects.
                 if (objfeatureAstroDim3Dim != null && objfeatureAstroDim3Dim.DimLevel1_lanviDor != null)
                 {
-                    // When the PML is not fixed, the 3-dim branch does nothing and the last stored
-                    // value is returned.
                     if (objfeatureAstroDim3Dim.IsPMLFixed)
                     {
-                        if (objfeatureAstroDim3Dim.IsPMLFixed)
-                        {
-                            // In the 3-dim variant with a fixed PML, the nominal level is the
-                            // LogOutput of the fixed level code. The lookup has no null check, so
-                            // an unmatched code throws here.
-                            nominalLevel = Convert.ToDouble
-                            (DataModelHelper.Instance.T4TLevelValues.Where
-                            (x => x.Dali == objfeatureAstroDim3Dim.PMLFixedValue).FirstOrDefault().LogOutput);
-                        }
-                        else
-                        {
-                            nominalLevel = objfeatureAstroDim3Dim.PhysicalMinValue;
-                        }
-
-                        RaisePropertyChanged(() => NominalLevel);
-
-                        // A zero level code is kept as 0 without a lookup. Any other code is
-                        // translated to its LogOutput, or to -1 when the table has no entry for
-                        // it.
-                        this.rsoutputLevel4 = Convert.ToDouble(
-                            (objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value == 0) ? "0" :
-                            DataModelHelper.Instance.T4TLevelValues.Where(
-                                x => x.Dali == objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value).FirstOrDefault() == null ? "-1" :
-                            DataModelHelper.Instance.T4TLevelValues.Where(
-                                x => x.Dali == objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value).FirstOrDefault().LogOutput);
+                        // In the 3-dim variant with a fixed PML, the nominal level is the
+                        // LogOutput of the fixed level code. The lookup has no null check, so
+                        // an unmatched code throws here.
+                        nominalLevel = Convert.ToDouble
+                        (DataModelHelper.Instance.T4TLevelValues.Where
+                        (x => x.Dali == objfeatureAstroDim3Dim.PMLFixedValue).FirstOrDefault().LogOutput);
                     }
+                    else
+                    {
+                        nominalLevel = objfeatureAstroDim3Dim.PhysicalMinValue;
+                    }
+
+                    RaisePropertyChanged(() => NominalLevel);
+
+                    // A zero level code is kept as 0 without a lookup. Any other code is
+                    // translated to its LogOutput, or to -1 when the table has no entry for
+                    // it.
+                    this.rsoutputLevel4 = Convert.ToDouble(
+                        (objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value == 0) ? "0" :
+                        DataModelHelper.Instance.T4TLevelValues.Where(
+                            x => x.Dali == objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value).FirstOrDefault() == null ? "-1" :
+                        DataModelHelper.Instance.T4TLevelValues.Where(
+                            x => x.Dali == objfeatureAstroDim3Dim.DimLevel1_lanviDor.Value).FirstOrDefault().LogOutput);
                 }
                 else if (objfeatureAstroDim4Dim != null && objfeatureAstroDim4Dim.DimLevel3 != null)
                 {
@@ -229,24 +224,21 @@ namespace Syrovio.Tuner4TRONIC.VM.FeaturesTabVM
                 {
                     if (objfeatureAstroDim3Dim.IsPMLFixed)
                     {
-                        if (objfeatureAstroDim3Dim.IsPMLFixed)
-                        {
-                            nominalLevel = Convert.ToDouble(
-                                DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == objfeatureAstroDim3Dim.PMLFixedValue).FirstOrDefault().LogOutput);
-                        }
-                        else
-                        {
-                            nominalLevel = objfeatureAstroDim3Dim.PhysicalMinValue;
-                        }
-
-                        RaisePropertyChanged(() => NominalLevel);
-
-                        // Unlike level 4, an unmatched non-zero code is not mapped to -1; the
-                        // lookup result is dereferenced directly.
-                        this.rsoutputLevel5 = Convert.ToDouble((objfeatureAstroDim3Dim.PowerOnLevel.Value == 0) ? "0" :
-                            DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == objfeatureAstroDim3Dim.PowerOnLevel.Value).FirstOrDefault()
-                            .LogOutput);
+                        nominalLevel = Convert.ToDouble(
+                            DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == objfeatureAstroDim3Dim.PMLFixedValue).FirstOrDefault().LogOutput);
                     }
+                    else
+                    {
+                        nominalLevel = objfeatureAstroDim3Dim.PhysicalMinValue;
+                    }
+
+                    RaisePropertyChanged(() => NominalLevel);
+
+                    // Unlike level 4, an unmatched non-zero code is not mapped to -1; the
+                    // lookup result is dereferenced directly.
+                    this.rsoutputLevel5 = Convert.ToDouble((objfeatureAstroDim3Dim.PowerOnLevel.Value == 0) ? "0" :
+                        DataModelHelper.Instance.T4TLevelValues.Where(x => x.Dali == objfeatureAstroDim3Dim.PowerOnLevel.Value).FirstOrDefault()
+                        .LogOutput);
                 }
                 else if (objfeatureAstroDim4Dim != null && objfeatureAstroDim4Dim.DimLevel4 != null)
                 {
