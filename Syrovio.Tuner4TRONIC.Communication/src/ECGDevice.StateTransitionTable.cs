@@ -268,12 +268,6 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 () => emergencyModeMpcPage != null && emergencyModeMpcPage.IsSupported == false && daliSettingPage != null && daliSettingPage.IsSupported == true,
                 programDaliSettingsStateInstane.Instance(ProgramDaliSetting));
 
-            // Post-processing DALI commands run only when the configuration supports them. The
-            // unguarded transition below finishes programming directly.
-            programDaliSettingsStateInstane.AddTransition(ECGStatesAction.ProgramComplete,
-                 () => EcgDescriptionToProgram.IsDaliPostProcessingCommandsSupportedInConfiguration,
-                programPostProcessingDaliCommandsStateInstance.Instance(ProgramPostProcessingDaliCommands));
-
             // Post-processing always ends in programming complete.
             programPostProcessingDaliCommandsStateInstance.AddTransition(ECGStatesAction.ExecutePostProcessingDaliCommandsComplete, null,
                 programmingCompleteStateInstance.Instance(ProgrammingComplete));
@@ -309,6 +303,13 @@ namespace Syrovio.Tuner4TRONIC.Communication
             programDaliSettingsStateInstane.AddTransition(ECGStatesAction.ProgramComplete,
                () => PgmSettingsIsVerificationRequired,
               verifyProgrammingStateInstance.Instance(VerifyPrograming));
+
+            // Post-processing DALI commands run only when the configuration supports them and none
+            // of the follow-ups above applies. The unguarded transition above finishes programming
+            // directly.
+            programDaliSettingsStateInstane.AddTransition(ECGStatesAction.ProgramComplete,
+                 () => EcgDescriptionToProgram.IsDaliPostProcessingCommandsSupportedInConfiguration,
+                programPostProcessingDaliCommandsStateInstance.Instance(ProgramPostProcessingDaliCommands));
 
             /**********************GETPage3DIM and its transition states*****************************************/
             getOTPagePasswordStateInstance.AddTransition(ECGStatesAction.DeviceProtected, null,
