@@ -2568,6 +2568,15 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         private void General_WriteParameterProcessCompleted(object sender, NFCProcessArgs e)
         {
+            // The password check and the ECG handshakes report their steps on the same event.
+            // NFCProgrammerProcessCompleted moves the flow on with them; they are no write result.
+            if (e.Result == PageProcessResult.DeviceNotProtected || e.Result == PageProcessResult.PasswordMatching
+                || e.Result == PageProcessResult.ECGReadyForDataTransfer || e.Result == PageProcessResult.ProgrammingAllowed
+                || e.Result == PageProcessResult.ProgrammingCompleteConfirmed)
+            {
+                return;
+            }
+
             if (WriteParameterProcessCompleted != null)
                 WriteParameterProcessCompleted(sender, new PageProcessArgs(e.Result));
             if (e.Result == PageProcessResult.DeviceProtected)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 
@@ -20,6 +21,42 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             // FFA1 is sent by the DALI settings step, FFC5 reads memory back for the verification, FF90 is the post-processing command.
             List<string> frames = simulator.ECGDevice.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).ToList();
             Assert.Equal(new[] { "FFA1", "FFC5", "FF90" }, frames.Where(x => x == "FFA1" || x == "FFC5" || x == "FF90").Distinct());
+        }
+
+        [Fact]
+        public void NfcPropertyWriteReportsOnlyItsOutcomeAndNotThePasswordCheck()
+        {
+            INFCUnit unit = TagImage.Create(out TagImage image);
+            // device identification register, table of content with bank 0, status register (ECG off), control register
+            Put(image, 0, 0x01, 0, 0, 0, 0, 0, 7, 2, 1, 2, 1, 1, 0, 0x30, 0, 0x38, 0, 0x50);
+            Put(image, 0x14, 0x00, 0x01, 0x02, 0x04, 0x00, 0x40);
+            Put(image, 0x30, 0x00, 0x00);
+            Put(image, 0x38, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+            MPCProperty op = Descriptions.Property("Mode-0:Op", ApplicationConstants.ProgInterfaceType.NFC, 0, 4, 1, "42");
+            op.Allocations = op.Allocations.Concat(Descriptions.Property("Mode-0:Op", ApplicationConstants.ProgInterfaceType.PlainMemory, 0, 4, 1, "42").Allocations).ToArray();
+            ECGDescription ecg = Descriptions.Ecg("Mode-0", op);
+            ecg.MetaData = new ECGDescriptionMetaData { GTIN = 7, FW_Major = 2, HW_Major = 2, SupportedInterfaceTypes = new[] { new InterfaceType { ProgrammingInterface = ApplicationConstants.ProgInterfaceType.Any } } };
+            var device = new ECGDeviceNFC(unit, new NFCTagInfo { SerialNumber = "E004010000000001" });
+            var scanned = new ManualResetEventSlim();
+            var results = new List<PageProcessResult>();
+            device.StateChanged += state => { }; // ScanDeviceInfo raises it without a null check
+            device.ECGScanCompleted += (isConnected, powerStatusOnly, details) => scanned.Set();
+            device.WriteParameterProcessCompleted += (sender, e) => { lock (results) results.Add(e.Result); };
+            device.ScanDeviceInfo(ecg, false, false);
+            Assert.True(scanned.Wait(5000));
+
+            device.WriteParameter(ApplicationConstants.ParameterType.OperatingCurrent, "0", false, ecg, 500);
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (results) return results.Contains(PageProcessResult.NotSupported); }, 5000));
+            SpinWait.SpinUntil(() => { lock (results) return results.Count > 1; }, 500);
+            Assert.Equal(new[] { PageProcessResult.NotSupported }, results);
+        }
+
+        private static void Put(TagImage image, int address, params byte[] data)
+        {
+            var bytes = new ByteArray(data);
+            bytes.AddUshort(CrcValidator.CalcCrc16CcittFalse(bytes, bytes.Count));
+            bytes.ToArray().CopyTo(image.Memory, address);
         }
     }
 }
