@@ -971,20 +971,20 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 if (passwordProperty != null)
                 {
                     // The loop then writes the same bytes again in forward order, overwriting the
-                    // reversed copy above. It also moves the property's stored ByteField forward
-                    // by one per byte, which changes that property for any later use.
+                    // reversed copy above.
+                    short curAddress = passwordProperty.Allocation.MemAddress.ByteField;
                     for (byte i = 0; i < passwordProperty.Allocation.Size.ByteCount; i++)
                     {
                         if (i < configurationAllAddressPatches.Length)
                         {
                             if (this.WriteByteToDataBlock(
                                 passwordProperty.Allocation.MemAddress.Bank,
-                                passwordProperty.Allocation.MemAddress.ByteField,
+                                curAddress,
                                 configurationAllAddressPatches[i],
                                 nfcTag))
                             {
-                                this.EEPromDataWriteCollection[passwordProperty.Allocation.MemAddress.ByteField] = configurationAllAddressPatches[i];
-                                passwordProperty.Allocation.MemAddress.ByteField++;
+                                this.EEPromDataWriteCollection[curAddress] = configurationAllAddressPatches[i];
+                                curAddress++;
                             }
                         }
                     }
