@@ -1022,18 +1022,19 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 if (permissionLockProperty != null)
                 {
+                    short curAddress = permissionLockProperty.Allocation.MemAddress.ByteField;
                     for (byte i = 0; i < permissionLockProperty.Allocation.Size.ByteCount; i++)
                     {
                         if (i < byteValues.Length)
                         {
                             if (this.WriteByteToDataBlock(
                                 permissionLockProperty.Allocation.MemAddress.Bank,
-                                permissionLockProperty.Allocation.MemAddress.ByteField,
+                                curAddress,
                                 byteValues[i],
                                 nfcTag))
                             {
-                                this.EEPromDataWriteCollection[permissionLockProperty.Allocation.MemAddress.ByteField] = byteValues[i];
-                                permissionLockProperty.Allocation.MemAddress.ByteField++;
+                                this.EEPromDataWriteCollection[curAddress] = byteValues[i];
+                                curAddress++;
                             }
                         }
                     }
