@@ -1135,20 +1135,19 @@ namespace Syrovio.Tuner4TRONIC.Communication
         /// <param name="newPasswordCodeValues">The new password code values.</param>
         private void SetNewPasswordToDataBlock(INFCTag nfcTag, MPCProperty mskNewPasswordProperties, byte[] newPasswordCodeValues)
         {
-            // The loop stops at the smaller of the allocated size and the data length. Each write
-            // moves the property's stored ByteField forward, so a second call would start where
-            // the first ended.
+            // The loop stops at the smaller of the allocated size and the data length.
+            short curAddress = mskNewPasswordProperties.Allocation.MemAddress.ByteField;
             for (byte i = 0; i < mskNewPasswordProperties.Allocation.Size.ByteCount; i++)
             {
                 if (i < newPasswordCodeValues.Length)
                 {
                     if (this.WriteByteToDataBlock(
                         mskNewPasswordProperties.Allocation.MemAddress.Bank,
-                        mskNewPasswordProperties.Allocation.MemAddress.ByteField,
+                        curAddress,
                         newPasswordCodeValues[i], nfcTag))
                     {
-                        this.EEPromDataWriteCollection[mskNewPasswordProperties.Allocation.MemAddress.ByteField] = newPasswordCodeValues[i];
-                        mskNewPasswordProperties.Allocation.MemAddress.ByteField++;
+                        this.EEPromDataWriteCollection[curAddress] = newPasswordCodeValues[i];
+                        curAddress++;
                     }
                 }
             }

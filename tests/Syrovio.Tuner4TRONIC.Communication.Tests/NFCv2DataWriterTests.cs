@@ -13,6 +13,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
         [Theory]
         [InlineData(ApplicationConstants.ProgrammingModes.Maintenance, "MSK-0:ServicePwd", 4)]
         [InlineData(ApplicationConstants.ProgrammingModes.User, "MSK-0:PermUser", 8)]
+        [InlineData(ApplicationConstants.ProgrammingModes.User, "MSK-0:ServicePwd", 4)]
         public void PasswordUpdateLeavesTheAddressesOfTheLockPropertiesAsTheyWere(ApplicationConstants.ProgrammingModes mode, string pgmName, short byteField)
         {
             ECGDescription ecg = Descriptions.Ecg("MSK-0",
