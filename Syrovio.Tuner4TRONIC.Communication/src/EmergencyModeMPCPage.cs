@@ -244,15 +244,18 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 MPCProperty propertyDaliParamConfigLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EmergencyConfigLockByte.ToUpper()));
                 // Only the DALI parameter lock bit and the DC light level lock bit are cleared,
                 // and all other bits of the caller's byte are written back as given.
-                Binary.ClearBit(ref configLockByte, propertyDaliParamConfigLock.Allocation.MemAddress.BitField);
-
                 MPCProperty propertyDCLightLevelLock = propertyCollection.FirstOrDefault(x => x.PgmName.ToUpper().Contains(PgmNameLiterals.Emergency.EMDCLightLevelLock.ToUpper()));
-                Binary.ClearBit(ref configLockByte, propertyDCLightLevelLock.Allocation.MemAddress.BitField);
+                if (propertyDCLightLevelLock != null)
+                {
+                    Binary.ClearBit(ref configLockByte, propertyDCLightLevelLock.Allocation.MemAddress.BitField);
+                }
 
                 if (propertyDaliParamConfigLock == null)
                 {
                     return;
                 }
+
+                Binary.ClearBit(ref configLockByte, propertyDaliParamConfigLock.Allocation.MemAddress.BitField);
 
                 byte bank = propertyDaliParamConfigLock.Allocation.MemAddress.Bank;
                 byte address = (byte)propertyDaliParamConfigLock.Allocation.MemAddress.ByteField;
@@ -313,7 +316,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
                 ////if property is checkbox (boolean) then value is returned in true/false. 
                 dynamic daliParamConfigLockValue = this.GetValue(daliParamConfigLockProperty, this.sequenceReceivedCollection);
-                dynamic dclightLevelLockValue = this.GetValue(dcLevelLockProperty, this.sequenceReceivedCollection);
+                dynamic dclightLevelLockValue = dcLevelLockProperty != null ? this.GetValue(dcLevelLockProperty, this.sequenceReceivedCollection) : null;
 
                 // If no reply matches that address, no event is raised.
                 if (configLockByte.HasValue)
