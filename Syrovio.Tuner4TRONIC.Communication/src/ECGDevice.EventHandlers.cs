@@ -163,8 +163,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
 		private void DaliUnit_DaliReadValueResponseTimeout()
 		{
-			// A read timeout is acted on only while writing monitoring data or reading; in other
-			// programming states it is ignored.
+			// A read timeout is acted on only while writing monitoring data, reading or programming;
+			// in other programming states it is ignored.
 			if (programmingState == ProgrammingState.WriteMonitoringDataParameter)
 			{
 				RaiseDaliECGDisconnected();
@@ -175,6 +175,12 @@ namespace Syrovio.Tuner4TRONIC.Communication
 				// transition.
 				UpdateECGSerialNumberToMonitoringData();
 				UpdateState(ECGStatesAction.DaliReadValueResponseTimeout);
+			}
+			else if ((programmingState == ProgrammingState.Write || programmingState == ProgrammingState.WriteProperty) && !IsScanMode)
+			{
+				// The DALI unit has dropped its queue, so the run ends as when a whole sequence
+				// goes unanswered.
+				UpdateState(ECGStatesAction.DaliResponseTimeout);
 			}
 		}
 
