@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Syrovio.Tuner4TRONIC.Common;
@@ -37,8 +36,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
 
             simulator.ECGDevice.DaliSequenceQueue.Clear();
             page.UnlockDaliConfig(info.ConfigLockBye, null);
-            List<string> writes = simulator.ECGDevice.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).Where(x => x.StartsWith("C7")).ToList();
-            Assert.Equal(new[] { "C755", "C701", "C7FF" }, writes);
+            Assert.Equal(new[] { "C755", "C701", "C7FF" }, DaliTests.Frames(simulator.ECGDevice).Where(x => x.StartsWith("C7")));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
     {
         private const ApplicationConstants.ProgInterfaceType Dali = ApplicationConstants.ProgInterfaceType.DALI;
 
-        private static List<string> Frames(IECGDevice device)
+        internal static List<string> Frames(IECGDevice device)
         {
             return device.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).ToList();
         }

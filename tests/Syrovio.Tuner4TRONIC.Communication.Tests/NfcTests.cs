@@ -42,7 +42,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
     {
         private static readonly NFCTagInfo TagInfo = new NFCTagInfo { SerialNumber = "E004010000000001" };
 
-        private static void Put(TagImage image, int address, params byte[] data)
+        internal static void Put(TagImage image, int address, params byte[] data)
         {
             var bytes = new ByteArray(data);
             bytes.AddUshort(CrcValidator.CalcCrc16CcittFalse(bytes, bytes.Count));

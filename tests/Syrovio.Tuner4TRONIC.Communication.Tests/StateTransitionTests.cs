@@ -19,7 +19,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             simulator.ECGDevice.ProgramConfiguration(true, true, "0", false, ecg, false, false, ApplicationConstants.ProgrammingModes.OEM, false);
 
             // FFA1 is sent by the DALI settings step, FFC5 reads memory back for the verification, FF90 is the post-processing command.
-            List<string> frames = simulator.ECGDevice.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).ToList();
+            List<string> frames = DaliTests.Frames(simulator.ECGDevice);
             Assert.Equal(new[] { "FFA1", "FFC5", "FF90" }, frames.Where(x => x == "FFA1" || x == "FFC5" || x == "FF90").Distinct());
         }
 
@@ -28,10 +28,10 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
         {
             INFCUnit unit = TagImage.Create(out TagImage image);
             // device identification register, table of content with bank 0, status register (ECG off), control register
-            Put(image, 0, 0x01, 0, 0, 0, 0, 0, 7, 2, 1, 2, 1, 1, 0, 0x30, 0, 0x38, 0, 0x50);
-            Put(image, 0x14, 0x00, 0x01, 0x02, 0x04, 0x00, 0x40);
-            Put(image, 0x30, 0x00, 0x00);
-            Put(image, 0x38, 0, 0, 0, 0, 0, 0, 0, 0, 0);
+            NfcTests.Put(image, 0, 0x01, 0, 0, 0, 0, 0, 7, 2, 1, 2, 1, 1, 0, 0x30, 0, 0x38, 0, 0x50);
+            NfcTests.Put(image, 0x14, 0x00, 0x01, 0x02, 0x04, 0x00, 0x40);
+            NfcTests.Put(image, 0x30, 0x00, 0x00);
+            NfcTests.Put(image, 0x38, 0, 0, 0, 0, 0, 0, 0, 0, 0);
             MPCProperty op = Descriptions.Property("Mode-0:Op", ApplicationConstants.ProgInterfaceType.NFC, 0, 4, 1, "42");
             op.Allocations = op.Allocations.Concat(Descriptions.Property("Mode-0:Op", ApplicationConstants.ProgInterfaceType.PlainMemory, 0, 4, 1, "42").Allocations).ToArray();
             ECGDescription ecg = Descriptions.Ecg("Mode-0", op);
@@ -50,13 +50,6 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             Assert.True(SpinWait.SpinUntil(() => { lock (results) return results.Contains(PageProcessResult.NotSupported); }, 5000));
             SpinWait.SpinUntil(() => { lock (results) return results.Count > 1; }, 500);
             Assert.Equal(new[] { PageProcessResult.NotSupported }, results);
-        }
-
-        private static void Put(TagImage image, int address, params byte[] data)
-        {
-            var bytes = new ByteArray(data);
-            bytes.AddUshort(CrcValidator.CalcCrc16CcittFalse(bytes, bytes.Count));
-            bytes.ToArray().CopyTo(image.Memory, address);
         }
     }
 }
