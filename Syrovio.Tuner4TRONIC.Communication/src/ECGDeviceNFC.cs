@@ -470,8 +470,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             PgmSettingsIsVerificationRequired = false;
             ecgDescription.UpdateTheSetValueOfMPCPropertyBasedOnDataSource(ecgDescription);
             // Programming works on a serialized copy, so the caller's description is not changed
-            // by later updates. The rework reset below, however, acts on the caller's object and
-            // not on the copy.
+            // by later updates, and the rework reset below acts on that copy.
             this.ecgDescription = (ECGDescription) ecgDescription.SerializePlainFile(ecgDescription);
             this.ecgDescription.SetIntefaceType(ApplicationConstants.ProgInterfaceType.PlainMemory);
             this.ecgDescription.ResetMPCPropertyIsProgrammableValue();
@@ -485,7 +484,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
             if (!firstPrograming)
             {
 
-                ecgDescription.ResetNonProgrammingBankToProgrammingForReworkMode();
+                this.ecgDescription.ResetNonProgrammingBankToProgrammingForReworkMode();
             }
             // ValData subdevices are never written by a full configuration program. Their
             // Programming flag is cleared, and ToList forces the Select side effect to run.
