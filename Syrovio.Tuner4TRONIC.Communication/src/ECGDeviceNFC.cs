@@ -982,8 +982,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
           
             readResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.ReadComplete, null, programResetFailureCounterSupportedSubDeviceStateInstance.Instance(WriteResetFailureCountersSupportedSubDevices));
             readResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.ReadFailed, null, programResetFailureCounterIsFailedStateInstance.Instance());
-            programResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.ProgramComplete, null, programResetFailureCounterIsSuccessState.Instance());
-            programResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.TerminateProgramming, null, programResetFailureCounterIsFailedStateInstance.Instance(ResetState));
+            programResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.ProgramComplete, null, programResetFailureCounterIsSuccessState.Instance(() => RaiseResetMonitoringDataStatus(true)));
+            programResetFailureCounterSupportedSubDeviceStateInstance.AddTransition(ECGStatesAction.TerminateProgramming, null, programResetFailureCounterIsFailedStateInstance.Instance(() => { ResetState(); RaiseResetMonitoringDataStatus(false); }));
             
             // ReadProperty takes priority over the protection check. For a property read after a
             // forced update, the banks are neither unlocked nor read.
@@ -2457,8 +2457,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private void UpdateState(ECGStatesAction stateAction)
         {
             // These actions force a target state directly and bypass the transition table, so they
-            // apply from any current state.
-            if (stateAction == ECGStatesAction.TerminateProgramming)
+            // apply from any current state. A failed counter reset write is left to the table, whose
+            // failed state reports the outcome.
+            if (stateAction == ECGStatesAction.TerminateProgramming &&
+                ecgDeviceStateMachine.CurrentState.MyState != ECGStates.ProgramResetFailureCounterSupportedSubDevice)
             {
                 ecgDeviceStateMachine.CurrentState = terminateProgrammingStateInstance.Instance(ResetState);
             }

@@ -56,6 +56,24 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             Assert.Equal(42, image.Memory[0x48]);
         }
 
+        [Theory]
+        [InlineData("ValData205-0", 0, true)]
+        [InlineData("ValData205-0", 4, false)] // the counter lies outside the bank, so the write fails
+        [InlineData("Mode-0", 0, false)] // no counter sub device to read, so the read fails
+        public void NfcMonitoringDataCounterResetReportsItsOutcome(string subDevice, short byteField, bool expected)
+        {
+            ECGDescription ecg = NfcEcg(subDevice, byteField, "MonitoringDataContent");
+            ECGDeviceNFC device = ScannedNfcDevice(ecg, out TagImage image);
+            NfcTests.Put(image, 0x48, 0, 0, 0, 0);
+            var results = new List<bool>();
+            device.ResetMDDataStatus += status => { lock (results) results.Add(status); };
+
+            device.ResetMonitoringDataErrorCounters(ecg);
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (results) return results.Count > 0; }, 5000));
+            Assert.Equal(new[] { expected }, results);
+        }
+
         /// <summary>
         /// A driver with one byte property at the given address of bank 0, on NFC and in plain memory.
         /// </summary>
