@@ -1521,12 +1521,10 @@ namespace Syrovio.Tuner4TRONIC.Communication
                         UpdateVerificationErrorDetails(keyValuePair.Key, actualValue,
                             programmedData[keyValuePair.Key]);
                         UpdateState(ECGStatesAction.VerifyFailed);
-                        break;
+                        return;
                     }
                 }
 
-                // This runs even after a mismatch has broken the loop, so VerifyFailed is followed
-                // at once by VerifySuccessfull.
                 UpdateState(ECGStatesAction.VerifySuccessfull);
             }
         }
