@@ -258,6 +258,8 @@ namespace Syrovio.Tuner4TRONIC.Communication
 
         private int forceProgrammingWithOneTimeCrcError;
 
+        private int statusRegisterCrcErrorCount;
+
         private bool pgmSettingDisableFamilyProgramming;
         #endregion [Private]
 
@@ -506,8 +508,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 {
                     programmingState = ProgrammingState.Write;
                     // A full write starts with the CRC retry counter at 1, which marks a first
-                    // attempt.
+                    // attempt, and with no status register CRC error counted.
                     forceProgrammingWithOneTimeCrcError = 1;
+                    statusRegisterCrcErrorCount = 0;
                     UpdateState(ECGStatesAction.ProgramAll);
                 }
                 else
@@ -684,6 +687,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 this.parameterType = parameterType;
                 parameterValue = value;
                 forceProgrammingWithOneTimeCrcError = 1;
+                statusRegisterCrcErrorCount = 0;
                 UpdateState(ECGStatesAction.ProgramAll);
 
             }
@@ -730,6 +734,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 monitoringDataParameterSubsetIndex = parameterSubsetIndex;
                 parameterValueInBytes = valueInBytes;
                 forceProgrammingWithOneTimeCrcError = 1;
+                statusRegisterCrcErrorCount = 0;
                 UpdateState(ECGStatesAction.ProgramAll);
             }
             else
@@ -1085,14 +1090,14 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 stopProgrammingStateInstance.Instance(ResetState));
             checkStatusRegisterForCRCErrorStateInstance.AddTransition(ECGStatesAction.NoCRCError, null,
                 programmingCompleteStateInstance.Instance(ProgrammingComplete));
-            // The retry is allowed while the counter is at most 2.
-            // VerifyControlRegisterForCRCErrors raises it from 1 to 2 on the first error and
-            // terminates on a second error.
+            // The retry is allowed while at most 2 status register CRC errors are counted in the
+            // run; the third stops programming. forceProgrammingWithOneTimeCrcError, which a zero
+            // control register sets back to 1, only chooses how the retry writes.
             checkStatusRegisterForCRCErrorStateInstance.AddTransition(ECGStatesAction.CRCError,
-                () => forceProgrammingWithOneTimeCrcError <= 2,
+                () => statusRegisterCrcErrorCount <= 2,
                 repeatProgrammingOfNonProgrammedMemoryBanksStateInstance.Instance(GetIndicesOfNonProgrammedMemoryBanks));
             checkStatusRegisterForCRCErrorStateInstance.AddTransition(ECGStatesAction.CRCError,
-                () => forceProgrammingWithOneTimeCrcError > 2, stopProgrammingStateInstance.Instance(ResetState));
+                () => statusRegisterCrcErrorCount > 2, stopProgrammingStateInstance.Instance(ResetState));
             repeatProgrammingOfNonProgrammedMemoryBanksStateInstance.AddTransition(
                 ECGStatesAction.IndicesOfNonProgrammedMemoryBanksRead, null,
                 requestProgrammingPermissionStateInstance.Instance(WaitForProgrammingPermission));
@@ -2147,6 +2152,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 }
                 else if (nfcTag.StatusRegister.Error == 1)
                 {
+                    statusRegisterCrcErrorCount++;
                     UpdateState(ECGStatesAction.CRCError);
                 }
             }
