@@ -462,7 +462,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 if (mskProperties != null && mskProperties.Count > 0)
                 {
                     var mskPropertiesSorted = mskProperties.Where(p => p.Allocation != null && p.Allocation.MemAddress != null).OrderBy(p => p.Allocation.MemAddress.ByteField);
-                    string unlockPassword = this.useFileCode ? mskMPCPage.ExtractMasterPasswordInfoFromSubDevice() : this.unlockCodeForECG;
+                    string unlockPassword = this.useFileCode ? (programmingMode == ApplicationConstants.ProgrammingModes.Maintenance ? mskMPCPage.ExtractServicePasswordInfoFromSubDevice() : mskMPCPage.ExtractMasterPasswordInfoFromSubDevice()) : this.unlockCodeForECG;
                     string mskDataFileSpecifiedPassword = string.Empty;
                     if (programmingMode == ApplicationConstants.ProgrammingModes.User || programmingMode == ApplicationConstants.ProgrammingModes.Maintenance)
                     {
