@@ -842,11 +842,9 @@ namespace Syrovio.Tuner4TRONIC.Communication
                             }
                             else
                             {
-                                // The first read-only whole-byte property ends this subdevice
-                                // early. Groups after it are not reset, and the banks already
-                                // reset are not reported, because true is returned with the list
-                                // built so far.
-                                return true;
+                                // A read-only whole-byte property is skipped; the groups after
+                                // it are still reset.
+                                continue;
                             }
                         }
 

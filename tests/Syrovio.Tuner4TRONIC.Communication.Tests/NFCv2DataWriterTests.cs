@@ -60,5 +60,32 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             Assert.Equal(new[] { PageProcessResult.PasswordMatching, PageProcessResult.UpdatePasswordComplete }, results);
             Assert.Equal(new byte[] { 0x22, 0x22, 0x22, 0x22 }, tag.MemoryBanks[0].Data.Mid(4, 4).ToArray());
         }
+
+        [Fact]
+        public void ResetOfTheFailureCountersClearsTheCountersAfterAReadOnlyValue()
+        {
+            MPCProperty total = Descriptions.Property("ValData205-0:Total", Nfc, 0, 2, 2, "0", "xsd:unsignedShort");
+            total.AccessType = "R";
+            ECGDescription ecg = Descriptions.Ecg("ValData205-0",
+                                                  Descriptions.Property("ValData205-0:Counter1", Nfc, 0, 0, 2, "0", "xsd:unsignedShort"),
+                                                  total,
+                                                  Descriptions.Property("ValData205-0:Counter2", Nfc, 0, 4, 2, "0", "xsd:unsignedShort"));
+            var tag = new NFCv2Tag
+            {
+                TableOfContent = new TableOfContent(new ByteArray(new byte[] { 0x00, 0x01, 0x02, 0x08, 0x00, 0x40 })),
+                StatusRegister = new NFCv2StatusRegister(),
+                MemoryBanks = new List<MemoryBank> { new MemoryBank { Data = new ByteArray(Enumerable.Repeat((byte)0xFF, 8).ToArray()) } },
+            };
+            var writer = new NFCv2DataWriter(ecg, TagImage.Create(out TagImage image), new NFCTagInfo { SerialNumber = "E004010000000001" });
+            PageProcessResult? result = null;
+            var done = new ManualResetEventSlim();
+            writer.ProcessCompleted += (sender, e) => { result = e.Result; done.Set(); };
+
+            writer.WriteResetFailureCounters(tag);
+
+            Assert.True(done.Wait(5000));
+            Assert.Equal(PageProcessResult.Completed, result);
+            Assert.Equal(new byte[] { 0x00, 0x00, 0xFF, 0xFF, 0x00, 0x00 }, image.Memory.Skip(0x40).Take(6));
+        }
     }
 }
