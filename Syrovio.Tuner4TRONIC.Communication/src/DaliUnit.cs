@@ -110,6 +110,11 @@ namespace Syrovio.Tuner4TRONIC.Communication
         private float daliVersion;
 
         /// <summary>
+        /// Contains the firmware version as major and minor number, for the 2.5 check
+        /// </summary>
+        private Version daliFirmwareVersion = new Version(0, 0);
+
+        /// <summary>
         /// Indicates whether dali version is received or not?
         /// </summary>
         private bool isDaliVersionReceived;
@@ -610,7 +615,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 // A version of 0 means no reply has been parsed yet, and it counts as supported
                 // here. That keeps IsConnected and ErrorCode from reporting UnSupported before the
                 // version query has been answered. Only a nonzero version below 2.5 is rejected.
-                if ((this.daliVersion > 0.0f) && (this.daliVersion < 2.5f))
+                if ((this.daliVersion > 0.0f) && (this.daliFirmwareVersion < new Version(2, 5)))
                 {
                     return false;
                 }
@@ -1324,7 +1329,7 @@ namespace Syrovio.Tuner4TRONIC.Communication
         {
             // Unlike FWVersionSupported, a version of 0 is treated as invalid here, because a
             // reply has arrived and 0 means it was useless.
-            if ((!(this.daliVersion == 0f)) && (this.daliVersion >= 2.5f))
+            if ((!(this.daliVersion == 0f)) && (this.daliFirmwareVersion >= new Version(2, 5)))
             {
                 this.daliStateMachine.CurrentState.Run(this.daliStateMachine, DaliStatesAction.ValidVersion);
             }
@@ -1466,18 +1471,19 @@ namespace Syrovio.Tuner4TRONIC.Communication
                 switch (args.data[(byte)DataIndex.SubIndex1])
                 {
                     case (byte)TypeEventDB.StatusDrv:
-                        // The version is built from three reply bytes: SubIndex3 and SubIndex2 are
-                        // joined as two hex digits each and parsed as one hex number, then
-                        // DataByte1 is put before it with a dot. Example: DataByte1 = 2, SubIndex3
-                        // = 0x00, SubIndex2 = 0x05 gives "0005", which parses to 5, so the string
-                        // is "2.5". A value of 5 or more in that part lowers the number, so 0x0010
-                        // gives 16 and "2.16" reads as 2.16.
-                        int bcdVersion = int.Parse(args.data[(byte)DataIndex.SubIndex3].ToString("X2") + args.data[(byte)DataIndex.SubIndex2].ToString("X2"), System.Globalization.NumberStyles.HexNumber);
+                        // The version is built from three reply bytes: SubIndex3 and SubIndex2 hold
+                        // two BCD digits each, read as one decimal number, the minor version, and
+                        // DataByte1, the major version, is put before it with a dot. Example:
+                        // DataByte1 = 2, SubIndex3 = 0x00, SubIndex2 = 0x05 gives 5, so the string
+                        // is "2.5"; SubIndex2 = 0x10 gives minor 10, "2.10".
+                        int bcdVersion = ((args.data[(byte)DataIndex.SubIndex3] >> 4) * 1000) + ((args.data[(byte)DataIndex.SubIndex3] & 0x0F) * 100) + ((args.data[(byte)DataIndex.SubIndex2] >> 4) * 10) + (args.data[(byte)DataIndex.SubIndex2] & 0x0F);
                         string drvVersion = args.data[(byte)DataIndex.DataByte1].ToString() + "." + bcdVersion;
                         // Invariant culture keeps the dot as the decimal separator whatever the
-                        // machine's locale is. The result is compared against 2.5 in
-                        // DaliMagicVersionReceived and FWVersionSupported.
+                        // machine's locale is. As a number "2.10" reads as 2.1, so the check
+                        // against 2.5 in DaliMagicVersionReceived and FWVersionSupported compares
+                        // major and minor version.
                         this.daliVersion = Convert.ToSingle(drvVersion, System.Globalization.CultureInfo.InvariantCulture);
+                        this.daliFirmwareVersion = new Version(args.data[(byte)DataIndex.DataByte1], bcdVersion);
                         this.DaliMagicVersionReceived();
                         this.RaiseStatusChange();
                         break;

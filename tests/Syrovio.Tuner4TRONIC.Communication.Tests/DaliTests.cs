@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication.MemoryBanks;
@@ -152,6 +153,23 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             var sequence = new DaliSequence();
             Assert.All(Enumerable.Range(0, 13), i => Assert.True(sequence.AddTwoByteCommand(0xFF, (byte)i)));
             Assert.False(sequence.AddTwoByteCommand(0xFF, 0x99));
+        }
+
+        [Theory]
+        [InlineData(0x10, true)]
+        [InlineData(0x04, false)]
+        public void ProgrammerFirmwareIsSupportedFromVersionTwoPointFive(byte bcdMinor, bool supported)
+        {
+            var unit = new DaliUnit();
+            // The unit's version event: main index 0 (event), the version event, the BCD minor version (low, high), the major version 2.
+            var frame = new byte[64];
+            frame[2] = (byte)TypeEventDB.StatusDrv;
+            frame[3] = bcdMinor;
+            frame[5] = 2;
+
+            typeof(DaliUnit).GetMethod("DaliUnit_DataRecieved", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(unit, new object[] { unit, new DataRecievedEventArgs(frame) });
+
+            Assert.Equal(supported, unit.FWVersionSupported);
         }
 
         [Theory]
