@@ -185,6 +185,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Helper
         double A_Tp_ch1_New;
         double A_Tp_ch2_New;
         double A_Tp_I0_New;
+
+        bool isConstructionFailed;
         #endregion
 
         #region Constructor
@@ -197,8 +199,8 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Helper
         public TWAdvancedCalculationHelper(FeatureTunableWhiteAdvanced featureTWAdvanced, TWLEDModuleBaseType moduleBaseType)
         {
             // Any failure below, such as a null Nullable's .Value, is logged and swallowed. The
-            // object then exists with only the fields set before the throw; the rest stay 0.
-            // Callers must not assume the outputs are meaningful.
+            // object then exists with only the fields set before the throw; the rest stay 0, and
+            // CheckIfCalculatedOutParametersValueIsValid reports the outputs as invalid.
             try
             {
                 featureTunableWhiteAdvanced = featureTWAdvanced;
@@ -269,6 +271,7 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Helper
             {
                 // Only the message is logged; the exception does not reach the caller.
                 LogBook.Add(LogCategory.Class, LogType.Error, "TWAdvancedCalculationHelper.cs:" + ex.Message);
+                isConstructionFailed = true;
             }
         }
 
@@ -915,6 +918,12 @@ namespace Syrovio.Tuner4TRONIC.DataModel.Helper
         /// <returns>True if valid otherwise false.</returns>
         public bool CheckIfCalculatedOutParametersValueIsValid()
         {
+            // Outputs left at 0 by a failed construction are not valid.
+            if (isConstructionFailed)
+            {
+                return false;
+            }
+
             try
             {
                 // Scans public instance properties by reflection. Adding a TWCalculatedParameter
