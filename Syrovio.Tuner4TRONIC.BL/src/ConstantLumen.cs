@@ -342,6 +342,18 @@ namespace Syrovio.Tuner4TRONIC.BL
                     newListOperatingLevel.Add(new KeyValuePair<string, int>(property.PgmName, Convert.ToInt16(property.Format.Scale.SetValue)));
                 }
             }
+
+            // A device with fewer than eight pairs is filled up with unused pairs (255, the end of
+            // the table), as the NFC3 table always holds eight.
+            while (newListOperatingTime.Count < 8)
+            {
+                newListOperatingTime.Add(new KeyValuePair<string, ulong>(CLOCalculation.CLMSubdeviceOperatingTimeProperties(iconstLumenInterface)[newListOperatingTime.Count], 255));
+            }
+
+            while (newListOperatingLevel.Count < 8)
+            {
+                newListOperatingLevel.Add(new KeyValuePair<string, int>(CLOCalculation.CLMSubdeviceOutputLevelProperties(iconstLumenInterface)[newListOperatingLevel.Count], 255));
+            }
         }
 
         /// <summary>
@@ -418,9 +430,9 @@ namespace Syrovio.Tuner4TRONIC.BL
             List<KeyValuePair<string, string>> finalValues = new List<KeyValuePair<string, string>>();
 
             int constlumtag;
-            // Requires at least eight entries in each list. The lists come from the device
-            // property list in its own order, so fewer entries throws and a different order feeds
-            // time/level pairs to the wrong slots.
+            // Requires at least eight entries in each list; a shorter table is filled up with
+            // unused pairs when it is read. The lists come from the device property list in its
+            // own order, so a different order feeds time/level pairs to the wrong slots.
             DataModel.CLOCalculation.ConvertCLOT4TToTag(out constlumtag, out convertedValues[0], operatingLevel[0].Value, operatingTime[0].Value, out convertedValues[1], operatingLevel[1].Value, operatingTime[1].Value, out convertedValues[2], operatingLevel[2].Value, operatingTime[2].Value, out convertedValues[3], operatingLevel[3].Value, operatingTime[3].Value, out convertedValues[4], operatingLevel[4].Value, operatingTime[4].Value, out convertedValues[5], operatingLevel[5].Value, operatingTime[5].Value, out convertedValues[6], operatingLevel[6].Value, operatingTime[6].Value, out convertedValues[7], operatingLevel[7].Value, operatingTime[7].Value);
 
             // "NFC3:CLO-Adjust" is always listed first, ahead of the per-slot values.
