@@ -256,15 +256,15 @@ namespace Syrovio.Wpf.Controls.LogViewerGui.DataProvider
 					foreach (string colNameRaw in columnNamesList)
 					{
 						string colName = colNameRaw.Trim();
-						// Only ID is typed int. EntryValue holds whatever the reader returns in
-						// either case.
+						// Only ID is typed int. Every other column is typed as the value the reader
+						// returns, so a database null or the LogTime date passes the getter as is.
 						if (colName == "ID")
 						{
 							fieldType = typeof(int);
 						}
 						else
 						{
-							fieldType = typeof(String);
+							fieldType = dbReader[colName].GetType();
 						}
 						logEntryDict.Add(colName, new LogEntry() { LogEntryType = fieldType, EntryValue = dbReader[colName], ColumnName = colName });
 
