@@ -49,11 +49,11 @@ namespace Syrovio.Dalieco.Backend.Converter
                 if (value is string)
                 {
                     // Integer division drops the remainder, so "25000" becomes 2. Empty text
-                    // returns factor as a string, not a decimal.
+                    // counts as factor hours and returns the counter 1 as a decimal.
                     if (!string.IsNullOrEmpty(value as string))
                         return System.Convert.ToUInt32(value) / factor;
                     else
-                        return factor.ToString();
+                        return System.Convert.ToDecimal(factor) / factor;
                 }
                 else
                     throw new InvalidCastException("value");
