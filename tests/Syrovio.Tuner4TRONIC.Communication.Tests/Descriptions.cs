@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.DataModel;
 
+// Each DaliUnit fills the shared DALI command list without a lock, so test classes that create
+// units at the same time could see it half filled.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Syrovio.Tuner4TRONIC.Communication.Tests
 {
     /// <summary>
