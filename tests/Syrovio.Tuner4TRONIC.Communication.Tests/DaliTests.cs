@@ -18,6 +18,14 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             return device.DaliSequenceQueue.SelectMany(s => s.Sequence).Select(x => x.SequenceStep.HighByte.ToString("X2") + x.SequenceStep.LowByte.ToString("X2")).ToList();
         }
 
+        /// <summary>
+        /// Hands a frame to the unit as if the programmer had sent it.
+        /// </summary>
+        internal static void Receive(DaliUnit unit, byte[] frame)
+        {
+            typeof(DaliUnit).GetMethod("DaliUnit_DataRecieved", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(unit, new object[] { unit, new DataRecievedEventArgs(frame) });
+        }
+
         [Fact]
         public void ExportRecordsUnlockWriteAndLockOfTheMemoryBank()
         {
@@ -167,7 +175,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
             frame[3] = bcdMinor;
             frame[5] = 2;
 
-            typeof(DaliUnit).GetMethod("DaliUnit_DataRecieved", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(unit, new object[] { unit, new DataRecievedEventArgs(frame) });
+            Receive(unit, frame);
 
             Assert.Equal(supported, unit.FWVersionSupported);
         }

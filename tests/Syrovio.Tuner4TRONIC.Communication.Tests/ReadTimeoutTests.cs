@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Syrovio.Tuner4TRONIC.Common;
 using Syrovio.Tuner4TRONIC.Communication.StateMachine;
 using Syrovio.Tuner4TRONIC.DataModel;
@@ -28,7 +27,7 @@ namespace Syrovio.Tuner4TRONIC.Communication.Tests
                 frame[9 + 2 * i] = (byte)TypeReply.Timeout;
             }
 
-            typeof(DaliUnit).GetMethod("DaliUnit_DataRecieved", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(unit, new object[] { unit, new DataRecievedEventArgs(frame) });
+            DaliTests.Receive(unit, frame);
 
             Assert.Equal(ECGStates.DaliResponseTimeout, device.State);
         }
